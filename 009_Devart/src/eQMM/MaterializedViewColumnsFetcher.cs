@@ -1,0 +1,25 @@
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Oracle;
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.Legacy;
+using Devart.Shell.Utils;
+
+namespace eQMM
+{
+	internal class MaterializedViewColumnsFetcher : YQQg
+	{
+		/// <summary> MetadataFetcher </summary>
+		public MaterializedViewColumnsFetcher() : base(DbObjectType.MaterializedView, "Columns of Materialized View")
+		{
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override string GetQuery(string connection)
+		{
+			// The materialized-view query sorts columns by name within each view, not by column
+			// position.
+			return GetObjectQuery("Columns of Materialized View", connection);
+		}
+	}
+}

@@ -1,0 +1,121 @@
+using System;
+using System.Data;
+using System.Text;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Oracle;
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.Legacy;
+using Devart.Shell;
+using Devart.Shell.Utils;
+
+namespace eQMM
+{
+	/// <summary> MetadataFetcher </summary>
+	internal class SchemasFetcher : OracleMetadataFetcher
+	{
+		/// <summary> MetadataFetcher </summary>
+		public SchemasFetcher() : base("Schemas")
+		{
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override string GetQuery(string connection)
+		{
+			// Remembered so that Read can tell which returned schema is the one this fetch was
+			// asked for.
+			this.currentSchemaName = connection;
+			return GetObjectQuery("Schema", connection);
+		}
+
+
+		private Devart.SytaTor.IDbObjectModel serverModel;
+		private string currentSchemaName;
+
+		/// <summary> MetadataFetcher </summary>
+		public override void BeforeFetch()
+		{
+			base.BeforeFetch();
+			// Taken once per fetch, because every schema row is attached directly under the server
+			// model.
+			serverModel = Context.GetRootModel(DbObjectType.Server);
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override void Read(IDataReader r)
+		{
+			var name = new ObjectModelName(Context.NameConverter)
+			{ Parts = { { "Name", r.GetString(0) } } };
+			// Schemas hang straight off the server, so the server is both their root and their
+			// parent.
+			name.RootUID = name.ParentUID = serverModel.UID;
+
+			var model = new OracleSchemaModel(name, dQ56());
+			model.Members.LoadUpMask = DbObjectType.Schema;
+			AddSchemaModel(model);
+		}
+
+		private void AddSchemaModel(IDbObjectModel model)
+		{
+			// Ordinal comparison: only a schema whose name matches the requested one exactly, case
+			// included, becomes the root model.
+			if (string.Equals(model.Name, this.currentSchemaName, StringComparison.Ordinal))
+			{
+				Context.SetRootModel(model);
+			}
+
+			model.Parent = new DbObjectReference { ObjectType = DbObjectType.Server };
+			jQ5W(model, null);
+		}
+	}
+
+	/// <summary> MetadataFetcher </summary>
+	internal class MaterializedViewsFetcher : OracleMetadataFetcher
+	{
+		/// <summary> MetadataFetcher </summary>
+		public MaterializedViewsFetcher() : base("Materialized Views")
+		{
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override void BeforeFetch()
+		{
+			base.BeforeFetch();
+			// Every materialized view read in this fetch is filed under this one database model,
+			// whatever owner a row has.
+			this.databaseModel = Context.GetRootModel(DbObjectType.Database);
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override string GetQuery(string connection)
+		{
+			return GetObjectQuery("MaterializedView", connection);
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override void Read(IDataReader r)
+		{
+			var rootModel = databaseModel;
+
+			var name = new ObjectModelName(Context.NameConverter)
+			{
+				Parts = {
+					{ "Schema", rootModel.Name },
+					{ "Name", r.GetString(r.GetOrdinal("object_name")) }
+				}
+			};
+			name.RootUID = name.ParentUID = rootModel.UID;
+
+			var model = new OracleMaterializedViewModel(name, dQ56());
+			// The parent is a cache reference to the database model, and its Object is set at once
+			// so it needs no later lookup.
+			model.Parent = lQ5o(rootModel.Name, DbObjectType.Database, DbObjectReferenceType.Cache);
+			model.Parent.Object = rootModel;
+
+			jQ5W(model, null);
+		}
+
+		private Devart.SytaTor.IDbObjectModel databaseModel;
+
+	}
+}

@@ -1,0 +1,28 @@
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Oracle;
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.Legacy;
+using Devart.Shell;
+
+namespace eQMM
+{
+	/// <summary> MetadataFetcher </summary>
+	internal abstract class OracleMetadataFetcher : uQ55
+	{
+		/// <summary> MetadataFetcher </summary>
+		public OracleMetadataFetcher(string name) : base(name)
+		{
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		protected string GetObjectQuery(string objectType, string schemaName)
+		{
+			// The connection's schema type decides between the current-schema and all-objects
+			// queries for users without DBA rights.
+			var support = dQ56().FindConnectionSupport();
+
+			return OracleMetadataQueries.GetQuery(objectType, KQ5G(), support.SchemaType, schemaName);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Oracle;
+
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.Legacy;
+using Devart.Shell.Utils;
+
+namespace eQMM
+{
+	internal class TableColumnsFetcher : YQQg
+	{
+		/// <summary> MetadataFetcher </summary>
+		public TableColumnsFetcher() : base(DbObjectType.Table, "Columns of Table")
+		{
+		}
+
+		/// <summary> MetadataFetcher </summary>
+		public override string GetQuery(string schemaName)
+		{
+			// The schema name fills the owner filter; in the current-schema table-columns query it
+			// is not used.
+			return GetObjectQuery("Columns of Table", schemaName);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Oracle;
+using Devart.SytaTor.Documenter;
+using Devart.SytaTor.Oracle;
+using System.Collections.Generic;
+
+namespace DocumenterBuilders
+{
+    internal class ParameterModelBuilder : IModelBuilder
+    {
+        /// <summary>
+        /// The model must be a ParameterModel. The DocModel already has a "Name" property, which is
+        /// filled and made visible rather than added.
+        /// </summary>
+        public IDocModel Build(IDbObjectModel model, IDocModel owner, BuilderContext context)
+        {
+            ParameterModel obj = (ParameterModel)model;
+            DocModel obj2 = new DocModel("Parameter");
+            global::Devart.SytaTor.Documenter.Property property = (global::Devart.SytaTor.Documenter.Property)obj2.GetProperty("Name");
+            property.Value = ((DbObjectModel)obj).Name;
+            property.Visible = true;
+            obj2.Owner = owner;
+            // DataType must not be null, since its Name is read without a check.
+            obj2.AddProperty((IProperty)new IncludableProperty("DataType", (object)obj.DataType.Name, (PresentationType)1, DocumenterSR.PropertyNameDataType));
+            obj2.AddProperty((IProperty)new IncludableProperty("Direction", (object)obj.Direction, (PresentationType)1, OracleDocumenterSR.PropertyNameDirection));
+            return (IDocModel)obj2;
+        }
+
+        public void BuildDependencies(IDocModel model, IDictionary<DbObjectType, IEnumerable<IDocModel>> dependencies)
+        {
+        }
+
+        /// <summary>
+        /// Parameters that are system ones or have a null name are skipped, so the list may hold
+        /// fewer items than the input, or none. Each is built with no context.
+        /// </summary>
+        public IncludableList<IDocModel> BuildParameterList(IList<IDbObjectModel> parameters, IDocModel owner)
+        {
+            IncludableList<IDocModel> obj = new IncludableList<IDocModel>(parameters.Count);
+            foreach (IDbObjectModel item in parameters)
+            {
+                if (!item.IsSystem && item.Name != null)
+                {
+                    obj.Add(this.Build((IDbObjectModel)item, owner, (BuilderContext)null));
+                }
+            }
+
+            return obj;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using aWjF;
+using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
+using Devart.SytaTor.ExecutionListener.Interfaces;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
+{
+	/// <summary>
+	/// "OracleTruncate" also serves as the warning code passed when this rule raises.
+	/// </summary>
+	[Rule("A8C9171F-1F52-4698-85D8-8F58F0B59E75", "OracleTruncate", DisplayNameProperty="TruncateRuleDisplayName", DisplayNameResource=typeof(ExecutionWarningsSR), DescriptionProperty="TruncateRuleDescription", DescriptionResource=typeof(ExecutionWarningsSR))]
+	internal class OracleTruncateTransactionalRule : RuleBase
+	{
+		private JWN5 truncateDetector = new JWN5();
+
+		private rWEi tableNameDetector = new rWEi();
+
+		private xWEs statementEndDetector = new xWEs();
+
+		public OracleTruncateTransactionalRule(IParsingContext context)
+			: base(context)
+		{
+			truncateDetector.CWNf(new EventHandler<IToken>(OnTruncateFound));
+			tableNameDetector.uWEL(new EventHandler<IToken>(OnTableNameFound));
+			// statementEndDetector is never added to the active list here, so OnStatementEnded
+			// only runs if something else adds it.
+			statementEndDetector.pWEF(new EventHandler<IToken>(OnStatementEnded));
+			// Only the TRUNCATE detector listens at first; the table-name detector is added when
+			// TRUNCATE is found.
+			AddDetectors(truncateDetector);
+		}
+
+		private void OnTruncateFound(object sender, IToken token)
+		{
+			AddDetectors(tableNameDetector);
+			StartLine = token.Start.Y;
+		}
+
+		private void OnStatementEnded(object sender, IToken token)
+		{
+			RemoveDetectors(tableNameDetector);
+		}
+
+		private void OnTableNameFound(object sender, IToken token)
+		{
+			// Any TRUNCATE with a table name warns; RaiseWarning throws, so nothing after this
+			// runs.
+			RaiseWarning(ExecutionWarningsSR.Truncate, tableNameDetector.yWE4(), "OracleTruncate");
+		}
+	}
+}

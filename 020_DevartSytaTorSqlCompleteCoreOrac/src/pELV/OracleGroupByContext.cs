@@ -1,0 +1,18 @@
+namespace pELV;
+
+using Devart.SytaTor.SqlComplete;
+using Devart.SytaTor.SqlComplete.Core.Contexts;
+using Devart.SytaTor.SqlComplete.Core.Features.Common;
+
+internal class OracleGroupByContext : GroupByContext
+{
+    public OracleGroupByContext(CodeContexts i) : base(i, null)
+    {
+    }
+
+    protected override bool ExcludeFunction(KeywordItem i)
+    {
+        // Tokens passing fE0v.oE0k are always kept, overriding any base exclusion.
+        return !fE0v.oE0k(i.Token) && base.ExcludeFunction(i);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// Each member is one bit, so behaviours combine; None means no flags set.
+    /// </summary>
+    [Flags]
+    public enum CommandBehaviour
+    {
+        None = 0,
+        DefaultDisabled = 1 << 0,
+        DefaultInvisible = 1 << 1,
+        DefaultChecked = 1 << 2,
+        DynamicText = 1 << 3,
+        List = 1 << 4,
+        DynamicImage = 1 << 5,
+    }
+}

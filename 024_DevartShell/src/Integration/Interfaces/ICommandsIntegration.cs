@@ -1,0 +1,14 @@
+namespace Devart.Shell.Integration.Interfaces
+{
+    public interface ICommandsIntegration
+    {
+        /// <summary>
+        /// imageId and behavior set the command's default look and state; behavior flags may be
+        /// combined.
+        /// </summary>
+        void Add(string name, string group, string category, string text, string toolTip, int imageId, CommandBehaviour behavior);
+        bool Contains(string commandName, string commandGroup);
+        void AddGroup(string name);
+        bool ContainsGroup(string name);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Threading.Tasks;
+
+using Refit;
+
+namespace Devart.SytaTor.Copilot.Client.Admin {
+    [Headers("Authorization: Bearer")]
+    public interface ITokenTransactionClient {
+        /// <summary>
+        /// A GET with a [Body]: the filter is sent as JSON in the request body.
+        /// </summary>
+        [Get("/api/v1/admin/tokens/transactions")]
+        Task<TokenTransactionRecord[]> GetAsync([Body] TokenTransactionsRequest tokenBalanceRequest);
+    }
+}
