@@ -3,12 +3,13 @@ using System;
 namespace Devart.Shell
 {
     /// <summary>
-    /// Each member is one bit, so behaviours combine; None means no flags set.
+    /// Each member is one bit, so behaviours combine; None (or Default) means no flags set.
     /// </summary>
     [Flags]
     public enum CommandBehaviour
     {
         None = 0,
+        Default = None,
         DefaultDisabled = 1 << 0,
         DefaultInvisible = 1 << 1,
         DefaultChecked = 1 << 2,

@@ -18,9 +18,10 @@ namespace Devart.Shell.Integration
         [SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "CA2000 false positive: ResourceManager does not implement IDisposable in .NET 4.0")]
         public LocalizableResourcesAttribute(Type localizableType)
         {
-            // The property is looked up on first Localize, not here; a type without a public
-            // static Culture property fails then.
-            cultureInfoProperty = new Lazy<PropertyInfo>(() => localizableType.GetProperty("Culture"));
+            // The property is looked up on first Localize, not here; a type without a static
+            // Culture property (public, or internal as generated resource classes have it) fails
+            // then.
+            cultureInfoProperty = new Lazy<PropertyInfo>(() => localizableType.GetProperty("Culture", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
         }
 
         public void Localize(CultureInfo lang)

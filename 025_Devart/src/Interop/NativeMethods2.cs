@@ -4,14 +4,14 @@ using System.Windows.Forms;
 
 namespace Interop
 {
-	internal class NativeMethods2
+	internal partial class NativeMethods
 	{
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 		public static extern IntPtr GetWindowLong(IntPtr hWnd, int nIndex);
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 		public static extern IntPtr SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, ExactSpelling = true)]
-		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int flags);
+		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
 
 
 		/// <summary>
@@ -21,11 +21,11 @@ namespace Interop
 		public delegate int HookProcedure(int nCode, IntPtr wParam, IntPtr lParam);
 
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-		public static extern int SetWindowsHookEx(int idHook, HookProcedure callback, IntPtr hInstance, int threadId);
+		public static extern HookHandle SetWindowsHookEx(int idHook, HookProcedure callback, IntPtr hInstance, int threadId);
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-		public static extern bool UnhookWindowsHookEx(int idHook);
+		public static extern bool UnhookWindowsHookEx(IntPtr idHook);
 		[DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-		public static extern int CallNextHookEx(int idHook, int nCode, IntPtr wParam, IntPtr lParam);
+		public static extern int CallNextHookEx(HookHandle idHook, int nCode, IntPtr wParam, IntPtr lParam);
 
 
 

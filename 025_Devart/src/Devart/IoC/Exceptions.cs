@@ -6,6 +6,11 @@ namespace Devart.IoC
 	{
 		private readonly Type _componentType;
 
+		public ComponentNotFoundException(Type componentType) : base($"Component {componentType} not found")
+		{
+			_componentType = componentType;
+		}
+
 		/// <summary>
 		/// Thrown by IocContainer.Resolve when neither this container nor a parent yields an
 		/// instance.
@@ -15,6 +20,11 @@ namespace Devart.IoC
 	public partial class ComponentNotResolvableException : IocException
 	{
 		private readonly Type _componentType;
+
+		public ComponentNotResolvableException(Type componentType) : base($"Component {componentType} cannot be resolved")
+		{
+			_componentType = componentType;
+		}
 
 		/// <summary>
 		/// Thrown when no constructor of the implementor can be satisfied.

@@ -185,10 +185,15 @@ namespace Devart.IoC
 			if (_componentTypes.ContainsKey(componentType) && !_resolving.Contains(componentType))
 			{
 				_resolving.Add(componentType);
-				IocRegistration reg = _componentTypes[componentType];
-				object result = reg.Resolver.Resolve(this, reg);
-				_resolving.Remove(componentType);
-				return result;
+				try
+				{
+					IocRegistration reg = _componentTypes[componentType];
+					return reg.Resolver.Resolve(this, reg);
+				}
+				finally
+				{
+					_resolving.Remove(componentType);
+				}
 			}
 			if (parent != null)
 				return parent.Resolve(componentType);

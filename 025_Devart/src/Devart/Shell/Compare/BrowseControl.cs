@@ -820,7 +820,7 @@ namespace Devart.Shell.Compare
         {
           // The class style can be changed only after OnHandleCreated has found the list window.
           // Before that the flag keeps its default of true.
-          if (this.autoSuggestEnabled != value && this.dropDownBackHandle != IntPtr.Zero)
+          if (this.autoSuggestEnabled != value && (this.dropDownBackHandle != IntPtr.Zero || !NativeMethods.IsWindows))
           {
             NativeStructures.ComboBoxFlags style;
             if (value)
@@ -842,7 +842,7 @@ namespace Devart.Shell.Compare
             }
             // This calls SetClassStyle, so the change applies to the class of the drop-down list
             // window, not just this one instance.
-            NativeMethods.SetClassStyle(this.dropDownBackHandle, (uint)style);
+            if (NativeMethods.IsWindows) NativeMethods.SetClassStyle(this.dropDownBackHandle, (uint)style);
             this.autoSuggestEnabled = value;
           }
         }
@@ -928,7 +928,7 @@ namespace Devart.Shell.Compare
           base.WndProc(ref msg);
         }
         // WM_PAINT
-        else if (msg.Msg == 0x000F)
+        else if (msg.Msg == 0x000F && NativeMethods.IsWindows)
         {
           DrawDropDownButton(ref msg);
         }
@@ -991,10 +991,10 @@ namespace Devart.Shell.Compare
       {
         base.OnHandleCreated(e);
         NativeStructures.NativeDeviceRange info = new NativeStructures.NativeDeviceRange();
-        info.cbSize = Marshal.SizeOf(info);
-        if (NativeMethods.GetComboBoxInfo(this.Handle, ref info))
+        info.Size = Marshal.SizeOf(info);
+        if (NativeMethods.IsWindows && NativeMethods.GetComboBoxInfo(this.Handle, ref info))
         {
-          this.dropDownBackHandle = info.hwndList;
+          this.dropDownBackHandle = info.Data;
         }
         // The combo box starts with auto-suggest off. OnDropDown turns it on, and OnDropDownClosed
         // turns it off again.
@@ -1044,7 +1044,7 @@ namespace Devart.Shell.Compare
           base.WndProc(ref m);
 
           NativeStructures.NativeDeviceRange pcbi2 = new NativeStructures.NativeDeviceRange();
-          pcbi2.cbSize = Marshal.SizeOf(typeof(NativeStructures.NativeDeviceRange));
+          pcbi2.Size = Marshal.SizeOf(typeof(NativeStructures.NativeDeviceRange));
           NativeMethods.GetComboBoxInfo(this.Handle, ref pcbi2);
           if (this.DropDownStyle == ComboBoxStyle.DropDown)
           {
@@ -1052,7 +1052,7 @@ namespace Devart.Shell.Compare
             {
               // This paints over the combo box's own text area from x=1 to the right edge of
               // rcItem with BackColor, so the themed background shows through.
-              g.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(1, 1, pcbi2.rcItem.Right - 2, this.Height - 1));
+              g.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(1, 1, pcbi2.Bounds.Right - 2, this.Height - 1));
             }
           }
         }
@@ -1069,7 +1069,7 @@ namespace Devart.Shell.Compare
         object _naked = null;
         // This searches the thread's top-level windows for the shell auto-complete popup by its
         // window class name. The callback writes the handle into the boxed object.
-        NativeMethods.EnumThreadWindows(NativeMethods.GetCurrentThreadId(), new NativeMethods.WindowEnumProc(FindAutoSuggestWindow), ref _naked);
+        if (NativeMethods.IsWindows) NativeMethods.EnumThreadWindows(NativeMethods.GetCurrentThreadId(), new NativeMethods.WindowEnumProc(FindAutoSuggestWindow), ref _naked);
 
         IntPtr autocompletePopup = IntPtr.Zero;
         // The handle may come back boxed as IntPtr, int or long depending on marshalling, so each

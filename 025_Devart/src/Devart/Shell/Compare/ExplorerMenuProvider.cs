@@ -229,21 +229,21 @@ namespace Devart.Shell.Compare
     public void InvokeMenuItem(ExplorerMenuItem menuItem)
     {
       var pCmdInvokeInfo = new NativeStructures.NativeEnumInfo();
-      pCmdInvokeInfo.cbSize = Marshal.SizeOf(typeof (NativeStructures.NativeEnumInfo));
+      pCmdInvokeInfo.Size = Marshal.SizeOf(typeof (NativeStructures.NativeEnumInfo));
       // Converts the menu ID back to the zero-based command offset by undoing the idCmdFirst of 1.
-      pCmdInvokeInfo.lpVerb = (IntPtr) (menuItem.ID - 1);
+      pCmdInvokeInfo.Verb = (IntPtr) (menuItem.ID - 1);
       // folderPath is the directory parsed most recently by GetShellFolder and serves as the
       // working directory for the command.
-      pCmdInvokeInfo.lpVerbW = folderPath;
-      pCmdInvokeInfo.lpVerbInvokeOffset = (IntPtr) (menuItem.ID - 1);
-      pCmdInvokeInfo.lpVerbInvokeOffsetW = folderPath;
+      pCmdInvokeInfo.Directory = folderPath;
+      pCmdInvokeInfo.VerbW = (IntPtr) (menuItem.ID - 1);
+      pCmdInvokeInfo.DirectoryW = folderPath;
       // The modifier keys are read when the command runs, not when the menu was built, so Ctrl and
       // Shift alter the verb's behaviour.
-      pCmdInvokeInfo.fMask = Constants.CMIC_MASK_PTINVOKE | Constants.CMIC_MASK_UNICODE |
+      pCmdInvokeInfo.Mask = Constants.CMIC_MASK_PTINVOKE | Constants.CMIC_MASK_UNICODE |
         ((Control.ModifierKeys & Keys.Control) != 0 ? Constants.CMIC_MASK_CONTROL_DOWN : 0) |
         ((Control.ModifierKeys & Keys.Shift) != 0 ? Constants.CMIC_MASK_SHIFT_DOWN : 0);
-      pCmdInvokeInfo.mPoint = new NativeStructures.NativePoint();
-      pCmdInvokeInfo.nShow = Constants.SW_SHOWNORMAL;
+      pCmdInvokeInfo.InvokePoint = new NativeStructures.NativePoint();
+      pCmdInvokeInfo.Show = Constants.SW_SHOWNORMAL;
       contextMenu.InvokeCommand(ref pCmdInvokeInfo);
     }
 
@@ -361,11 +361,11 @@ namespace Devart.Shell.Compare
     private bool IsSeparator(IntPtr menu, int pos)
     {
       NativeStructures.NativeStartupInfo menuItemInfo = new NativeStructures.NativeStartupInfo();
-      menuItemInfo.cbSize = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
-      menuItemInfo.fMask = Constants.MIIM_FTYPE;
+      menuItemInfo.Size = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
+      menuItemInfo.Mask = Constants.MIIM_FTYPE;
 
       NativeMethods.GetMenuItemInfo(menu, pos, true, ref menuItemInfo);
-      return (menuItemInfo.fType & Constants.MFT_SEPARATOR) != 0;
+      return (menuItemInfo.Type & Constants.MFT_SEPARATOR) != 0;
     }
 
     /// <summary>
@@ -390,21 +390,21 @@ namespace Devart.Shell.Compare
     private Image GetBitmapFromMenuItem(IntPtr menu, int pos, bool isChecked)
     {
       NativeStructures.NativeStartupInfo menuItemInfo = new NativeStructures.NativeStartupInfo();
-      menuItemInfo.cbSize = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
-      menuItemInfo.fMask = Constants.MIIM_BITMAP;
+      menuItemInfo.Size = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
+      menuItemInfo.Mask = Constants.MIIM_BITMAP;
 
       NativeMethods.GetMenuItemInfo(menu, pos, true, ref menuItemInfo);
       // The value -1 marks a system-drawn bitmap, such as HBMMENU_CALLBACK, that has no pixels to
       // copy.
-      if (menuItemInfo.hbmpItem != IntPtr.Zero && menuItemInfo.hbmpItem.ToInt32() != -1)
+      if (menuItemInfo.ItemBitmap != IntPtr.Zero && menuItemInfo.ItemBitmap.ToInt32() != -1)
       {
         var info = new NativeStructures.NativeKeyState();
-        NativeMethods.GetObject(menuItemInfo.hbmpItem, Marshal.SizeOf<NativeStructures.NativeKeyState>(info), ref info);
+        NativeMethods.GetObject(menuItemInfo.ItemBitmap, Marshal.SizeOf<NativeStructures.NativeKeyState>(info), ref info);
 
         // Only 32-bit DIB sections expose bmBits; other bitmaps fall through to return null.
-        if (info.bmBitsPixel == 32 && info.bmBits != IntPtr.Zero)
+        if (info.BitsPixel == 32 && info.Bits != IntPtr.Zero)
         {
-          var bitmap = new Bitmap(info.bmWidth, info.bmHeight, PixelFormat.Format32bppPArgb);
+          var bitmap = new Bitmap(info.Width, info.Height, PixelFormat.Format32bppPArgb);
           var data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadWrite, PixelFormat.Format32bppPArgb);
           try
           {
@@ -414,7 +414,7 @@ namespace Devart.Shell.Compare
             // width, i.e. width * 4 bytes.
             int length = Math.Abs(data.Stride) * bitmap.Height;
             byte[] buffer = new byte[length];
-            Marshal.Copy(info.bmBits, buffer, 0, length);
+            Marshal.Copy(info.Bits, buffer, 0, length);
             Marshal.Copy(buffer, 0, data.Scan0, length);
           }
           finally
@@ -429,15 +429,15 @@ namespace Devart.Shell.Compare
       else
       {
         menuItemInfo = new NativeStructures.NativeStartupInfo();
-        menuItemInfo.cbSize = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
-        menuItemInfo.fMask = Constants.MIIM_CHECKMARKS;
+        menuItemInfo.Size = Marshal.SizeOf(typeof(NativeStructures.NativeStartupInfo));
+        menuItemInfo.Mask = Constants.MIIM_CHECKMARKS;
 
         NativeMethods.GetMenuItemInfo(menu, pos, true, ref menuItemInfo);
         Bitmap checkedBitmap = null;
-        if (isChecked && menuItemInfo.hbmpChecked != IntPtr.Zero)
-          checkedBitmap = Image.FromHbitmap(menuItemInfo.hbmpChecked);
-        else if (!isChecked && menuItemInfo.hbmpUnchecked != IntPtr.Zero)
-          checkedBitmap = Image.FromHbitmap(menuItemInfo.hbmpUnchecked);
+        if (isChecked && menuItemInfo.CheckedBitmap != IntPtr.Zero)
+          checkedBitmap = Image.FromHbitmap(menuItemInfo.CheckedBitmap);
+        else if (!isChecked && menuItemInfo.UncheckedBitmap != IntPtr.Zero)
+          checkedBitmap = Image.FromHbitmap(menuItemInfo.UncheckedBitmap);
         if (checkedBitmap != null)
         {
           Color checkBoxBackgroundColor = CetBackgroundColor(checkedBitmap);

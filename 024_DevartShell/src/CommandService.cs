@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Integration.Interfaces;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The shell's commands: what modules add, where command bars place them, and the targets that
+    /// handle them. A command goes to the targets in the order they were added, until one handles it.
+    /// </summary>
+    public class CommandService : ICommandsIntegration, ICommandBarService, IShellIntegration
+    {
+        public class Command : ICommand
+        {
+            public string Name { get; internal set; }
+            public string Group { get; internal set; }
+            public string Category { get; internal set; }
+            public string Text { get; internal set; }
+            public string ToolTip { get; internal set; }
+            public int ImageId { get; internal set; }
+            public bool Enabled { get; set; }
+            public bool Visible { get; set; }
+            public bool Checked { get; set; }
+        }
+
+        /// <summary>
+        /// A bar (menu) and what stands on it; Control is null for a sub-bar.
+        /// </summary>
+        public class BarItem
+        {
+            public string Name { get; internal set; }
+            public string Text { get; internal set; }
+            public string Parent { get; internal set; }
+            public int Order { get; internal set; }
+            public bool BeginGroup { get; internal set; }
+            public Command Control { get; internal set; }
+        }
+
+        private readonly List<string> _groups = new List<string>();
+        private readonly List<Command> _commands = new List<Command>();
+        private readonly List<BarItem> _barItems = new List<BarItem>();
+        private readonly List<ICommandTarget> _targets = new List<ICommandTarget>();
+
+        public IList<string> Groups => _groups;
+
+        public IEnumerable<Command> GetCommands(string group) => _commands.Where(c => c.Group == group);
+
+        public Command Find(string name, string group) => _commands.FirstOrDefault(c => c.Name == name && c.Group == group);
+
+        /// <summary>
+        /// The sub-bars and commands placed on a bar, by order.
+        /// </summary>
+        public IEnumerable<BarItem> GetBarItems(string barName) => _barItems.Where(b => b.Parent == barName).OrderBy(b => b.Order);
+
+        public void Add(string name, string group, string category, string text, string toolTip, int imageId, CommandBehaviour behavior = CommandBehaviour.Default)
+        {
+            _commands.Add(new Command
+            {
+                Name = name, Group = group, Category = category, Text = text, ToolTip = toolTip, ImageId = imageId,
+                Enabled = (behavior & CommandBehaviour.DefaultDisabled) == 0,
+                Visible = (behavior & CommandBehaviour.DefaultInvisible) == 0,
+                Checked = (behavior & CommandBehaviour.DefaultChecked) != 0
+            });
+        }
+
+        public bool Contains(string commandName, string commandGroup) => Find(commandName, commandGroup) != null;
+
+        public void AddGroup(string name)
+        {
+            if (!ContainsGroup(name))
+                _groups.Add(name);
+        }
+
+        public bool ContainsGroup(string name) => _groups.Contains(name);
+
+        public void AddCommandBar(CommandBarType type, string name, string text, string parentBar, int order, bool beginGroup)
+        {
+            _barItems.Add(new BarItem { Name = name, Text = text, Parent = parentBar, Order = order, BeginGroup = beginGroup });
+        }
+
+        public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int order)
+        {
+            _barItems.Add(new BarItem { Name = commandName, Parent = barName, Order = order, Control = Find(commandName, commandGroup) });
+        }
+
+        public void AddCommandTarget(ICommandTarget target) => _targets.Add(target);
+
+        public void RemoveCommandTarget(ICommandTarget target) => _targets.Remove(target);
+
+        /// <summary>
+        /// Lets the handlers set the command's state; false when no target handles it.
+        /// </summary>
+        public bool Update(ICommand command, object instance) => _targets.Any(t => t.UpdateCommand(command, instance) == CommandStatus.Handled);
+
+        public bool Invoke(ICommand command, object instance) => _targets.ToList().Any(t => t.InvokeCommand(command, instance) == CommandStatus.Handled);
+    }
+}

@@ -1,0 +1,100 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The main window: the menus that modules fill, and the documents as tabs. The main menu's
+    /// bars are File, Database, Tools, Window and Help; Commands lists every command group.
+    /// </summary>
+    public class MainWindow : Form
+    {
+        private static readonly (string Bar, string Text)[] MainBars =
+        {
+            ("FileMenu", "&File"), ("CRDatabaseMenu", "&Database"), ("ToolsMenu", "&Tools"), ("WindowMenu", "&Window"), ("HelpMenu", "&Help")
+        };
+
+        private readonly CommandService _commands = (CommandService)ServiceManager.CommandBars;
+
+        public MainWindow()
+        {
+            Text = "SytaTor";
+            Width = 1024;
+            Height = 768;
+            Documents = new TabControl { Dock = DockStyle.Fill };
+            Controls.Add(Documents);
+            MainMenuStrip = new MenuStrip();
+            foreach (var (bar, text) in MainBars)
+            {
+                if (bar == "HelpMenu")
+                    MainMenuStrip.Items.Add(CreateGroupsMenu());
+                var menu = CreateBarMenu(bar, text);
+                if (bar == "FileMenu")
+                {
+                    if (menu.DropDownItems.Count > 0)
+                        menu.DropDownItems.Add(new ToolStripSeparator());
+                    menu.DropDownItems.Add("E&xit", null, (s, e) => Close());
+                }
+                MainMenuStrip.Items.Add(menu);
+            }
+            foreach (ToolStripMenuItem menu in MainMenuStrip.Items)
+                menu.Visible = menu.DropDownItems.Count > 0;
+            Controls.Add(MainMenuStrip);
+        }
+
+        public TabControl Documents { get; }
+
+        private ToolStripMenuItem CreateGroupsMenu()
+        {
+            var groups = new ToolStripMenuItem("&Commands");
+            foreach (string group in _commands.Groups)
+            {
+                var groupMenu = new ToolStripMenuItem(group);
+                foreach (var command in _commands.GetCommands(group))
+                    groupMenu.DropDownItems.Add(CreateCommandItem(command));
+                groupMenu.DropDownOpening += (s, e) => UpdateItems(groupMenu);
+                groups.DropDownItems.Add(groupMenu);
+            }
+            return groups;
+        }
+
+        private ToolStripMenuItem CreateBarMenu(string bar, string text)
+        {
+            var menu = new ToolStripMenuItem(text);
+            foreach (var item in _commands.GetBarItems(bar))
+            {
+                if (item.BeginGroup && menu.DropDownItems.Count > 0)
+                    menu.DropDownItems.Add(new ToolStripSeparator());
+                if (item.Control != null)
+                    menu.DropDownItems.Add(CreateCommandItem(item.Control));
+                else
+                    menu.DropDownItems.Add(CreateBarMenu(item.Name, item.Text));
+            }
+            menu.DropDownOpening += (s, e) => UpdateItems(menu);
+            return menu;
+        }
+
+        private ToolStripMenuItem CreateCommandItem(CommandService.Command command)
+        {
+            var item = new ToolStripMenuItem(string.IsNullOrEmpty(command.Text) ? command.Name : command.Text) { Tag = command, ToolTipText = command.ToolTip };
+            item.Click += (s, e) => _commands.Invoke(command, null);
+            return item;
+        }
+
+        /// <summary>
+        /// The update handlers set each command's state before its menu opens.
+        /// </summary>
+        private void UpdateItems(ToolStripMenuItem menu)
+        {
+            foreach (ToolStripItem item in menu.DropDownItems)
+            {
+                if (item.Tag is CommandService.Command command)
+                {
+                    _commands.Update(command, null);
+                    item.Enabled = command.Enabled;
+                    item.Visible = command.Visible;
+                    ((ToolStripMenuItem)item).Checked = command.Checked;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Devart.Shell.Core.Interfaces.Services.Command;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The shell's services as the parts reach them. Initialize sets them up and loads the parts'
+    /// export modules.
+    /// </summary>
+    public static class ServiceManager
+    {
+        private static ShellIocContainer container;
+        private static CommandService commands;
+
+        public static IIocContainer Container => container;
+
+        public static ShellService Shell { get; } = new ShellService();
+
+        public static FeatureService Features { get; } = new FeatureService();
+
+        public static ICommandBarService CommandBars => commands;
+
+        /// <summary>
+        /// Exported types that are neither registrations nor modules (tool windows, document
+        /// factories, option pages, command-line providers, …), for the services that open them.
+        /// </summary>
+        public static IList<Type> Exports { get; } = new List<Type>();
+
+        public static IList<ModuleBase> Modules { get; } = new List<ModuleBase>();
+
+        public static IWin32Window MainWindow { get; set; }
+
+        public static IIocContainer GetContainer(Guid provider) => container[provider];
+
+        public static T GetService<T>() => container.Resolve<T>();
+
+        /// <summary>
+        /// parts: the assemblies whose export modules are loaded (the program's own, as a rule).
+        /// </summary>
+        public static void Initialize(IdeType ideType, params Assembly[] parts)
+        {
+            Shell.IdeType = ideType;
+            container = new ShellIocContainer();
+            commands = new CommandService();
+            Exports.Clear();
+            Modules.Clear();
+            new ModuleLoader(container, commands).Load(parts);
+        }
+
+        /// <summary>
+        /// Reports an exception that its code caught: a message box in the GUI, the error stream in
+        /// the console.
+        /// </summary>
+        public static void HandleException(object sender, Exception exception)
+        {
+            if (Shell.IdeType == IdeType.Cmd || MainWindow == null)
+                Console.Error.WriteLine(exception.Message);
+            else
+                MessageBox.Show(MainWindow, exception.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+    }
+
+    public class ShellService
+    {
+        public IdeType IdeType { get; internal set; }
+    }
+
+    /// <summary>
+    /// Every feature that the parts name is available in this edition.
+    /// </summary>
+    public class FeatureService
+    {
+        public bool IsAvailable(string feature) => true;
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Integration.Interfaces;
+using Xunit;
+
+namespace SytaTor.Tests.Shell
+{
+    public interface IGreeter { }
+    public class Greeter : IGreeter { }
+
+    public class TestExportModule : IExportModule
+    {
+        public IEnumerable<Type> GetExports() => new[] { typeof(TestRegistration), typeof(TestModule), typeof(TestToolWindow) };
+    }
+
+    [IocRegistration]
+    internal class TestRegistration : IIocModuleRegistration
+    {
+        public void Register(IIocContainerBuilder builder) => builder.RegisterSingletone<Greeter, IGreeter>();
+    }
+
+    public class TestToolWindow { }
+
+    [Module("6F1C3E1A-2B7D-4C55-9E3A-0D3C1F2A4B5C", false)]
+    internal class TestModule : ModuleBase
+    {
+        public static int Invoked;
+        public static bool Enabled = true;
+
+        public override void RegisterCommands(ICommandsIntegration commands)
+        {
+            commands.AddGroup("Test");
+            commands.Add("Hello", "Test", "Tools", "Say hello", "Says hello", -1);
+            ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, "Hello", "Test", "ToolsMenu", 10);
+        }
+
+        public override void Attach(IShellIntegration shellIntegration)
+        {
+            base.Attach(shellIntegration);
+            CommandTarget.RegisterCommandHandlers("Hello", "Test",
+                (ICommand command, ref CommandStatus status, object instance) => Invoked++,
+                (ICommand command, ref CommandStatus status, object instance) => command.Enabled = Enabled);
+        }
+    }
+
+    public class ModuleLoadingTests
+    {
+        [Fact]
+        public void ExportedRegistrationResolves_OtherExportsAreKept()
+        {
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(TestModule).Assembly);
+            Assert.Same(ServiceManager.GetService<IGreeter>(), ServiceManager.GetContainer(Guid.NewGuid()).Resolve<IGreeter>());
+            Assert.Contains(typeof(TestToolWindow), ServiceManager.Exports);
+            Assert.IsType<TestModule>(ServiceManager.Modules.Single());
+        }
+
+        [Fact]
+        public void ModuleCommandReachesTheMenuAndRunsItsHandler()
+        {
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(TestModule).Assembly);
+            using (var window = new MainWindow())
+            {
+                var tools = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Tools");
+                var hello = tools.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Say hello");
+                int before = TestModule.Invoked;
+                hello.PerformClick();
+                Assert.Equal(before + 1, TestModule.Invoked);
+
+                TestModule.Enabled = false;
+                tools.ShowDropDown();
+                Assert.False(hello.Enabled);
+                tools.HideDropDown();
+                TestModule.Enabled = true;
+            }
+        }
+
+        [Fact]
+        public void UnknownConsoleCommandPrintsUsage()
+        {
+            var output = new StringWriter();
+            var previous = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                Assert.Equal((int)ErrorCodes.UsageError, Program.Main(new[] { "/nosuch" }));
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
+            Assert.Contains("Usage:", output.ToString());
+            Assert.Equal(IdeType.Cmd, ServiceManager.Shell.IdeType);
+        }
+    }
+}
