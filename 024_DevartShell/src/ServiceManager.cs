@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.SytaTor.Analytics;
 
 namespace Devart.Shell
 {
@@ -33,6 +34,8 @@ namespace Devart.Shell
 
         public static IWin32Window MainWindow { get; set; }
 
+        public static AnalyticsService Analytics { get; private set; }
+
         public static IIocContainer GetContainer(Guid provider) => container[provider];
 
         public static T GetService<T>() => container.Resolve<T>();
@@ -43,6 +46,8 @@ namespace Devart.Shell
         public static void Initialize(IdeType ideType, params Assembly[] parts)
         {
             Shell.IdeType = ideType;
+            Analytics = new AnalyticsService();
+            Analytics.Load(null);
             container = new ShellIocContainer();
             commands = new CommandService();
             Exports.Clear();
@@ -52,10 +57,11 @@ namespace Devart.Shell
 
         /// <summary>
         /// Reports an exception that its code caught: a message box in the GUI, the error stream in
-        /// the console.
+        /// the console; the error report goes with the usage statistics.
         /// </summary>
         public static void HandleException(object sender, Exception exception)
         {
+            Analytics?.TrackException(exception);
             if (Shell.IdeType == IdeType.Cmd || MainWindow == null)
                 Console.Error.WriteLine(exception.Message);
             else
