@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Devart.SytaTor.Analytics;
 using SetupUtils.Mail;
 using Microsoft.VisualStudio.Setup.Configuration;
 using Microsoft.Win32;
@@ -15,7 +16,7 @@ namespace SetupUtils
     /// Static entry points that installer scripts call. Every string parameter is marshalled as an
     /// ANSI string, so non-ANSI characters in paths or names may not arrive intact.
     /// </summary>
-    public partial class SetupUtils
+    public class SetupUtils
     {
         #region Install events
 
@@ -39,8 +40,19 @@ namespace SetupUtils
             TrackInstallEvent("ApplicationUninstalled", provider, product, edition, version);
         }
 
-        // Written in SetupUtils.Analytics.cs over 027's AnalyticsService (README, "SetupUtils (023)").
-        static partial void TrackInstallEvent(string installEvent, string provider, string product, string edition, string version);
+        static void TrackInstallEvent(string installEvent, string provider, string product, string edition, string version)
+        {
+            Log("TrackInstallEvent");
+            var analyticsService = new AnalyticsService();
+            analyticsService.Load(null);
+            analyticsService.Track(installEvent, new
+            {
+                Provider = provider,
+                Product = product,
+                Edition = edition,
+                Version = version
+            });
+        }
 
         #endregion
 
