@@ -46,7 +46,7 @@ namespace Devart.SytaTor.Copilot.Client
         {
             return new RefitSettings
             {
-				AuthorizationHeaderValueGetter = () => Task.FromResult<string>(this.bearerToken),
+				AuthorizationHeaderValueGetter = (request, cancellationToken) => new ValueTask<string>(this.bearerToken),
 				ContentSerializer = new NewtonsoftJsonContentSerializer()
             };
         }

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 
 using Refit;
+using RefitInternalGenerated;
 
 namespace Devart.SytaTor.Copilot.Client.Admin {
     /// <inheritdoc />

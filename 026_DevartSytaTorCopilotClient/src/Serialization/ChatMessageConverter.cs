@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 			writer.WriteValue(message.Role.ToString());
 			var content = message.Content;
 			if (content is not null && content.IsInnerCollectionDefined())
-				SerializeContent(writer, content);
+				SerializeChatMessageContent(writer, content);
 			writer.WriteEndObject();
 		}
 
@@ -86,7 +86,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 					switch (StringComparer.InvariantCultureIgnoreCase.Compare("content", prop.Name))
 					{
 						case 0:
-							content = DeserializeContent(prop);
+							content = DeserializeChatMessageContent(prop);
 							break;
 						default:
 							break;
@@ -104,7 +104,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 		/// Anything else becomes an array of part objects, so a lone refusal part is still an
 		/// array.
 		/// </summary>
-		internal static void SerializeContent(JsonWriter writer, ChatMessageContent content)
+		internal static void SerializeChatMessageContent(JsonWriter writer, ChatMessageContent content)
 		{
 			if (content.Count > 0)
 			{
@@ -128,7 +128,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 		/// A string becomes single-text content and an array becomes a list of parts. Null and any
 		/// other token type return null.
 		/// </summary>
-		internal static ChatMessageContent? DeserializeContent(JProperty contentProperty)
+		internal static ChatMessageContent? DeserializeChatMessageContent(JProperty contentProperty)
 		{
 			if (contentProperty.Value.Type != JTokenType.Null)
 			{

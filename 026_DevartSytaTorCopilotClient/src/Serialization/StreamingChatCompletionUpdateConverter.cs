@@ -78,7 +78,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 					switch (StringComparer.InvariantCultureIgnoreCase.Compare("content", prop.Name))
 					{
 						case 0:
-							content = ChatMessageConverter.DeserializeContent(prop);
+							content = ChatMessageConverter.DeserializeChatMessageContent(prop);
 							break;
 						default: break;
 					}

@@ -28,7 +28,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 					switch (StringComparer.InvariantCultureIgnoreCase.Compare("content", prop.Name))
 					{
 						case 0:
-							content = ChatMessageConverter.DeserializeContent(prop);
+							content = ChatMessageConverter.DeserializeChatMessageContent(prop);
 							break;
 						default: break;
 					}
@@ -76,7 +76,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 			var content = toolMessage.Content;
 			if (content is not null && content.IsInnerCollectionDefined())
 			{
-				ChatMessageConverter.SerializeContent(writer, content);
+				ChatMessageConverter.SerializeChatMessageContent(writer, content);
 			}
 			writer.WriteEndObject();
 		}

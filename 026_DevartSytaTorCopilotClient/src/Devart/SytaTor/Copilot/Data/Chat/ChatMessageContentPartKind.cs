@@ -1,0 +1,8 @@
+namespace Devart.SytaTor.Copilot.Data.Chat
+{
+    public enum ChatMessageContentPartKind
+    {
+        Text,
+        Refusal
+    }
+}

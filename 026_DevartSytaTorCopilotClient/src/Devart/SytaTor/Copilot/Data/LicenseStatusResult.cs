@@ -1,0 +1,7 @@
+namespace Devart.SytaTor.Copilot.Data
+{
+    public class LicenseStatusResult
+    {
+        public bool IsValid { get; set; }
+    }
+}
