@@ -15,16 +15,16 @@ namespace Licensing
     internal partial class MachineLicenseProvider : LicenseProvider
     {
         /// <summary>
-        /// This fills the buffer from the xorshift state atc..atf, four bytes per step, lowest byte
+        /// This fills the buffer from the xorshift state RngStateA..RngStateD, four bytes per step, lowest byte
         /// first. The state is written back at the end, so the next call continues the same
         /// sequence. An empty buffer leaves the state unchanged.
         /// </summary>
         internal void FillRandomBytes(byte[] buffer)
         {
-            uint x = atc;
-            uint y = atd;
-            uint z = ate;
-            uint w = atf;
+            uint x = RngStateA;
+            uint y = RngStateB;
+            uint z = RngStateC;
+            uint w = RngStateD;
             int index = 0;
             // The loop runs while at least four bytes remain. For a 10-byte buffer the limit is 7:
             // the loop fills bytes 0 to 7, and one extra step fills bytes 8 and 9. The two high
@@ -63,49 +63,49 @@ namespace Licensing
                     }
                 }
             }
-            atc = x;
-            atd = y;
-            ate = z;
-            atf = w;
+            RngStateA = x;
+            RngStateB = y;
+            RngStateC = z;
+            RngStateD = w;
         }
 
         internal uint NextUInt()
         {
-            uint t = atc ^ (atc << 11);
-            atc = atd;
-            atd = ate;
-            ate = atf;
-            return atf = atf ^ (atf >> 19) ^ (t ^ (t >> 8));
+            uint t = RngStateA ^ (RngStateA << 11);
+            RngStateA = RngStateB;
+            RngStateB = RngStateC;
+            RngStateC = RngStateD;
+            return RngStateD = RngStateD ^ (RngStateD >> 19) ^ (t ^ (t >> 8));
         }
 
         internal int NextInt()
         {
-            uint t = atc ^ (atc << 11);
-            atc = atd;
-            atd = ate;
-            ate = atf;
+            uint t = RngStateA ^ (RngStateA << 11);
+            RngStateA = RngStateB;
+            RngStateB = RngStateC;
+            RngStateC = RngStateD;
             // Masking off the sign bit keeps the result in 0..int.MaxValue.
-            return (int)(2147483647u & (atf = atf ^ (atf >> 19) ^ (t ^ (t >> 8))));
+            return (int)(2147483647u & (RngStateD = RngStateD ^ (RngStateD >> 19) ^ (t ^ (t >> 8))));
         }
 
         /// <summary>
-        /// ath holds the mask of the next bit to return, and it must hold a single set bit. At 1,
+        /// RngBitMask holds the mask of the next bit to return, and it must hold a single set bit. At 1,
         /// the current word is used up, so a new word is drawn and reading restarts at the top bit.
         /// Each word gives 32 results, most significant bit first. True means the bit is zero.
         /// </summary>
         internal bool NextBit()
         {
-            if (ath == 1)
+            if (RngBitMask == 1)
             {
-                uint t = atc ^ (atc << 11);
-                atc = atd;
-                atd = ate;
-                ate = atf;
-                atg = (atf = atf ^ (atf >> 19) ^ (t ^ (t >> 8)));
-                ath = 2147483648u;
-                return (atg & ath) == 0;
+                uint t = RngStateA ^ (RngStateA << 11);
+                RngStateA = RngStateB;
+                RngStateB = RngStateC;
+                RngStateC = RngStateD;
+                RngStateE = (RngStateD = RngStateD ^ (RngStateD >> 19) ^ (t ^ (t >> 8)));
+                RngBitMask = 2147483648u;
+                return (RngStateE & RngBitMask) == 0;
             }
-            return (atg & (ath = ath >> 1)) == 0;
+            return (RngStateE & (RngBitMask = RngBitMask >> 1)) == 0;
         }
 
         /// <summary>
@@ -115,11 +115,11 @@ namespace Licensing
         /// </summary>
         private static void CheckClockSkew(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (Math.Abs(DateTime.Now.ToFileTimeUtc() - atn.ToFileTimeUtc()) < 10000000L)
+            if (Math.Abs(DateTime.Now.ToFileTimeUtc() - LastCheckTime.ToFileTimeUtc()) < 10000000L)
             {
                 TerminateProcess(GetCurrentProcess(), 1);
             }
-            atn = DateTime.Now;
+            LastCheckTime = DateTime.Now;
         }
 
         private static bool BytesEqual(byte[] left, byte[] right, int leftOffset, int rightOffset, int count)
@@ -317,13 +317,13 @@ namespace Licensing
                 decrypted = memoryStream.ToArray();
                 memoryStream.Close();
                 cryptoStream.Close();
-                if (licenseState.bdw(decrypted))
+                if (DriveScanState.VerifyLicense(decrypted))
                 {
                     MemoryStream dataStream = new MemoryStream(decrypted);
                     BinaryReader binaryReader = new BinaryReader(dataStream);
                     dataStream.Position = 0L;
                     // The decrypted data holds an Int32 signature length, then the signature, then
-                    // the body. The whole buffer must pass bdw before any of it is used.
+                    // the body. The whole buffer must pass VerifyLicense before any of it is used.
                     byte[] signature = binaryReader.ReadBytes(binaryReader.ReadInt32());
                     byte[] body = binaryReader.ReadBytes((int)(dataStream.Length - 4 - signature.Length));
                     binaryReader.Close();
@@ -398,11 +398,11 @@ namespace Licensing
             sessionId = "";
             try
             {
-                // atp makes sure OnProcessExit is attached only once, however many activations
+                // HasPayload makes sure OnProcessExit is attached only once, however many activations
                 // run.
-                if (!atp)
+                if (!HasPayload)
                 {
-                    atp = true;
+                    HasPayload = true;
                     AppDomain.CurrentDomain.ProcessExit += OnProcessExit;
                 }
                 byte[] nonce = new byte[8];
@@ -529,20 +529,20 @@ namespace Licensing
 
         private static void OnBackgroundRefresh(object sender, DoWorkEventArgs e)
         {
-            // Passing true bypasses the atu guard, and nothing is taken over from the stored
+            // Passing true bypasses the IsConfigured guard, and nothing is taken over from the stored
             // record.
             RefreshLicenseState(true);
         }
 
         internal static void RefreshLicenseState(bool background)
         {
-            // atu lets a foreground refresh run only once per process. Background refreshes always
+            // IsConfigured lets a foreground refresh run only once per process. Background refreshes always
             // run and never take values over from a stored record.
-            if (atu && !background)
+            if (IsConfigured && !background)
             {
                 return;
             }
-            atu = true;
+            IsConfigured = true;
             string machineCode = "";
             bool loaded = false;
             LicenseRecord record = null;
@@ -559,10 +559,10 @@ namespace Licensing
                     // The data must split on backslashes into at least three parts. Fewer parts
                     // throw, the catch absorbs it, and the values are rebuilt below.
                     string[] parts = record.PackedLicenseData.Split(new char[1] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
-                    atq = parts[0].Trim();
-                    atr = parts[1].Trim();
-                    ats = parts[2].Trim();
-                    att = Encoding.Unicode.GetString(Convert.FromBase64String(record.EncodedOwnerName));
+                    LicenseeName = parts[0].Trim();
+                    LicenseeCompany = parts[1].Trim();
+                    LicenseCode = parts[2].Trim();
+                    CachedSource = Encoding.Unicode.GetString(Convert.FromBase64String(record.EncodedOwnerName));
                     loaded = true;
                 }
             }
@@ -576,22 +576,22 @@ namespace Licensing
             }
             if (!loaded)
             {
-                atq = aww(true, true, true, true, true, true, false);
-                atr = axa(true, true, true, true, true, true, false);
-                ats = axc(true, true, true, true, true, true, false);
-                // The owner name comes from the first non-empty of aui, aut and aug. If all three
-                // are empty, att keeps its earlier value.
-                if (aui != null && aui.Length > 0)
+                LicenseeName = aww(true, true, true, true, true, true, false);
+                LicenseeCompany = axa(true, true, true, true, true, true, false);
+                LicenseCode = axc(true, true, true, true, true, true, false);
+                // The owner name comes from the first non-empty of BoardSerial, TrialStatus and ConfigPath. If all three
+                // are empty, CachedSource keeps its earlier value.
+                if (BoardSerial != null && BoardSerial.Length > 0)
                 {
-                    att = aui;
+                    CachedSource = BoardSerial;
                 }
-                else if (aut != null && aut.Length > 0)
+                else if (TrialStatus != null && TrialStatus.Length > 0)
                 {
-                    att = aut;
+                    CachedSource = TrialStatus;
                 }
-                else if (aug != null && aug.Length > 0)
+                else if (ConfigPath != null && ConfigPath.Length > 0)
                 {
-                    att = aug;
+                    CachedSource = ConfigPath;
                 }
                 if (record == null)
                 {
@@ -599,26 +599,26 @@ namespace Licensing
                 }
                 string[] segments = new string[5]
                 {
-                    atq,
+                    LicenseeName,
                     ResourceStrings.StringDecoder.GetString2(290),
-                    atr,
+                    LicenseeCompany,
                     ResourceStrings.StringDecoder.GetString2(290),
-                    ats
+                    LicenseCode
                 };
                 record.PackedLicenseData = string.Concat(segments);
-                record.EncodedOwnerName = Convert.ToBase64String(Encoding.Unicode.GetBytes(att));
+                record.EncodedOwnerName = Convert.ToBase64String(Encoding.Unicode.GetBytes(CachedSource));
                 awm(ref record, typeof(MachineLicenseProvider), false, machineCode);
             }
-            object syncRoot = atw;
+            object syncRoot = DriveSyncRoot;
             bool lockTaken = false;
             try
             {
                 Monitor.Enter(syncRoot, ref lockTaken);
-                // atv, checked under the atw lock, starts the 500 ms watchdog timer and the
+                // DrivesLoaded, checked under the DriveSyncRoot lock, starts the 500 ms watchdog timer and the
                 // handler subscription only once.
-                if (!background && loaded && !atv)
+                if (!background && loaded && !DrivesLoaded)
                 {
-                    atv = true;
+                    DrivesLoaded = true;
                     LicenseWatchdog.RKwJ2P779 = new Timer(LicenseWatchdog.GRBePnlhB, null, 500, 500);
                     Telemetry.SessionTracker.LicenseChanged += OnLicenseChanged;
                 }
@@ -634,11 +634,11 @@ namespace Licensing
 
         private static void OnLicenseChanged()
         {
-            // The handler removes itself on the first raise. atx keeps later raises from repeating
+            // The handler removes itself on the first raise. DriveScanStarted keeps later raises from repeating
             // this.
-            if (!atx)
+            if (!DriveScanStarted)
             {
-                atx = true;
+                DriveScanStarted = true;
                 try
                 {
                     Telemetry.SessionTracker.LicenseChanged -= OnLicenseChanged;
@@ -961,11 +961,11 @@ namespace Licensing
         {
             // The drive list is built once per process, so drives attached later are never
             // scanned.
-            if (aty)
+            if (DriveScanComplete)
             {
-                return atz;
+                return Drives;
             }
-            aty = true;
+            DriveScanComplete = true;
             DriveInfo[] drives = DriveInfo.GetDrives();
             foreach (DriveInfo drive in drives)
             {
@@ -973,14 +973,14 @@ namespace Licensing
                 {
                     if (IsDriveResponsive(drive))
                     {
-                        atz.Add(drive);
+                        Drives.Add(drive);
                     }
                 }
                 catch
                 {
                 }
             }
-            return atz;
+            return Drives;
         }
 
         internal static bool IsUsableDrive(object state)

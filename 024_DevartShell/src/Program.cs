@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -15,6 +16,7 @@ namespace Devart.Shell
             if (args.Length > 0 && args[0].StartsWith("/"))
             {
                 ServiceManager.Initialize(IdeType.Cmd, typeof(Program).Assembly);
+                ReportLicense();
                 return ConsoleHost.Run(args, Console.Out);
             }
             Application.EnableVisualStyles();
@@ -22,8 +24,25 @@ namespace Devart.Shell
             ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
             var window = new MainWindow();
             ServiceManager.MainWindow = window;
+            window.Shown += (s, e) => ReportLicense();
             Application.Run(window);
             return (int)ErrorCodes.Success;
+        }
+
+        /// <summary>
+        /// The licence check at the start: without a licence the refusal is reported (a message box
+        /// over the main window, the error stream in the console) and the program runs as a trial.
+        /// </summary>
+        private static void ReportLicense()
+        {
+            try
+            {
+                ServiceManager.Shell.ProductInfo.ValidateLicense(true);
+            }
+            catch (LicenseException e)
+            {
+                ServiceManager.HandleException(null, e);
+            }
         }
     }
 }

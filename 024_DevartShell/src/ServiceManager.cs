@@ -66,6 +66,8 @@ namespace Devart.Shell
     public class ShellService
     {
         public IdeType IdeType { get; internal set; }
+
+        public ProductInfo ProductInfo { get; } = new ProductInfo();
     }
 
     /// <summary>

@@ -1,0 +1,12 @@
+namespace LicenseResults
+{
+    /// <summary>
+    /// How a licence check or activation ended.
+    /// </summary>
+    internal enum LicenseStatus
+    {
+        Valid,
+        Invalid,
+        Rejected
+    }
+}
