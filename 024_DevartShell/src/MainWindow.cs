@@ -3,8 +3,9 @@ using System.Windows.Forms;
 namespace Devart.Shell
 {
     /// <summary>
-    /// The main window: the menus that modules fill, and the documents as tabs. The main menu's
-    /// bars are File, Database, Tools, Window and Help; Commands lists every command group.
+    /// The main window: the menus that modules fill, the documents as tabs, and the status bar
+    /// that Environment › General shows or hides. The main menu's bars are File, Database, Tools,
+    /// Window and Help; Commands lists every command group.
     /// </summary>
     public class MainWindow : Form
     {
@@ -14,6 +15,7 @@ namespace Devart.Shell
         };
 
         private readonly CommandService _commands = (CommandService)ServiceManager.CommandBars;
+        private readonly StatusStrip _statusBar = new StatusStrip();
 
         public MainWindow()
         {
@@ -39,9 +41,20 @@ namespace Devart.Shell
             foreach (ToolStripMenuItem menu in MainMenuStrip.Items)
                 menu.Visible = menu.DropDownItems.Count > 0;
             Controls.Add(MainMenuStrip);
+            _statusBar.Items.Add("Ready");
+            _statusBar.Visible = (bool)ServiceManager.Options.GetValue("Shell", "ShowStatusBar");
+            Controls.Add(_statusBar);
+            ServiceManager.Options.OptionGroupChanged += OnOptionGroupChanged;
+            Disposed += (s, e) => ServiceManager.Options.OptionGroupChanged -= OnOptionGroupChanged;
         }
 
         public TabControl Documents { get; }
+
+        private void OnOptionGroupChanged(object sender, OptionGroupChangedEventArgs e)
+        {
+            if (e.GroupName == "Shell")
+                _statusBar.Visible = (bool)ServiceManager.Options.GetValue("Shell", "ShowStatusBar");
+        }
 
         private ToolStripMenuItem CreateGroupsMenu()
         {

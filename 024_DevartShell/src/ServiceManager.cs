@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Devart.Common.Analytics;
 using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace Devart.Shell
@@ -14,6 +15,7 @@ namespace Devart.Shell
     {
         private static ShellIocContainer container;
         private static CommandService commands;
+        private static OptionService options;
 
         public static IIocContainer Container => container;
 
@@ -22,6 +24,16 @@ namespace Devart.Shell
         public static FeatureService Features { get; } = new FeatureService();
 
         public static ICommandBarService CommandBars => commands;
+
+        /// <summary>
+        /// The option groups; their values are kept in SettingsFile.
+        /// </summary>
+        public static IOptionService Options => options;
+
+        /// <summary>
+        /// Usage statistics; null while nothing tracks them.
+        /// </summary>
+        public static IAnalyticsService Analytics { get; set; }
 
         /// <summary>
         /// Exported types that are neither registrations nor modules (tool windows, document
@@ -45,6 +57,7 @@ namespace Devart.Shell
             Shell.IdeType = ideType;
             container = new ShellIocContainer();
             commands = new CommandService();
+            options = new OptionService();
             Exports.Clear();
             Modules.Clear();
             new ModuleLoader(container, commands).Load(parts);

@@ -1,0 +1,15 @@
+using System;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// An error whose message is meant for the user.
+    /// </summary>
+    public class MessageException : Exception
+    {
+        public MessageException(string message)
+            : base(message)
+        {
+        }
+    }
+}

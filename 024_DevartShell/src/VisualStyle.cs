@@ -1,0 +1,15 @@
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The skins the main window can take; it draws with the WinForms default.
+    /// </summary>
+    public enum VisualStyle
+    {
+        Default
+    }
+
+    public static class VisualStyleExtensions
+    {
+        public static string GetDisplayName(this VisualStyle style) => style.ToString();
+    }
+}

@@ -1,0 +1,42 @@
+// Stands in for DevExpress's DevExpress.XtraEditors.CheckEdit (DevExpress is not to be used): a WinForms
+// check box whose Properties hold its caption and width mode.
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class CheckEdit : CheckBox
+    {
+        public CheckEdit()
+        {
+            Properties = new RepositoryItemCheckEdit(this);
+        }
+
+        public RepositoryItemCheckEdit Properties { get; }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemCheckEdit : RepositoryItem
+    {
+        private readonly CheckEdit _owner;
+
+        internal RepositoryItemCheckEdit(CheckEdit owner)
+        {
+            _owner = owner;
+        }
+
+        public string Caption
+        {
+            get => _owner.Text;
+            set => _owner.Text = value;
+        }
+
+        public bool AutoWidth
+        {
+            get => _owner.AutoSize;
+            set => _owner.AutoSize = value;
+        }
+    }
+}

@@ -1,0 +1,77 @@
+// Stands in for DevExpress's DevExpress.XtraEditors.ComboBoxEdit (DevExpress is not to be used): a
+// WinForms combo box whose Properties hold its items, buttons and text edit style.
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class ComboBoxEdit : ComboBox
+    {
+        public ComboBoxEdit()
+        {
+            Properties = new RepositoryItemComboBox(this);
+        }
+
+        public RepositoryItemComboBox Properties { get; }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemComboBox : RepositoryItem
+    {
+        private readonly ComboBoxEdit _owner;
+        private TextEditStyles _textEditStyle;
+
+        internal RepositoryItemComboBox(ComboBoxEdit owner)
+        {
+            _owner = owner;
+        }
+
+        public ComboBox.ObjectCollection Items => _owner.Items;
+
+        /// <summary>
+        /// The combo's own drop-down button stands for the Combo button.
+        /// </summary>
+        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
+
+        /// <summary>
+        /// DisableTextEditor: the text can only be picked from the list.
+        /// </summary>
+        public TextEditStyles TextEditStyle
+        {
+            get => _textEditStyle;
+            set
+            {
+                _textEditStyle = value;
+                _owner.DropDownStyle = value == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum TextEditStyles
+    {
+        Standard,
+        DisableTextEditor
+    }
+
+    public enum ButtonPredefines
+    {
+        Combo
+    }
+
+    public class EditorButton
+    {
+        public EditorButton(ButtonPredefines kind)
+        {
+            Kind = kind;
+        }
+
+        public ButtonPredefines Kind { get; }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraEditors;
+using Devart.Shell;
+using Xunit;
+
+namespace SytaTor.Tests.Options
+{
+    public class OptionsTests : IDisposable
+    {
+        private readonly string _previous = SettingsFile.FileName;
+        private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+
+        public OptionsTests()
+        {
+            SettingsFile.FileName = _file;
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
+        }
+
+        public void Dispose()
+        {
+            SettingsFile.FileName = _previous;
+            File.Delete(_file);
+        }
+
+        private static BaseOptionsControl CreateGeneralPage()
+        {
+            Type page = ServiceManager.Exports.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "EnvGeneral");
+            return (BaseOptionsControl)Activator.CreateInstance(page, true);
+        }
+
+        private static T Find<T>(Control page, string name) where T : Control => (T)page.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void ChangeAppliedOnEnvironmentGeneralIsReadBackAfterARestart()
+        {
+            SettingsFile.Write(new XElement("Connections", new XElement("Connection")));
+            using (BaseOptionsControl page = CreateGeneralPage())
+            {
+                page.LoadToControls();
+                Find<SpinEdit>(page, "edMruItemsCount").Value = 5;
+                Find<CheckEdit>(page, "chkShowStatusBar").Checked = false;
+                Assert.True(page.ValidateControls());
+                page.ApplyChanges();
+            }
+
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
+            Assert.Equal(5, ServiceManager.Options.GetValue("Shell", "MruItemsCount"));
+            Assert.Equal(false, ServiceManager.Options.GetValue("Shell", "ShowStatusBar"));
+            Assert.NotNull(SettingsFile.Read("Connections").Element("Connection"));
+            using (BaseOptionsControl page = CreateGeneralPage())
+            {
+                page.LoadToControls();
+                Assert.Equal(5m, Find<SpinEdit>(page, "edMruItemsCount").Value);
+                page.DiscardChanges();
+            }
+        }
+
+        [Fact]
+        public void OptionsDialogListsTheExportedPagesByCategory()
+        {
+            using (var dialog = new OptionsDialog())
+            {
+                var categories = dialog.Controls.OfType<TreeView>().Single().Nodes.Cast<TreeNode>().ToList();
+                Assert.Equal(new[] { "General" }, categories.Single(n => n.Text == "Environment").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(ServiceManager.Exports.Where(t => t.IsDefined(typeof(OptionPageAttribute))).OrderBy(t => t.Name),
+                    categories.SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => (Type)n.Tag).OrderBy(t => t.Name));
+            }
+        }
+
+        [Fact]
+        public void CommittedEditTakesEffectInTheMainWindow_DiscardedEditChangesNothing()
+        {
+            using (var window = new MainWindow())
+            {
+                window.Show();
+                StatusStrip statusBar = window.Controls.OfType<StatusStrip>().Single();
+                Assert.True(statusBar.Visible);
+
+                ServiceManager.Options.StartEditGroup("Shell").SetValue("ShowStatusBar", false);
+                ServiceManager.Options.FinishEditGroup("Shell", false);
+                Assert.True(statusBar.Visible);
+                Assert.Equal(true, ServiceManager.Options.GetValue("Shell", "ShowStatusBar"));
+                Assert.False(File.Exists(_file));
+
+                ServiceManager.Options.StartEditGroup("Shell").SetValue("ShowStatusBar", false);
+                ServiceManager.Options.FinishEditGroup("Shell", true);
+                Assert.False(statusBar.Visible);
+                window.Close();
+            }
+        }
+    }
+}
