@@ -15,6 +15,7 @@ namespace Devart.Shell
     {
         private static ShellIocContainer container;
         private static CommandService commands;
+        private static OptionService options;
 
         public static IIocContainer Container => container;
 
@@ -23,6 +24,11 @@ namespace Devart.Shell
         public static FeatureService Features { get; } = new FeatureService();
 
         public static ICommandBarService CommandBars => commands;
+
+        /// <summary>
+        /// The option groups; their values are kept in SettingsFile.
+        /// </summary>
+        public static IOptionService Options => options;
 
         /// <summary>
         /// Exported types that are neither registrations nor modules (tool windows, document
@@ -34,6 +40,9 @@ namespace Devart.Shell
 
         public static IWin32Window MainWindow { get; set; }
 
+        /// <summary>
+        /// Usage statistics; they are sent while Environment › General's option is on.
+        /// </summary>
         public static AnalyticsService Analytics { get; private set; }
 
         public static IIocContainer GetContainer(Guid provider) => container[provider];
@@ -46,13 +55,21 @@ namespace Devart.Shell
         public static void Initialize(IdeType ideType, params Assembly[] parts)
         {
             Shell.IdeType = ideType;
-            Analytics = new AnalyticsService();
+            Analytics = new AnalyticsService { Enabled = false };
             Analytics.Load(null);
             container = new ShellIocContainer();
             commands = new CommandService();
+            options = new OptionService();
             Exports.Clear();
             Modules.Clear();
             new ModuleLoader(container, commands).Load(parts);
+            options.OptionGroupChanged += (s, e) => EnableAnalytics();
+            EnableAnalytics();
+        }
+
+        private static void EnableAnalytics()
+        {
+            Analytics.Enabled = (bool)options.GetValue("Shell", "AnalyticsEnabled");
         }
 
         /// <summary>

@@ -9,8 +9,28 @@ using Xunit;
 
 namespace SytaTor.Tests.ErrorReporting
 {
-    public class AnalyticsTests
+    public class AnalyticsTests : IDisposable
     {
+        private readonly string _previous = SettingsFile.FileName;
+        private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+
+        public AnalyticsTests()
+        {
+            SettingsFile.FileName = _file;
+        }
+
+        public void Dispose()
+        {
+            SettingsFile.FileName = _previous;
+            File.Delete(_file);
+        }
+
+        private static void Start(IdeType ideType, bool statistics)
+        {
+            ServiceManager.Initialize(ideType, typeof(Program).Assembly);
+            ServiceManager.Options.SetValue("Shell", "AnalyticsEnabled", statistics);
+        }
+
         /// <summary>
         /// Runs the action and returns the track actions of the batch posted to the tests' host.
         /// </summary>
@@ -35,7 +55,7 @@ namespace SytaTor.Tests.ErrorReporting
         [Fact]
         public void TrackedFeatureReachesTheHostAsABatch()
         {
-            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
+            Start(IdeType.Standalone, true);
             var track = PostedTracks(() => ServiceManager.Analytics.Track("Oracle.InvalidObjectManager", new { Checked = true })).Single();
             Assert.Equal("Oracle.InvalidObjectManager", (string)track["event"]);
             Assert.True((bool)track["properties"]["Checked"]);
@@ -44,15 +64,15 @@ namespace SytaTor.Tests.ErrorReporting
         [Fact]
         public void NothingIsSentWhileStatisticsAreOff()
         {
-            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
-            ServiceManager.Analytics.Enabled = false;
+            Start(IdeType.Standalone, true);
+            Start(IdeType.Standalone, false);
             Assert.Empty(PostedTracks(() => ServiceManager.Analytics.TrackFeature("Oracle.InvalidObjectManager")));
         }
 
         [Fact]
         public void HandledExceptionIsReportedWithItsInnerOne()
         {
-            ServiceManager.Initialize(IdeType.Cmd, typeof(Program).Assembly);
+            Start(IdeType.Cmd, true);
             var error = new InvalidOperationException("outer", new IOException("inner"));
             var track = PostedTracks(() => ServiceManager.HandleException(this, error)).Single();
             var exception = JObject.Parse((string)track["properties"]["exception"]);

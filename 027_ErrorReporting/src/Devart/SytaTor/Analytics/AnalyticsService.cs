@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using Devart.Common.Analytics;
 using ErrorReporting;
 
 namespace Devart.SytaTor.Analytics
@@ -8,7 +9,7 @@ namespace Devart.SytaTor.Analytics
     /// Sends usage events through the Segment client, each with its data as properties. Load
     /// identifies the user, with the startup data as traits; nothing is sent while Enabled is false.
     /// </summary>
-    public class AnalyticsService : IDisposable
+    public class AnalyticsService : IAnalyticsService, IDisposable
     {
         private readonly IAnalyticsTracker _tracker = new SegmentAnalyticsClient();
         private string _userId;
