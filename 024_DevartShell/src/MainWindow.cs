@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -22,6 +24,7 @@ namespace Devart.Shell
             Height = 768;
             Documents = new TabControl { Dock = DockStyle.Fill };
             Controls.Add(Documents);
+            AddToolWindows();
             MainMenuStrip = new MenuStrip();
             foreach (var (bar, text) in MainBars)
             {
@@ -42,6 +45,27 @@ namespace Devart.Shell
         }
 
         public TabControl Documents { get; }
+
+        /// <summary>
+        /// The exported tool windows, as tabs of a panel docked left.
+        /// </summary>
+        private void AddToolWindows()
+        {
+            var toolWindows = new TabControl { Dock = DockStyle.Left, Width = 280 };
+            foreach (Type type in ServiceManager.Exports)
+            {
+                if (type.GetCustomAttribute<ToolWindowAttribute>() is ToolWindowAttribute toolWindow)
+                {
+                    var control = (Control)Activator.CreateInstance(type, true);
+                    control.Dock = DockStyle.Fill;
+                    toolWindows.TabPages.Add(new TabPage(toolWindow.Name) { Controls = { control } });
+                }
+            }
+            if (toolWindows.TabPages.Count == 0)
+                return;
+            Controls.Add(new Splitter { Dock = DockStyle.Left });
+            Controls.Add(toolWindows);
+        }
 
         private ToolStripMenuItem CreateGroupsMenu()
         {

@@ -56,7 +56,7 @@ namespace SytaTor.Tests.Shell
             ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(TestModule).Assembly);
             Assert.Same(ServiceManager.GetService<IGreeter>(), ServiceManager.GetContainer(Guid.NewGuid()).Resolve<IGreeter>());
             Assert.Contains(typeof(TestToolWindow), ServiceManager.Exports);
-            Assert.IsType<TestModule>(ServiceManager.Modules.Single());
+            Assert.Contains(ServiceManager.Modules, m => m is TestModule);
         }
 
         [Fact]

@@ -1,0 +1,144 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor.Utils;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The Database Explorer tool window: the user's connections, their schemas, a folder per
+	/// object type and the objects, read from the data dictionary when a node is first expanded.
+	/// Its context menu holds the commands whose handlers take the selected node's tag (the
+	/// IDataConnection, or an ExplorerItem below it).
+	/// </summary>
+	[ToolWindow(Id = "3B0E9F4C-6D2A-4C8E-A7F1-5E9D2C4B8A10", Name = "Database Explorer")]
+	public class DatabaseExplorer : UserControl
+	{
+		private static readonly (string Text, string ObjectType)[] Folders =
+		{
+			("Tables", "TABLE"), ("Views", "VIEW"), ("Materialized Views", "MATERIALIZED VIEW"), ("Procedures", "PROCEDURE"),
+			("Functions", "FUNCTION"), ("Packages", "PACKAGE"), ("Triggers", "TRIGGER"), ("Sequences", "SEQUENCE"),
+			("Synonyms", "SYNONYM"), ("Types", "TYPE"), ("Indexes", "INDEX")
+		};
+
+		private static readonly object Unread = new object();
+
+		private readonly IDataConnectionService _connections = ServiceManager.GetService<IDataConnectionService>();
+		private readonly ExplorerService _explorer = (ExplorerService)ServiceManager.GetService<IExplorerService>();
+		private readonly TreeView _tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, ContextMenuStrip = new ContextMenuStrip() };
+
+		public DatabaseExplorer()
+		{
+			_tree.BeforeExpand += (s, e) => e.Cancel = !ReadChildren(e.Node);
+			_tree.AfterSelect += (s, e) => _explorer.CurrentConnection = e.Node.Tag as IDataConnection ?? (e.Node.Tag as ExplorerItem)?.Connection;
+			_tree.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) _tree.SelectedNode = e.Node; };
+			_tree.ContextMenuStrip.Opening += OnContextMenuOpening;
+			Controls.Add(_tree);
+			_connections.Changed += OnConnectionsChanged;
+			OnConnectionsChanged(null, null);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				_connections.Changed -= OnConnectionsChanged;
+			base.Dispose(disposing);
+		}
+
+		private void OnConnectionsChanged(object sender, EventArgs e)
+		{
+			foreach (IDataConnection connection in _connections)
+			{
+				if (!_tree.Nodes.Cast<TreeNode>().Any(n => n.Tag == connection))
+					_tree.Nodes.Add(CreateNode(connection.Name, connection, true));
+			}
+		}
+
+		private static TreeNode CreateNode(string text, object tag, bool expandable)
+		{
+			var node = new TreeNode(text) { Tag = tag };
+			if (expandable)
+				node.Nodes.Add(new TreeNode("...") { Tag = Unread });
+			return node;
+		}
+
+		/// <summary>
+		/// False when the children could not be read; the error is shown and the node stays unread.
+		/// </summary>
+		private bool ReadChildren(TreeNode node)
+		{
+			if (node.Nodes.Count != 1 || node.Nodes[0].Tag != Unread)
+				return true;
+			try
+			{
+				node.Nodes.Clear();
+				if (node.Tag is IDataConnection connection)
+				{
+					QueryHelper.ExecuteReader(connection.ConnectionSupport, "SELECT USERNAME FROM ALL_USERS ORDER BY USERNAME", reader =>
+					{
+						while (reader.Read())
+							node.Nodes.Add(CreateNode(reader.GetString(0), new ExplorerItem { Connection = connection, Owner = reader.GetString(0) }, true));
+					}, null);
+				}
+				else if (node.Tag is ExplorerItem item && item.ObjectType == null)
+				{
+					foreach (var (text, objectType) in Folders)
+						node.Nodes.Add(CreateNode(text, new ExplorerItem { Connection = item.Connection, Owner = item.Owner, ObjectType = objectType }, true));
+				}
+				else if (node.Tag is ExplorerItem folder)
+				{
+					QueryHelper.ExecuteReader(folder.Connection.ConnectionSupport,
+						"SELECT OBJECT_NAME FROM ALL_OBJECTS WHERE OWNER = :owner AND OBJECT_TYPE = :type ORDER BY OBJECT_NAME", reader =>
+					{
+						while (reader.Read())
+							node.Nodes.Add(CreateNode(reader.GetString(0), new ExplorerItem { Connection = folder.Connection, Owner = folder.Owner, ObjectType = folder.ObjectType, Name = reader.GetString(0) }, false));
+					}, null, ("owner", folder.Owner), ("type", folder.ObjectType));
+				}
+				return true;
+			}
+			catch (Exception ex)
+			{
+				node.Nodes.Clear();
+				node.Nodes.Add(new TreeNode("...") { Tag = Unread });
+				ServiceManager.HandleException(this, ex);
+				return false;
+			}
+		}
+
+		private void OnContextMenuOpening(object sender, CancelEventArgs e)
+		{
+			var commands = (CommandService)ServiceManager.CommandBars;
+			object instance = _tree.SelectedNode?.Tag;
+			ToolStripItemCollection items = _tree.ContextMenuStrip.Items;
+			items.Clear();
+			foreach (string group in commands.Groups)
+			{
+				foreach (CommandService.Command command in commands.GetCommands(group))
+				{
+					if (commands.Update(command, instance) && command.Visible)
+						items.Add(new ToolStripMenuItem(string.IsNullOrEmpty(command.Text) ? command.Name : command.Text, null, (s, a) => commands.Invoke(command, instance)) { Enabled = command.Enabled });
+				}
+			}
+			e.Cancel = items.Count == 0;
+		}
+	}
+
+	/// <summary>
+	/// A Database Explorer node below a connection: a schema (Owner), its folder of one object type
+	/// (ObjectType, as ALL_OBJECTS names it), or an object (Name).
+	/// </summary>
+	public class ExplorerItem
+	{
+		public IDataConnection Connection { get; set; }
+		public string Owner { get; set; }
+		public string ObjectType { get; set; }
+		public string Name { get; set; }
+	}
+
+	internal class ExplorerService : IExplorerService
+	{
+		public IDataConnection CurrentConnection { get; set; }
+	}
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Devart.Data.Oracle;
+using Devart.SytaTor.Data;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// An Oracle connection's link to its server. LockConnection hands out a free server
+	/// connection, or opens another while all are in use (as by a query run while another one's
+	/// rows are read). Database is the current schema, the user logged on until it is changed.
+	/// </summary>
+	internal class OracleDataConnectionSupport : IDataConnectionSupport
+	{
+		private readonly Stack<OracleConnectionExtension> _free = new Stack<OracleConnectionExtension>();
+		private string _database;
+
+		public OracleDataConnectionSupport(IDataConnection dataConnection, DataConnectionModel model)
+		{
+			DataConnection = dataConnection;
+			DataConnectionModel = model;
+		}
+
+		public IDataConnection DataConnection { get; }
+
+		public DataConnectionModel DataConnectionModel { get; }
+
+		public Guid Provider => Constants.OracleProviderId;
+
+		public string ConnectionString => DataConnectionModel.ConnectionString;
+
+		public string Database => _database;
+
+		public bool IsOpen => ServerInformation != null;
+
+		public IServerInformation ServerInformation { get; private set; }
+
+		public SchemaType SchemaType => SchemaType.Normal;
+
+		public void Open()
+		{
+			OracleConnectionExtension connection = Connect();
+			_database = connection.Database;
+			ServerInformation = new OracleServerInformation(connection);
+			UnlockConnection(connection);
+		}
+
+		public IDbCommandExtension CreateCommand(string sql) => new OracleCommandExtension { CommandText = sql };
+
+		public IDbConnectionExtension LockConnection(LockConnectionContext context)
+		{
+			if (!IsOpen)
+				Open();
+			OracleConnectionExtension connection;
+			lock (_free)
+				connection = _free.Count > 0 ? _free.Pop() : null;
+			connection = connection ?? Connect();
+			connection.ChangeDatabase(context.Database ?? _database);
+			return connection;
+		}
+
+		public void UnlockConnection(IDbConnectionExtension connection)
+		{
+			lock (_free)
+				_free.Push((OracleConnectionExtension)connection);
+		}
+
+		private OracleConnectionExtension Connect()
+		{
+			var connection = new OracleConnectionExtension { ConnectionString = ConnectionString };
+			connection.Open();
+			return connection;
+		}
+
+		private class OracleConnectionExtension : OracleConnection, IDbConnectionExtension
+		{
+		}
+
+		private class OracleCommandExtension : OracleCommand, IDbCommandExtension
+		{
+		}
+	}
+
+	/// <summary>
+	/// The version comes from the server's banner; HasDbaPrivileges from the session's roles;
+	/// ContainerId (12.1 on) is the current container's.
+	/// </summary>
+	internal class OracleServerInformation : IServerInformation
+	{
+		private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+
+		public OracleServerInformation(OracleConnection connection)
+		{
+			ServerVersion = connection.ServerVersion;
+			Match version = Regex.Match(ServerVersion, @"(\d+)\.(\d+)(?:\.(\d+))?");
+			if (version.Success)
+				ServerVersionNumber = int.Parse(version.Groups[1].Value) * 10000 + int.Parse(version.Groups[2].Value) * 1000
+					+ (version.Groups[3].Success ? int.Parse(version.Groups[3].Value) * 100 : 0);
+			_properties["HasDbaPrivileges"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM SESSION_ROLES WHERE ROLE = 'DBA'")) > 0;
+			if (ServerVersionNumber >= 120000 && Scalar(connection, "SELECT MIN(CON_ID) FROM V$CONTAINERS") is object containerId && !(containerId is DBNull))
+				_properties["ContainerId"] = Convert.ToInt32(containerId);
+		}
+
+		public Guid Provider => Constants.OracleProviderId;
+
+		public string ServerVersion { get; }
+
+		public int ServerVersionNumber { get; }
+
+		public object GetProperty(string name) => _properties.TryGetValue(name, out object value) ? value : null;
+
+		public bool IsPropertySupported(string name) => _properties.ContainsKey(name);
+
+		private static object Scalar(OracleConnection connection, string sql)
+		{
+			using (var command = new OracleCommand(sql) { Connection = connection })
+				return command.ExecuteScalar();
+		}
+	}
+
+	internal class OracleSchemaObjectNameConverter : ISchemaObjectNameConverter
+	{
+		private static readonly Regex RegularName = new Regex(@"^[A-Z][A-Z0-9_$#]*$");
+
+		public string Build(params string[] names) =>
+			string.Join(".", Array.FindAll(names, n => !string.IsNullOrEmpty(n)).Select(n => IsQuoted(n) || RegularName.IsMatch(n) ? n : "\"" + n + "\""));
+
+		public string DoubleStringQuote(string value) => value?.Replace("'", "''");
+
+		public bool IsQuoted(string name) => name != null && name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"';
+
+		public string ClearQuotes(string name) => IsQuoted(name) ? name.Substring(1, name.Length - 2) : name;
+	}
+}

@@ -1,0 +1,79 @@
+// Stands in for Devart.Data.Oracle's OracleCommand: runs its text on the stand-in server (SQLite)
+// as it stands. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
+// OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too.
+using System;
+using System.Data;
+using System.Data.Common;
+using Mono.Data.Sqlite;
+
+namespace Devart.Data.Oracle
+{
+    public class OracleCommand : DbCommand
+    {
+        private readonly OracleParameterCollection _parameters = new OracleParameterCollection();
+        private SqliteCommand _command;
+
+        public OracleCommand()
+        {
+        }
+
+        public OracleCommand(string commandText)
+        {
+            CommandText = commandText;
+        }
+
+        public override string CommandText { get; set; }
+
+        public override int CommandTimeout { get; set; }
+
+        public override CommandType CommandType { get; set; } = CommandType.Text;
+
+        public override bool DesignTimeVisible { get; set; }
+
+        public override UpdateRowSource UpdatedRowSource { get; set; }
+
+        protected override DbConnection DbConnection { get; set; }
+
+        protected override DbParameterCollection DbParameterCollection => _parameters;
+
+        protected override DbTransaction DbTransaction { get; set; }
+
+        public override void Cancel() => _command?.Cancel();
+
+        public override void Prepare()
+        {
+        }
+
+        public override int ExecuteNonQuery() => Run(command => command.ExecuteNonQuery());
+
+        public override object ExecuteScalar() => Run(command => command.ExecuteScalar());
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new OracleDataReader(Run(command => command.ExecuteReader(behavior)));
+
+        protected override DbParameter CreateDbParameter() => new OracleParameter();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _command?.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private T Run<T>(Func<SqliteCommand, T> run)
+        {
+            _command?.Dispose();
+            _command = ((OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.")).Connection.CreateCommand();
+            _command.CommandText = CommandText;
+            foreach (OracleParameter parameter in _parameters)
+                _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
+            try
+            {
+                return run(_command);
+            }
+            catch (SqliteException e)
+            {
+                throw new OracleException(e);
+            }
+        }
+    }
+}

@@ -1,0 +1,104 @@
+// Stands in for Devart.Data.Oracle's OracleConnection (the provider can't be had, nor an Oracle
+// server). The server is a plain stand-in: the SQLite database file that Server names, attached
+// again as SYS and PUBLIC so that sys.all_objects and "PUBLIC".dual resolve; the Oracle functions
+// that the code's SQL calls are registered as SQLite functions (OracleFunctions). The user logged
+// on must be one of the database's ALL_USERS; its version is V$VERSION's banner.
+using System;
+using System.Data;
+using System.Data.Common;
+using Mono.Data.Sqlite;
+
+namespace Devart.Data.Oracle
+{
+    public class OracleConnection : DbConnection
+    {
+        private SqliteConnection _connection;
+        private string _database;
+
+        public OracleConnection()
+        {
+        }
+
+        public OracleConnection(string connectionString)
+        {
+            ConnectionString = connectionString;
+        }
+
+        public override string ConnectionString { get; set; }
+
+        /// <summary>
+        /// The current schema: the user logged on, until ChangeDatabase.
+        /// </summary>
+        public override string Database => _database;
+
+        public override string DataSource => new OracleConnectionStringBuilder(ConnectionString).Server;
+
+        public override string ServerVersion => Convert.ToString(Execute("SELECT BANNER FROM V$VERSION WHERE BANNER LIKE 'Oracle%'"));
+
+        public override ConnectionState State => _connection == null ? ConnectionState.Closed : ConnectionState.Open;
+
+        internal SqliteConnection Connection => _connection ?? throw new InvalidOperationException("The connection is not open.");
+
+        public override void Open()
+        {
+            var builder = new OracleConnectionStringBuilder(ConnectionString);
+            string user = builder.UserId;
+            // Unquoted names are upper case in Oracle.
+            user = user.Length > 1 && user.StartsWith("\"") && user.EndsWith("\"") ? user.Substring(1, user.Length - 2) : user.ToUpperInvariant();
+            _connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = builder.Server, FailIfMissing = true }.ConnectionString);
+            try
+            {
+                _connection.Open();
+                Execute("ATTACH DATABASE :value AS SYS", builder.Server);
+                Execute("ATTACH DATABASE :value AS PUBLIC", builder.Server);
+                _database = Convert.ToString(Execute("SELECT USERNAME FROM ALL_USERS WHERE USERNAME = :value", user));
+                if (string.IsNullOrEmpty(_database))
+                    throw new OracleException(1017, "ORA-01017: invalid username/password; logon denied");
+            }
+            catch (Exception)
+            {
+                Close();
+                throw;
+            }
+            OnStateChange(new StateChangeEventArgs(ConnectionState.Closed, ConnectionState.Open));
+        }
+
+        public override void Close()
+        {
+            if (_connection == null)
+                return;
+            _connection.Dispose();
+            _connection = null;
+            OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
+        }
+
+        /// <summary>
+        /// Sets the current schema. The stand-in keeps the name only: its objects share one namespace.
+        /// </summary>
+        public override void ChangeDatabase(string databaseName)
+        {
+            _database = databaseName;
+        }
+
+        protected override DbCommand CreateDbCommand() => new OracleCommand { Connection = this };
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => Connection.BeginTransaction(isolationLevel);
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Close();
+            base.Dispose(disposing);
+        }
+
+        private object Execute(string sql, string value = null)
+        {
+            using (var command = new OracleCommand(sql) { Connection = this })
+            {
+                if (value != null)
+                    command.Parameters.Add(new OracleParameter("value", value));
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
