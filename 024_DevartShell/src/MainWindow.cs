@@ -26,6 +26,7 @@ namespace Devart.Shell
             Height = 768;
             Documents = new TabControl { Dock = DockStyle.Fill };
             Controls.Add(Documents);
+            ((DocumentService)ServiceManager.Documents).Tabs = Documents;
             AddToolWindows();
             MainMenuStrip = new MenuStrip();
             foreach (var (bar, text) in MainBars)

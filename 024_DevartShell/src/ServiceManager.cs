@@ -41,6 +41,13 @@ namespace Devart.Shell
         public static IWin32Window MainWindow { get; set; }
 
         /// <summary>
+        /// The open documents; the main window hosts them.
+        /// </summary>
+        public static IDocumentService Documents { get; private set; } = new DocumentService();
+
+        public static TextEditorService TextEditors { get; } = new TextEditorService();
+
+        /// <summary>
         /// Usage statistics; they are sent while Environment › General's option is on.
         /// </summary>
         public static AnalyticsService Analytics { get; private set; }
@@ -61,6 +68,7 @@ namespace Devart.Shell
             commands = new CommandService();
             options = new OptionService();
             Exports.Clear();
+            Documents = new DocumentService();
             Modules.Clear();
             new ModuleLoader(container, commands).Load(parts);
             options.OptionGroupChanged += (s, e) => EnableAnalytics();

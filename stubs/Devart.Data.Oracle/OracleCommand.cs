@@ -1,6 +1,7 @@
 // Stands in for Devart.Data.Oracle's OracleCommand: runs its text on the stand-in server (SQLite)
 // as it stands. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
-// OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too.
+// OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too. A COMMIT or
+// ROLLBACK with no transaction open does nothing, as on Oracle.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -68,6 +69,12 @@ namespace Devart.Data.Oracle
                 _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
             try
             {
+                return run(_command);
+            }
+            catch (SqliteException e) when (e.Message.Contains("no transaction is active"))
+            {
+                // Oracle's COMMIT and ROLLBACK succeed with no transaction to end; SQLite's fail.
+                _command.CommandText = "-- no transaction";
                 return run(_command);
             }
             catch (SqliteException e)

@@ -1,0 +1,139 @@
+using System;
+using System.Data;
+using System.Threading;
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Work that Start runs on the caller's thread (wait) or on a worker thread, raising Completed
+	/// when it ends; Cancel stops it.
+	/// </summary>
+	public interface IAsyncOperation
+	{
+		void Start(bool wait);
+
+		void Cancel();
+
+		event EventHandler Completed;
+	}
+
+	public interface IAsyncSqlOperation : IAsyncOperation
+	{
+		/// <summary>
+		/// The document (file) the SQL comes from, as its errors name it.
+		/// </summary>
+		string Moniker { get; set; }
+	}
+
+	/// <summary>
+	/// Runs Sql, a script, on ConnectionSupport (resolved from the provider's container).
+	/// </summary>
+	public interface ISqlExecutor : IAsyncSqlOperation, IDisposable
+	{
+		string Name { get; set; }
+
+		string Sql { get; set; }
+
+		IDataConnectionSupport ConnectionSupport { get; set; }
+
+		/// <summary>
+		/// The database (schema) the script runs in; the connection's when null.
+		/// </summary>
+		string Database { get; set; }
+
+		/// <summary>
+		/// Takes each statement's result message and error (the error's source is the statement's
+		/// TextSpan); without one, an error is thrown out of Start.
+		/// </summary>
+		IErrorProvider ErrorProvider { get; set; }
+
+		bool IsRunning { get; }
+
+		/// <summary>
+		/// The last statement's times.
+		/// </summary>
+		ISqlExecutionTiming ExecutionTiming { get; }
+
+		/// <summary>
+		/// A statement returned rows: the handler may fetch them itself (FetchingHandled); else
+		/// the executor fills the table.
+		/// </summary>
+		event EventHandler<DataTableOpenedEventArgs> AfterDataTableOpened;
+	}
+
+	public enum TimingMode
+	{
+		Client
+	}
+
+	/// <summary>
+	/// In seconds: ExecuteTime until the statement's reader opened, FetchTime from then until
+	/// FinishTiming (called by the executor after the fetch, if the handler didn't).
+	/// </summary>
+	public interface ISqlExecutionTiming
+	{
+		double ExecuteTime { get; }
+
+		double FetchTime { get; }
+
+		void FinishTiming(TimingMode mode);
+	}
+
+	public class DataTableOpenedEventArgs : EventArgs
+	{
+		public DataTableOpenedEventArgs(SqlDataTable table)
+		{
+			Table = table;
+		}
+
+		public SqlDataTable Table { get; }
+
+		public bool FetchingHandled { get; set; }
+	}
+
+	/// <summary>
+	/// A statement's rows, fetched from its reader by Fill (each row raises RowFetched) until the
+	/// reader ends, CancelFetch is called or the run is cancelled.
+	/// </summary>
+	public class SqlDataTable : DataTable
+	{
+		private readonly IDataReader _reader;
+		private readonly CancellationToken _cancellation;
+		private bool _fetchCancelled;
+
+		internal SqlDataTable(IDataReader reader, CancellationToken cancellation)
+		{
+			_reader = reader;
+			_cancellation = cancellation;
+			for (int i = 0; i < reader.FieldCount; i++)
+			{
+				string name = reader.GetName(i);
+				for (int n = 1; Columns.Contains(name); n++)
+					name = reader.GetName(i) + "_" + n;
+				Columns.Add(name, typeof(object));
+			}
+		}
+
+		public bool IsFetchFinished { get; private set; }
+
+		public event EventHandler RowFetched;
+
+		public void Fill()
+		{
+			var values = new object[_reader.FieldCount];
+			while (!_fetchCancelled && !_cancellation.IsCancellationRequested && _reader.Read())
+			{
+				_reader.GetValues(values);
+				Rows.Add(values);
+				RowFetched?.Invoke(this, EventArgs.Empty);
+			}
+			IsFetchFinished = true;
+		}
+
+		public void CancelFetch()
+		{
+			_fetchCancelled = true;
+		}
+	}
+}

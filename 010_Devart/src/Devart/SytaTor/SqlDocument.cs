@@ -1,0 +1,130 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Common;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A SQL document: a script, kept in FileName once saved, bound to the connection chosen in
+	/// its list. Execute (F5) runs it through the connection's provider's ISqlExecutor on a worker
+	/// thread: each result's rows show in a grid tab; each statement's result, error or warning in
+	/// the Output list.
+	/// </summary>
+	public class SqlDocument : UserControl, IDocument, IErrorProvider
+	{
+		private readonly ComboBox _connections = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
+		private readonly ICodeEditor _editor = ServiceManager.TextEditors.CreateEditor(TextEditorType.Sql);
+		private readonly TabControl _results = new TabControl { Dock = DockStyle.Bottom, Height = 260 };
+		private readonly ListView _output = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+		private ISqlExecutor _executor;
+
+		public SqlDocument(string name, IDataConnection connection)
+		{
+			Name = Moniker = name;
+			_connections.Items.AddRange(ServiceManager.GetService<IDataConnectionService>().ToArray());
+			_connections.SelectedItem = connection;
+			_output.Columns.Add("", 80);
+			_output.Columns.Add("Line", 50);
+			_output.Columns.Add("Description", 600);
+			_results.TabPages.Add(new TabPage("Output") { Controls = { _output } });
+			((Control)_editor).Dock = DockStyle.Fill;
+			Controls.Add((Control)_editor);
+			Controls.Add(new Splitter { Dock = DockStyle.Bottom });
+			Controls.Add(_results);
+			Controls.Add(_connections);
+		}
+
+		public string Moniker { get; private set; }
+
+		public string FileName { get; private set; }
+
+		public string Script
+		{
+			get { return _editor.Text; }
+			set { _editor.Text = value; }
+		}
+
+		public IDataConnection Connection => _connections.SelectedItem as IDataConnection;
+
+		public bool IsExecuting => _executor?.IsRunning == true;
+
+		public void Execute()
+		{
+			if (IsExecuting || Connection == null)
+				return;
+			_output.Items.Clear();
+			while (_results.TabPages.Count > 1)
+				_results.TabPages[1].Dispose();
+			_executor = ServiceManager.GetContainer(Connection.Provider).Resolve<ISqlExecutor>();
+			_executor.Name = Name;
+			_executor.Moniker = Moniker;
+			_executor.ConnectionSupport = Connection.ConnectionSupport;
+			_executor.Sql = Script;
+			_executor.ErrorProvider = this;
+			_executor.AfterDataTableOpened += (s, e) =>
+			{
+				e.FetchingHandled = true;
+				e.Table.Fill();
+				BeginInvoke(new Action<DataTable>(ShowTable), e.Table);
+			};
+			_executor.Start(false);
+		}
+
+		public void Cancel()
+		{
+			_executor?.Cancel();
+		}
+
+		public void Open(string fileName)
+		{
+			Script = File.ReadAllText(fileName);
+			SetFileName(fileName);
+		}
+
+		public void Save(string fileName)
+		{
+			File.WriteAllText(fileName, Script);
+			SetFileName(fileName);
+		}
+
+		private void SetFileName(string fileName)
+		{
+			FileName = fileName;
+			Name = Moniker = Path.GetFileName(fileName);
+			if (Parent != null)
+				Parent.Text = Name;
+		}
+
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData != Keys.F5)
+				return base.ProcessCmdKey(ref msg, keyData);
+			Execute();
+			return true;
+		}
+
+		private void ShowTable(DataTable table)
+		{
+			var grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = table };
+			var page = new TabPage("Result " + _results.TabPages.Count) { Controls = { grid } };
+			_results.TabPages.Add(page);
+			_results.SelectedTab = page;
+		}
+
+		IError IErrorProvider.AddError(ErrorCategory category, string description, string help, object source)
+		{
+			TextSpan span = source is TextSpan statement ? statement : TextSpan.Empty;
+			BeginInvoke(new Action(() =>
+			{
+				_output.Items.Add(new ListViewItem(new[] { category.ToString(), span.StartLine > 0 ? span.StartLine.ToString() : "", description }));
+				if (category != ErrorCategory.Message)
+					_results.SelectedIndex = 0;
+			}));
+			return new Error(this, category, description, Moniker, span);
+		}
+	}
+}

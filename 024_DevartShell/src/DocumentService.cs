@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+    public interface IDocument
+    {
+        string Name { get; }
+
+        string Moniker { get; }
+    }
+
+    /// <summary>
+    /// The open documents, each a tab of the main window's Documents; ActiveDocument is the
+    /// selected tab's.
+    /// </summary>
+    public interface IDocumentService
+    {
+        IDocument ActiveDocument { get; }
+
+        /// <summary>
+        /// The open document of that name or moniker, or null.
+        /// </summary>
+        IDocument FindDocument(string name);
+
+        void Open(IDocument document, Control view);
+
+        void Close(IDocument document);
+    }
+
+    internal class DocumentService : IDocumentService
+    {
+        private readonly Dictionary<IDocument, TabPage> _pages = new Dictionary<IDocument, TabPage>();
+
+        public TabControl Tabs { get; set; }
+
+        public IDocument ActiveDocument => _pages.FirstOrDefault(p => p.Value == Tabs?.SelectedTab).Key;
+
+        public IDocument FindDocument(string name) => _pages.Keys.FirstOrDefault(d => d.Name == name || d.Moniker == name);
+
+        public void Open(IDocument document, Control view)
+        {
+            view.Dock = DockStyle.Fill;
+            var page = new TabPage(document.Name) { Controls = { view } };
+            _pages.Add(document, page);
+            Tabs.TabPages.Add(page);
+            Tabs.SelectedTab = page;
+        }
+
+        public void Close(IDocument document)
+        {
+            TabPage page = _pages[document];
+            _pages.Remove(document);
+            Tabs.TabPages.Remove(page);
+            page.Dispose();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The shell's error texts.
+    /// </summary>
+    public static class ErrorsRes
+    {
+        public static string FileNotExists => "The file '{0}' does not exist";
+        public static string CmdLineUnknownSwitch => "Unknown option: /{0}";
+        public static string CmdLineDuplicateSwitch => "The option /{0} is given more than once";
+        public static string CmdLineRequiredSwitch => "The option /{0} is required";
+    }
+}

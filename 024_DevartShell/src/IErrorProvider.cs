@@ -1,0 +1,44 @@
+namespace Devart.Shell
+{
+    public enum ErrorCategory
+    {
+        Message,
+        Warning,
+        Error,
+        Fatal
+    }
+
+    public interface IError
+    {
+        ErrorCategory Category { get; }
+
+        string Description { get; }
+    }
+
+    /// <summary>
+    /// Takes the errors and messages of an operation (a script run) for the one who shows them.
+    /// source is what the entry is about, e.g. the TextSpan of a script's statement.
+    /// </summary>
+    public interface IErrorProvider
+    {
+        IError AddError(ErrorCategory category, string description, string help, object source);
+    }
+
+    /// <summary>
+    /// Lines of a text, from 1; Empty (0) is no place.
+    /// </summary>
+    public struct TextSpan
+    {
+        public static readonly TextSpan Empty = new TextSpan();
+
+        public TextSpan(int startLine, int endLine)
+        {
+            StartLine = startLine;
+            EndLine = endLine;
+        }
+
+        public int StartLine { get; }
+
+        public int EndLine { get; }
+    }
+}
