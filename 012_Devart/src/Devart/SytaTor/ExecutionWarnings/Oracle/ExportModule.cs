@@ -20,10 +20,11 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			yield return typeof(IocModuleRegistration);
 			// The options page is exported only outside command-line mode, so console runs get the
 			// rules without the page.
-			if (ServiceManager.Shell.IdeType != IdeType.Cmd)
-			{
-				yield return typeof(OracleExecutionWarningsOptionPage);
-			}
+			// The page waits for the options framework (README, "Left out").
+			//if (ServiceManager.Shell.IdeType != IdeType.Cmd)
+			//{
+			//	yield return typeof(OracleExecutionWarningsOptionPage);
+			//}
 		}
 	}
 }

@@ -116,8 +116,10 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 					ActiveDetectors.ProcessWith(token);
 				}
 			}
-			// Last() throws if the text yields no tokens.
-			ActiveDetectors.ProcessEnd(array.Last());
+			if (array.Length > 0)
+			{
+				ActiveDetectors.ProcessEnd(array.Last());
+			}
 		}
 	}
 }

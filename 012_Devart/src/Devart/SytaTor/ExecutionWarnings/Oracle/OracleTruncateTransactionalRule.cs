@@ -23,8 +23,8 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		{
 			truncateDetector.CWNf(new EventHandler<IToken>(OnTruncateFound));
 			tableNameDetector.uWEL(new EventHandler<IToken>(OnTableNameFound));
-			// statementEndDetector is never added to the active list here, so OnStatementEnded
-			// only runs if something else adds it.
+			// statementEndDetector is added with the table-name detector, so a TRUNCATE whose
+			// statement ends before a table name gives no warning.
 			statementEndDetector.pWEF(new EventHandler<IToken>(OnStatementEnded));
 			// Only the TRUNCATE detector listens at first; the table-name detector is added when
 			// TRUNCATE is found.
@@ -33,13 +33,13 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 
 		private void OnTruncateFound(object sender, IToken token)
 		{
-			AddDetectors(tableNameDetector);
+			AddDetectors(tableNameDetector, statementEndDetector);
 			StartLine = token.Start.Y;
 		}
 
 		private void OnStatementEnded(object sender, IToken token)
 		{
-			RemoveDetectors(tableNameDetector);
+			RemoveDetectors(tableNameDetector, statementEndDetector);
 		}
 
 		private void OnTableNameFound(object sender, IToken token)

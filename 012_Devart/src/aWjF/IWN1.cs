@@ -1,0 +1,54 @@
+using System;
+using Devart.SytaTor.ExecutionWarnings.Oracle;
+using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.Oracle;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds the end of a block: the delimiter, or the end of the text, after the END that closes
+	/// the outermost BEGIN.
+	/// </summary>
+	internal class IWN1 : YWE9
+	{
+		private readonly BlockNesting nesting = new BlockNesting();
+		private EventHandler<IToken> found;
+		private bool closed;
+
+		public void AWNa(EventHandler<IToken> handler)
+		{
+			found += handler;
+		}
+
+		public override void zWNR(IToken token)
+		{
+			nesting.Begin();
+		}
+
+		public override void vWN0(IToken token)
+		{
+			closed |= nesting.Next(token) && nesting.Depth == 0;
+			if (token.IsDelimiter() && (closed || token.Type == OracleTokens.Slash))
+			{
+				Raise(token);
+			}
+		}
+
+		public override void DWNz(IToken token)
+		{
+			closed |= nesting.End();
+			Raise(token);
+		}
+
+		private void Raise(IToken token)
+		{
+			bool raise = closed;
+			closed = false;
+			nesting.Reset();
+			if (raise)
+			{
+				found?.Invoke(this, token);
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds TRUNCATE.
+	/// </summary>
+	internal class JWN5 : YWE9
+	{
+		private EventHandler<IToken> found;
+
+		public void CWNf(EventHandler<IToken> handler)
+		{
+			found += handler;
+		}
+
+		public override void tWNn(IToken token)
+		{
+			found?.Invoke(this, token);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using Devart.SytaTor;
+using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
+
+namespace aWjF
+{
+	/// <summary>
+	/// The Oracle execution listener: the warnings of the Oracle rules before an Oracle script
+	/// runs.
+	/// </summary>
+	internal class qWEw : ExecutionWarningsListener
+	{
+		public qWEw()
+			: base(Constants.OracleProviderId)
+		{
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds the table name of a DELETE or TRUNCATE: the first identifier after it (FROM, TABLE and
+	/// the other keywords are no identifiers).
+	/// </summary>
+	internal class rWEi : YWE9
+	{
+		private EventHandler<IToken> found;
+		private string name;
+
+		public void uWEL(EventHandler<IToken> handler)
+		{
+			found += handler;
+		}
+
+		/// <summary>
+		/// The name found last, as written.
+		/// </summary>
+		public string yWE4()
+		{
+			return name;
+		}
+
+		public override void zWrI(IToken token)
+		{
+			name = token.Text;
+			found?.Invoke(this, token);
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using System;
+using Devart.SytaTor.ExecutionWarnings.Oracle;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds the start of a statement other than DELETE and CREATE: the first token after a
+	/// delimiter, or of the text.
+	/// </summary>
+	internal class sWNm : YWE9
+	{
+		private EventHandler<IToken> found;
+		private bool started;
+
+		public void jWN2(EventHandler<IToken> handler)
+		{
+			found += handler;
+		}
+
+		public override void vWN0(IToken token)
+		{
+			if (started || token.IsDelimiter())
+			{
+				return;
+			}
+			started = true;
+			if (!token.IsDelete() && !token.IsCreate())
+			{
+				found?.Invoke(this, token);
+			}
+		}
+
+		public override void SWNp(IToken token)
+		{
+			started = false;
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using Devart.SytaTor.ExecutionWarnings.Oracle;
+using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.Oracle;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds the end of a statement: a ';' outside BEGIN … END and CASE … END, or a '/' line
+	/// (pWEF); or the end of the text (TWEO).
+	/// </summary>
+	internal class xWEs : YWE9
+	{
+		private readonly BlockNesting nesting = new BlockNesting();
+		private EventHandler<IToken> terminated;
+		private EventHandler<IToken> ended;
+
+		public void TWEO(EventHandler<IToken> handler)
+		{
+			terminated += handler;
+		}
+
+		public void pWEF(EventHandler<IToken> handler)
+		{
+			ended += handler;
+		}
+
+		public override void zWNR(IToken token)
+		{
+			nesting.Begin();
+		}
+
+		public override void vWN0(IToken token)
+		{
+			nesting.Next(token);
+			if (token.IsDelimiter() && (nesting.Depth == 0 || token.Type == OracleTokens.Slash))
+			{
+				nesting.Reset();
+				ended?.Invoke(this, token);
+			}
+		}
+
+		public override void DWNz(IToken token)
+		{
+			nesting.Reset();
+			terminated?.Invoke(this, token);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds WHERE.
+	/// </summary>
+	internal class yWNO : YWE9
+	{
+		private EventHandler<IToken> found;
+
+		public void vWNV(EventHandler<IToken> handler)
+		{
+			found += handler;
+		}
+
+		public override void MWNK(IToken token)
+		{
+			found?.Invoke(this, token);
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System;
+using Devart.SytaTor.ExecutionWarnings.Oracle;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace aWjF
+{
+	/// <summary>
+	/// Finds what a CREATE defines: a stored unit, PROCEDURE, FUNCTION, PACKAGE or TYPE (PWEb); a
+	/// TRIGGER, whose body is a block (YWER); anything else (jWED). OR REPLACE and the edition
+	/// words before it are passed over.
+	/// </summary>
+	internal class zWEn : YWE9
+	{
+		private static readonly string[] Modifiers = { "OR", "REPLACE", "EDITIONABLE", "NONEDITIONABLE", "EDITIONING" };
+
+		private EventHandler<IToken> definitionFound;
+		private EventHandler<IToken> blockDefinitionFound;
+		private EventHandler<IToken> otherDefinitionFound;
+		private bool created;
+
+		public void PWEb(EventHandler<IToken> handler)
+		{
+			definitionFound += handler;
+		}
+
+		public void YWER(EventHandler<IToken> handler)
+		{
+			blockDefinitionFound += handler;
+		}
+
+		public void jWED(EventHandler<IToken> handler)
+		{
+			otherDefinitionFound += handler;
+		}
+
+		public override void PWNl(IToken token)
+		{
+			created = true;
+		}
+
+		public override void vWN0(IToken token)
+		{
+			if (!created || Array.Exists(Modifiers, word => IsWord(token, word)))
+			{
+				return;
+			}
+			created = false;
+			if (token.IsDelimiter())
+			{
+				return;
+			}
+			if (token.IsProcedure() || token.IsFunction() || token.IsPackage() || IsWord(token, "TYPE"))
+			{
+				definitionFound?.Invoke(this, token);
+			}
+			else if (token.IsTrigger())
+			{
+				blockDefinitionFound?.Invoke(this, token);
+			}
+			else
+			{
+				otherDefinitionFound?.Invoke(this, token);
+			}
+		}
+	}
+}
