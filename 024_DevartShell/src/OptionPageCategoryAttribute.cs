@@ -34,4 +34,16 @@ namespace Devart.Shell
             Name = "Environment";
         }
     }
+
+    /// <summary>
+    /// The Documents category.
+    /// </summary>
+    public class DocumentsOptionPageCategoryAttribute : OptionPageCategoryAttribute
+    {
+        public DocumentsOptionPageCategoryAttribute()
+            : base("Documents")
+        {
+            Name = "Documents";
+        }
+    }
 }

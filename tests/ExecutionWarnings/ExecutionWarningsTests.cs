@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
@@ -58,17 +60,31 @@ namespace SytaTor.Tests.ExecutionWarnings
             Assert.Null(Run(script));
             Assert.Null(Run(""));
             Assert.Null(Run("-- nothing but a comment\n"));
+        }
 
-            RuleDefinition delete = ExecutionWarningsOptions.Current.GetDefinitions(Constants.OracleProviderId).Single(d => d.Name == "OracleDelete");
-            delete.Enabled = false;
+        [Fact]
+        public void RuleSwitchedOffOnTheOptionPageGivesNoWarning()
+        {
+            string previous = SettingsFile.FileName;
+            SettingsFile.FileName = System.IO.Path.GetTempFileName();
             try
             {
+                System.IO.File.Delete(SettingsFile.FileName);
+                Type pageType = ServiceManager.Exports.Single(t => t.Name == "OracleExecutionWarningsOptionPage");
+                using (var page = (BaseOptionsControl)Activator.CreateInstance(pageType, true))
+                {
+                    page.LoadToControls();
+                    var rules = (CheckedListBox)page.Controls.Find("rules", true).Single();
+                    rules.SetItemChecked(rules.Items.IndexOf("DELETE without WHERE"), false);
+                    page.ApplyChanges();
+                }
                 Assert.Null(Run("DELETE FROM emp;"));
                 Assert.IsType<ExecutionWarningException>(Run("TRUNCATE TABLE emp;"));
             }
             finally
             {
-                delete.Enabled = true;
+                System.IO.File.Delete(SettingsFile.FileName);
+                SettingsFile.FileName = previous;
             }
         }
 

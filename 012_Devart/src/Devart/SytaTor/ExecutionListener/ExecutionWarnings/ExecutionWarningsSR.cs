@@ -16,6 +16,8 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 
 		public static string TruncateRuleDisplayName => "TRUNCATE";
 
+		public static string ExecutionWarningsOptionsBranch => "Execution Warnings";
+
 		public static string TruncateRuleDescription => "Warns before a TRUNCATE statement runs.";
 	}
 }

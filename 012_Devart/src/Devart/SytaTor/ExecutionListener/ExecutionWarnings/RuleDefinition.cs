@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Devart.Shell;
 using Devart.SytaTor.ExecutionListener.Interfaces;
 
 namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
@@ -16,6 +17,7 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 			RuleAttribute attribute = ruleType.GetCustomAttribute<RuleAttribute>();
 			CategoryId = attribute.CategoryId;
 			Name = attribute.Name;
+			DisplayName = ResourceText.Get(attribute.DisplayNameResource, attribute.DisplayNameProperty ?? attribute.Name);
 		}
 
 		public Type RuleType { get; }
@@ -23,6 +25,8 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 		public Guid CategoryId { get; }
 
 		public string Name { get; }
+
+		public string DisplayName { get; }
 
 		public bool Enabled { get; set; } = true;
 

@@ -20,11 +20,10 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			yield return typeof(IocModuleRegistration);
 			// The options page is exported only outside command-line mode, so console runs get the
 			// rules without the page.
-			// The page waits for the options framework (README, "Left out").
-			//if (ServiceManager.Shell.IdeType != IdeType.Cmd)
-			//{
-			//	yield return typeof(OracleExecutionWarningsOptionPage);
-			//}
+			if (ServiceManager.Shell.IdeType != IdeType.Cmd)
+			{
+				yield return typeof(OracleExecutionWarningsOptionPage);
+			}
 		}
 	}
 }
