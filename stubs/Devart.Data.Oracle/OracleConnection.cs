@@ -15,6 +15,11 @@ namespace Devart.Data.Oracle
         private SqliteConnection _connection;
         private string _database;
 
+        static OracleConnection()
+        {
+            OracleFunctions.Register();
+        }
+
         public OracleConnection()
         {
         }
@@ -45,7 +50,9 @@ namespace Devart.Data.Oracle
             string user = builder.UserId;
             // Unquoted names are upper case in Oracle.
             user = user.Length > 1 && user.StartsWith("\"") && user.EndsWith("\"") ? user.Substring(1, user.Length - 2) : user.ToUpperInvariant();
-            _connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = builder.Server, FailIfMissing = true }.ConnectionString);
+            // The stand-in server takes no part in System.Transactions: an ambient transaction (as
+            // Mono's WCF client leaves one on its thread) would keep its writes uncommitted.
+            _connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = builder.Server, FailIfMissing = true, Enlist = false }.ConnectionString);
             try
             {
                 _connection.Open();

@@ -1,5 +1,5 @@
 // The Oracle functions that the code's own SQL calls, registered as SQLite functions of the
-// stand-in server (SQLite binds every SqliteFunction class with the attribute to each connection).
+// stand-in server (SQLite binds each registered SqliteFunction class to each connection).
 using System;
 using System.Globalization;
 using Mono.Data.Sqlite;
@@ -52,5 +52,18 @@ namespace Devart.Data.Oracle
     internal class ConcatFunction : SqliteFunction
     {
         public override object Invoke(object[] args) => args[0] is DBNull && args[1] is DBNull ? (object)DBNull.Value : Convert.ToString(args[0], CultureInfo.InvariantCulture) + Convert.ToString(args[1], CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// SQLite finds the attributed classes itself only in the assemblies loaded when it first
+    /// starts, which this one may not be yet (as when a test makes its database first).
+    /// </summary>
+    internal static class OracleFunctions
+    {
+        internal static void Register()
+        {
+            foreach (Type type in new[] { typeof(NvlFunction), typeof(DecodeFunction), typeof(BitAndFunction), typeof(ConcatFunction) })
+                SqliteFunction.RegisterFunction(type);
+        }
     }
 }

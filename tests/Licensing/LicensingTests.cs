@@ -55,6 +55,9 @@ namespace SytaTor.Tests.Licensing
             finally
             {
                 host.Close();
+                // Mono's WCF client leaves an ambient transaction on this thread, which later
+                // SQLite connections of other tests on it would join and never commit.
+                System.Transactions.Transaction.Current = null;
             }
         }
     }

@@ -5,14 +5,16 @@ using System.Text;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.CommandLine;
+using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 
 namespace Devart.SytaTor.SchemaTools
 {
 	/// <summary>
 	/// The console's "execute": runs /inputfile (read in /encoding, UTF-8 by default) on
 	/// /connection, in /database when given, printing the progress, each statement's result and
-	/// error, and the outcome. A script error ends the run (exit code CtrlBreak); a missing input
-	/// file is ResourceUnavailable. Derived commands set the texts before ExecuteScript.
+	/// error, and the outcome. A script error ends the run (exit code CtrlBreak), and an execution
+	/// warning stops it before it starts (CtrlBreak too); a missing input file is
+	/// ResourceUnavailable. Derived commands set the texts before ExecuteScript.
 	/// </summary>
 	public abstract class ExecuteCommandLineProvider : ConnectableCommandLineProvider, IErrorProvider
 	{
@@ -128,7 +130,15 @@ namespace Devart.SytaTor.SchemaTools
 				executor.Database = Database;
 				executor.Sql = File.ReadAllText(inputFile, encoding);
 				executor.ErrorProvider = this;
-				executor.Start(true);
+				try
+				{
+					executor.Start(true);
+				}
+				catch (ExecutionWarningException e)
+				{
+					WriteCategoryLine(ErrorCategory.Warning, e.Message);
+					return ErrorCodes.CtrlBreak;
+				}
 			}
 			WriteCategoryLine(errorCount == 0 ? ErrorCategory.Message : ErrorCategory.Error, errorCount == 0 ? executeCompletedText : executeFailedText);
 			return errorCount == 0 ? ErrorCodes.Success : ErrorCodes.CtrlBreak;

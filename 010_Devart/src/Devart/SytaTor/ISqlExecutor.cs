@@ -48,6 +48,12 @@ namespace Devart.SytaTor
 		/// </summary>
 		IErrorProvider ErrorProvider { get; set; }
 
+		/// <summary>
+		/// Unless set, Start first has the provider's execution listeners check the script: a
+		/// warning (ExecutionWarningException) is thrown out of Start and nothing runs.
+		/// </summary>
+		bool IgnoreExecutionWarnings { get; set; }
+
 		bool IsRunning { get; }
 
 		/// <summary>

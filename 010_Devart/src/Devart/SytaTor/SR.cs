@@ -21,6 +21,7 @@ namespace Devart.SytaTor
 		public static string RowsAffected => "{0} row(s) affected ({1:F3} s)";
 		public static string RowsFetched => "{0} row(s) fetched ({1:F3} s)";
 		public static string ExecutionCancelled => "The execution was cancelled";
+		public static string ContinueExecution => "Execute the script anyway?";
 	}
 
 	/// <summary>

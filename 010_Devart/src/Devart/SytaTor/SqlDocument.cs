@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 
 namespace Devart.SytaTor
 {
@@ -12,7 +13,7 @@ namespace Devart.SytaTor
 	/// A SQL document: a script, kept in FileName once saved, bound to the connection chosen in
 	/// its list. Execute (F5) runs it through the connection's provider's ISqlExecutor on a worker
 	/// thread: each result's rows show in a grid tab; each statement's result, error or warning in
-	/// the Output list.
+	/// the Output list. An execution warning asks the user whether to run the script.
 	/// </summary>
 	public class SqlDocument : UserControl, IDocument, IErrorProvider
 	{
@@ -71,7 +72,17 @@ namespace Devart.SytaTor
 				e.Table.Fill();
 				BeginInvoke(new Action<DataTable>(ShowTable), e.Table);
 			};
-			_executor.Start(false);
+			try
+			{
+				_executor.Start(false);
+			}
+			catch (ExecutionWarningException e)
+			{
+				if (MessageBox.Show(this, e.Message + Environment.NewLine + SR.ContinueExecution, Name, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+					return;
+				_executor.IgnoreExecutionWarnings = true;
+				_executor.Start(false);
+			}
 		}
 
 		public void Cancel()

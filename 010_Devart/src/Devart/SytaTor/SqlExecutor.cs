@@ -5,12 +5,13 @@ using System.Diagnostics;
 using System.Threading;
 using Devart.Shell;
 using Devart.SytaTor.Data;
+using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 
 namespace Devart.SytaTor
 {
 	/// <summary>
 	/// Runs a script's statements (SqlScriptSplitter) one by one on a connection locked for the
-	/// run. Each statement's rows come through AfterDataTableOpened; its result (rows fetched or
+	/// run, once the execution listeners have let the script through. Each statement's rows come through AfterDataTableOpened; its result (rows fetched or
 	/// affected, with the time) goes to ErrorProvider as a message. A statement's error ends the
 	/// run. Cancel ends the running statement and the run.
 	/// </summary>
@@ -32,6 +33,8 @@ namespace Devart.SytaTor
 
 		public IErrorProvider ErrorProvider { get; set; }
 
+		public bool IgnoreExecutionWarnings { get; set; }
+
 		public bool IsRunning { get; private set; }
 
 		public ISqlExecutionTiming ExecutionTiming => _timing;
@@ -42,6 +45,8 @@ namespace Devart.SytaTor
 
 		public void Start(bool wait)
 		{
+			if (!IgnoreExecutionWarnings)
+				ExecutionWarningsListener.BeforeExecute(ConnectionSupport.Provider, Sql);
 			_cancellation = new CancellationTokenSource();
 			IsRunning = true;
 			if (wait)
