@@ -60,14 +60,14 @@ namespace Devart.Shell
             var options = new List<ICommandLineOption>();
             for (int i = 1; i < args.Length; i++)
             {
-                string arg = args[i].TrimStart('/', '-');
+                string arg = args[i].TrimStart('/');
                 int colon = arg.IndexOf(':');
                 string value = colon < 0 ? null : arg.Substring(colon + 1);
                 if (value != null && value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"')
                     value = value.Substring(1, value.Length - 2);
                 options.Add(new Option { Name = colon < 0 ? arg : arg.Substring(0, colon), Value = value });
             }
-            return new CommandLine(args[0].TrimStart('/', '-'), options);
+            return new CommandLine(args[0].TrimStart('/'), options);
         }
 
         private class Option : ICommandLineOption

@@ -7,7 +7,8 @@ namespace Devart.Shell
 {
     /// <summary>
     /// The console mode: the first argument, /command, names the exported command-line provider to
-    /// run with the other arguments as its options; its exit code is the program's.
+    /// run (if its feature is available) with the other arguments as its options; its exit code is
+    /// the program's.
     /// </summary>
     public static class ConsoleHost
     {
@@ -15,7 +16,9 @@ namespace Devart.Shell
         {
             CommandLine commandLine = CommandLine.Parse(args);
             Type provider = ServiceManager.Exports.FirstOrDefault(t => typeof(CommandLineProvider).IsAssignableFrom(t)
-                && string.Equals(t.GetCustomAttribute<CommandLineProviderAttribute>()?.Name, commandLine.Argument, StringComparison.OrdinalIgnoreCase));
+                && t.GetCustomAttribute<CommandLineProviderAttribute>() is CommandLineProviderAttribute attribute
+                && string.Equals(attribute.Name, commandLine.Argument, StringComparison.OrdinalIgnoreCase)
+                && (attribute.Feature == null || ServiceManager.Features.IsAvailable(attribute.Feature)));
             if (provider != null)
             {
                 var instance = (CommandLineProvider)Activator.CreateInstance(provider, true);
