@@ -36,8 +36,10 @@ namespace Devart.Shell
                 var menu = CreateBarMenu(bar, text);
                 if (bar == "FileMenu")
                 {
-                    if (menu.DropDownItems.Count > 0)
-                        menu.DropDownItems.Add(new ToolStripSeparator());
+                    var recent = new ToolStripMenuItem("Recent &Files");
+                    menu.DropDownOpening += (s, e) => FillRecentFiles(recent);
+                    menu.DropDownItems.Add(recent);
+                    menu.DropDownItems.Add(new ToolStripSeparator());
                     menu.DropDownItems.Add("E&xit", null, (s, e) => Close());
                 }
                 MainMenuStrip.Items.Add(menu);
@@ -79,6 +81,14 @@ namespace Devart.Shell
                 return;
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(toolWindows);
+        }
+
+        private static void FillRecentFiles(ToolStripMenuItem recent)
+        {
+            recent.DropDownItems.Clear();
+            foreach (string fileName in RecentFiles.Items)
+                recent.DropDownItems.Add(fileName, null, (s, e) => RecentFiles.Open(fileName));
+            recent.Visible = RecentFiles.Open != null && recent.DropDownItems.Count > 0;
         }
 
         private ToolStripMenuItem CreateGroupsMenu()

@@ -93,5 +93,32 @@ namespace SytaTor.Tests.Options
                 window.Close();
             }
         }
+
+        [Fact]
+        public void RecentFilesKeepTheCountOfEnvironmentGeneral_AndOpenFromTheFileMenu()
+        {
+            ServiceManager.Options.SetValue("Shell", "MruItemsCount", 2);
+            string[] files = Enumerable.Range(0, 3).Select(i => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sql")).ToArray();
+            foreach (string file in files)
+            {
+                File.WriteAllText(file, "SELECT 1 FROM dual;");
+                RecentFiles.Add(file);
+            }
+            RecentFiles.Add(files[1]);
+            Assert.Equal(new[] { files[1], files[2] }, RecentFiles.Items);
+
+            using (var window = new MainWindow())
+            {
+                var fileMenu = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
+                fileMenu.ShowDropDown();
+                var recent = fileMenu.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "Recent &Files");
+                Assert.Equal(new[] { files[1], files[2] }, recent.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                recent.DropDownItems[1].PerformClick();
+                fileMenu.HideDropDown();
+                Assert.Equal(Path.GetFileName(files[2]), ServiceManager.Documents.ActiveDocument.Name);
+            }
+            foreach (string file in files)
+                File.Delete(file);
+        }
     }
 }

@@ -52,6 +52,7 @@ namespace Devart.SytaTor
 
 		protected override void RegisterCommandHandlers()
 		{
+			RecentFiles.Open = OpenFile;
 			CommandTarget.RegisterCommandHandlers("NewSql", Group, NewSql_Invoke);
 			CommandTarget.RegisterCommandHandlers("OpenFile", Group, OpenFile_Invoke);
 			CommandTarget.RegisterCommandHandlers("Save", Group, Save_Invoke, Document_Update);
@@ -89,8 +90,14 @@ namespace Devart.SytaTor
 			{
 				if (dialog.ShowDialog(ServiceManager.MainWindow) != DialogResult.OK)
 					return;
-				OpenDocument(Path.GetFileName(dialog.FileName)).Open(dialog.FileName);
+				OpenFile(dialog.FileName);
 			}
+		}
+
+		private static void OpenFile(string fileName)
+		{
+			OpenDocument(Path.GetFileName(fileName)).Open(fileName);
+			RecentFiles.Add(fileName);
 		}
 
 		private void Save_Invoke(ICommand command, ref CommandStatus status, object instance)
@@ -107,6 +114,7 @@ namespace Devart.SytaTor
 				}
 			}
 			document.Save(fileName);
+			RecentFiles.Add(fileName);
 		}
 
 		private void Document_Update(ICommand command, ref CommandStatus status, object instance)
