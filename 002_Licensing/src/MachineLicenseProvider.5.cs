@@ -82,9 +82,10 @@ namespace Licensing
         }
 
         /// <summary>
-        /// The machine code a licence is bound to: six groups of four hex digits, XXXX-XXXX-XXXX-XXXX-XXXX-XXXX,
-        /// from the board (group 0), the processor (1), the network address (2), the disk (3), aye (4) and
-        /// the user (5). The flags, in the order CheckMatchScore passes the licence's bbl, bbm, bbs, bbk,
+        /// The machine code a licence is bound to: six groups, each two transformed bytes of its source
+        /// in the hidden format, joined by the hidden separator (so, in this build, it ends as a bad
+        /// licence does), from the board (group 0), the processor (1), the network address (2), the
+        /// disk (3), aye (4) and the user (5). The flags, in the order CheckMatchScore passes the licence's bbl, bbm, bbs, bbk,
         /// bbn and bbo, choose groups 1, 2, 3, 4, 0 and 5; a group left out is 0000. With
         /// includeProductKey the product key goes into every group. axc takes the address of the adapter
         /// with the lowest interface index, axa the WMI adapter's, aww GetAdaptersInfo's first.
@@ -108,16 +109,18 @@ namespace Licensing
         {
             string[] sources = { GetBoardSerial(), GetProcessorId(), networkAddress, ReadDiskSerial(), aye(), Environment.UserName };
             bool[] used = { board, processor, network, disk, name, user };
-            string[] groups = new string[6];
-            using (MD5 md5 = MD5.Create())
+            string code = "";
+            for (int i = 0; i < sources.Length; i++)
             {
-                for (int i = 0; i < groups.Length; i++)
+                if (i > 0)
                 {
-                    byte[] hash = md5.ComputeHash(Encoding.Unicode.GetBytes((includeProductKey ? ProductKey : "") + sources[i]));
-                    groups[i] = used[i] ? hash[3].ToString("X2") + hash[11].ToString("X2") : "0000";
+                    code = code + ResourceStrings.StringDecoder.ard(60);
                 }
+                // As the adapters' keys are built: the transformed bytes 3 and 11 of the source.
+                byte[] bytes = ResourceStrings.StringDecoder.arb(Encoding.Unicode.GetBytes((includeProductKey ? ProductKey : "") + sources[i]));
+                code = code + (used[i] ? bytes[3].ToString(ResourceStrings.StringDecoder.ard(1578)) + bytes[11].ToString(ResourceStrings.StringDecoder.ard(1578)) : "0000");
             }
-            return string.Join("-", groups);
+            return code;
         }
 
         /// <summary>

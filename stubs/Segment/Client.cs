@@ -13,7 +13,7 @@ namespace Segment
 {
     public class Client : IDisposable
     {
-        private static readonly HttpClient Http = new HttpClient();
+        private static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly List<BaseAction> _queue = new List<BaseAction>();
 
         public Client(string writeKey) : this(writeKey, new Config())
@@ -46,7 +46,7 @@ namespace Segment
         }
 
         /// <summary>
-        /// Sends what is queued; a batch the host does not take is dropped.
+        /// Sends what is queued; a batch the host does not take, or not in time, is dropped.
         /// </summary>
         public async Task FlushAsync()
         {
@@ -67,7 +67,7 @@ namespace Segment
             {
                 (await Http.SendAsync(request).ConfigureAwait(false)).Dispose();
             }
-            catch (HttpRequestException)
+            catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
             {
             }
         }

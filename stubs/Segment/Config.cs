@@ -11,12 +11,6 @@ namespace Segment
             Host = ConfigurationManager.AppSettings["AnalyticsHost"] ?? "http://127.0.0.1:5870";
         }
 
-        public string Host { get; private set; }
-
-        public Config SetHost(string host)
-        {
-            Host = host;
-            return this;
-        }
+        public string Host { get; }
     }
 }

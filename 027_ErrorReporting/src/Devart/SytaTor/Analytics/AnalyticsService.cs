@@ -9,7 +9,7 @@ namespace Devart.SytaTor.Analytics
     /// Sends usage events through the Segment client, each with its data as properties. Load
     /// identifies the user, with the startup data as traits; nothing is sent while Enabled is false.
     /// </summary>
-    public class AnalyticsService : IAnalyticsService, IDisposable
+    public class AnalyticsService : IAnalyticsService
     {
         private readonly IAnalyticsTracker _tracker = new SegmentAnalyticsClient();
         private string _userId;
@@ -47,11 +47,6 @@ namespace Devart.SytaTor.Analytics
                 return;
             _tracker.Track(_userId, eventName, context.ToDictionary());
             _tracker.Flush();
-        }
-
-        public void Dispose()
-        {
-            _tracker.Dispose();
         }
     }
 }
