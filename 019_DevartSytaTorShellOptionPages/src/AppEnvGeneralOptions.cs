@@ -16,6 +16,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
+using System.ServiceModel;
 using System.Windows.Forms;
 using static Devart.SytaTor.StudioSR;
 

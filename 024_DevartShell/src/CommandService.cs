@@ -49,6 +49,11 @@ namespace Devart.Shell
         public Command Find(string name, string group) => _commands.FirstOrDefault(c => c.Name == name && c.Group == group);
 
         /// <summary>
+        /// Whether a command stands on a bar (a menu).
+        /// </summary>
+        public bool IsPlaced(Command command) => _barItems.Any(b => b.Control == command);
+
+        /// <summary>
         /// The sub-bars and commands placed on a bar, by order.
         /// </summary>
         public IEnumerable<BarItem> GetBarItems(string barName) => _barItems.Where(b => b.Parent == barName).OrderBy(b => b.Order);

@@ -81,16 +81,23 @@ namespace Devart.Shell
         }
 
         /// <summary>
-        /// Reports an exception that its code caught: a message box in the GUI, the error stream in
-        /// the console; the error report goes with the usage statistics.
+        /// Reports an exception that its code caught: a message box in the GUI (on its thread), the
+        /// error stream in the console; the error report goes with the usage statistics.
         /// </summary>
         public static void HandleException(object sender, Exception exception)
         {
             Analytics?.TrackException(exception);
             if (Shell.IdeType == IdeType.Cmd || MainWindow == null)
                 Console.Error.WriteLine(exception.Message);
+            else if (MainWindow is Control window && window.InvokeRequired)
+                window.BeginInvoke(new Action(() => ShowError(exception)));
             else
-                MessageBox.Show(MainWindow, exception.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(exception);
+        }
+
+        private static void ShowError(Exception exception)
+        {
+            MessageBox.Show(MainWindow, exception.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 

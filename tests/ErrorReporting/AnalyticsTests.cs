@@ -9,21 +9,8 @@ using Xunit;
 
 namespace SytaTor.Tests.ErrorReporting
 {
-    public class AnalyticsTests : IDisposable
+    public class AnalyticsTests : IsolatedSettings
     {
-        private readonly string _previous = SettingsFile.FileName;
-        private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
-
-        public AnalyticsTests()
-        {
-            SettingsFile.FileName = _file;
-        }
-
-        public void Dispose()
-        {
-            SettingsFile.FileName = _previous;
-            File.Delete(_file);
-        }
 
         private static void Start(IdeType ideType, bool statistics)
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SytaTor.Tests.ExecutionWarnings
 {
-    public class ExecutionWarningsTests
+    public class ExecutionWarningsTests : IsolatedSettings
     {
         public ExecutionWarningsTests()
         {
@@ -65,27 +65,16 @@ namespace SytaTor.Tests.ExecutionWarnings
         [Fact]
         public void RuleSwitchedOffOnTheOptionPageGivesNoWarning()
         {
-            string previous = SettingsFile.FileName;
-            SettingsFile.FileName = System.IO.Path.GetTempFileName();
-            try
+            Type pageType = ServiceManager.Exports.Single(t => t.Name == "OracleExecutionWarningsOptionPage");
+            using (var page = (BaseOptionsControl)Activator.CreateInstance(pageType, true))
             {
-                System.IO.File.Delete(SettingsFile.FileName);
-                Type pageType = ServiceManager.Exports.Single(t => t.Name == "OracleExecutionWarningsOptionPage");
-                using (var page = (BaseOptionsControl)Activator.CreateInstance(pageType, true))
-                {
-                    page.LoadToControls();
-                    var rules = (CheckedListBox)page.Controls.Find("rules", true).Single();
-                    rules.SetItemChecked(rules.Items.IndexOf("DELETE without WHERE"), false);
-                    page.ApplyChanges();
-                }
-                Assert.Null(Run("DELETE FROM emp;"));
-                Assert.IsType<ExecutionWarningException>(Run("TRUNCATE TABLE emp;"));
+                page.LoadToControls();
+                var rules = (CheckedListBox)page.Controls.Find("rules", true).Single();
+                rules.SetItemChecked(rules.Items.IndexOf("DELETE without WHERE"), false);
+                page.ApplyChanges();
             }
-            finally
-            {
-                System.IO.File.Delete(SettingsFile.FileName);
-                SettingsFile.FileName = previous;
-            }
+            Assert.Null(Run("DELETE FROM emp;"));
+            Assert.IsType<ExecutionWarningException>(Run("TRUNCATE TABLE emp;"));
         }
 
         [Fact]

@@ -10,21 +10,11 @@ using Xunit;
 
 namespace SytaTor.Tests.Options
 {
-    public class OptionsTests : IDisposable
+    public class OptionsTests : IsolatedSettings
     {
-        private readonly string _previous = SettingsFile.FileName;
-        private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
-
         public OptionsTests()
         {
-            SettingsFile.FileName = _file;
             ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
-        }
-
-        public void Dispose()
-        {
-            SettingsFile.FileName = _previous;
-            File.Delete(_file);
         }
 
         private static BaseOptionsControl CreateGeneralPage()
@@ -85,7 +75,7 @@ namespace SytaTor.Tests.Options
                 ServiceManager.Options.FinishEditGroup("Shell", false);
                 Assert.True(statusBar.Visible);
                 Assert.Equal(true, ServiceManager.Options.GetValue("Shell", "ShowStatusBar"));
-                Assert.False(File.Exists(_file));
+                Assert.False(File.Exists(SettingsFileName));
 
                 ServiceManager.Options.StartEditGroup("Shell").SetValue("ShowStatusBar", false);
                 ServiceManager.Options.FinishEditGroup("Shell", true);

@@ -42,18 +42,21 @@ namespace SytaTor.Tests.Oracle
         }
     }
 
-    public class ConnectionTests : IDisposable
+    public class ConnectionTests : IsolatedSettings
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "sytator-" + Guid.NewGuid().ToString("N"));
 
         public ConnectionTests()
         {
             Directory.CreateDirectory(_dir);
-            DataConnectionService.SettingsFile = Path.Combine(_dir, "connections.xml");
             ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(ConnectionTests).Assembly);
         }
 
-        public void Dispose() => Directory.Delete(_dir, true);
+        public override void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(_dir, true);
+        }
 
         /// <summary>
         /// A connection of the user's to a stand-in database made by the stubs' script, with rows.

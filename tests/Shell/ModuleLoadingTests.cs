@@ -48,7 +48,7 @@ namespace SytaTor.Tests.Shell
         }
     }
 
-    public class ModuleLoadingTests
+    public class ModuleLoadingTests : IsolatedSettings
     {
         [Fact]
         public void ExportedRegistrationResolves_OtherExportsAreKept()

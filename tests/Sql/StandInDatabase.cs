@@ -11,14 +11,13 @@ namespace SytaTor.Tests.Sql
     /// A stand-in server (the stubs' dictionary script, user HR, a DEPT table with two rows) in a
     /// folder of its own, where the user's connections are kept too.
     /// </summary>
-    public abstract class StandInDatabase : IDisposable
+    public abstract class StandInDatabase : IsolatedSettings
     {
         protected readonly string Dir = Path.Combine(Path.GetTempPath(), "sytator-" + Guid.NewGuid().ToString("N"));
 
         protected StandInDatabase()
         {
             Directory.CreateDirectory(Dir);
-            DataConnectionService.SettingsFile = Path.Combine(Dir, "connections.xml");
             File = Path.Combine(Dir, "server.db");
             Query(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + @"
                 INSERT INTO V$VERSION VALUES ('Oracle Database 19c Enterprise Edition Release 19.0.0.0.0 - Production');
@@ -32,7 +31,11 @@ namespace SytaTor.Tests.Sql
 
         protected string ConnectionString => $"Server={File};User Id=hr";
 
-        public void Dispose() => Directory.Delete(Dir, true);
+        public override void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(Dir, true);
+        }
 
         protected IDataConnection Connect() => ServiceManager.GetService<IDataConnectionService>().CreateConnection(
             new DataConnectionModel { Name = "hr", Provider = Constants.OracleProviderId, ConnectionString = ConnectionString }, false);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Devart.Shell;
@@ -9,38 +8,32 @@ using Devart.Shell;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The user's connections, kept in SettingsFile (read when the service is made, written on
-	/// each change). A new connection becomes the default when there is none.
+	/// The user's connections, kept in the settings file's "Connections" section (read when the
+	/// service is made, written on each change). A new connection becomes the default when there is
+	/// none.
 	/// </summary>
 	public class DataConnectionService : IDataConnectionService
 	{
 		private readonly List<IDataConnection> _connections = new List<IDataConnection>();
-		private readonly string _file = SettingsFile;
 		private IDataConnection _default;
 
 		public DataConnectionService()
 		{
-			if (!File.Exists(_file))
+			XElement section = SettingsFile.Read("Connections");
+			if (section == null)
 				return;
-			XElement root = XDocument.Load(_file).Root;
-			foreach (XElement element in root.Elements("connection"))
+			foreach (XElement element in section.Elements("Connection"))
 			{
 				_connections.Add(new DataConnection(new DataConnectionModel
 				{
-					Id = (Guid)element.Attribute("id"),
-					Name = (string)element.Attribute("name"),
-					Provider = (Guid)element.Attribute("provider"),
-					ConnectionString = (string)element.Attribute("connectionString")
+					Id = (Guid)element.Attribute("Id"),
+					Name = (string)element.Attribute("Name"),
+					Provider = (Guid)element.Attribute("Provider"),
+					ConnectionString = (string)element.Attribute("ConnectionString")
 				}));
 			}
-			_default = _connections.Cast<DataConnection>().FirstOrDefault(c => c.Model.Id == (Guid?)root.Attribute("default"));
+			_default = _connections.Cast<DataConnection>().FirstOrDefault(c => c.Model.Id == (Guid?)section.Attribute("Default"));
 		}
-
-		/// <summary>
-		/// The settings file of the services made from now on.
-		/// </summary>
-		public static string SettingsFile { get; set; } =
-			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SytaTor", "connections.xml");
 
 		public int Count => _connections.Count;
 
@@ -68,12 +61,11 @@ namespace Devart.SytaTor
 
 		private void Save()
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(_file));
-			new XDocument(new XElement("connections",
-				new XAttribute("default", (_default as DataConnection)?.Model.Id ?? Guid.Empty),
-				_connections.Cast<DataConnection>().Select(c => new XElement("connection",
-					new XAttribute("id", c.Model.Id), new XAttribute("name", c.Model.Name ?? ""),
-					new XAttribute("provider", c.Model.Provider), new XAttribute("connectionString", c.Model.ConnectionString ?? ""))))).Save(_file);
+			SettingsFile.Write(new XElement("Connections",
+				new XAttribute("Default", (_default as DataConnection)?.Model.Id ?? Guid.Empty),
+				_connections.Cast<DataConnection>().Select(c => new XElement("Connection",
+					new XAttribute("Id", c.Model.Id), new XAttribute("Name", c.Model.Name ?? ""),
+					new XAttribute("Provider", c.Model.Provider), new XAttribute("ConnectionString", c.Model.ConnectionString ?? "")))));
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
 	}

@@ -117,7 +117,9 @@ namespace Devart.SytaTor
 			{
 				foreach (CommandService.Command command in commands.GetCommands(group))
 				{
-					if (commands.Update(command, instance) && command.Visible)
+					// The menus' commands stay there; the others apply to the node when their handler
+					// leaves them visible.
+					if (!commands.IsPlaced(command) && commands.Update(command, instance) && command.Visible)
 						items.Add(new ToolStripMenuItem(string.IsNullOrEmpty(command.Text) ? command.Name : command.Text, null, (s, a) => commands.Invoke(command, instance)) { Enabled = command.Enabled });
 				}
 			}

@@ -6,16 +6,13 @@ using Devart.Shell;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Work that Start runs on the caller's thread (wait) or on a worker thread, raising Completed
-	/// when it ends; Cancel stops it.
+	/// Work that Start runs on the caller's thread (wait) or on a worker thread; Cancel stops it.
 	/// </summary>
 	public interface IAsyncOperation
 	{
 		void Start(bool wait);
 
 		void Cancel();
-
-		event EventHandler Completed;
 	}
 
 	public interface IAsyncSqlOperation : IAsyncOperation

@@ -90,6 +90,16 @@ namespace Devart.SytaTor
 			_executor?.Cancel();
 		}
 
+		/// <summary>
+		/// A document closed while its script runs stops the run.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				Cancel();
+			base.Dispose(disposing);
+		}
+
 		public void Open(string fileName)
 		{
 			Script = File.ReadAllText(fileName);

@@ -96,6 +96,11 @@ namespace Devart.SytaTor
 
 		private static void OpenFile(string fileName)
 		{
+			if (!File.Exists(fileName))
+			{
+				ServiceManager.HandleException(null, new FileNotFoundException($"Could not find file '{fileName}'.", fileName));
+				return;
+			}
 			OpenDocument(Path.GetFileName(fileName)).Open(fileName);
 			RecentFiles.Add(fileName);
 		}

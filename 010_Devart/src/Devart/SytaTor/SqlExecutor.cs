@@ -41,8 +41,6 @@ namespace Devart.SytaTor
 
 		public event EventHandler<DataTableOpenedEventArgs> AfterDataTableOpened;
 
-		public event EventHandler Completed;
-
 		public void Start(bool wait)
 		{
 			if (!IgnoreExecutionWarnings)
@@ -101,7 +99,6 @@ namespace Devart.SytaTor
 			finally
 			{
 				IsRunning = false;
-				Completed?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
