@@ -48,6 +48,7 @@ namespace SytaTor.Tests.Sql
             Assert.Equal(new[] { "SALES; AND /* MARKETING */", "OPERATIONS" }, tables.Single().Rows.Cast<DataRow>().Select(r => r[0]));
             Assert.Equal(new[] { 2, 3, 6, 7 }, _errors.Select(e => int.Parse(e.Split(' ', ':')[1])));
             Assert.All(_errors, e => Assert.StartsWith("Message", e));
+            Assert.Equal(new[] { "INSERT INTO log VALUES (q'[it's; x]')", "SELECT 1 FROM dual" }, SqlScriptSplitter.Split("INSERT INTO log VALUES (q'[it's; x]');\nSELECT 1 FROM dual;").Select(s => s.Text));
         }
 
         /// <summary>

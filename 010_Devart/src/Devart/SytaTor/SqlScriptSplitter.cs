@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
+using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.Oracle;
 
 namespace Devart.SytaTor
 {
@@ -28,8 +29,8 @@ namespace Devart.SytaTor
 	/// Splits an Oracle script the way its tools do: ';' ends a SQL statement and is left out; a
 	/// PL/SQL block (BEGIN, DECLARE, CREATE [OR REPLACE] PROCEDURE, FUNCTION, PACKAGE, TRIGGER,
 	/// TYPE) keeps its ';'s and ends at a line holding only '/', which also ends a statement left
-	/// without ';'. Comments, string literals and quoted names are read over; comments before a
-	/// statement are left out of it.
+	/// without ';'. The Oracle lexer reads over comments, string literals and quoted names;
+	/// comments before a statement are left out of it.
 	/// </summary>
 	public static class SqlScriptSplitter
 	{
@@ -38,70 +39,34 @@ namespace Devart.SytaTor
 		public static IList<SqlStatement> Split(string script)
 		{
 			var statements = new List<SqlStatement>();
-			var text = new StringBuilder();
-			int line = 1, startLine = 0;
+			var lineStarts = new List<int> { 0 };
+			for (int i = script.IndexOf('\n'); i >= 0; i = script.IndexOf('\n', i + 1))
+				lineStarts.Add(i + 1);
+			int Offset(IToken token) => lineStarts[token.Start.Y] + token.Start.X;
+			var head = new List<string>();
+			IToken first = null, last = null;
 			void End()
 			{
-				if (startLine > 0)
-					statements.Add(new SqlStatement(text.ToString().Trim(), startLine));
-				text.Clear();
-				startLine = 0;
+				if (first != null)
+					statements.Add(new SqlStatement(script.Substring(Offset(first), Offset(last) + last.Text.Length - Offset(first)), first.Start.Y + 1));
+				first = null;
+				head.Clear();
 			}
 
-			for (int i = 0; i < script.Length; )
+			foreach (IToken token in new OracleTokenSourceProvider().GetTokens(script, true))
 			{
-				if (i == 0 || script[i - 1] == '\n')
-				{
-					int eol = script.IndexOf('\n', i);
-					eol = eol < 0 ? script.Length : eol;
-					if (script.Substring(i, eol - i).Trim() == "/")
-					{
-						End();
-						i = eol;
-						continue;
-					}
-				}
-				char c = script[i];
-				int end = i + 1;
-				bool comment = false;
-				if (c == '-' && At(script, i + 1, '-'))
-				{
-					end = script.IndexOf('\n', i);
-					end = end < 0 ? script.Length : end;
-					comment = true;
-				}
-				else if (c == '/' && At(script, i + 1, '*'))
-				{
-					end = script.IndexOf("*/", i + 2);
-					end = end < 0 ? script.Length : end + 2;
-					comment = true;
-				}
-				else if (c == '\'' || c == '"')
-				{
-					while (end < script.Length && (script[end] != c || At(script, end + 1, c)))
-						end += script[end] == c ? 2 : 1;
-					end = end < script.Length ? end + 1 : end;
-				}
-				else if (c == ';' && !BlockStart.IsMatch(text.ToString()))
+				if (token.Type == OracleTokens.Slash || (token.Type == OracleTokens.Semicolon && !BlockStart.IsMatch(string.Join(" ", head))))
 				{
 					End();
-					i++;
 					continue;
 				}
-				if (startLine == 0 && !comment && !char.IsWhiteSpace(c))
-					startLine = line;
-				if (startLine > 0)
-					text.Append(script, i, end - i);
-				for (; i < end; i++)
-					line += script[i] == '\n' ? 1 : 0;
+				first = first ?? token;
+				last = token;
+				if (head.Count < 5)
+					head.Add(token.Text);
 			}
 			End();
 			return statements;
-		}
-
-		private static bool At(string script, int index, char c)
-		{
-			return index < script.Length && script[index] == c;
 		}
 	}
 }
