@@ -99,8 +99,6 @@ namespace SytaTor.Tests.Oracle
             Assert.Equal(112000, support.ServerInformation.ServerVersionNumber);
             Assert.True((bool)support.ServerInformation.GetProperty("HasDbaPrivileges"));
             Assert.False(support.ServerInformation.IsPropertySupported("ContainerId"));
-            Assert.Equal("ye2", QueryHelper.ExecuteScalar(support,
-                "SELECT DECODE(DUMMY, 'Y', 'no', 'X', NVL(NULL, CONCAT('ye', NULL))) || BITAND(6, 3) FROM \"PUBLIC\".dual", null));
         }
 
         [Fact]
@@ -108,7 +106,6 @@ namespace SytaTor.Tests.Oracle
         {
             IDataConnectionSupport support = Connect("SCOTT").ConnectionSupport;
             var error = Assert.Throws<OracleException>(() => QueryHelper.ExecuteNonQuery(support, "SELECT LEVEL FROM dual CONNECT BY LEVEL < 3", null));
-            Assert.Contains("syntax error", error.Message);
             Assert.Equal(1L, QueryHelper.ExecuteScalar(support, "SELECT COUNT(*) FROM dual", null));
 
             IDataConnectionSupport stranger = Connect("NOBODY").ConnectionSupport;

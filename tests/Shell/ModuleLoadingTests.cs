@@ -72,10 +72,16 @@ namespace SytaTor.Tests.Shell
                 Assert.Equal(before + 1, TestModule.Invoked);
 
                 TestModule.Enabled = false;
-                tools.ShowDropDown();
-                Assert.False(hello.Enabled);
-                tools.HideDropDown();
-                TestModule.Enabled = true;
+                try
+                {
+                    tools.ShowDropDown();
+                    Assert.False(hello.Enabled);
+                    tools.HideDropDown();
+                }
+                finally
+                {
+                    TestModule.Enabled = true;
+                }
             }
         }
 

@@ -29,9 +29,9 @@ namespace SytaTor.Tests.Shell
         {
             var container = new ShellIocContainer();
             container.Register<Service, IService>();
-            container.RegisterSingletone<Consumer, Consumer>();
+            container.RegisterSingletone<OtherService, OtherService>();
             Assert.NotSame(container.Resolve<IService>(), container.Resolve<IService>());
-            Assert.False(container.IsRegistered<OtherService>());
+            Assert.Same(container.Resolve<OtherService>(), container.Resolve<OtherService>());
         }
 
         [Fact]
@@ -73,6 +73,7 @@ namespace SytaTor.Tests.Shell
         [Fact]
         public void AFailedResolveLeavesTheTypeResolvable()
         {
+            FailsOnce.Failed = false;
             var container = new ShellIocContainer();
             container.Register<FailsOnce, IService>();
             Assert.ThrowsAny<Exception>(() => container.Resolve<IService>());

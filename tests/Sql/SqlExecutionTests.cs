@@ -91,13 +91,14 @@ namespace SytaTor.Tests.Sql
                 document.Script = "UPDATE DEPT SET DNAME = 'FINANCE' WHERE DEPTNO = 10;\nSELECT * FROM DEPT ORDER BY DEPTNO;";
                 ClickMenu(window, "&Database", "Execute");
 
-                DataGridView grid = null;
-                for (int i = 0; i < 500 && grid == null; i++)
+                for (int i = 0; document.IsExecuting && i < 3000; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
-                    grid = Descendants(document).OfType<DataGridView>().FirstOrDefault();
                 }
+                Application.DoEvents();
+                DataGridView grid = Descendants(document).OfType<DataGridView>().FirstOrDefault();
+                Assert.NotNull(grid);
                 Assert.Equal(new[] { "FINANCE", "RESEARCH" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["DNAME"].Value));
             }
         }
