@@ -418,6 +418,11 @@ namespace SetupUtils
         {
             try
             {
+                // As on Windows: Mono's registry would take "" for the hive itself.
+                if (productKey == "")
+                {
+                    throw new ArgumentException("Cannot delete a registry hive's subtree.");
+                }
                 Registry.CurrentUser.DeleteSubKeyTree(productKey, false);
             }
             catch (Exception ex)

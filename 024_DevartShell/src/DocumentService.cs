@@ -52,6 +52,8 @@ namespace Devart.Shell
         {
             TabPage page = _pages[document];
             _pages.Remove(document);
+            // Else Mono's TabControl, entered as the focused page goes, reads the removed page's index.
+            Tabs.Focus();
             Tabs.TabPages.Remove(page);
             page.Dispose();
         }

@@ -20,8 +20,8 @@ namespace Devart.SytaTor.Copilot.Client
 
 		/// <summary>
 		/// Validation errors are mapped by the prefix of the problem detail text;
-		/// HttpRequestException becomes ServerConnectionFailure, and everything else is
-		/// InternalError.
+		/// HttpRequestException (which Refit hands on inside its ApiRequestException) becomes
+		/// ServerConnectionFailure, and everything else is InternalError.
 		/// </summary>
 		internal static LogInException Create(Exception exception)
 		{
@@ -49,7 +49,7 @@ namespace Devart.SytaTor.Copilot.Client
 						errorCode = LogInErrorCode.SubscriptionExpiredLicenseNumber;
 				}
 			}
-			else if (exception is HttpRequestException)
+			else if (exception is Refit.ApiRequestException { InnerException: HttpRequestException })
 				errorCode = LogInErrorCode.ServerConnectionFailure;
 
 			return new LogInException(errorCode, exception);

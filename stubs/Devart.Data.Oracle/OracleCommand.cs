@@ -5,6 +5,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Reflection;
 using Mono.Data.Sqlite;
 
 namespace Devart.Data.Oracle
@@ -39,7 +40,17 @@ namespace Devart.Data.Oracle
 
         protected override DbTransaction DbTransaction { get; set; }
 
-        public override void Cancel() => _command?.Cancel();
+        /// <summary>
+        /// Interrupts the running statement, as the server would (sqlite3_interrupt). Mono's
+        /// SqliteCommand.Cancel only ends its reader; the interrupt is its connection's internal
+        /// SQLite3.Cancel.
+        /// </summary>
+        public override void Cancel()
+        {
+            SqliteConnection connection = _command?.Connection;
+            object sqlite = connection == null ? null : typeof(SqliteConnection).GetField("_sql", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connection);
+            sqlite?.GetType().GetMethod("Cancel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sqlite, null);
+        }
 
         public override void Prepare()
         {

@@ -87,6 +87,10 @@ namespace SytaTor.Tests.Copilot
         {
             var ex = await Assert.ThrowsAsync<LogInException>(() => client.LoginAsync(new LogInRequest { LicenseNumber = "X-1" }));
             Assert.Equal(LogInErrorCode.InvalidLicenseNumber, ex.ErrorCode);
+
+            service.Dispose();
+            ex = await Assert.ThrowsAsync<LogInException>(() => client.LoginAsync(new LogInRequest { LicenseNumber = "X-1" }));
+            Assert.Equal(LogInErrorCode.ServerConnectionFailure, ex.ErrorCode);
         }
     }
 }

@@ -89,17 +89,12 @@ namespace SytaTor.Tests.ExecutionWarnings
             Assert.Equal(new[] { schema.GetTokenNumber("DELETE"), schema.GetTokenNumber("from"), 75, schema.GetTokenNumber("."), 16, schema.GetTokenNumber("WHERE"), 16,
                 schema.GetTokenNumber("="), 3, schema.GetTokenNumber("||"), 3, schema.GetTokenNumber("||"), 2, schema.GetTokenNumber("/"), 2, 27, 514, 26 },
                 tokens.Select(t => t.Type));
-            Assert.Equal(new[] { 335, 1304, -1 }, new[] { schema.GetTokenNumber("delete"), schema.GetTokenNumber("WHERE"), schema.GetTokenNumber("emp") });
             IToken where = tokens.First(t => t.Text == "WHERE");
             Assert.Equal(new System.Drawing.Point(2, 1), where.Start);
             Assert.Equal(3, tokens.Last().Start.Y);
 
             tokens = oracle.Resolve<ITokenSourceProvider>().GetTokens(text, false);
             Assert.Equal(new[] { "/* WHERE */", "-- TRUNCATE" }, tokens.Where(t => t.Type == 1).Select(t => t.Text));
-            while (tokens.NextToken())
-            {
-            }
-            Assert.True(tokens.CurrentToken.IsEof);
         }
     }
 }

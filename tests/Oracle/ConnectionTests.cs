@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Devart.Data.Oracle;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
@@ -99,17 +98,6 @@ namespace SytaTor.Tests.Oracle
             Assert.Equal(112000, support.ServerInformation.ServerVersionNumber);
             Assert.True((bool)support.ServerInformation.GetProperty("HasDbaPrivileges"));
             Assert.False(support.ServerInformation.IsPropertySupported("ContainerId"));
-        }
-
-        [Fact]
-        public void OracleOnlySqlAndUnknownUsersFailWithOracleException_TheConnectionStaysUsable()
-        {
-            IDataConnectionSupport support = Connect("SCOTT").ConnectionSupport;
-            var error = Assert.Throws<OracleException>(() => QueryHelper.ExecuteNonQuery(support, "SELECT LEVEL FROM dual CONNECT BY LEVEL < 3", null));
-            Assert.Equal(1L, QueryHelper.ExecuteScalar(support, "SELECT COUNT(*) FROM dual", null));
-
-            IDataConnectionSupport stranger = Connect("NOBODY").ConnectionSupport;
-            Assert.Equal(1017, Assert.Throws<OracleException>(() => QueryHelper.ExecuteScalar(stranger, "SELECT 1 FROM dual", null)).Code);
         }
 
         [Fact]

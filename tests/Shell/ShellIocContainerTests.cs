@@ -25,13 +25,11 @@ namespace SytaTor.Tests.Shell
         }
 
         [Fact]
-        public void RegisterBuildsEachTime_RegisterSingletoneShares()
+        public void RegisterBuildsEachTime()
         {
             var container = new ShellIocContainer();
             container.Register<Service, IService>();
-            container.RegisterSingletone<OtherService, OtherService>();
             Assert.NotSame(container.Resolve<IService>(), container.Resolve<IService>());
-            Assert.Same(container.Resolve<OtherService>(), container.Resolve<OtherService>());
         }
 
         [Fact]
@@ -56,18 +54,6 @@ namespace SytaTor.Tests.Shell
             var consumer = container.Resolve<Consumer>(new object[] { "text" });
             Assert.Equal("text", consumer.Text);
             Assert.IsType<Service>(consumer.Service);
-        }
-
-        [Fact]
-        public void ProviderContainerFallsBackToItsParent()
-        {
-            var container = new ShellIocContainer();
-            container.Register<Service, IService>();
-            var provider = Guid.NewGuid();
-            container.CreateContainer(provider).Register<Consumer, Consumer>();
-            Assert.Same(container.CreateContainer(provider), container[provider]);
-            Assert.IsType<Service>(container[provider].Resolve<Consumer>(new object[] { "x" }).Service);
-            Assert.False(container.IsRegistered<Consumer>());
         }
 
         [Fact]

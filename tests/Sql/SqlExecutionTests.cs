@@ -103,6 +103,20 @@ namespace SytaTor.Tests.Sql
             }
         }
 
+        [Fact]
+        public void ClosingTheFocusedDocumentLeavesTheOthersOpen()
+        {
+            using (var window = new MainWindow())
+            {
+                window.Show();
+                ClickMenu(window, "&File", "New SQL");
+                ClickMenu(window, "&File", "New SQL");
+                Descendants(window.Documents.SelectedTab).OfType<TextBox>().Single().Focus();
+                ClickMenu(window, "&File", "Close");
+                Assert.Equal(new[] { "SQL1.sql" }, window.Documents.TabPages.Cast<TabPage>().Select(p => p.Text));
+            }
+        }
+
         private static void ClickMenu(MainWindow window, string menu, string item)
         {
             var items = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == menu).DropDownItems;
