@@ -23,6 +23,8 @@ namespace Devart.Shell
 
         public ShellIocContainer(ShellIocContainer parent) : base(parent)
         {
+            // The parts' components take the container as IIocContainer.
+            Add(typeof(IIocContainer), this);
         }
 
         public IIocContainer this[Guid id] => (ShellIocContainer)CreateContainer(id);

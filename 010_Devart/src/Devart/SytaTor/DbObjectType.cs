@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The type of a database object. Each type is a bit of its own; a combination (made with |,
+	/// such as Type or TableSourceMembers) stands for any of its types. Types order by their bits.
+	/// </summary>
+	public sealed class DbObjectType : IComparable<DbObjectType>
+	{
+		private static readonly List<DbObjectType> types = new List<DbObjectType>();
+
+		public static readonly DbObjectType Unknown = new DbObjectType("Unknown", 0);
+		public static readonly DbObjectType Server = Create("Server");
+		public static readonly DbObjectType Database = Create("Database");
+		public static readonly DbObjectType Schema = Create("Schema");
+		public static readonly DbObjectType Table = Create("Table");
+		public static readonly DbObjectType View = Create("View");
+		public static readonly DbObjectType MaterializedView = Create("MaterializedView");
+		public static readonly DbObjectType MaterializedViewLog = Create("MaterializedViewLog");
+		public static readonly DbObjectType Column = Create("Column");
+		public static readonly DbObjectType Index = Create("Index");
+		public static readonly DbObjectType UniqueKey = Create("UniqueKey");
+		public static readonly DbObjectType ForeignKey = Create("ForeignKey");
+		public static readonly DbObjectType CheckConstraint = Create("CheckConstraint");
+		public static readonly DbObjectType Period = Create("Period");
+		public static readonly DbObjectType Trigger = Create("Trigger");
+		public static readonly DbObjectType Procedure = Create("Procedure");
+		public static readonly DbObjectType Function = Create("Function");
+		public static readonly DbObjectType Parameter = Create("Parameter");
+		public static readonly DbObjectType Package = Create("Package");
+		public static readonly DbObjectType PackageBody = Create("PackageBody");
+		public static readonly DbObjectType ObjectType = Create("ObjectType");
+		public static readonly DbObjectType ObjectTypeBody = Create("ObjectTypeBody");
+		public static readonly DbObjectType CollectionType = Create("CollectionType");
+		public static readonly DbObjectType UserTableType = Create("UserTableType");
+		public static readonly DbObjectType Synonym = Create("Synonym");
+		public static readonly DbObjectType Sequence = Create("Sequence");
+		public static readonly DbObjectType Cluster = Create("Cluster");
+		public static readonly DbObjectType DatabaseLink = Create("DatabaseLink");
+		public static readonly DbObjectType XmlSchema = Create("XmlSchema");
+		public static readonly DbObjectType User = Create("User");
+		public static readonly DbObjectType DatabaseRole = Create("DatabaseRole");
+		public static readonly DbObjectType ServerRole = Create("ServerRole");
+		public static readonly DbObjectType Profile = Create("Profile");
+		public static readonly DbObjectType Permission = Create("Permission");
+
+		/// <summary>
+		/// The user-defined data types.
+		/// </summary>
+		public static readonly DbObjectType Type = ObjectType | CollectionType | UserTableType;
+
+		/// <summary>
+		/// The types that stand under a table source (table, view, record type).
+		/// </summary>
+		public static readonly DbObjectType TableSourceMembers = Column | Index | UniqueKey | ForeignKey | CheckConstraint | Period | Trigger;
+
+		private readonly string name;
+		private readonly ulong bits;
+
+		private DbObjectType(string name, ulong bits)
+		{
+			this.name = name;
+			this.bits = bits;
+		}
+
+		private static DbObjectType Create(string name)
+		{
+			DbObjectType type = new DbObjectType(name, 1UL << types.Count);
+			types.Add(type);
+			return type;
+		}
+
+		/// <summary>
+		/// True when every type of the given one is one of this type's.
+		/// </summary>
+		public bool Contains(DbObjectType type)
+		{
+			return (object)type != null && type.bits != 0 && (bits & type.bits) == type.bits;
+		}
+
+		/// <summary>
+		/// The type named, as ToString gives it (single or combined, case ignored); Unknown for
+		/// a name that is none.
+		/// </summary>
+		public static DbObjectType FromString(string name)
+		{
+			DbObjectType result = Unknown;
+			foreach (string part in (name ?? string.Empty).Split('|'))
+			{
+				DbObjectType type = types.FirstOrDefault(t => string.Equals(t.name, part.Trim(), StringComparison.OrdinalIgnoreCase));
+				if (type == null)
+				{
+					return Unknown;
+				}
+				result |= type;
+			}
+			return result;
+		}
+
+		public static DbObjectType operator |(DbObjectType left, DbObjectType right)
+		{
+			ulong bits = left.bits | right.bits;
+			return types.FirstOrDefault(t => t.bits == bits) ?? new DbObjectType(string.Join("|", types.Where(t => (bits & t.bits) != 0).Select(t => t.name)), bits);
+		}
+
+		public static bool operator ==(DbObjectType left, DbObjectType right)
+		{
+			return (object)left == null ? (object)right == null : left.Equals(right);
+		}
+
+		public static bool operator !=(DbObjectType left, DbObjectType right)
+		{
+			return !(left == right);
+		}
+
+		public int CompareTo(DbObjectType other)
+		{
+			return (object)other == null ? 1 : bits.CompareTo(other.bits);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is DbObjectType other && other.bits == bits;
+		}
+
+		public override int GetHashCode()
+		{
+			return bits.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
+	}
+}

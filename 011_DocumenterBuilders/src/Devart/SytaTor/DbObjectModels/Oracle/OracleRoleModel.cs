@@ -1,0 +1,10 @@
+namespace Devart.SytaTor.DbObjectModels.Oracle
+{
+    public class OracleRoleModel : OraclePrincipalModel
+    {
+        public OracleRoleModel(ObjectModelName name, ILocation location)
+            : base(name, location, DbObjectType.DatabaseRole)
+        {
+        }
+    }
+}
