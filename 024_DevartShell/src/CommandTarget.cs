@@ -6,7 +6,7 @@ namespace Devart.Shell
     /// <summary>
     /// A module's command handlers, keyed by group and name.
     /// </summary>
-    public class CommandTarget : ICommandTarget
+    public class CommandTarget : ICommandTarget, ICommandHandlerRegistrator
     {
         private readonly Dictionary<(string, string), (CommandHandler Invoke, CommandHandler Update)> _handlers =
             new Dictionary<(string, string), (CommandHandler, CommandHandler)>();

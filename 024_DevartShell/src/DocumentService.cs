@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Devart.Shell.Common.Document;
 
 namespace Devart.Shell
 {
@@ -29,7 +30,7 @@ namespace Devart.Shell
         void Close(IDocument document);
     }
 
-    internal class DocumentService : IDocumentService
+    internal class DocumentService : IDocumentService, IWindowService
     {
         private readonly Dictionary<IDocument, TabPage> _pages = new Dictionary<IDocument, TabPage>();
 
@@ -48,14 +49,42 @@ namespace Devart.Shell
             Tabs.SelectedTab = page;
         }
 
+        public IDocumentWindow CreateDocumentWindow(Document document)
+        {
+            Open(document, document.GetView(document.InitialView).Control);
+            return document.Window = new DocumentWindow(Tabs, _pages[document]);
+        }
+
         public void Close(IDocument document)
         {
+            (document as Document)?.OnClosing();
             TabPage page = _pages[document];
             _pages.Remove(document);
             // Else Mono's TabControl, entered as the focused page goes, reads the removed page's index.
             Tabs.Focus();
             Tabs.TabPages.Remove(page);
             page.Dispose();
+            (document as Document)?.Dispose();
+        }
+
+        private class DocumentWindow : IDocumentWindow
+        {
+            private readonly TabControl tabs;
+            private readonly TabPage page;
+
+            public DocumentWindow(TabControl tabs, TabPage page)
+            {
+                this.tabs = tabs;
+                this.page = page;
+            }
+
+            public string Caption
+            {
+                get => page.Text;
+                set => page.Text = value;
+            }
+
+            public void Show() => tabs.SelectedTab = page;
         }
     }
 }

@@ -6,5 +6,17 @@ namespace Devart.Shell
     public static class GlossaryRes
     {
         public static string General => "General";
+        public static string OkButton => "OK";
+        public static string CancelButton => "Cancel";
+        public static string CsvFileFilter => "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
+        public static string Functions => "Functions";
+        public static string Procedures => "Procedures";
+        public static string Triggers => "Triggers";
+        public static string Packages => "Packages";
+        public static string PackageBodies => "Package Bodies";
+        public static string ArrayTypes => "Array Types";
+        public static string TableTypes => "Table Types";
+        public static string ObjectTypes => "Object Types";
+        public static string TypeBodies => "Type Bodies";
     }
 }

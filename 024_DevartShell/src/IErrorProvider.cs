@@ -22,6 +22,18 @@ namespace Devart.Shell
     public interface IErrorProvider
     {
         IError AddError(ErrorCategory category, string description, string help, object source);
+
+        /// <summary>
+        /// Whether the error list can show where the error is (NavigateToError).
+        /// </summary>
+        bool CanNavigate(IError error);
+
+        void NavigateToError(IError error);
+
+        /// <summary>
+        /// The error list removed the error.
+        /// </summary>
+        void OnRemoveError(IError error);
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ namespace Devart.Shell
             Documents = new TabControl { Dock = DockStyle.Fill };
             Controls.Add(Documents);
             ((DocumentService)ServiceManager.Documents).Tabs = Documents;
+            Controls.Add(((ErrorListService)ServiceManager.ErrorList).List);
             AddToolWindows();
             MainMenuStrip = new MenuStrip();
             foreach (var (bar, text) in MainBars)

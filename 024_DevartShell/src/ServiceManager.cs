@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using Devart.Shell.Common.Document;
 using System.Reflection;
 using System.Windows.Forms;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -47,6 +49,17 @@ namespace Devart.Shell
 
         public static TextEditorService TextEditors { get; } = new TextEditorService();
 
+        public static IWindowService Windows => (IWindowService)Documents;
+
+        public static IErrorListService ErrorList { get; private set; } = new ErrorListService();
+
+        public static ImageService Images { get; } = new ImageService();
+
+        /// <summary>
+        /// Runs work on the main window's thread; without a main window, on the caller's.
+        /// </summary>
+        public static ISynchronizeInvoke SyncInvoke => MainWindow as ISynchronizeInvoke ?? new CallerThreadInvoke();
+
         /// <summary>
         /// Usage statistics; they are sent while Environment › General's option is on.
         /// </summary>
@@ -65,10 +78,12 @@ namespace Devart.Shell
             Analytics = new AnalyticsService { Enabled = false };
             Analytics.Load(null);
             container = new ShellIocContainer();
+            container.RegisterSingletone<ErrorReportService, IErrorReportService>();
             commands = new CommandService();
             options = new OptionService();
             Exports.Clear();
             Documents = new DocumentService();
+            ErrorList = new ErrorListService();
             Modules.Clear();
             new ModuleLoader(container, commands).Load(parts);
             options.OptionGroupChanged += (s, e) => EnableAnalytics();

@@ -17,6 +17,11 @@ namespace Devart.Shell
         public Type Resource { get; }
 
         public string Key { get; }
+
+        /// <summary>
+        /// The text: the resource class's property named by the key.
+        /// </summary>
+        public string GetValue() => (string)Resource.GetProperty(Key).GetValue(null);
     }
 
     /// <summary>

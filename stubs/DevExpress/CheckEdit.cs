@@ -1,5 +1,6 @@
 // Stands in for DevExpress's DevExpress.XtraEditors.CheckEdit (DevExpress is not to be used): a WinForms
-// check box whose Properties hold its caption and width mode.
+// check box (CheckState and CheckStateChanged are the check box's) whose Properties hold its caption,
+// width mode and whether it takes the grayed state.
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 
@@ -37,6 +38,16 @@ namespace DevExpress.XtraEditors.Repository
         {
             get => _owner.AutoSize;
             set => _owner.AutoSize = value;
+        }
+
+        /// <summary>
+        /// A click cycles through the grayed state only while this is set; turning it off keeps the
+        /// state the box has.
+        /// </summary>
+        public bool AllowGrayed
+        {
+            get => _owner.ThreeState;
+            set => _owner.ThreeState = value;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace SytaTor.Tests.Oracle
                         INSERT INTO V$VERSION VALUES ('Oracle Database 11g Enterprise Edition Release 11.2.0.1.0 - 64bit Production');
                         INSERT INTO SESSION_ROLES VALUES ('CONNECT'), ('DBA');
                         INSERT INTO ALL_USERS VALUES ('HR'), ('SCOTT');
-                        INSERT INTO ALL_OBJECTS VALUES ('SCOTT', 'EMP', 'TABLE'), ('SCOTT', 'DEPT', 'TABLE'), ('SCOTT', 'EMP_V', 'VIEW'), ('HR', 'JOBS', 'TABLE');";
+                        INSERT INTO ALL_OBJECTS VALUES ('SCOTT', 'EMP', 'TABLE', 'VALID'), ('SCOTT', 'DEPT', 'TABLE', 'VALID'), ('SCOTT', 'EMP_V', 'VIEW', 'VALID'), ('HR', 'JOBS', 'TABLE', 'VALID');";
                     command.ExecuteNonQuery();
                 }
             var model = new DataConnectionModel { Name = "scott", Provider = Constants.OracleProviderId, ConnectionString = $"Server={file};User Id={user}" };

@@ -20,6 +20,12 @@ namespace SytaTor.Tests.Sql
             return null;
         }
 
+        public bool CanNavigate(IError error) => false;
+
+        public void NavigateToError(IError error) { }
+
+        public void OnRemoveError(IError error) { }
+
         private ISqlExecutor CreateExecutor(string sql)
         {
             ISqlExecutor executor = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<ISqlExecutor>();

@@ -3,7 +3,10 @@ using System.ComponentModel;
 
 using Devart.ComponentModel;
 using Devart.Shell;
+using Devart.SytaTor.CompileManager;
+using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell.Common.Document;
+using Devart.Shell.Core.Interfaces.Services.Command;
 
 using Devart.SytaTor;
 
@@ -17,7 +20,7 @@ namespace ugsc
 	/// </summary>
 	internal class CompileManagerDocument : Document, ICommandTarget, IShortcutContextProvider, IErrorProvider
 	{
-		private QgFy documentViewControl;
+		private CompileManagerViewControl documentViewControl;
 
 		public CompileManagerDocument(string name, IDocumentData data) : base(data)
 		{
@@ -26,11 +29,11 @@ namespace ugsc
 			this.Name = Moniker = name;
 			Devart.Shell.ServiceManager.Analytics.TrackFeature("Oracle.InvalidObjectManager");
 			DocumentView view = new DocumentView(this, "Design", string.Empty, string.Empty, string.Empty, -1);
-			documentViewControl = new QgFy(view);
+			documentViewControl = new CompileManagerViewControl(view);
 			documentViewControl.Padding = Devart.Windows.Forms.Paddings.DefaultPadding;
 			// Whenever the view's link changes, the caption and category get rebuilt from the new
 			// connection.
-			documentViewControl.CompileManagerView.mgPL(new Action<object, ugVF>(OnLinkChanged));
+			documentViewControl.CompileManagerView.AddLinkChangedHandler(new Action<object, CompileManagerLink>(OnLinkChanged));
 			view.Control = documentViewControl;
 			RegisterView(view);
 			InitialView = view.Name;
@@ -59,12 +62,12 @@ namespace ugsc
 			return name + (!string.IsNullOrEmpty(connectionName) ? string.Format(" ({0})", connectionName) : null);
 		}
 
-		public void SetLinkOrConnection(ugVF val)
+		public void SetLinkOrConnection(CompileManagerLink val)
 		{
 			// The document is handed over as error provider before the link, so the manager built
 			// for the link reports to this document.
-			documentViewControl.CompileManagerView.mgP9(this);
-			documentViewControl.CompileManagerView.kg66(val);
+			documentViewControl.CompileManagerView.SetErrorProvider(this);
+			documentViewControl.CompileManagerView.SetLink(val);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -75,22 +78,22 @@ namespace ugsc
 
 		private void CategoryHelperOnChanged(object sender, EventArgs e)
 		{
-			base.CategoryId = CategoryHelper.GetConnectionCategory(documentViewControl.CompileManagerView.hgPy().CurrentLink.Tgei());
+			base.CategoryId = CategoryHelper.GetConnectionCategory(documentViewControl.CompileManagerView.GetViewModel().CurrentLink.DataConnection);
 		}
 
-		private void OnLinkChanged(object sender, ugVF link)
+		private void OnLinkChanged(object sender, CompileManagerLink link)
 		{
 			Argument.VerifyNotNull(link, "link");
 
-			documentViewControl.CompileManagerView.mgP9(this);
-			IDataConnection dataConnection = (link.Tgei() == null) ? null : link.Tgei().DataConnection;
+			documentViewControl.CompileManagerView.SetErrorProvider(this);
+			IDataConnection dataConnection = (link.DataConnection == null) ? null : link.DataConnection.DataConnection;
 
 			// Probes "Name (conn)", then "Name 1 (conn)", "Name 2 (conn)"... until no open
 			// document has that name; the loop always ends because open documents are finite.
 			for (int i = 0; ; i++)
 			{
 				// A link without a connection gives a name with no connection suffix.
-				string docName = GetNameStr(FindInvalidObjectsSR.FindInvalidObjectsToolWindow + (i == 0 ? string.Empty : " " + i), (dataConnection == null) ? string.Empty : link.Tgei().DataConnection.Name);
+				string docName = GetNameStr(FindInvalidObjectsSR.FindInvalidObjectsToolWindow + (i == 0 ? string.Empty : " " + i), (dataConnection == null) ? string.Empty : link.DataConnection.DataConnection.Name);
 				if (ServiceManager.Documents.FindDocument(docName) == null)
 				{
 					this.Name = docName;
@@ -98,7 +101,7 @@ namespace ugsc
 					break;
 				}
 			}
-			CategoryId = CategoryHelper.GetConnectionCategory(link.Tgei());
+			CategoryId = CategoryHelper.GetConnectionCategory(link.DataConnection);
 			// Window may be null before the document is shown; then only Name changes.
 			if (this.Window != null)
 			{
@@ -125,11 +128,11 @@ namespace ugsc
 		}
 
 		/// <summary>
-		/// The errorObject must be a qgGu or null, because the cast throws for any other type.
+		/// The errorObject must be a CompileObject or null, because the cast throws for any other type.
 		/// </summary>
 		public IError AddError(ErrorCategory category, string description, string help, object errorObject)
 		{
-			var error = new CompileManagerError(this, category, description, Moniker, (qgGu)errorObject);
+			var error = new CompileManagerError(this, category, description, Moniker, (CompileObject)errorObject);
 			Devart.Shell.ServiceManager.ErrorList.Add(error);
 
 			ISynchronizeInvoke syncInvoke = ServiceManager.SyncInvoke;
@@ -153,7 +156,7 @@ namespace ugsc
 
 		public void NavigateToError(IError error)
 		{
-			documentViewControl.CompileManagerView.hgPy().NavigateToEditor(((CompileManagerError)error).CompileObject);
+			documentViewControl.CompileManagerView.GetViewModel().NavigateToEditor(((CompileManagerError)error).CompileObject);
 		}
 
 		public void OnRemoveError(IError error)

@@ -1,4 +1,6 @@
 using Devart.Shell;
+using Devart.SytaTor.CompileManager;
+using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell.Common;
 
 namespace ugsc
@@ -9,12 +11,12 @@ namespace ugsc
 	/// </summary>
 	internal class CompileManagerError : Error
 	{
-		internal CompileManagerError(IErrorProvider errorProvider, ErrorCategory category, string description, string fileName, qgGu obj)
+		internal CompileManagerError(IErrorProvider errorProvider, ErrorCategory category, string description, string fileName, CompileObject obj)
 			: base(errorProvider, category, description, fileName, TextSpan.Empty)
 		{
 			CompileObject = obj;
 		}
 
-		public qgGu CompileObject { get; private set; }
+		public CompileObject CompileObject { get; private set; }
 	}
 }

@@ -9,6 +9,8 @@ using Devart.ComponentModel;
 using Devart.SytaTor;
 using Devart.SytaTor.Oracle;
 using Devart.Shell;
+using Devart.SytaTor.CompileManager;
+using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell.Common.Utils;
 
 namespace ugsc
@@ -17,15 +19,15 @@ namespace ugsc
 	/// Holds the invalid and valid object tables bound to the view and runs one background
 	/// operation at a time.
 	/// </summary>
-	internal class CompileManagerViewModel : PgGK
+	internal class CompileManagerViewModel : ICompileManagerStateHandler
 	{
 		/// <summary>
 		/// These strings must match the cases in GetImageIndex and GetTypeCaption; any other type
 		/// throws ArgumentException there.
 		/// </summary>
 		public static string[] CompileObjectTypes = new[] { "FUNCTION", "PROCEDURE", "TRIGGER", "PACKAGE", "PACKAGE BODY", "ARRAY TYPE", "TABLE TYPE", "OBJECT TYPE", "TYPE BODY" };
-		private vgVe compileManager;
-		private Cg6F compileManagerView;
+		private CompileManagerModel compileManager;
+		private CompileManagerControl compileManagerView;
 		private Task backgroundTask;
 		private CancellationTokenSource tokenSource;
 		private DataTable invalidObjectsTable = new DataTable("dtActionRequired");
@@ -45,7 +47,7 @@ namespace ugsc
 			{"Result", OracleCompileManagerSR.ColumnResult}
 		};
 
-		public CompileManagerViewModel(Cg6F view)
+		public CompileManagerViewModel(CompileManagerControl view)
 		{
 			Argument.VerifyNotNull(view, nameof(view));
 			compileManagerView = view;
@@ -60,12 +62,12 @@ namespace ugsc
 
 		public int AllCount => GetCheckedObjects().Count;
 
-		public ugVF CurrentLink => Manager.hgVl();
+		public CompileManagerLink CurrentLink => Manager.GetLink();
 
 		/// <summary>
 		/// Any member that uses the manager throws until CreateCompileManager has run.
 		/// </summary>
-		private vgVe Manager
+		private CompileManagerModel Manager
 		{
 			get
 			{
@@ -74,7 +76,7 @@ namespace ugsc
 			}
 		}
 
-		public void CreateCompileManager(ugVF val, IErrorProvider errorProvider)
+		public void CreateCompileManager(CompileManagerLink val, IErrorProvider errorProvider)
 		{
 			Argument.VerifyNotNull(val, "link");
 
@@ -88,12 +90,12 @@ namespace ugsc
 				RemoveErrors();
 				ObjectExtensions.TryDispose(compileManager);
 			}
-			compileManager = new vgVe(val);
-			compileManager.EgVJ(this);
-			compileManager.lgVH(errorProvider);
+			compileManager = new CompileManagerModel(val);
+			compileManager.SetStateHandler(this);
+			compileManager.SetDocument(errorProvider);
 		}
 
-		public void NavigateToEditor(qgGu obj)
+		public void NavigateToEditor(CompileObject obj)
 		{
 			if (compileManagerView == null || compileManagerView.IsDisposed)
 			{
@@ -101,10 +103,10 @@ namespace ugsc
 			}
 			for (int i = 0; i < invalidObjectsTable.Rows.Count; i++)
 			{
-				// Matches by reference, so only the same qgGu instance selects a row.
+				// Matches by reference, so only the same CompileObject instance selects a row.
 				if (invalidObjectsTable.Rows[i]["CompileObjectInstance"] == (object)obj)
 				{
-					compileManagerView.eg6e(i);
+					compileManagerView.SelectInvalidObject(i);
 					break;
 				}
 			}
@@ -134,7 +136,7 @@ namespace ugsc
 			RunBackgroundTask(() =>
 			{
 				ValidateLicense();
-				Manager.tgVk(fileName, tokenSource.Token);
+				Manager.Export(fileName, tokenSource.Token);
 			});
 		}
 
@@ -147,7 +149,7 @@ namespace ugsc
 			// before the job reports new states.
 			foreach (DataRow row in invalidObjectsTable.Rows)
 			{
-				row["Result"] = selectedObjects.Contains((qgGu)row["CompileObjectInstance"]) ? OperationStatus.Pending : OperationStatus.Ready;
+				row["Result"] = selectedObjects.Contains((CompileObject)row["CompileObjectInstance"]) ? OperationStatus.Pending : OperationStatus.Ready;
 				row["Exception"] = null;
 			}
 			RunBackgroundTask(() =>
@@ -166,11 +168,11 @@ namespace ugsc
 			RunBackgroundTask(() =>
 			{
 				ValidateLicense();
-				query = Manager.vgVv(selectedObjects, tokenSource.Token);
+				query = Manager.GenerateScript(selectedObjects, tokenSource.Token);
 			}, t =>
 			{
-				IocContainerExtentions.Resolve<IOpenDocumentProvider>(ServiceManager.Container[Manager.hgVl().Xgee()])
-					.OpenSqlDocumentAsync(query, Manager.hgVl().Tgei().DataConnectionModel, null);
+				IocContainerExtentions.Resolve<IOpenDocumentProvider>(ServiceManager.Container[Manager.GetLink().Provider])
+					.OpenSqlDocumentAsync(query, Manager.GetLink().DataConnection.DataConnectionModel, null);
 			});
 		}
 
@@ -181,7 +183,7 @@ namespace ugsc
 			RunBackgroundTask(() =>
 			{
 				ValidateLicense();
-				query = Manager.vgVv(selectedObjects, tokenSource.Token);
+				query = Manager.GenerateScript(selectedObjects, tokenSource.Token);
 			}, t =>
 			{
 				ClipboardUtils.SetDataToClipboard(query, DataFormats.Text);
@@ -204,9 +206,9 @@ namespace ugsc
 			validObjectsTable.Clear();
 		}
 
-		public qgGu GetCompileObject(bool invalidTable, int index)
+		public CompileObject GetCompileObject(bool invalidTable, int index)
 		{
-			return (qgGu)(invalidTable?invalidObjectsTable:validObjectsTable).Rows[index]["CompileObjectInstance"];
+			return (CompileObject)(invalidTable?invalidObjectsTable:validObjectsTable).Rows[index]["CompileObjectInstance"];
 		}
 
 		public static int GetImageIndex(string type, bool hovered)
@@ -281,7 +283,7 @@ namespace ugsc
 			{
 				return;
 			}
-			compileManagerView.fg6P();
+			compileManagerView.OnSearchFinished();
 		}
 
 		private void NotifyCompileFinished()
@@ -290,7 +292,7 @@ namespace ugsc
 			{
 				return;
 			}
-			compileManagerView.lg6O();
+			compileManagerView.OnCompileFinished();
 		}
 
 		private void NotifyObjectCompiled(int i)
@@ -299,17 +301,17 @@ namespace ugsc
 			{
 				return;
 			}
-			compileManagerView.xg6V(i);
+			compileManagerView.OnObjectCompiled(i);
 		}
 
-		private IList<qgGu> GetCheckedObjects()
+		private IList<CompileObject> GetCheckedObjects()
 		{
-			List<qgGu> checkedObjects = new List<qgGu>();
+			List<CompileObject> checkedObjects = new List<CompileObject>();
 			foreach (DataRow row in invalidObjectsTable.Rows)
 			{
 				if ((bool)row["Checked"])
 				{
-					checkedObjects.Add((qgGu)row["CompileObjectInstance"]);
+					checkedObjects.Add((CompileObject)row["CompileObjectInstance"]);
 				}
 			}
 			return checkedObjects;
@@ -358,16 +360,16 @@ namespace ugsc
 			invalidObjectsTable.Columns.Add(new DataColumn("IndexType", typeof(string)));
 			invalidObjectsTable.Columns.Add(new DataColumn("Result", typeof(OperationStatus)));
 			invalidObjectsTable.Columns.Add(new DataColumn("Exception", typeof(Exception)));
-			invalidObjectsTable.Columns.Add(new DataColumn("CompileObjectInstance", typeof(qgGu)));
+			invalidObjectsTable.Columns.Add(new DataColumn("CompileObjectInstance", typeof(CompileObject)));
 			validObjectsTable.Columns.Add(new DataColumn("Type", typeof(string)));
 			validObjectsTable.Columns.Add(new DataColumn("Name", typeof(string)));
 			validObjectsTable.Columns.Add(new DataColumn("Owner", typeof(string)));
 			validObjectsTable.Columns.Add(new DataColumn("IndexType", typeof(string)));
-			validObjectsTable.Columns.Add(new DataColumn("CompileObjectInstance", typeof(qgGu)));
+			validObjectsTable.Columns.Add(new DataColumn("CompileObjectInstance", typeof(CompileObject)));
 			// Columns must exist before the tables are handed to the view so bindings see the full
 			// schema.
-			compileManagerView.tg6G(invalidObjectsTable, validObjectsTable);
-			compileManagerView.Pg67(columnNameOldAndNew);
+			compileManagerView.SetDataSources(invalidObjectsTable, validObjectsTable);
+			compileManagerView.SetColumnCaptions(columnNameOldAndNew);
 		}
 
 		private string SelectExportFileName()
@@ -400,9 +402,9 @@ namespace ugsc
 
 		private void RemoveErrors()
 		{
-			if (Manager.TgVb() != null)
+			if (Manager.GetDocument() != null)
 			{
-				ServiceManager.ErrorList.RemoveErrors(Manager.TgVb());
+				ServiceManager.ErrorList.RemoveErrors(Manager.GetDocument());
 			}
 		}
 
@@ -410,31 +412,31 @@ namespace ugsc
 		/// Called per job state change, possibly off the UI thread; row updates are marshalled to
 		/// the UI thread synchronously.
 		/// </summary>
-		public void OnJobStateChanged(Kgsj job)
+		public void HandleState(CompileManagerState job)
 		{
 			for (int i = 0; i < invalidObjectsTable.Rows.Count; i++)
 			{
 				DataRow row = invalidObjectsTable.Rows[i];
 				// Matches by reference against the job's object; a job with no row does nothing.
-				if (row["CompileObjectInstance"] != (object)job.TgsO())
+				if (row["CompileObjectInstance"] != (object)job.CompileObject)
 				{
 					continue;
 				}
 				OperationStatus? operationStatus = null;
-				switch (job.lgsr())
+				switch (job.Status)
 				{
-					case fgs4.Completed:
+					case CompileStatus.Completed:
 						operationStatus = OperationStatus.OK;
 						break;
-					case fgs4.Failed:
+					case CompileStatus.Failed:
 						operationStatus = OperationStatus.Failed;
 						break;
-					case fgs4.Started:
+					case CompileStatus.Started:
 						operationStatus = OperationStatus.Progress;
 						break;
 					default:
 						// Any other job state throws, so operationStatus is never null below.
-						throw new InvalidOperationException(job.lgsr().ToString());
+						throw new InvalidOperationException(job.Status.ToString());
 				}
 
 				if (operationStatus == null)
@@ -448,23 +450,23 @@ namespace ugsc
 					row["Result"] = operationStatus.Value;
 					if (operationStatus.Value == OperationStatus.Failed)
 					{
-						row["Exception"] = job.zgsu();
+						row["Exception"] = job.Error;
 						// Errors of this kind go to the error list; others go to the general
 						// exception handler.
-						if (!job.SgsF())
+						if (!job.IsMessage)
 						{
-							if ((Manager.TgVb() != null) && ServiceManager.GetService<IErrorReportService>().IsMessageException(this, job.zgsu()))
+							if ((Manager.GetDocument() != null) && ServiceManager.GetService<IErrorReportService>().IsMessageException(this, job.Error))
 							{
-								Manager.TgVb()
-									.AddError(ErrorCategory.Error, job.zgsu().Message, null, job.TgsO());
+								Manager.GetDocument()
+									.AddError(ErrorCategory.Error, job.Error.Message, null, job.CompileObject);
 							}
 							else
 							{
-								ServiceManager.HandleException(this, job.zgsu());
+								ServiceManager.HandleException(this, job.Error);
 							}
 						}
 					}
-					if (job.lgsr() == fgs4.Completed)
+					if (job.Status == CompileStatus.Completed)
 					{
 						NotifyObjectCompiled(index);
 					}
@@ -477,15 +479,15 @@ namespace ugsc
 
 		private void Search()
 		{
-			Manager.SgVi(tokenSource.Token);
+			Manager.Search(tokenSource.Token);
 		}
 
 		private void SearchCompleted(Task task)
 		{
 			// Runs on the UI thread after a successful search, so the bound tables are changed on
 			// the thread that owns them.
-			FillDataTable(invalidObjectsTable, Manager.AgV0().tgGw());
-			FillDataTable(validObjectsTable, Manager.AgV0().BgGY());
+			FillDataTable(invalidObjectsTable, Manager.GetResults().InvalidObjects);
+			FillDataTable(validObjectsTable, Manager.GetResults().ValidObjects);
 		}
 
 		private void SearchFinished(Task task)
@@ -521,17 +523,17 @@ namespace ugsc
 			AggregateException ex2 = ex as AggregateException;
 			if (ex2 == null)
 			{
-				if (Manager.TgVb() != null && ServiceManager.GetService<IErrorReportService>().IsMessageException(this, ex))
+				if (Manager.GetDocument() != null && ServiceManager.GetService<IErrorReportService>().IsMessageException(this, ex))
 				{
 					if (ServiceManager.SyncInvoke.InvokeRequired)
 					{
 						ServiceManager.SyncInvoke.Invoke(new Action(delegate
 						{
-							Manager.TgVb().AddError(ErrorCategory.Error, ex.Message, null, null);
+							Manager.GetDocument().AddError(ErrorCategory.Error, ex.Message, null, null);
 						}), null);
 						return;
 					}
-					Manager.TgVb().AddError(ErrorCategory.Error, ex.Message, null, null);
+					Manager.GetDocument().AddError(ErrorCategory.Error, ex.Message, null, null);
 					return;
 				}
 				ServiceManager.HandleException(this, ex);
@@ -547,10 +549,10 @@ namespace ugsc
 			}
 		}
 
-		private void FillDataTable(DataTable dataTable, IEnumerable<qgGu> objects)
+		private void FillDataTable(DataTable dataTable, IEnumerable<CompileObject> objects)
 		{
 			dataTable.Clear();
-			foreach (qgGu current in objects)
+			foreach (CompileObject current in objects)
 			{
 				DataRow dataRow = dataTable.NewRow();
 				// The valid table lacks Checked, Result and Exception, so optional columns are set

@@ -155,5 +155,11 @@ namespace Devart.SytaTor.SchemaTools
 			WriteCategoryLine(category, span.StartLine > 0 ? string.Format("{0}({1}): {2}", Path.GetFileName(inputFile), span.StartLine, description) : description);
 			return new Error(this, category, description, inputFile, span);
 		}
+
+		bool IErrorProvider.CanNavigate(IError error) => false;
+
+		void IErrorProvider.NavigateToError(IError error) { }
+
+		void IErrorProvider.OnRemoveError(IError error) { }
 	}
 }

@@ -79,13 +79,13 @@ namespace Devart.SytaTor
 					QueryHelper.ExecuteReader(connection.ConnectionSupport, "SELECT USERNAME FROM ALL_USERS ORDER BY USERNAME", reader =>
 					{
 						while (reader.Read())
-							node.Nodes.Add(CreateNode(reader.GetString(0), new ExplorerItem { Connection = connection, Owner = reader.GetString(0) }, true));
+							node.Nodes.Add(CreateNode(reader.GetString(0), new ExplorerDatabase { Connection = connection, Owner = reader.GetString(0) }, true));
 					}, null);
 				}
 				else if (node.Tag is ExplorerItem item && item.ObjectType == null)
 				{
 					foreach (var (text, objectType) in Folders)
-						node.Nodes.Add(CreateNode(text, new ExplorerItem { Connection = item.Connection, Owner = item.Owner, ObjectType = objectType }, true));
+						node.Nodes.Add(CreateNode(text, new ExplorerFolder { Connection = item.Connection, Owner = item.Owner, ObjectType = objectType }, true));
 				}
 				else if (node.Tag is ExplorerItem folder)
 				{
@@ -131,12 +131,32 @@ namespace Devart.SytaTor
 	/// A Database Explorer node below a connection: a schema (Owner), its folder of one object type
 	/// (ObjectType, as ALL_OBJECTS names it), or an object (Name).
 	/// </summary>
-	public class ExplorerItem
+	public class ExplorerItem : IDbObject, IConnectionProvider
 	{
 		public IDataConnection Connection { get; set; }
 		public string Owner { get; set; }
 		public string ObjectType { get; set; }
-		public string Name { get; set; }
+		public virtual string Name { get; set; }
+		public IDataConnectionSupport ConnectionSupport => Connection.ConnectionSupport;
+	}
+
+	/// <summary>
+	/// A schema node: the database of that name.
+	/// </summary>
+	public class ExplorerDatabase : ExplorerItem, IDatabase
+	{
+		public override string Name => Owner;
+	}
+
+	/// <summary>
+	/// A folder node: its items' type as the object nodes name it ("PACKAGE" gives "Package", "TYPE"
+	/// gives "ObjectType").
+	/// </summary>
+	public class ExplorerFolder : ExplorerItem, IDbObjectCollection
+	{
+		public IDbObject OwnerObject => new ExplorerDatabase { Connection = Connection, Owner = Owner };
+
+		public string ItemType => ObjectType == "TYPE" ? "ObjectType" : string.Concat(ObjectType.Split(' ').Select(w => w.Substring(0, 1) + w.Substring(1).ToLowerInvariant()));
 	}
 
 	internal class ExplorerService : IExplorerService

@@ -51,6 +51,16 @@ namespace Devart.SytaTor
 		/// </summary>
 		bool IgnoreExecutionWarnings { get; set; }
 
+		/// <summary>
+		/// Whether the errors are shown to the user besides the error provider's list.
+		/// </summary>
+		bool ShowErrorMessages { get; set; }
+
+		/// <summary>
+		/// Which of the statements' results the error provider gets.
+		/// </summary>
+		OutputLevel OutputLevel { get; set; }
+
 		bool IsRunning { get; }
 
 		/// <summary>
@@ -63,6 +73,15 @@ namespace Devart.SytaTor
 		/// the executor fills the table.
 		/// </summary>
 		event EventHandler<DataTableOpenedEventArgs> AfterDataTableOpened;
+	}
+
+	[Flags]
+	public enum OutputLevel
+	{
+		Messages = 1,
+		Warnings = 2,
+		Errors = 4,
+		All = Messages | Warnings | Errors
 	}
 
 	public enum TimingMode

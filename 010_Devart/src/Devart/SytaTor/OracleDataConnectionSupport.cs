@@ -129,6 +129,8 @@ namespace Devart.SytaTor
 
 		public string DoubleStringQuote(string value) => value?.Replace("'", "''");
 
+		public string Validate(string name, ValidateOptions options, IServerInformation serverInformation) => Build(name);
+
 		public bool IsQuoted(string name) => name != null && name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"';
 
 		public string ClearQuotes(string name) => IsQuoted(name) ? name.Substring(1, name.Length - 2) : name;

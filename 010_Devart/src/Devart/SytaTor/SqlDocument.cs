@@ -147,5 +147,11 @@ namespace Devart.SytaTor
 			}));
 			return new Error(this, category, description, Moniker, span);
 		}
+
+		bool IErrorProvider.CanNavigate(IError error) => false;
+
+		void IErrorProvider.NavigateToError(IError error) { }
+
+		void IErrorProvider.OnRemoveError(IError error) { }
 	}
 }

@@ -19,6 +19,7 @@ namespace Devart.SytaTor
 		public void Register(IIocContainerBuilder builder)
 		{
 			builder.CreateContainer(Constants.OracleProviderId).Register<SqlExecutor, ISqlExecutor>();
+			builder.CreateContainer(Constants.OracleProviderId).Register<SqlDocumentOpener, IOpenDocumentProvider>();
 		}
 	}
 
@@ -67,9 +68,9 @@ namespace Devart.SytaTor
 				(ICommand command, ref CommandStatus status, object instance) => command.Enabled = ActiveDocument?.IsExecuting == true);
 		}
 
-		private static SqlDocument OpenDocument(string name)
+		internal static SqlDocument OpenDocument(string name, IDataConnection connection = null)
 		{
-			IDataConnection connection = ServiceManager.GetService<IExplorerService>().CurrentConnection
+			connection = connection ?? ServiceManager.GetService<IExplorerService>().CurrentConnection
 				?? ServiceManager.GetService<IDataConnectionService>().GetDefaultConnection(Constants.OracleProviderId);
 			var document = new SqlDocument(name, connection);
 			ServiceManager.Documents.Open(document, document);
@@ -78,10 +79,15 @@ namespace Devart.SytaTor
 
 		private void NewSql_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
+			OpenDocument(NewDocumentName());
+		}
+
+		internal static string NewDocumentName()
+		{
 			int number = 1;
 			while (ServiceManager.Documents.FindDocument("SQL" + number + ".sql") != null)
 				number++;
-			OpenDocument("SQL" + number + ".sql");
+			return "SQL" + number + ".sql";
 		}
 
 		private void OpenFile_Invoke(ICommand command, ref CommandStatus status, object instance)

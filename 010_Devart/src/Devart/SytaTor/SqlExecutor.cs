@@ -35,6 +35,10 @@ namespace Devart.SytaTor
 
 		public bool IgnoreExecutionWarnings { get; set; }
 
+		public bool ShowErrorMessages { get; set; } = true;
+
+		public OutputLevel OutputLevel { get; set; } = OutputLevel.All;
+
 		public bool IsRunning { get; private set; }
 
 		public ISqlExecutionTiming ExecutionTiming => _timing;
@@ -154,7 +158,11 @@ namespace Devart.SytaTor
 
 		private void Report(ErrorCategory category, string message, TextSpan span)
 		{
-			ErrorProvider?.AddError(category, message, null, span);
+			OutputLevel level = category == ErrorCategory.Message ? OutputLevel.Messages : category == ErrorCategory.Warning ? OutputLevel.Warnings : OutputLevel.Errors;
+			if ((OutputLevel & level) != 0)
+			{
+				ErrorProvider?.AddError(category, message, null, span);
+			}
 		}
 
 		private class SqlExecutionTiming : ISqlExecutionTiming

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using Devart.SytaTor;
 using Devart.SytaTor.Utils;
+using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell;
 
 namespace Devart.SytaTor.CompileManager
@@ -89,9 +90,8 @@ namespace Devart.SytaTor.CompileManager
                     typeFilters.Append("t.COLL_TYPE").Append(" IS NULL");
                 }
 
-                // This clause also drops non-type rows, since their COLL_TYPE is null unless
-                // object types are requested.
-                query.AppendLine().AppendFormat(" AND ({0})", typeFilters);
+                // The clause narrows the TYPE rows only; the other types' rows have no COLL_TYPE.
+                query.AppendLine().AppendFormat(" AND (o.OBJECT_TYPE <> 'TYPE' OR {0})", typeFilters);
             }
 
             query.AppendLine().AppendFormat("ORDER BY o.OWNER, o.OBJECT_TYPE{0}, o.OBJECT_NAME",
@@ -110,15 +110,16 @@ namespace Devart.SytaTor.CompileManager
                     {
                         token.ThrowIfCancellationRequested();
 
-                        var batch = new CompileManagerBody { Name = reader.GetString(reader.GetOrdinal("OBJECT_NAME")) };
+                        var batch = new CompileObject { Name = reader.GetString(reader.GetOrdinal("OBJECT_NAME")) };
 
                         string dbType = reader.GetString(reader.GetOrdinal("OBJECT_TYPE"));
 
                         if (dbType.Equals("TYPE", StringComparison.OrdinalIgnoreCase))
                         {
                             // COLL_TYPE exists only when the join was added, which is true
-                            // whenever TYPE is in the filter.
-                            string collectionType = reader.GetString(reader.GetOrdinal("COLL_TYPE"));
+                            // whenever TYPE is in the filter; an object type has none (NULL).
+                            int collectionTypeOrdinal = reader.GetOrdinal("COLL_TYPE");
+                            string collectionType = reader.IsDBNull(collectionTypeOrdinal) ? string.Empty : reader.GetString(collectionTypeOrdinal);
 
                             if (collectionType.Equals("VARYING ARRAY", StringComparison.OrdinalIgnoreCase))
                                 batch.Type = "ARRAY TYPE";

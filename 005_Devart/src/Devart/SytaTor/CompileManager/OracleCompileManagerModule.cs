@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Devart.Shell.Common.Document;
+using ugsc;
 
 namespace Devart.SytaTor.CompileManager
 {
@@ -113,7 +114,7 @@ namespace Devart.SytaTor.CompileManager
 
             // With no link the name is built from null, so every document opened without a context
             // shares one unique name and is reused.
-            var uniqueName = CompileManagerDocument.UniqueName(link?.DataConnection.DataConnection.Name);
+            var uniqueName = CompileManagerDocument.GetWindowName(link?.DataConnection.DataConnection.Name);
 
             // An already open document for the same connection is brought forward rather than
             // duplicated.
@@ -126,7 +127,7 @@ namespace Devart.SytaTor.CompileManager
 
                 if (link != null)
                 {
-                    document.OpenLink(link);
+                    document.SetLinkOrConnection(link);
                 }
 
                 else
@@ -152,7 +153,7 @@ namespace Devart.SytaTor.CompileManager
                     // With no connection at all, the document opens empty without a link.
                     if (dataConnection != null)
                     {
-                        document.OpenLink(CreateLink(dataConnection));
+                        document.SetLinkOrConnection(CreateLink(dataConnection));
                     }
                 }
 
@@ -204,7 +205,7 @@ namespace Devart.SytaTor.CompileManager
             {
                 DataConnection = connectionSupport,
                 Owners = new List<string> { dbObject.Name },
-                Types = new List<string>(CompileObjectTypes.All)
+                Types = new List<string>(CompileManagerViewModel.CompileObjectTypes)
             };
         }
 
@@ -223,13 +224,18 @@ namespace Devart.SytaTor.CompileManager
         private static CompileManagerLink CreateLink(IDataConnection dataConnection)
         {
             var connectionSupport = dataConnection.ConnectionSupport;
+            // Its Database is known once it is open.
+            if (!connectionSupport.IsOpen)
+            {
+                connectionSupport.Open();
+            }
 
             // A connection lists the objects of its own Database, taken as the single owner.
             return new CompileManagerLink
             {
                 DataConnection = connectionSupport,
                 Owners = new List<string> { connectionSupport.Database },
-                Types = new List<string>(CompileObjectTypes.All)
+                Types = new List<string>(CompileManagerViewModel.CompileObjectTypes)
             };
         }
     }

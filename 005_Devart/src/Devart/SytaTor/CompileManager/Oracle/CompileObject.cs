@@ -16,6 +16,12 @@ namespace Devart.SytaTor.CompileManager.Oracle
 
 		private string status;
 
+		private ItemError errors;
+
+		private bool updateAvailable;
+
+		private CompileObjectState state;
+
 		[StringResource(typeof(OracleCompileManagerSR), "ColumnOwner")]
 		[ColumnWidth(30)]
 		public string Schema
@@ -81,5 +87,28 @@ namespace Devart.SytaTor.CompileManager.Oracle
 		/// Selection flag on the object itself, kept apart from SelectedObjects in the collection.
 		/// </summary>
 		public bool IsSelected { get; set; }
+
+		public void SetErrors(ItemError errors)
+		{
+			this.errors = errors;
+		}
+
+		/// <summary>
+		/// Set for a package or object type whose body was found too.
+		/// </summary>
+		public void SetUpdateAvailable(bool available)
+		{
+			updateAvailable = available;
+		}
+
+		public bool HasBody()
+		{
+			return updateAvailable;
+		}
+
+		public void SetState(CompileObjectState state)
+		{
+			this.state = state;
+		}
 	}
 }

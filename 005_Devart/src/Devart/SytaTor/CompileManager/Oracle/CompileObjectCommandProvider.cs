@@ -80,12 +80,12 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			throw new NotSupportedException();
 		}
 
-		public void RegisterCommandHandlers(string group, string name, CommandHandler updateHandler, CommandHandler invokeHandler)
+		public void RegisterCommandHandlers(string name, string group, CommandHandler invokeHandler, CommandHandler updateHandler)
 		{
 			throw new NotSupportedException();
 		}
 
-		public void UnregisterCommandHandlers(string group, string name)
+		public void UnregisterCommandHandlers(string name, string group)
 		{
 			throw new NotSupportedException();
 		}

@@ -25,21 +25,21 @@ namespace Devart.SytaTor.CompileManager.Oracle
 		public CompileObjectDataReader(IList<CompileObject> objects)
 		{
 			_enumerator = objects.GetEnumerator();
-			// Only properties marked with ColumnSizeAttribute become columns, and they keep their
+			// Only properties marked with ColumnWidthAttribute become columns, and they keep their
 			// declaration order.
 			PropertyInfo[] properties = typeof(CompileObject).GetProperties();
 			_columns = new List<ColumnInfo>(properties.Length);
 			int num = 0;
 			while (num < properties.Length)
 			{
-				object obj = Enumerable.FirstOrDefault(properties[num].GetCustomAttributes(true), (object t) => t is ColumnSizeAttribute);
+				object obj = Enumerable.FirstOrDefault(properties[num].GetCustomAttributes(true), (object t) => t is ColumnWidthAttribute);
 				if (obj != null)
 				{
 					_columns.Add(new ColumnInfo
 					{
 						Name = properties[num].Name,
 						Type = properties[num].PropertyType,
-						Size = ((ColumnSizeAttribute)obj).Size
+						Size = ((ColumnWidthAttribute)obj).Width
 					});
 				}
 				// Every property gets a name entry, including ones with no column, keyed by its

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.Shell;
+using ugsc;
 using Wintellect.PowerCollections;
 
 namespace Devart.SytaTor.CompileManager.Oracle
@@ -104,7 +105,7 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			{
 				// Compares counts only, so "All types" shows when every known type is selected,
 				// e.g. 12 of 12.
-				base.Text = ((SelectedTypes.Count() != ObjectTypeHelper.AllTypes.Length) ? string.Join(", ", CheckedTypeCaptions) : "All types");
+				base.Text = ((SelectedTypes.Count() != CompileManagerViewModel.CompileObjectTypes.Length) ? string.Join(", ", CheckedTypeCaptions) : "All types");
 			}
 			// Tooltip lists one checked caption per line, read from the tree rather than from
 			// SelectedTypes.

@@ -7,6 +7,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using Devart.Shell;
+using ugsc;
 
 namespace Devart.SytaTor.CompileManager.Oracle
 {
@@ -41,13 +42,13 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			tlObjectTypes.SelectImageList = ((ServiceManager.Shell == null) ? null : ServiceManager.Images.ImageList);
 			NameColumn = tlObjectTypes.Columns.Add();
 			NameColumn.VisibleIndex = 0;
-			string[] allTypes = ObjectTypeHelper.AllTypes;
+			string[] allTypes = CompileManagerViewModel.CompileObjectTypes;
 			foreach (string text in allTypes)
 			{
-				int imageIndex = ((tlObjectTypes.SelectImageList == null) ? (-1) : ObjectTypeHelper.GetImageIndex(text, false));
+				int imageIndex = ((tlObjectTypes.SelectImageList == null) ? (-1) : CompileManagerViewModel.GetImageIndex(text, false));
 				// Tag keeps the type key while the column shows the caption; CheckedTypes reads
 				// Tag and CheckedTypeCaptions reads the caption.
-				tlObjectTypes.AppendNode(new string[1] { ObjectTypeHelper.GetCaption(text) }, -1, imageIndex, imageIndex, imageIndex, CheckState.Unchecked).Tag = text;
+				tlObjectTypes.AppendNode(new string[1] { CompileManagerViewModel.GetTypeCaption(text) }, -1, imageIndex, imageIndex, imageIndex, CheckState.Unchecked).Tag = text;
 			}
 			btCancel.Text = GlossaryRes.CancelButton;
 			btOk.Text = GlossaryRes.OkButton;
@@ -107,7 +108,7 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			else
 			{
 				// Partial selection, e.g. 3 of 12, shows the box as indeterminate.
-				chkAllObjects.CheckState = ((count != ObjectTypeHelper.AllTypes.Length) ? CheckState.Indeterminate : CheckState.Checked);
+				chkAllObjects.CheckState = ((count != CompileManagerViewModel.CompileObjectTypes.Length) ? CheckState.Indeterminate : CheckState.Checked);
 			}
 			chkAllObjects.Properties.AllowGrayed = false;
 		}

@@ -1,0 +1,51 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A database object as a node of the Database Explorer shows it.
+	/// </summary>
+	public interface IDbObject
+	{
+		string Name { get; }
+	}
+
+	/// <summary>
+	/// A database (an Oracle schema).
+	/// </summary>
+	public interface IDatabase : IDbObject
+	{
+	}
+
+	/// <summary>
+	/// A folder of objects of one type (ItemType: "Procedure", "Package", …) under their owner.
+	/// </summary>
+	public interface IDbObjectCollection
+	{
+		IDbObject OwnerObject { get; }
+
+		string ItemType { get; }
+	}
+
+	/// <summary>
+	/// A node's connection.
+	/// </summary>
+	public interface IConnectionProvider
+	{
+		IDataConnectionSupport ConnectionSupport { get; }
+	}
+
+	/// <summary>
+	/// The database objects of the connections, as nodes.
+	/// </summary>
+	public interface IDbObjectCache
+	{
+		IDbObjectManager GetManager(IDataConnectionSupport connection);
+	}
+
+	public interface IDbObjectManager
+	{
+		/// <summary>
+		/// The object of that (qualified) name and type ("Procedure", "PackageBody", …).
+		/// </summary>
+		IDbObject CreateObjectByType(string name, bool load, bool loadChildren, bool throwIfNotFound, string typeName);
+	}
+}

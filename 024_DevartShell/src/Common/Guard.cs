@@ -1,0 +1,18 @@
+using System;
+
+namespace Devart.Shell.Common
+{
+    public static class Guard
+    {
+        /// <summary>
+        /// Throws ArgumentException unless the object is a T.
+        /// </summary>
+        public static void CheckObjectType<T>(object value)
+        {
+            if (!(value is T))
+            {
+                throw new ArgumentException(string.Format("{0} is not a {1}.", value, typeof(T).Name));
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Devart.Shell
+{
+    public interface IShortcutContextProvider
+    {
+        string ShortcutContext { get; }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.CompileManager;
+using Devart.SytaTor.CompileManager.Oracle;
+using SytaTor.Tests.Sql;
+using Xunit;
+
+namespace SytaTor.Tests.CompileManager
+{
+    /// <summary>
+    /// HR's procedures, functions, packages and types on the stand-in, some invalid, and a table.
+    /// </summary>
+    public class CompileManagerTests : StandInDatabase
+    {
+        public CompileManagerTests()
+        {
+            Query(@"INSERT INTO ALL_OBJECTS VALUES ('HR', 'ADD_JOB', 'PROCEDURE', 'INVALID'), ('HR', 'GET_SAL', 'FUNCTION', 'VALID'),
+                ('HR', 'PAY', 'PACKAGE', 'VALID'), ('HR', 'PAY', 'PACKAGE BODY', 'INVALID'), ('HR', 'ADDRESS', 'TYPE', 'VALID'),
+                ('HR', 'PHONES', 'TYPE', 'INVALID'), ('HR', 'EMP', 'TABLE', 'VALID'), ('SCOTT', 'OLD_JOB', 'PROCEDURE', 'INVALID');
+                INSERT INTO ALL_COLL_TYPES VALUES ('HR', 'PHONES', 'VARYING ARRAY');");
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        private readonly PostedWork posted = new PostedWork();
+
+        /// <summary>
+        /// Runs what the document's background work posts back, on the test's thread.
+        /// </summary>
+        private class PostedWork : SynchronizationContext
+        {
+            public readonly System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)> Queue = new System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) => Queue.Enqueue((d, state));
+        }
+
+        private void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; !done() && i < 1000; i++)
+            {
+                while (posted.Queue.TryDequeue(out var work))
+                {
+                    work.Item1(work.Item2);
+                }
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Application.DoEvents();
+        }
+
+        private static string[] Rows(DataGridView grid) =>
+            grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Type"].Value + " " + r.Cells["Name"].Value).ToArray();
+
+        [Fact]
+        public void FindInvalidObjectsListsTheSchemasObjects_CompileEndsInTheLicenceRefusal()
+        {
+            Connect();
+            // Mono posts WinForms' continuations to the thread that first made a control; the work
+            // posted here runs on this test's thread instead.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(posted);
+            using (var window = new MainWindow())
+            {
+                window.Show();
+                var commands = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Commands").DropDownItems;
+                commands.OfType<ToolStripMenuItem>().Single(m => m.Text == "FindInvalidObjects").DropDownItems
+                    .OfType<ToolStripMenuItem>().Single(i => i.Text == "Find Invalid Objects").PerformClick();
+                var document = (ugsc.CompileManagerDocument)ServiceManager.Documents.ActiveDocument;
+                Assert.Equal("Invalid Objects (hr)", document.Name);
+                var control = Descendants(window.Documents.SelectedTab).OfType<CompileManagerControl>().Single();
+                DataGridView[] grids = Descendants(control).OfType<DataGridView>().ToArray();
+                WaitFor(() => grids[1].Rows.Count > 0);
+
+                Assert.Equal(new[] { "PACKAGE BODY PAY", "PROCEDURE ADD_JOB", "ARRAY TYPE PHONES" }, Rows(grids[0]));
+                Assert.Equal(new[] { "FUNCTION GET_SAL", "PACKAGE PAY", "OBJECT TYPE ADDRESS" }, Rows(grids[1]));
+
+                var error = new StringWriter();
+                TextWriter previous = Console.Error;
+                Console.SetError(error);
+                try
+                {
+                    grids[0].Rows[1].Cells["Checked"].Value = true;
+                    Descendants(control).OfType<Button>().Single(b => b.Text == "Compile").PerformClick();
+                    WaitFor(() => error.ToString().Contains("license"));
+                }
+                finally
+                {
+                    Console.SetError(previous);
+                }
+                Assert.Contains("license", error.ToString());
+                Assert.Equal(OperationStatus.Pending, (OperationStatus)grids[0].Rows[1].Cells["Result"].Value);
+            }
+        }
+
+        public override void Dispose()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = true;
+            SynchronizationContext.SetSynchronizationContext(null);
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// What Compile, Generate Script and Export run once the licence lets them.
+        /// </summary>
+        [Fact]
+        public void BehindTheLicence_TheScriptCompilesEachObject_CompilingEndsInTheServersError_TheCsvListsThem()
+        {
+            var model = new CompileManagerModel(new CompileManagerLink
+            {
+                DataConnection = Connect().ConnectionSupport,
+                Owners = new List<string> { "HR" },
+                Types = new List<string> { "PACKAGE BODY", "TYPE BODY", "PROCEDURE", "ARRAY TYPE" }
+            });
+            var states = new List<string>();
+            model.SetStateHandler(new StateHandler(states));
+            model.SetDocument(new ugsc.CompileManagerDocument("Invalid Objects", new Devart.Shell.Common.Document.DocumentData()));
+            model.Search(CancellationToken.None);
+            IList<CompileObject> invalid = model.GetResults().InvalidObjects;
+            Assert.Equal(new[] { "PAY", "ADD_JOB", "PHONES" }, invalid.Select(o => o.Name));
+            Assert.Empty(model.GetResults().ValidObjects);
+
+            string script = model.GenerateScript(invalid, CancellationToken.None);
+            Assert.EndsWith("ALTER PACKAGE HR.PAY COMPILE BODY;\r\nALTER PROCEDURE HR.ADD_JOB COMPILE;\r\nALTER TYPE HR.PHONES COMPILE SPECIFICATION;\r\n".Replace("\r\n", Environment.NewLine), script);
+
+            model.Compile(invalid.Take(1).ToList(), CancellationToken.None);
+            Assert.Equal(new[] { "PAY Started", "PAY Failed" }, states);
+
+            string csv = Path.Combine(Dir, "compile.csv");
+            model.Export(csv, CancellationToken.None);
+            Assert.Equal(new[] { "Owner,Name,Type,Status", "HR,PAY,PACKAGE BODY,INVALID", "HR,ADD_JOB,PROCEDURE,INVALID", "HR,PHONES,ARRAY TYPE,INVALID" }, System.IO.File.ReadAllLines(csv));
+        }
+
+        private class StateHandler : ICompileManagerStateHandler
+        {
+            private readonly List<string> states;
+
+            public StateHandler(List<string> states) => this.states = states;
+
+            public void HandleState(CompileManagerState state) => states.Add(state.CompileObject.Name + " " + state.Status);
+        }
+    }
+}
