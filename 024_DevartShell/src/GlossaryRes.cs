@@ -18,5 +18,10 @@ namespace Devart.Shell
         public static string TableTypes => "Table Types";
         public static string ObjectTypes => "Object Types";
         public static string TypeBodies => "Type Bodies";
+        public static string Status => "Status";
+        public static string Program => "Program";
+        public static string Value => "Value";
+        public static string Query => "Query";
+        public static string Type => "Type";
     }
 }

@@ -14,6 +14,14 @@ namespace Devart.Shell
         public ImageList ImageList { get; } = new ImageList();
 
         /// <summary>
+        /// The index of the image of that id.
+        /// </summary>
+        public int GetImageIndex(int imageId)
+        {
+            return GetImageIndex(imageId.ToString(), -1);
+        }
+
+        /// <summary>
         /// The index of the image of that name (with the overlay given, or -1 for none).
         /// </summary>
         public int GetImageIndex(string name, int overlayIndex)

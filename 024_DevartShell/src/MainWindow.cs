@@ -75,7 +75,9 @@ namespace Devart.Shell
                 {
                     var control = (Control)Activator.CreateInstance(type, true);
                     control.Dock = DockStyle.Fill;
-                    toolWindows.TabPages.Add(new TabPage(toolWindow.Name) { Controls = { control } });
+                    var page = new TabPage(toolWindow.Caption) { Controls = { control } };
+                    toolWindows.TabPages.Add(page);
+                    ServiceManager.ToolWindows.Add(new Guid(toolWindow.Id), toolWindows, page);
                 }
             }
             if (toolWindows.TabPages.Count == 0)

@@ -11,5 +11,10 @@ namespace Devart.Shell
             : base(message)
         {
         }
+
+        public MessageException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
     }
 }

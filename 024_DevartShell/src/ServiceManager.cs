@@ -56,6 +56,13 @@ namespace Devart.Shell
         public static ImageService Images { get; } = new ImageService();
 
         /// <summary>
+        /// The questions to the user (tests answer them with one of their own).
+        /// </summary>
+        public static IMessageService Messages { get; set; } = new MessageService();
+
+        public static ToolWindowService ToolWindows { get; private set; } = new ToolWindowService();
+
+        /// <summary>
         /// Runs work on the main window's thread; without a main window, on the caller's.
         /// </summary>
         public static ISynchronizeInvoke SyncInvoke => MainWindow as ISynchronizeInvoke ?? new CallerThreadInvoke();
@@ -84,6 +91,7 @@ namespace Devart.Shell
             Exports.Clear();
             Documents = new DocumentService();
             ErrorList = new ErrorListService();
+            ToolWindows = new ToolWindowService();
             Modules.Clear();
             new ModuleLoader(container, commands).Load(parts);
             options.OptionGroupChanged += (s, e) => EnableAnalytics();

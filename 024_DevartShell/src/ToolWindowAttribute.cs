@@ -10,6 +10,15 @@ namespace Devart.Shell
     {
         public string Id { get; set; }
 
+        /// <summary>
+        /// The caption, or with Resource the name of the resource class's property that holds it.
+        /// </summary>
         public string Name { get; set; }
+
+        public int ImageId { get; set; } = -1;
+
+        public Type Resource { get; set; }
+
+        public string Caption => Resource == null ? Name : (string)Resource.GetProperty(Name).GetValue(null);
     }
 }

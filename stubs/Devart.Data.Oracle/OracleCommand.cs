@@ -1,11 +1,13 @@
 // Stands in for Devart.Data.Oracle's OracleCommand: runs its text on the stand-in server (SQLite)
-// as it stands. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
+// as it stands, but for two spellings that SQLite reads otherwise: names holding # (SERIAL#) are
+// quoted, and a parenthesized query after UNION [ALL] is read from as a subquery. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
 // OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too. A COMMIT or
 // ROLLBACK with no transaction open does nothing, as on Oracle.
 using System;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace Devart.Data.Oracle
@@ -60,7 +62,7 @@ namespace Devart.Data.Oracle
 
         public override object ExecuteScalar() => Run(command => command.ExecuteScalar());
 
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new OracleDataReader(Run(command => command.ExecuteReader(behavior)));
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new OracleDataReader(Run(command => command.ExecuteReader(behavior)), ((OracleConnection)DbConnection).LobColumns);
 
         protected override DbParameter CreateDbParameter() => new OracleParameter();
 
@@ -71,11 +73,17 @@ namespace Devart.Data.Oracle
             base.Dispose(disposing);
         }
 
+        private static string Translate(string sql)
+        {
+            sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
+            return Regex.Replace(sql, @"\b(UNION(?:\s+ALL)?)\s*\(\s*SELECT\b", "$1 SELECT * FROM (SELECT", RegexOptions.IgnoreCase);
+        }
+
         private T Run<T>(Func<SqliteCommand, T> run)
         {
             _command?.Dispose();
             _command = ((OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.")).Connection.CreateCommand();
-            _command.CommandText = CommandText;
+            _command.CommandText = Translate(CommandText);
             foreach (OracleParameter parameter in _parameters)
                 _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
             try

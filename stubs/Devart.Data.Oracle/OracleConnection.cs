@@ -44,6 +44,35 @@ namespace Devart.Data.Oracle
 
         internal SqliteConnection Connection => _connection ?? throw new InvalidOperationException("The connection is not open.");
 
+        private System.Collections.Generic.HashSet<string> _lobColumns;
+
+        /// <summary>
+        /// The names of the columns that the stand-in's tables declare CLOB or NCLOB: a result column
+        /// of such a name is a CLOB (SQLite keeps no declared type through a subquery).
+        /// </summary>
+        internal System.Collections.Generic.HashSet<string> LobColumns
+        {
+            get
+            {
+                if (_lobColumns == null)
+                {
+                    _lobColumns = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                    using (SqliteCommand command = Connection.CreateCommand())
+                    {
+                        command.CommandText = "SELECT p.name FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table' AND UPPER(p.type) IN ('CLOB', 'NCLOB')";
+                        using (SqliteDataReader reader = command.ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                _lobColumns.Add(reader.GetString(0));
+                            }
+                        }
+                    }
+                }
+                return _lobColumns;
+            }
+        }
+
         public override void Open()
         {
             var builder = new OracleConnectionStringBuilder(ConnectionString);

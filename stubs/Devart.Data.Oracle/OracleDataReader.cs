@@ -1,5 +1,6 @@
-// Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows, its
-// errors while reading raised as OracleException.
+// Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows (a CLOB
+// column's as OracleLob: a column named as one that a table declares CLOB or NCLOB), its columns named
+// in upper case as Oracle names unquoted ones, its errors while reading raised as OracleException.
 using System;
 using System.Collections;
 using System.Data;
@@ -11,10 +12,12 @@ namespace Devart.Data.Oracle
     public class OracleDataReader : DbDataReader
     {
         private readonly SqliteDataReader _reader;
+        private readonly System.Collections.Generic.HashSet<string> _lobColumns;
 
-        internal OracleDataReader(SqliteDataReader reader)
+        internal OracleDataReader(SqliteDataReader reader, System.Collections.Generic.HashSet<string> lobColumns)
         {
             _reader = reader;
+            _lobColumns = lobColumns;
         }
 
         public override int Depth => _reader.Depth;
@@ -28,7 +31,21 @@ namespace Devart.Data.Oracle
         public override bool Read() => Run(_reader.Read);
         public override bool NextResult() => Run(_reader.NextResult);
         public override void Close() => _reader.Close();
-        public override DataTable GetSchemaTable() => _reader.GetSchemaTable();
+        public override DataTable GetSchemaTable()
+        {
+            DataTable schema = _reader.GetSchemaTable();
+            schema.Columns[SchemaTableColumn.DataType].ReadOnly = false;
+            schema.Columns[SchemaTableColumn.ColumnName].ReadOnly = false;
+            foreach (DataRow row in schema.Rows)
+            {
+                row[SchemaTableColumn.ColumnName] = ((string)row[SchemaTableColumn.ColumnName]).ToUpperInvariant();
+                if (_lobColumns.Contains((string)row[SchemaTableColumn.ColumnName]))
+                {
+                    row[SchemaTableColumn.DataType] = typeof(OracleLob);
+                }
+            }
+            return schema;
+        }
         public override IEnumerator GetEnumerator() => new DbEnumerator(this);
 
         public override bool GetBoolean(int ordinal) => _reader.GetBoolean(ordinal);
@@ -40,17 +57,32 @@ namespace Devart.Data.Oracle
         public override DateTime GetDateTime(int ordinal) => _reader.GetDateTime(ordinal);
         public override decimal GetDecimal(int ordinal) => _reader.GetDecimal(ordinal);
         public override double GetDouble(int ordinal) => _reader.GetDouble(ordinal);
-        public override Type GetFieldType(int ordinal) => _reader.GetFieldType(ordinal);
+        public override Type GetFieldType(int ordinal) => IsLob(ordinal) ? typeof(OracleLob) : _reader.GetFieldType(ordinal);
         public override float GetFloat(int ordinal) => _reader.GetFloat(ordinal);
         public override Guid GetGuid(int ordinal) => _reader.GetGuid(ordinal);
         public override short GetInt16(int ordinal) => _reader.GetInt16(ordinal);
         public override int GetInt32(int ordinal) => _reader.GetInt32(ordinal);
         public override long GetInt64(int ordinal) => _reader.GetInt64(ordinal);
-        public override string GetName(int ordinal) => _reader.GetName(ordinal);
+        public override string GetName(int ordinal) => _reader.GetName(ordinal).ToUpperInvariant();
         public override int GetOrdinal(string name) => _reader.GetOrdinal(name);
         public override string GetString(int ordinal) => _reader.GetString(ordinal);
-        public override object GetValue(int ordinal) => _reader.GetValue(ordinal);
-        public override int GetValues(object[] values) => _reader.GetValues(values);
+        public override object GetValue(int ordinal)
+        {
+            object value = _reader.GetValue(ordinal);
+            return IsLob(ordinal) && value is string text ? new OracleLob(text) : value;
+        }
+
+        public override int GetValues(object[] values)
+        {
+            int count = Math.Min(values.Length, FieldCount);
+            for (int i = 0; i < count; i++)
+            {
+                values[i] = GetValue(i);
+            }
+            return count;
+        }
+
+        private bool IsLob(int ordinal) => _lobColumns.Contains(_reader.GetName(ordinal));
         public override bool IsDBNull(int ordinal) => _reader.IsDBNull(ordinal);
 
         private static bool Run(Func<bool> step)

@@ -1,7 +1,7 @@
 namespace Devart.SytaTor.Oracle
 {
 	/// <summary>
-	/// Oracle texts of the console's execute and schema import commands.
+	/// Oracle texts of the console's execute and schema import commands and of the Session Manager.
 	/// </summary>
 	public static class OracleSR
 	{
@@ -14,5 +14,21 @@ namespace Devart.SytaTor.Oracle
 		public static string RestoreUnknownDatabaseProgressText => "Importing the schema...";
 		public static string RestoreProgressMessage => "Importing the schema {0}...";
 		public static string CommandLineRestoreMoniker => "Schema Import";
+		public static string InstanceName => "Instance";
+		public static string UserName => "User Name";
+		public static string Sid => "SID";
+		public static string Serial => "Serial#";
+		public static string OSUser => "OS User";
+		public static string Machine => "Machine";
+		public static string SchemaName => "Schema";
+		public static string SqlAddress => "SQL Address";
+		public static string SqlHashValue => "SQL Hash Value";
+		public static string LogonTime => "Logon Time";
+		public static string Name => "Name";
+		public static string ClassName => "Class";
+		public static string NoPrivilegesToManageSesessions => "You have no privileges to view the sessions (V$SESSION and the other V$ views)";
+		public static string SessionManagerDisconnectSession => "Disconnect the selected session after its current transaction?";
+		public static string SessionManagerTraceEnable => "Enable SQL trace for the selected session?";
+		public static string SessionManagerTraceDisable => "Disable SQL trace for the selected session?";
 	}
 }

@@ -8,5 +8,10 @@ namespace Devart.SytaTor
 		/// The Oracle provider: its connections and the child container of its services.
 		/// </summary>
 		public static readonly Guid OracleProviderId = new Guid("7D3C2B8E-5A41-4F0B-9E6D-1C8A4F2B7E35");
+
+		/// <summary>
+		/// The Session Manager tool window of Oracle connections.
+		/// </summary>
+		public static readonly Guid OracleSessionManagerToolWindowId = new Guid("8BFD8DCF-49E0-428b-A443-365F82C567F3");
 	}
 }

@@ -85,7 +85,8 @@ namespace Devart.SytaTor
 
 	/// <summary>
 	/// The version comes from the server's banner; HasDbaPrivileges from the session's roles;
-	/// ContainerId (12.1 on) is the current container's.
+	/// InstanceCount counts the instances (more than one in a cluster); SupportsDisconnectSession (9i
+	/// on) is set; ContainerId (12.1 on) is the current container's.
 	/// </summary>
 	internal class OracleServerInformation : IServerInformation
 	{
@@ -99,6 +100,9 @@ namespace Devart.SytaTor
 				ServerVersionNumber = int.Parse(version.Groups[1].Value) * 10000 + int.Parse(version.Groups[2].Value) * 1000
 					+ (version.Groups[3].Success ? int.Parse(version.Groups[3].Value) * 100 : 0);
 			_properties["HasDbaPrivileges"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM SESSION_ROLES WHERE ROLE = 'DBA'")) > 0;
+			_properties["InstanceCount"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM GV$INSTANCE"));
+			if (ServerVersionNumber >= 90000)
+				_properties["SupportsDisconnectSession"] = true;
 			if (ServerVersionNumber >= 120000 && Scalar(connection, "SELECT MIN(CON_ID) FROM V$CONTAINERS") is object containerId && !(containerId is DBNull))
 				_properties["ContainerId"] = Convert.ToInt32(containerId);
 		}

@@ -22,6 +22,9 @@ namespace Devart.SytaTor
 		public static string RowsFetched => "{0} row(s) fetched ({1:F3} s)";
 		public static string ExecutionCancelled => "The execution was cancelled";
 		public static string ContinueExecution => "Execute the script anyway?";
+		public static string SessionManager => "Session Manager";
+		public static string SessionManagerKillSession => "Kill the selected session?";
+		public static string SessionManagerKillUser => "Kill all sessions of the user {0}?";
 	}
 
 	/// <summary>

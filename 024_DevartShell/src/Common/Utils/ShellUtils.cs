@@ -47,6 +47,17 @@ namespace Devart.Shell.Common.Utils
         }
     }
 
+    public static class MiscUtils
+    {
+        /// <summary>
+        /// The bytes as hexadecimal digits, after "0x" with prefix.
+        /// </summary>
+        public static string ToHex(byte[] bytes, bool prefix)
+        {
+            return (prefix ? "0x" : string.Empty) + BitConverter.ToString(bytes).Replace("-", string.Empty);
+        }
+    }
+
     public static class FileUtils
     {
         /// <summary>

@@ -1,0 +1,263 @@
+// Stands in for DevExpress's DevExpress.XtraGrid.Columns.GridColumn, its collection and OptionsColumn,
+// and DevExpress.XtraGrid.ColumnSortMode (DevExpress is not to be used): a grid view's column showing
+// one field of the data source, backed by a WinForms data grid view text column.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode
+    {
+        Default,
+        Value,
+        DisplayText,
+        Custom
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public class GridColumn
+    {
+        private string _caption = string.Empty;
+
+        internal GridColumn(string fieldName)
+        {
+            GridViewColumn = new DataGridViewTextBoxColumn
+            {
+                Name = fieldName,
+                DataPropertyName = fieldName,
+                HeaderText = fieldName
+            };
+            OptionsColumn = new OptionsColumn(this);
+        }
+
+        /// <summary>
+        /// The data source's field (column) the cells show.
+        /// </summary>
+        public string FieldName
+        {
+            get => GridViewColumn.DataPropertyName;
+            set
+            {
+                GridViewColumn.DataPropertyName = value;
+                GridViewColumn.Name = value;
+                Caption = _caption;
+            }
+        }
+
+        /// <summary>
+        /// The header's text; while it is empty the header shows the field name.
+        /// </summary>
+        public string Caption
+        {
+            get => _caption;
+            set
+            {
+                _caption = value ?? string.Empty;
+                GridViewColumn.HeaderText = _caption.Length == 0 ? FieldName : _caption;
+            }
+        }
+
+        public bool Visible
+        {
+            get => GridViewColumn.Visible;
+            set => GridViewColumn.Visible = value;
+        }
+
+        /// <summary>
+        /// The column's place among the shown columns, -1 while it is hidden. Setting -1 hides the
+        /// column and a value from 0 shows it, in the place it had: Mono's data grid view does not
+        /// keep a column order set by code (DisplayIndex), so the stand-in moves no column.
+        /// </summary>
+        public int VisibleIndex
+        {
+            get
+            {
+                if (!Visible)
+                {
+                    return -1;
+                }
+                int index = 0;
+                foreach (GridColumn other in OtherVisibleColumns())
+                {
+                    if (other.GridViewColumn.DisplayIndex < GridViewColumn.DisplayIndex)
+                    {
+                        index++;
+                    }
+                }
+                return index;
+            }
+            set => Visible = value >= 0;
+        }
+
+        /// <summary>
+        /// The type of the field in the view's data source; object while the source has no such field.
+        /// </summary>
+        public Type ColumnType => (View as ColumnView)?.GetFieldType(FieldName) ?? typeof(object);
+
+        /// <summary>
+        /// Kept only: the stand-in's cells are shown as text, not in the editor.
+        /// </summary>
+        public RepositoryItem ColumnEdit { get; set; }
+
+        /// <summary>
+        /// Kept only: the grid sorts by the cells' values whatever this says.
+        /// </summary>
+        public ColumnSortMode SortMode { get; set; }
+
+        public OptionsColumn OptionsColumn { get; }
+
+        public BaseView View { get; internal set; }
+
+        internal DataGridViewColumn GridViewColumn { get; }
+
+        /// <summary>
+        /// Widens or narrows the column to fit its header and the text of its cells.
+        /// </summary>
+        public void BestFit()
+        {
+            DataGridView grid = GridViewColumn.DataGridView;
+            if (grid == null || !Visible)
+            {
+                return;
+            }
+            grid.AutoResizeColumn(GridViewColumn.Index, DataGridViewAutoSizeColumnMode.AllCells);
+        }
+
+        /// <summary>
+        /// The header sorts on a click when the column allows it, or leaves it to the view (Default)
+        /// and the view allows it.
+        /// </summary>
+        internal void UpdateSortMode()
+        {
+            bool allowSort = OptionsColumn.AllowSort == DefaultBoolean.Default
+                ? (View as ColumnView)?.AllowSortByDefault ?? true
+                : OptionsColumn.AllowSort == DefaultBoolean.True;
+            GridViewColumn.SortMode = allowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+        }
+
+        private List<GridColumn> OtherVisibleColumns()
+        {
+            var columns = new List<GridColumn>();
+            if (View is ColumnView view)
+            {
+                foreach (GridColumn column in view.Columns)
+                {
+                    if (column != this && column.Visible)
+                    {
+                        columns.Add(column);
+                    }
+                }
+            }
+            return columns;
+        }
+    }
+
+    public class OptionsColumn
+    {
+        private readonly GridColumn _owner;
+        private DefaultBoolean _allowSort = DefaultBoolean.Default;
+
+        internal OptionsColumn(GridColumn owner)
+        {
+            _owner = owner;
+        }
+
+        /// <summary>
+        /// Whether a click on the header sorts; Default leaves it to the view's AllowSort.
+        /// </summary>
+        public DefaultBoolean AllowSort
+        {
+            get => _allowSort;
+            set
+            {
+                _allowSort = value;
+                _owner.UpdateSortMode();
+            }
+        }
+
+        /// <summary>
+        /// Kept only: the stand-in groups no rows.
+        /// </summary>
+        public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
+    }
+
+    /// <summary>
+    /// A view's columns, in the order they were made.
+    /// </summary>
+    public class GridColumnCollection : IEnumerable<GridColumn>
+    {
+        private readonly ColumnView _view;
+        private readonly List<GridColumn> _columns = new List<GridColumn>();
+
+        internal GridColumnCollection(ColumnView view)
+        {
+            _view = view;
+        }
+
+        public int Count => _columns.Count;
+
+        public GridColumn this[int index] => _columns[index];
+
+        /// <summary>
+        /// The column showing the field (ignoring case), or null.
+        /// </summary>
+        public GridColumn this[string fieldName]
+        {
+            get
+            {
+                foreach (GridColumn column in _columns)
+                {
+                    if (string.Equals(column.FieldName, fieldName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return column;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public IEnumerator<GridColumn> GetEnumerator() => _columns.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        internal GridColumn Add(string fieldName)
+        {
+            var column = new GridColumn(fieldName) { View = _view };
+            column.UpdateSortMode();
+            _columns.Add(column);
+            _view.Grid?.Columns.Add(column.GridViewColumn);
+            return column;
+        }
+
+        internal void Clear()
+        {
+            DataGridView grid = _view.Grid;
+            foreach (GridColumn column in _columns)
+            {
+                grid?.Columns.Remove(column.GridViewColumn);
+                column.View = null;
+            }
+            _columns.Clear();
+        }
+
+        internal GridColumn Find(DataGridViewColumn gridViewColumn)
+        {
+            foreach (GridColumn column in _columns)
+            {
+                if (column.GridViewColumn == gridViewColumn)
+                {
+                    return column;
+                }
+            }
+            return null;
+        }
+    }
+}
