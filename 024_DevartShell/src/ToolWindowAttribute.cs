@@ -19,6 +19,11 @@ namespace Devart.Shell
 
         public Type Resource { get; set; }
 
+        /// <summary>
+        /// The feature the tool window belongs to.
+        /// </summary>
+        public string Feature { get; set; }
+
         public string Caption => Resource == null ? Name : (string)Resource.GetProperty(Name).GetValue(null);
     }
 }

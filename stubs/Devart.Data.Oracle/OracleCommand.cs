@@ -1,6 +1,7 @@
 // Stands in for Devart.Data.Oracle's OracleCommand: runs its text on the stand-in server (SQLite)
-// as it stands, but for two spellings that SQLite reads otherwise: names holding # (SERIAL#) are
-// quoted, and a parenthesized query after UNION [ALL] is read from as a subquery. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
+// as it stands, but for spellings that SQLite reads otherwise: names holding # (SERIAL#) are
+// quoted, a parenthesized query after UNION [ALL] is read from as a subquery, a parenthesized
+// GROUP BY list loses its parentheses, and a last "AND ROWNUM <= n" is a LIMIT. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
 // OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too. A COMMIT or
 // ROLLBACK with no transaction open does nothing, as on Oracle.
 using System;
@@ -76,6 +77,8 @@ namespace Devart.Data.Oracle
         private static string Translate(string sql)
         {
             sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
+            sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);
             return Regex.Replace(sql, @"\b(UNION(?:\s+ALL)?)\s*\(\s*SELECT\b", "$1 SELECT * FROM (SELECT", RegexOptions.IgnoreCase);
         }
 

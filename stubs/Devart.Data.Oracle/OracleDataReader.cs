@@ -1,6 +1,6 @@
 // Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows (a CLOB
 // column's as OracleLob: a column named as one that a table declares CLOB or NCLOB), its columns named
-// in upper case as Oracle names unquoted ones, its errors while reading raised as OracleException.
+// in upper case as Oracle names unquoted ones, their ProviderType the DbType of their declared type, its errors while reading raised as OracleException.
 using System;
 using System.Collections;
 using System.Data;
@@ -36,8 +36,10 @@ namespace Devart.Data.Oracle
             DataTable schema = _reader.GetSchemaTable();
             schema.Columns[SchemaTableColumn.DataType].ReadOnly = false;
             schema.Columns[SchemaTableColumn.ColumnName].ReadOnly = false;
+            schema.Columns[SchemaTableColumn.ProviderType].ReadOnly = false;
             foreach (DataRow row in schema.Rows)
             {
+                row[SchemaTableColumn.ProviderType] = (int)ProviderType(row["DataTypeName"] as string);
                 row[SchemaTableColumn.ColumnName] = ((string)row[SchemaTableColumn.ColumnName]).ToUpperInvariant();
                 if (_lobColumns.Contains((string)row[SchemaTableColumn.ColumnName]))
                 {
@@ -80,6 +82,29 @@ namespace Devart.Data.Oracle
                 values[i] = GetValue(i);
             }
             return count;
+        }
+
+        /// <summary>
+        /// The type code of an Oracle column type as the tables declare it (VARCHAR2(14), NUMBER, …).
+        /// </summary>
+        private static DbType ProviderType(string declaredType)
+        {
+            string type = (declaredType ?? string.Empty).Split('(')[0].Trim().ToUpperInvariant();
+            switch (type)
+            {
+                case "VARCHAR2": case "NVARCHAR2": case "VARCHAR": case "CLOB": case "NCLOB": case "LONG":
+                    return DbType.String;
+                case "CHAR": case "NCHAR":
+                    return DbType.StringFixedLength;
+                case "NUMBER": case "INTEGER": case "FLOAT":
+                    return DbType.Decimal;
+                case "DATE": case "TIMESTAMP":
+                    return DbType.DateTime;
+                case "BLOB": case "RAW":
+                    return DbType.Binary;
+                default:
+                    return DbType.Object;
+            }
         }
 
         private bool IsLob(int ordinal) => _lobColumns.Contains(_reader.GetName(ordinal));

@@ -15,6 +15,7 @@ namespace Devart.SytaTor.Oracle
 		public static string RestoreProgressMessage => "Importing the schema {0}...";
 		public static string CommandLineRestoreMoniker => "Schema Import";
 		public static string InstanceName => "Instance";
+		public static string Schemas => "Schemas";
 		public static string UserName => "User Name";
 		public static string Sid => "SID";
 		public static string Serial => "Serial#";

@@ -7,6 +7,7 @@ namespace SqlSearch
     using Devart.SytaTor;
     using Devart.Shell;
     using Devart.Shell.Common.AsyncOperation;
+    using Devart.SytaTor.SqlSearch.Provider;
 
     /// <summary>
     /// Runs the find provider for each object name on a worker task and hands every result to the

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
@@ -37,13 +39,42 @@ namespace Devart.SytaTor
 			_tree.ContextMenuStrip.Opening += OnContextMenuOpening;
 			Controls.Add(_tree);
 			_connections.Changed += OnConnectionsChanged;
+			_explorer.SelectRequested += Select;
 			OnConnectionsChanged(null, null);
+		}
+
+		/// <summary>
+		/// Selects the item's node: below its connection's, its schema's, its folder's and its own,
+		/// reading them as needed; the explorer comes forward.
+		/// </summary>
+		private void Select(ExplorerItem item)
+		{
+			TreeNode node = _tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag == item.Connection);
+			var steps = new List<Func<ExplorerItem, bool>> { i => i.Owner == item.Owner };
+			if (item.ObjectType != null)
+				steps.Add(i => i.ObjectType == item.ObjectType);
+			if (item.Name != null)
+				steps.Add(i => i.Name == item.Name);
+			foreach (Func<ExplorerItem, bool> step in steps)
+			{
+				if (node == null)
+					return;
+				node.Expand();
+				node = node.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag is ExplorerItem child && step(child));
+			}
+			if (node == null)
+				return;
+			_tree.SelectedNode = node;
+			ServiceManager.ToolWindows.Show(new Guid(GetType().GetCustomAttribute<ToolWindowAttribute>().Id));
 		}
 
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				_connections.Changed -= OnConnectionsChanged;
+				_explorer.SelectRequested -= Select;
+			}
 			base.Dispose(disposing);
 		}
 
@@ -138,6 +169,12 @@ namespace Devart.SytaTor
 		public string ObjectType { get; set; }
 		public virtual string Name { get; set; }
 		public IDataConnectionSupport ConnectionSupport => Connection.ConnectionSupport;
+		string IDbObject.ObjectType => ToItemType(ObjectType);
+
+		/// <summary>
+		/// The object nodes' name of an ALL_OBJECTS type: "PACKAGE BODY" gives "PackageBody", "TYPE" gives "ObjectType".
+		/// </summary>
+		internal static string ToItemType(string objectType) => objectType == null ? "Database" : objectType == "TYPE" ? "ObjectType" : string.Concat(objectType.Split(' ').Select(w => w.Substring(0, 1) + w.Substring(1).ToLowerInvariant()));
 	}
 
 	/// <summary>
@@ -156,11 +193,15 @@ namespace Devart.SytaTor
 	{
 		public IDbObject OwnerObject => new ExplorerDatabase { Connection = Connection, Owner = Owner };
 
-		public string ItemType => ObjectType == "TYPE" ? "ObjectType" : string.Concat(ObjectType.Split(' ').Select(w => w.Substring(0, 1) + w.Substring(1).ToLowerInvariant()));
+		public string ItemType => ToItemType(ObjectType);
 	}
 
 	internal class ExplorerService : IExplorerService
 	{
 		public IDataConnection CurrentConnection { get; set; }
+
+		public event Action<ExplorerItem> SelectRequested;
+
+		public void Select(IDbObject dbObject) => SelectRequested?.Invoke((ExplorerItem)dbObject);
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -6,6 +8,11 @@ namespace Devart.SytaTor
 	public interface IDbObject
 	{
 		string Name { get; }
+
+		/// <summary>
+		/// The object's type as the nodes name it ("Table", "Package", "PackageBody", …).
+		/// </summary>
+		string ObjectType { get; }
 	}
 
 	/// <summary>
@@ -39,6 +46,11 @@ namespace Devart.SytaTor
 	public interface IDbObjectCache
 	{
 		IDbObjectManager GetManager(IDataConnectionSupport connection);
+
+		/// <summary>
+		/// The connection's databases (schemas).
+		/// </summary>
+		IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connection);
 	}
 
 	public interface IDbObjectManager

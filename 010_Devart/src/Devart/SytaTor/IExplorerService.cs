@@ -6,5 +6,11 @@ namespace Devart.SytaTor
 	public interface IExplorerService
 	{
 		IDataConnection CurrentConnection { get; }
+
+		/// <summary>
+		/// Selects the object's node (an ExplorerItem: its connection, owner, type folder and name),
+		/// reading the nodes above it as needed.
+		/// </summary>
+		void Select(IDbObject dbObject);
 	}
 }

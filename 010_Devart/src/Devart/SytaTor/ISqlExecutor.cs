@@ -13,6 +13,11 @@ namespace Devart.SytaTor
 		void Start(bool wait);
 
 		void Cancel();
+
+		/// <summary>
+		/// Set once Cancel was called; the work checks it between its steps.
+		/// </summary>
+		bool CancelRequested { get; }
 	}
 
 	public interface IAsyncSqlOperation : IAsyncOperation

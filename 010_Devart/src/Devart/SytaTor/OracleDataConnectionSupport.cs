@@ -86,7 +86,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// The version comes from the server's banner; HasDbaPrivileges from the session's roles;
 	/// InstanceCount counts the instances (more than one in a cluster); SupportsDisconnectSession (9i
-	/// on) is set; ContainerId (12.1 on) is the current container's.
+	/// on) and MaterializedView (8.1 on) are set; ContainerId (12.1 on) is the current container's.
 	/// </summary>
 	internal class OracleServerInformation : IServerInformation
 	{
@@ -103,6 +103,8 @@ namespace Devart.SytaTor
 			_properties["InstanceCount"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM GV$INSTANCE"));
 			if (ServerVersionNumber >= 90000)
 				_properties["SupportsDisconnectSession"] = true;
+			if (ServerVersionNumber >= 81000)
+				_properties["MaterializedView"] = true;
 			if (ServerVersionNumber >= 120000 && Scalar(connection, "SELECT MIN(CON_ID) FROM V$CONTAINERS") is object containerId && !(containerId is DBNull))
 				_properties["ContainerId"] = Convert.ToInt32(containerId);
 		}

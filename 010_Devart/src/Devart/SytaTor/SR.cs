@@ -23,6 +23,7 @@ namespace Devart.SytaTor
 		public static string ExecutionCancelled => "The execution was cancelled";
 		public static string ContinueExecution => "Execute the script anyway?";
 		public static string SessionManager => "Session Manager";
+		public static string FindObjectForm_SearchStated => "Searching...";
 		public static string SessionManagerKillSession => "Kill the selected session?";
 		public static string SessionManagerKillUser => "Kill all sessions of the user {0}?";
 	}

@@ -75,6 +75,8 @@ namespace Devart.SytaTor
 			_command?.Cancel();
 		}
 
+		public bool CancelRequested => _cancellation.IsCancellationRequested;
+
 		public void Dispose()
 		{
 			if (IsRunning)

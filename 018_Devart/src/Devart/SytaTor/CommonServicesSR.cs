@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts of the Session Manager.
+	/// Texts of the Session Manager and the Search window.
 	/// </summary>
 	public static class CommonServicesSR
 	{
@@ -11,6 +11,18 @@ namespace Devart.SytaTor
 		public static string KillSession => "Kill Session";
 		public static string KillUser => "Kill User";
 		public static string FullInformation => "Full Information";
+		public static string SqlSearchCaption => "Search";
+		public static string SqlSearchColumnSchema => "Schema";
+		public static string SqlSearchLooking => "Looking at {0}.{1}...";
+		public static string SqlSearchFound => "Found {0}.{1}";
+		public static string SqlSearchLine => "Line {0}: {1}";
+		public static string SqlSearchFind => "Find";
+		public static string SqlSearchStop => "Stop";
+		public static string SqlSearchMatchCase => "Match case";
+		public static string SqlSearchByName => "Object names";
+		public static string SqlSearchFullText => "Source text";
+		public static string SqlSearchData => "Data";
+		public static string SqlSearchFinished => "{0} found";
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using Devart.Shell;
 using Devart.SytaTor.Data;
 
@@ -21,6 +22,17 @@ namespace Devart.SytaTor.Utils
 					read(reader);
 				return 0;
 			});
+		}
+
+		/// <summary>
+		/// The reader of the sql run on the command (its Connection set); null without a command.
+		/// </summary>
+		public static IDataReader ExecuteReader(DbCommand command, string sql)
+		{
+			if (command == null)
+				return null;
+			command.CommandText = sql;
+			return command.ExecuteReader();
 		}
 
 		public static int ExecuteNonQuery(IDataConnectionSupport connectionSupport, string sql, string database, params (string Name, object Value)[] parameters)

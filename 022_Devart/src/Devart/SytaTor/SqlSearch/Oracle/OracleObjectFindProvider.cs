@@ -2,18 +2,15 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Devart.Common;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjects.Oracle;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.Shell.Data;
-using Devart.Shell.Messaging;
 using System;
 using System.Data.Common;
 using Devart.SytaTor.SqlSearch.Provider;
-using Devart.SytaTor.Utils.Collections;
 using Devart.Data.Oracle;
 
 namespace Devart.SytaTor.SqlSearch.Oracle

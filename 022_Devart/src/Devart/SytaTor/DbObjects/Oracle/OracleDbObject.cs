@@ -1,0 +1,47 @@
+namespace Devart.SytaTor.DbObjects.Oracle
+{
+  /// <summary>
+  /// An Oracle schema object: owner, name and type ("Procedure", "PackageBody", …).
+  /// </summary>
+  public class OracleDbObject : IDbObject
+  {
+    public OracleDbObject(string owner, string name, string objectType)
+    {
+      Owner = owner;
+      Name = name;
+      ObjectType = objectType;
+    }
+
+    public string Owner { get; }
+
+    public string Name { get; }
+
+    public string ObjectType { get; }
+  }
+
+  /// <summary>
+  /// A package; Body is its package body, if it has one.
+  /// </summary>
+  public class OraclePackage : OracleDbObject
+  {
+    public OraclePackage(string owner, string name)
+      : base(owner, name, "Package")
+    {
+    }
+
+    public OracleDbObject Body { get; set; }
+  }
+
+  /// <summary>
+  /// An object type; Body is its type body, if it has one.
+  /// </summary>
+  public class OracleObjectType : OracleDbObject
+  {
+    public OracleObjectType(string owner, string name)
+      : base(owner, name, "ObjectType")
+    {
+    }
+
+    public OracleDbObject Body { get; set; }
+  }
+}
