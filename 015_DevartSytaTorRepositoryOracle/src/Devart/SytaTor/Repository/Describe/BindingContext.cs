@@ -37,7 +37,10 @@ namespace Devart.SytaTor.Repository.Describe
             return GetRootObjects(reference.ObjectType).FirstOrDefault(r => reference.Name == null || IsNameEquals(r.Name, reference.Name));
         }
 
-        private static bool IsNameEquals(string name, string other)
+        /// <summary>
+        /// Names compare as Oracle stores them unquoted: case ignored.
+        /// </summary>
+        internal static bool IsNameEquals(string name, string other)
         {
             return string.Equals(name, other, StringComparison.OrdinalIgnoreCase);
         }

@@ -109,7 +109,7 @@ namespace Devart.SytaTor.Repository.Describe
             IDbObjectModel parent = alterModel.Parent.Object;
             List<IDbObjectModel> targets = parent == null
                 ? new List<IDbObjectModel>()
-                : parent.Members.GetMembersOfType(alterModel.Type).Where(m => !(m is IAlterObjectModel) && string.Equals(m.Name, alterModel.Name, System.StringComparison.OrdinalIgnoreCase)).ToList();
+                : parent.Members.GetMembersOfType(alterModel.Type).Where(m => !(m is IAlterObjectModel) && BindingContext.IsNameEquals(m.Name, alterModel.Name)).ToList();
             if (targets.Count == 0)
             {
                 OnTargetsEmpty(alterModel);

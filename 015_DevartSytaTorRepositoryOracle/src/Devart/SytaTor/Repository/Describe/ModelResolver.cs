@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor.Repository.Interfaces;
@@ -94,12 +93,9 @@ namespace Devart.SytaTor.Repository.Describe
             return reference.Object != null;
         }
 
-        /// <summary>
-        /// Names compare as Oracle stores them unquoted: case ignored.
-        /// </summary>
         protected bool IsNameEquals(string name, string other)
         {
-            return string.Equals(name, other, StringComparison.OrdinalIgnoreCase);
+            return BindingContext.IsNameEquals(name, other);
         }
     }
 }

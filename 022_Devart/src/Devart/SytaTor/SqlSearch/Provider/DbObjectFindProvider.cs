@@ -145,10 +145,23 @@ namespace Devart.SytaTor.SqlSearch.Provider
       RegexOptions options = matchCase ? RegexOptions.None : RegexOptions.IgnoreCase;
       if (pattern.IndexOfAny(new[] { '*', '%', '?', '_' }) < 0)
       {
-        return name.IndexOf(pattern, matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) >= 0;
+        return Contains(name, pattern, matchCase);
       }
       string expression = "^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("%", ".*").Replace("\\?", ".").Replace("_", ".") + "$";
       return Regex.IsMatch(name, expression, options);
+    }
+
+    private static bool Contains(string text, string part, bool matchCase)
+    {
+      return text.IndexOf(part, matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) >= 0;
+    }
+
+    /// <summary>
+    /// Whether the text (a source line, a value) holds the search's pattern.
+    /// </summary>
+    private bool HoldsPattern(string text)
+    {
+      return Contains(text, operation.Pattern, FindOptions.MatchCase);
     }
 
     protected void AddResult(string schema, string parent, string ownerType, string name, string type)
@@ -189,7 +202,7 @@ namespace Devart.SytaTor.SqlSearch.Provider
             string[] lines = document.Value.Split('\n');
             for (int i = 0; i < lines.Length; i++)
             {
-              if (lines[i].IndexOf(operation.Pattern, FindOptions.MatchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) >= 0)
+              if (HoldsPattern(lines[i]))
               {
                 operation.StatusBarText(schema.Key, document.Key, true);
                 results.Add(new DbObjectInfo(schema.Key, null, document.Key, group.Key, null, string.Format(CommonServicesSR.SqlSearchLine, i + 1, lines[i].Trim()), nameConverter));
@@ -238,8 +251,7 @@ namespace Devart.SytaTor.SqlSearch.Provider
       {
         while (reader.Read() && !operation.CancelRequested)
         {
-          IEnumerable<string> matches = columns.Where(c => !reader.IsDBNull(reader.GetOrdinal(c)) &&
-            Convert.ToString(reader.GetValue(reader.GetOrdinal(c))).IndexOf(operation.Pattern, FindOptions.MatchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) >= 0)
+          IEnumerable<string> matches = columns.Where(c => !reader.IsDBNull(reader.GetOrdinal(c)) && HoldsPattern(Convert.ToString(reader.GetValue(reader.GetOrdinal(c)))))
             .Select(c => c + " = " + Convert.ToString(reader.GetValue(reader.GetOrdinal(c))));
           results.Add(new DbObjectInfo(objectInfo.Schema, null, objectInfo.Name, objectInfo.Type, null, string.Join(", ", matches), nameConverter));
         }
