@@ -55,6 +55,8 @@ namespace Devart.Shell
 
         public static ImageService Images { get; } = new ImageService();
 
+        public static HelpService Help { get; } = new HelpService();
+
         /// <summary>
         /// The questions to the user (tests answer them with one of their own).
         /// </summary>

@@ -1,7 +1,12 @@
-// Stands in for DevExpress's DevExpress.XtraEditors.CheckEdit (DevExpress is not to be used): a WinForms
-// check box (CheckState and CheckStateChanged are the check box's) whose Properties hold its caption,
-// width mode and whether it takes the grayed state.
+// Stands in for DevExpress's DevExpress.XtraEditors.CheckEdit and DevExpress.XtraEditors.Controls.CheckStyles
+// (DevExpress is not to be used): a WinForms check box (CheckState and CheckStateChanged are the check
+// box's) whose Properties hold its caption, width mode, whether it takes the grayed state, its check
+// style and its radio group. A CheckEdit of a radio group (RadioGroupIndex 0 or more) acts as a radio
+// button: checking it unchecks the others of its group in the same parent, and a click on it while it
+// is checked leaves it checked.
+using System;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
@@ -14,6 +19,49 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemCheckEdit Properties { get; }
+
+        private bool IsRadio => Properties.RadioGroupIndex >= 0;
+
+        /// <summary>
+        /// A radio CheckEdit that is checked stays checked when clicked.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            if (!IsRadio || !Checked || !AutoCheck)
+            {
+                base.OnClick(e);
+                return;
+            }
+            AutoCheck = false;
+            try
+            {
+                base.OnClick(e);
+            }
+            finally
+            {
+                AutoCheck = true;
+            }
+        }
+
+        /// <summary>
+        /// A radio CheckEdit that becomes checked first unchecks the others of its group in its
+        /// parent, then tells of its own change.
+        /// </summary>
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            if (IsRadio && Checked && Parent != null)
+            {
+                foreach (Control control in Parent.Controls)
+                {
+                    if (control is CheckEdit other && other != this && other.Checked
+                        && other.Properties.RadioGroupIndex == Properties.RadioGroupIndex)
+                    {
+                        other.Checked = false;
+                    }
+                }
+            }
+            base.OnCheckedChanged(e);
+        }
     }
 }
 
@@ -49,5 +97,27 @@ namespace DevExpress.XtraEditors.Repository
             get => _owner.ThreeState;
             set => _owner.ThreeState = value;
         }
+
+        /// <summary>
+        /// Kept only: the stand-in is drawn as a check box whatever the style.
+        /// </summary>
+        public CheckStyles CheckStyle { get; set; } = CheckStyles.Standard;
+
+        /// <summary>
+        /// The radio group the editor belongs to, -1 for none: of the CheckEdits of a group in one
+        /// parent control, at most one is checked.
+        /// </summary>
+        public int RadioGroupIndex { get; set; } = -1;
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum CheckStyles
+    {
+        Standard,
+        Radio,
+        UserDefined,
+        Radio06
     }
 }

@@ -1,6 +1,8 @@
-// Stands in for DevExpress's DevExpress.XtraGrid.Views.Base.ColumnView, its FocusedRowChanged event and
-// ViewFilter (DevExpress is not to be used): a grid view of rows and columns. A row handle is the row's
-// index in the grid as shown (0 first, after the user's sorting); GridControl.InvalidRowHandle is no row.
+// Stands in for DevExpress's DevExpress.XtraGrid.Views.Base.ColumnView, its FocusedRowChanged and
+// CustomColumnDisplayText events and ViewFilter (DevExpress is not to be used): a grid view of rows and
+// columns. A row handle is the row's index in the grid as shown (0 first, after the user's sorting);
+// GridControl.InvalidRowHandle is no row. A list source row index is the row's index in the data
+// source's list: for a DataTable or DataView, the index of its DataRow in the table's Rows.
 // One row is focused while the view has rows: the first after each rebinding. FocusedRowChanged is
 // raised when the focused handle changes, by the user, the code or a rebinding; not when the same handle
 // comes to show another row. Without MultiSelect the focused row is the selection; with it, the rows
@@ -10,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Columns;
@@ -29,6 +32,38 @@ namespace DevExpress.XtraGrid.Views.Base
         public int PrevFocusedRowHandle { get; }
 
         public int FocusedRowHandle { get; }
+    }
+
+    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+
+    public class CustomColumnDisplayTextEventArgs : EventArgs
+    {
+        public CustomColumnDisplayTextEventArgs(GridColumn column, object value, int listSourceRowIndex, string displayText)
+        {
+            Column = column;
+            Value = value;
+            ListSourceRowIndex = listSourceRowIndex;
+            DisplayText = displayText;
+        }
+
+        public GridColumn Column { get; }
+
+        /// <summary>
+        /// The cell's value in the data source (DBNull for a DataTable's empty value).
+        /// </summary>
+        public object Value { get; }
+
+        /// <summary>
+        /// The row's index in the data source's list: for a DataTable or DataView, the index of the
+        /// row's DataRow in the table's Rows; GridControl.InvalidRowHandle for a row not in it.
+        /// </summary>
+        public int ListSourceRowIndex { get; }
+
+        /// <summary>
+        /// The text the cell shows (at first the value as text, nothing for an empty value); a
+        /// handler may change it.
+        /// </summary>
+        public string DisplayText { get; set; }
     }
 
     /// <summary>
@@ -58,6 +93,9 @@ namespace DevExpress.XtraGrid.Views.Base
         private int _quietCount;
         private int _rebindFocus;
         private int[] _rebindSelection;
+        // The handle of the row whose text CustomColumnDisplayText is being raised for: GetRowHandle
+        // looks there first.
+        private int _displayTextRow = GridControl.InvalidRowHandle;
 
         protected ColumnView()
         {
@@ -69,7 +107,18 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public event SelectionChangedEventHandler SelectionChanged;
 
+        /// <summary>
+        /// Raised as a cell's text is made for showing (or for measuring, as in BestFit); a handler
+        /// may change the text.
+        /// </summary>
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
         public GridColumnCollection Columns { get; }
+
+        /// <summary>
+        /// The data source the view's grid control shows; null without a control.
+        /// </summary>
+        public object DataSource => GridControl?.DataSource;
 
         public ViewFilter ActiveFilter { get; }
 
@@ -139,39 +188,48 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>
-        /// The handle of the row showing the data source's row at that index (for a DataTable, the
-        /// index in its Rows), or GridControl.InvalidRowHandle.
+        /// The handle of the row showing the data source's row at that list source row index (for a
+        /// DataTable or DataView, the index in the table's Rows), or GridControl.InvalidRowHandle.
         /// </summary>
-        public int GetRowHandle(int dataSourceIndex)
+        public int GetRowHandle(int listSourceRowIndex)
         {
             DataGridView grid = Grid;
-            object dataSource = GridControl?.DataSource;
-            if (grid == null || dataSource == null || dataSourceIndex < 0)
+            IList list = GetSourceList();
+            if (grid == null || list == null || listSourceRowIndex < 0)
             {
                 return GridControl.InvalidRowHandle;
             }
+            DataTable table = GetSourceTable(list);
             object target;
-            if (dataSource is DataTable table)
+            if (table != null)
             {
-                if (dataSourceIndex >= table.Rows.Count)
+                if (listSourceRowIndex >= table.Rows.Count)
                 {
                     return GridControl.InvalidRowHandle;
                 }
-                target = table.Rows[dataSourceIndex];
+                target = table.Rows[listSourceRowIndex];
             }
             else
             {
-                var list = ListBindingHelper.GetList(dataSource) as IList;
-                if (list == null || dataSourceIndex >= list.Count)
+                if (listSourceRowIndex >= list.Count)
                 {
                     return GridControl.InvalidRowHandle;
                 }
-                target = list[dataSourceIndex] is DataRowView rowView ? rowView.Row : list[dataSourceIndex];
+                target = list[listSourceRowIndex] is DataRowView rowView ? rowView.Row : list[listSourceRowIndex];
+            }
+            // The row being shown, and the row at the same index (as in an unsorted grid), are the
+            // likely ones.
+            if (RowShows(grid, _displayTextRow, target))
+            {
+                return _displayTextRow;
+            }
+            if (RowShows(grid, listSourceRowIndex, target))
+            {
+                return listSourceRowIndex;
             }
             for (int i = 0; i < grid.Rows.Count; i++)
             {
-                object item = grid.Rows[i].DataBoundItem;
-                if (item is DataRowView rowView ? rowView.Row == target : Equals(item, target))
+                if (RowShows(grid, i, target))
                 {
                     return i;
                 }
@@ -192,6 +250,15 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             PropertyDescriptor property = TypeDescriptor.GetProperties(item).Find(fieldName, true);
             return property?.GetValue(item);
+        }
+
+        /// <summary>
+        /// The row's value of the column's field, as GetRowCellValue(rowHandle, column.FieldName);
+        /// null for no column.
+        /// </summary>
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            return column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
         }
 
         /// <summary>
@@ -277,8 +344,86 @@ namespace DevExpress.XtraGrid.Views.Base
             CheckFocusedRow();
         }
 
+        /// <summary>
+        /// The grid view makes a cell's text: the grid's own text stays unless a CustomColumnDisplayText
+        /// handler changes it.
+        /// </summary>
         internal virtual void OnGridCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
+            DataGridView grid = Grid;
+            if (grid == null || CustomColumnDisplayText == null || e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            string text = DefaultDisplayText(e.Value);
+            string displayText = RaiseCustomColumnDisplayText(e.RowIndex, Columns.Find(grid.Columns[e.ColumnIndex]), e.Value, text);
+            if (!string.Equals(displayText, text, StringComparison.Ordinal))
+            {
+                e.Value = displayText;
+                e.FormattingApplied = true;
+            }
+        }
+
+        /// <summary>
+        /// The text a value shows by default: nothing for null or DBNull, else the value in the
+        /// current culture.
+        /// </summary>
+        internal static string DefaultDisplayText(object value)
+        {
+            return value == null || value is DBNull ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// Raises CustomColumnDisplayText for the row's cell of the column and returns the text it
+        /// leaves (null as nothing); without a column or a handler, the text as given.
+        /// </summary>
+        internal string RaiseCustomColumnDisplayText(int rowHandle, GridColumn column, object value, string text)
+        {
+            CustomColumnDisplayTextEventHandler handler = CustomColumnDisplayText;
+            if (handler == null || column == null)
+            {
+                return text;
+            }
+            var args = new CustomColumnDisplayTextEventArgs(column, value, GetListSourceRowIndex(rowHandle), text);
+            int previous = _displayTextRow;
+            _displayTextRow = rowHandle;
+            try
+            {
+                handler(this, args);
+            }
+            finally
+            {
+                _displayTextRow = previous;
+            }
+            return args.DisplayText ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The list source row index of the row the handle shows, or GridControl.InvalidRowHandle.
+        /// </summary>
+        internal int GetListSourceRowIndex(int rowHandle)
+        {
+            object item = GetRowItem(rowHandle);
+            if (item == null)
+            {
+                return GridControl.InvalidRowHandle;
+            }
+            int index;
+            if (item is DataRowView rowView)
+            {
+                DataRow row = rowView.Row;
+                index = row.Table == null ? -1 : row.Table.Rows.IndexOf(row);
+            }
+            else
+            {
+                IList list = GetSourceList();
+                if (list == null)
+                {
+                    return GridControl.InvalidRowHandle;
+                }
+                index = rowHandle < list.Count && Equals(list[rowHandle], item) ? rowHandle : list.IndexOf(item);
+            }
+            return index < 0 ? GridControl.InvalidRowHandle : index;
         }
 
         internal void OnDataSourceChanging()
@@ -422,6 +567,41 @@ namespace DevExpress.XtraGrid.Views.Base
             _focusedRow = row;
             _keptFocus = true;
             ShowFocusedRow();
+        }
+
+        /// <summary>
+        /// The list the data source gives (for a DataTable, its default view), or null.
+        /// </summary>
+        private IList GetSourceList()
+        {
+            object dataSource = DataSource;
+            return dataSource == null ? null : ListBindingHelper.GetList(dataSource) as IList;
+        }
+
+        /// <summary>
+        /// The table whose rows the list shows (a DataView's, or that of the view a binding source
+        /// shows), or null.
+        /// </summary>
+        private static DataTable GetSourceTable(IList list)
+        {
+            while (list is BindingSource source && !ReferenceEquals(source.List, source))
+            {
+                list = source.List;
+            }
+            return (list as DataView)?.Table;
+        }
+
+        /// <summary>
+        /// Whether the grid has the row and it shows the item (a DataRow through its DataRowView).
+        /// </summary>
+        private static bool RowShows(DataGridView grid, int rowHandle, object target)
+        {
+            if (rowHandle < 0 || rowHandle >= grid.Rows.Count)
+            {
+                return false;
+            }
+            object item = grid.Rows[rowHandle].DataBoundItem;
+            return item is DataRowView rowView ? ReferenceEquals(rowView.Row, target) : Equals(item, target);
         }
 
         /// <summary>

@@ -15,6 +15,15 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemComboBox Properties { get; }
+
+        /// <summary>
+        /// The edited value: the text.
+        /// </summary>
+        public object EditValue
+        {
+            get => Text;
+            set => Text = System.Convert.ToString(value);
+        }
     }
 }
 
@@ -28,12 +37,14 @@ namespace DevExpress.XtraEditors.Repository
         internal RepositoryItemComboBox(ComboBoxEdit owner)
         {
             _owner = owner;
+            Buttons.Add(new EditorButton(ButtonPredefines.Combo));
         }
 
         public ComboBox.ObjectCollection Items => _owner.Items;
 
         /// <summary>
-        /// The combo's own drop-down button stands for the Combo button.
+        /// A new combo has its Combo button first; the combo's own drop-down button stands for it.
+        /// Buttons added go after it.
         /// </summary>
         public List<EditorButton> Buttons { get; } = new List<EditorButton>();
 
@@ -73,5 +84,10 @@ namespace DevExpress.XtraEditors.Controls
         }
 
         public ButtonPredefines Kind { get; }
+
+        /// <summary>
+        /// Kept only: the combo's drop-down button shows whatever this says.
+        /// </summary>
+        public bool Visible { get; set; } = true;
     }
 }

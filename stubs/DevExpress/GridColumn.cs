@@ -1,6 +1,6 @@
-// Stands in for DevExpress's DevExpress.XtraGrid.Columns.GridColumn, its collection and OptionsColumn,
-// and DevExpress.XtraGrid.ColumnSortMode (DevExpress is not to be used): a grid view's column showing
-// one field of the data source, backed by a WinForms data grid view text column.
+// Stands in for DevExpress's DevExpress.XtraGrid.Columns.GridColumn, its collection, OptionsColumn and
+// OptionsColumnFilter, and DevExpress.XtraGrid.ColumnSortMode (DevExpress is not to be used): a grid
+// view's column showing one field of the data source, backed by a WinForms data grid view text column.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +36,7 @@ namespace DevExpress.XtraGrid.Columns
                 HeaderText = fieldName
             };
             OptionsColumn = new OptionsColumn(this);
+            OptionsFilter = new OptionsColumnFilter();
         }
 
         /// <summary>
@@ -114,6 +115,8 @@ namespace DevExpress.XtraGrid.Columns
 
         public OptionsColumn OptionsColumn { get; }
 
+        public OptionsColumnFilter OptionsFilter { get; }
+
         public BaseView View { get; internal set; }
 
         internal DataGridViewColumn GridViewColumn { get; }
@@ -189,6 +192,18 @@ namespace DevExpress.XtraGrid.Columns
         public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
     }
 
+    public class OptionsColumnFilter
+    {
+        internal OptionsColumnFilter()
+        {
+        }
+
+        /// <summary>
+        /// Kept only: the stand-in filters no rows.
+        /// </summary>
+        public bool AllowFilter { get; set; } = true;
+    }
+
     /// <summary>
     /// A view's columns, in the order they were made.
     /// </summary>
@@ -223,6 +238,11 @@ namespace DevExpress.XtraGrid.Columns
                 return null;
             }
         }
+
+        /// <summary>
+        /// The column's place in the collection, -1 when it is not in it.
+        /// </summary>
+        public int IndexOf(GridColumn column) => _columns.IndexOf(column);
 
         public IEnumerator<GridColumn> GetEnumerator() => _columns.GetEnumerator();
 

@@ -1,10 +1,9 @@
 // Stands in for DevExpress's DevExpress.XtraGrid.Views.Grid.GridView, its option groups and
 // DrawFocusRectStyle, and DevExpress.XtraGrid.Views.Base's CustomDrawCell event (DevExpress is not to
 // be used): a ColumnView of plain rows, never grouped. A cell shows its value as text (an empty value as
-// nothing), or the DisplayText a CustomDrawCell handler gives it. Options the grid view underneath has
-// no counterpart for are kept only; each says so.
+// nothing), or the DisplayText a CustomColumnDisplayText handler gives it, then the one a CustomDrawCell
+// handler gives that. Options the grid view underneath has no counterpart for are kept only; each says so.
 using System;
-using System.Globalization;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -142,8 +141,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             object value = e.Value;
-            string text = value == null || value is DBNull ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
-            var args = new RowCellCustomDrawEventArgs(e.RowIndex, Columns.Find(grid.Columns[e.ColumnIndex]), value, text);
+            GridColumn column = Columns.Find(grid.Columns[e.ColumnIndex]);
+            string text = RaiseCustomColumnDisplayText(e.RowIndex, column, value, DefaultDisplayText(value));
+            var args = new RowCellCustomDrawEventArgs(e.RowIndex, column, value, text);
             CustomDrawCell?.Invoke(this, args);
             e.Value = args.DisplayText;
             e.FormattingApplied = true;

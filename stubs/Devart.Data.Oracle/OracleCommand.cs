@@ -2,8 +2,11 @@
 // as it stands, but for spellings that SQLite reads otherwise: names holding # (SERIAL#) are
 // quoted, a parenthesized query after UNION [ALL] is read from as a subquery, a parenthesized
 // GROUP BY list loses its parentheses, and a last "AND ROWNUM <= n" is a LIMIT. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
-// OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too. A COMMIT or
-// ROLLBACK with no transaction open does nothing, as on Oracle.
+// OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too; with
+// ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
+// with a parameter not supplied). A COMMIT or ROLLBACK with no transaction open does nothing, as on
+// Oracle. A hierarchical query over one table (CONNECT BY … START WITH …) is a recursive one; EXPLAIN
+// PLAN is OracleExplainPlan's. Each command counts in the session's statistics (V$MYSTAT).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -28,6 +31,8 @@ namespace Devart.Data.Oracle
         }
 
         public override string CommandText { get; set; }
+
+        public bool ParameterCheck { get; set; }
 
         public override int CommandTimeout { get; set; }
 
@@ -59,11 +64,11 @@ namespace Devart.Data.Oracle
         {
         }
 
-        public override int ExecuteNonQuery() => Run(command => command.ExecuteNonQuery());
+        public override int ExecuteNonQuery() => Run(command => command.ExecuteNonQuery(), false);
 
-        public override object ExecuteScalar() => Run(command => command.ExecuteScalar());
+        public override object ExecuteScalar() => Run(command => command.ExecuteScalar(), false);
 
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new OracleDataReader(Run(command => command.ExecuteReader(behavior)), ((OracleConnection)DbConnection).LobColumns);
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new OracleDataReader(Run(command => command.ExecuteReader(behavior), true), ((OracleConnection)DbConnection).LobColumns);
 
         protected override DbParameter CreateDbParameter() => new OracleParameter();
 
@@ -79,18 +84,38 @@ namespace Devart.Data.Oracle
             sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
             sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"^\s*SELECT\s+(?<columns>[\s\S]+?)\s+FROM\s+(?<table>\S+)\s+CONNECT\s+BY\s+(?<connect>[\s\S]+?)\s+START\s+WITH\s+(?<start>[\s\S]+?)(?<order>\s+ORDER\s+BY\s+[\s\S]+)?$",
+                m => "WITH RECURSIVE \"CONNECT$BY\" AS (SELECT * FROM " + m.Groups["table"].Value + " WHERE " + m.Groups["start"].Value
+                    + " UNION ALL SELECT c.* FROM " + m.Groups["table"].Value + " c JOIN \"CONNECT$BY\" p ON " + Regex.Replace(m.Groups["connect"].Value, @"(PRIOR\s+)?\b([A-Za-z_][\w$]*)\b",
+                        n => Regex.IsMatch(n.Value, "^(AND|OR|NOT)$", RegexOptions.IgnoreCase) ? n.Value : (n.Groups[1].Success ? "p." : "c.") + n.Groups[2].Value, RegexOptions.IgnoreCase)
+                    + ") SELECT " + m.Groups["columns"].Value + " FROM \"CONNECT$BY\"" + m.Groups["order"].Value, RegexOptions.IgnoreCase);
             return Regex.Replace(sql, @"\b(UNION(?:\s+ALL)?)\s*\(\s*SELECT\b", "$1 SELECT * FROM (SELECT", RegexOptions.IgnoreCase);
         }
 
-        private T Run<T>(Func<SqliteCommand, T> run)
+        private T Run<T>(Func<SqliteCommand, T> run, bool cursor)
         {
             _command?.Dispose();
-            _command = ((OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.")).Connection.CreateCommand();
+            var connection = (OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.");
+            _command = connection.Connection.CreateCommand();
             _command.CommandText = Translate(CommandText);
             foreach (OracleParameter parameter in _parameters)
                 _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
+            if (ParameterCheck)
+            {
+                foreach (Match name in Regex.Matches(_command.CommandText, @"'(?:[^']|'')*'|""[^""]*""|--[^\n]*|/\*[\s\S]*?\*/|:(\w+)"))
+                {
+                    if (name.Groups[1].Success && !_command.Parameters.Contains(name.Groups[1].Value))
+                        _command.Parameters.Add(new SqliteParameter(name.Groups[1].Value, DBNull.Value));
+                }
+            }
             try
             {
+                connection.CountStatement(cursor);
+                if (OracleExplainPlan.IsExplainPlan(CommandText))
+                {
+                    OracleExplainPlan.Run(connection.Connection, CommandText, Translate, connection.Database);
+                    _command.CommandText = "-- explained";
+                }
                 return run(_command);
             }
             catch (SqliteException e) when (e.Message.Contains("no transaction is active"))

@@ -2,7 +2,9 @@
 // server). The server is a plain stand-in: the SQLite database file that Server names, attached
 // again as SYS and PUBLIC so that sys.all_objects and "PUBLIC".dual resolve; the Oracle functions
 // that the code's SQL calls are registered as SQLite functions (OracleFunctions). The user logged
-// on must be one of the database's ALL_USERS; its version is V$VERSION's banner.
+// on must be one of the database's ALL_USERS; its version is V$VERSION's banner. The session's
+// statistics (V$MYSTAT, a row for each of V$STATNAME's) count its commands: 'execute count' and
+// 'parse count (total)' each, 'opened cursors cumulative' each that returns rows.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -90,6 +92,8 @@ namespace Devart.Data.Oracle
                 _database = Convert.ToString(Execute("SELECT USERNAME FROM ALL_USERS WHERE USERNAME = :value", user));
                 if (string.IsNullOrEmpty(_database))
                     throw new OracleException(1017, "ORA-01017: invalid username/password; logon denied");
+                Execute("CREATE TEMP TABLE \"V$MYSTAT\" AS SELECT 0 SID, \"STATISTIC#\", 0 VALUE FROM V$STATNAME");
+                _statistics = true;
             }
             catch (Exception)
             {
@@ -105,6 +109,7 @@ namespace Devart.Data.Oracle
                 return;
             _connection.Dispose();
             _connection = null;
+            _statistics = false;
             OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
         }
 
@@ -125,6 +130,20 @@ namespace Devart.Data.Oracle
             if (disposing)
                 Close();
             base.Dispose(disposing);
+        }
+
+        private bool _statistics;
+
+        internal void CountStatement(bool cursor)
+        {
+            if (!_statistics)
+                return;
+            using (SqliteCommand command = Connection.CreateCommand())
+            {
+                command.CommandText = "UPDATE \"V$MYSTAT\" SET VALUE = VALUE + 1 WHERE \"STATISTIC#\" IN (SELECT \"STATISTIC#\" FROM V$STATNAME WHERE NAME IN ('execute count', 'parse count (total)', :cursor))";
+                command.Parameters.Add(new SqliteParameter("cursor", cursor ? "opened cursors cumulative" : null));
+                command.ExecuteNonQuery();
+            }
         }
 
         private object Execute(string sql, string value = null)

@@ -52,6 +52,8 @@ namespace SytaTor.Tests.SessionManager
         private class Answer : IMessageService
         {
             public bool AskQuestion(IWin32Window owner, string message, string caption) => true;
+
+            public void ShowError(IWin32Window owner, Exception exception) => throw exception;
         }
 
         [Fact]

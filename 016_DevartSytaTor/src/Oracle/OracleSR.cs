@@ -5,6 +5,7 @@ namespace Devart.SytaTor.Oracle
 	/// </summary>
 	public static class OracleSR
 	{
+		public static string SqlProfilerComparePropertiesHeader => "Properties of the runs";
 		public static string WarningExecuteToSchema => "The script runs in the schema {0}: its unqualified names refer to it";
 		public static string ExecuteDatabaseProgressText => "Executing the script in the schema {0}...";
 		public static string CommandLineOptionDatabaseKey => "The schema the script runs in";

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Threading;
 using Devart.Shell;
+using Devart.SytaTor.Data;
 
 namespace Devart.SytaTor
 {
@@ -26,6 +27,12 @@ namespace Devart.SytaTor
 		/// The document (file) the SQL comes from, as its errors name it.
 		/// </summary>
 		string Moniker { get; set; }
+
+		/// <summary>
+		/// Takes each statement's result message and error (the error's source is the statement's
+		/// TextSpan); without one, an error is thrown out of Start.
+		/// </summary>
+		IErrorProvider ErrorProvider { get; set; }
 	}
 
 	/// <summary>
@@ -40,15 +47,21 @@ namespace Devart.SytaTor
 		IDataConnectionSupport ConnectionSupport { get; set; }
 
 		/// <summary>
+		/// A server connection the caller has locked: the script runs on it, in its database, and
+		/// it is left locked. Null: the executor locks one of ConnectionSupport's for the run.
+		/// </summary>
+		IDbConnectionExtension ExternalConnection { get; set; }
+
+		/// <summary>
+		/// Whether the commands bind the parameters their text names and they lack (as NULL).
+		/// </summary>
+		bool ParameterCheck { get; set; }
+
+		/// <summary>
 		/// The database (schema) the script runs in; the connection's when null.
 		/// </summary>
 		string Database { get; set; }
 
-		/// <summary>
-		/// Takes each statement's result message and error (the error's source is the statement's
-		/// TextSpan); without one, an error is thrown out of Start.
-		/// </summary>
-		IErrorProvider ErrorProvider { get; set; }
 
 		/// <summary>
 		/// Unless set, Start first has the provider's execution listeners check the script: a
@@ -144,6 +157,8 @@ namespace Devart.SytaTor
 
 		public bool IsFetchFinished { get; private set; }
 
+		public SqlDataTableInfo GetInfo() => new SqlDataTableInfo(_reader);
+
 		public event EventHandler RowFetched;
 
 		public void Fill()
@@ -162,5 +177,18 @@ namespace Devart.SytaTor
 		{
 			_fetchCancelled = true;
 		}
+	}
+
+	/// <summary>
+	/// What a SqlDataTable reads from: the statement's reader, positioned at the next row to fetch.
+	/// </summary>
+	public class SqlDataTableInfo
+	{
+		public SqlDataTableInfo(IDataReader dataReader)
+		{
+			DataReader = dataReader;
+		}
+
+		public IDataReader DataReader { get; }
 	}
 }

@@ -22,6 +22,7 @@ namespace Devart.SytaTor
 		public static string RowsFetched => "{0} row(s) fetched ({1:F3} s)";
 		public static string ExecutionCancelled => "The execution was cancelled";
 		public static string ContinueExecution => "Execute the script anyway?";
+		public static string DefaultPlanItemDescription => "A step of the execution plan";
 		public static string SessionManager => "Session Manager";
 		public static string FindObjectForm_SearchStated => "Searching...";
 		public static string SessionManagerKillSession => "Kill the selected session?";

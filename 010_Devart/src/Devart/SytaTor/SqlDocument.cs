@@ -2,10 +2,12 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
+using Devart.SytaTor.QueryProfiler;
 
 namespace Devart.SytaTor
 {
@@ -13,7 +15,10 @@ namespace Devart.SytaTor
 	/// A SQL document: a script, kept in FileName once saved, bound to the connection chosen in
 	/// its list. Execute (F5) runs it through the connection's provider's ISqlExecutor on a worker
 	/// thread: each result's rows show in a grid tab; each statement's result, error or warning in
-	/// the Output list. An execution warning asks the user whether to run the script.
+	/// the Output list. An execution warning asks the user whether to run the script. In profiling
+	/// mode Execute profiles the query instead (the provider's IQueryProfiler, on a worker thread):
+	/// its runs show in the Profiler tab (the provider's IQueryProfilerControl), its error in the
+	/// Output list.
 	/// </summary>
 	public class SqlDocument : UserControl, IDocument, IErrorProvider
 	{
@@ -22,6 +27,10 @@ namespace Devart.SytaTor
 		private readonly TabControl _results = new TabControl { Dock = DockStyle.Bottom, Height = 260 };
 		private readonly ListView _output = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
 		private ISqlExecutor _executor;
+		private IQueryProfilerControl _profilerControl;
+		private IQueryProfiler _profiler;
+		private bool _profilingMode;
+		private bool _profileCancelled;
 
 		public SqlDocument(string name, IDataConnection connection)
 		{
@@ -51,15 +60,41 @@ namespace Devart.SytaTor
 
 		public IDataConnection Connection => _connections.SelectedItem as IDataConnection;
 
-		public bool IsExecuting => _executor?.IsRunning == true;
+		public bool IsExecuting => _executor?.IsRunning == true || _profiler != null;
+
+		/// <summary>
+		/// Turned on, the Profiler tab shows (made the first time); the runs stay in it.
+		/// </summary>
+		public bool ProfilingMode
+		{
+			get { return _profilingMode; }
+			set
+			{
+				_profilingMode = value;
+				if (!value)
+					return;
+				if (_profilerControl == null)
+				{
+					_profilerControl = ServiceManager.GetContainer(Connection?.Provider ?? Constants.OracleProviderId).Resolve<IQueryProfilerControl>();
+					((Control)_profilerControl).Dock = DockStyle.Fill;
+					_results.TabPages.Add(new TabPage(ProviderSR.Profiler) { Name = "Profiler", Controls = { (Control)_profilerControl } });
+				}
+				_results.SelectedTab = _results.TabPages["Profiler"];
+			}
+		}
 
 		public void Execute()
 		{
 			if (IsExecuting || Connection == null)
 				return;
 			_output.Items.Clear();
-			while (_results.TabPages.Count > 1)
-				_results.TabPages[1].Dispose();
+			if (ProfilingMode)
+			{
+				Profile();
+				return;
+			}
+			foreach (TabPage page in _results.TabPages.Cast<TabPage>().Skip(1).Where(p => p.Name != "Profiler").ToList())
+				page.Dispose();
 			_executor = ServiceManager.GetContainer(Connection.Provider).Resolve<ISqlExecutor>();
 			_executor.Name = Name;
 			_executor.Moniker = Moniker;
@@ -88,6 +123,41 @@ namespace Devart.SytaTor
 		public void Cancel()
 		{
 			_executor?.Cancel();
+			if (_profiler != null)
+			{
+				_profileCancelled = true;
+				_profiler.Cancel();
+			}
+		}
+
+		private void Profile()
+		{
+			IQueryProfiler profiler = ServiceManager.GetContainer(Connection.Provider).Resolve<IQueryProfiler>();
+			profiler.ConnectionSupport = Connection.ConnectionSupport;
+			profiler.PlanOnly = (bool)ServiceManager.Options.GetValue(SqlProfilerOptionGroup.GroupName, "PlanOnly");
+			string script = Script;
+			_profileCancelled = false;
+			_profiler = profiler;
+			ThreadPool.QueueUserWorkItem(state =>
+			{
+				try
+				{
+					ProfilerHistoryElement run = profiler.Profile(script);
+					BeginInvoke(new Action(() =>
+					{
+						_profilerControl.AddHistoryElement(run);
+						_results.SelectedTab = _results.TabPages["Profiler"];
+					}));
+				}
+				catch (Exception e)
+				{
+					((IErrorProvider)this).AddError(_profileCancelled ? ErrorCategory.Warning : ErrorCategory.Error, _profileCancelled ? SR.ExecutionCancelled : e.Message, null, TextSpan.Empty);
+				}
+				finally
+				{
+					_profiler = null;
+				}
+			});
 		}
 
 		/// <summary>

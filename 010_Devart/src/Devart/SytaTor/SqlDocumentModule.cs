@@ -25,7 +25,7 @@ namespace Devart.SytaTor
 
 	/// <summary>
 	/// File › New SQL, Open File…, Save, Close; Database › Execute (F5 in the document), Stop
-	/// Execution. A new document is bound to the Database Explorer's connection, else the default
+	/// Execution, Query Profiling Mode. A new document is bound to the Database Explorer's connection, else the default
 	/// one.
 	/// </summary>
 	[Module("5E2D8B17-9A4C-4F31-B6D0-3C7E1A9F2B46", false)]
@@ -44,11 +44,13 @@ namespace Devart.SytaTor
 			commands.Add("Close", Group, "File", "Close", "Closes the document", -1);
 			commands.Add("Execute", Group, "Database", "Execute", "Executes the SQL document's script (F5)", -1);
 			commands.Add("StopExecution", Group, "Database", "Stop Execution", "Stops the script's execution", -1);
+			commands.Add("ProfilingMode", Group, "Database", ProviderSR.ProfilingMode, ProviderSR.ProfilingModeDescription, -1);
 			string[] file = { "NewSql", "OpenFile", "Save", "Close" };
 			for (int i = 0; i < file.Length; i++)
 				ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, file[i], Group, "FileMenu", 10 + i);
 			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, "Execute", Group, "CRDatabaseMenu", 20);
 			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, "StopExecution", Group, "CRDatabaseMenu", 21);
+			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, "ProfilingMode", Group, "CRDatabaseMenu", 22);
 		}
 
 		protected override void RegisterCommandHandlers()
@@ -66,6 +68,13 @@ namespace Devart.SytaTor
 			CommandTarget.RegisterCommandHandlers("StopExecution", Group,
 				(ICommand command, ref CommandStatus status, object instance) => ActiveDocument?.Cancel(),
 				(ICommand command, ref CommandStatus status, object instance) => command.Enabled = ActiveDocument?.IsExecuting == true);
+			CommandTarget.RegisterCommandHandlers("ProfilingMode", Group,
+				(ICommand command, ref CommandStatus status, object instance) => ActiveDocument.ProfilingMode = !ActiveDocument.ProfilingMode,
+				(ICommand command, ref CommandStatus status, object instance) =>
+				{
+					command.Enabled = ActiveDocument != null;
+					command.Checked = ActiveDocument?.ProfilingMode == true;
+				});
 		}
 
 		internal static SqlDocument OpenDocument(string name, IDataConnection connection = null)

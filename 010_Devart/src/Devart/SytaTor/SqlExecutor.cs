@@ -29,6 +29,10 @@ namespace Devart.SytaTor
 
 		public IDataConnectionSupport ConnectionSupport { get; set; }
 
+		public IDbConnectionExtension ExternalConnection { get; set; }
+
+		public bool ParameterCheck { get; set; }
+
 		public string Database { get; set; }
 
 		public IErrorProvider ErrorProvider { get; set; }
@@ -87,8 +91,12 @@ namespace Devart.SytaTor
 		{
 			try
 			{
-				var context = ServiceManager.GetContainer(ConnectionSupport.Provider).Resolve<LockConnectionContext>();
-				IDbConnectionExtension connection = ConnectionSupport.LockConnection(Database == null ? context.SetDatabase(ConnectionSupport) : context.SetDatabase(Database));
+				IDbConnectionExtension connection = ExternalConnection;
+				if (connection == null)
+				{
+					var context = ServiceManager.GetContainer(ConnectionSupport.Provider).Resolve<LockConnectionContext>();
+					connection = ConnectionSupport.LockConnection(Database == null ? context.SetDatabase(ConnectionSupport) : context.SetDatabase(Database));
+				}
 				try
 				{
 					foreach (SqlStatement statement in SqlScriptSplitter.Split(Sql))
@@ -99,7 +107,8 @@ namespace Devart.SytaTor
 				}
 				finally
 				{
-					ConnectionSupport.UnlockConnection(connection);
+					if (ExternalConnection == null)
+						ConnectionSupport.UnlockConnection(connection);
 				}
 			}
 			finally
@@ -119,6 +128,7 @@ namespace Devart.SytaTor
 				using (IDbCommandExtension command = ConnectionSupport.CreateCommand(statement.Text))
 				{
 					command.Connection = connection;
+					command.ParameterCheck = ParameterCheck;
 					_command = command;
 					_cancellation.Token.ThrowIfCancellationRequested();
 					_timing.Start();

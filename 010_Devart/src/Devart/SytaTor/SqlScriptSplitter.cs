@@ -9,7 +9,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// A statement of a script: its text and the lines it stands on (from 1).
 	/// </summary>
-	public class SqlStatement
+	public class SqlStatement : ISqlStatement
 	{
 		public SqlStatement(string text, int line)
 		{

@@ -12,8 +12,8 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     {
       // Maps the Oracle profiler, its control and its history serializer to the shared interfaces.
       builder.Register<OracleSqlProfiler, IQueryProfiler>();
-      builder.Register<jqxf.GqDa, IQueryProfilerControl>();
-      builder.Register<jqxf.IqD1, SqlProfilerHistorySerializer>();
+      builder.Register<OracleProfilerControl, IQueryProfilerControl>();
+      builder.Register<OracleProfilerHistorySerializer, SqlProfilerHistorySerializer>();
     }
   }
 }

@@ -9,7 +9,7 @@ using Devart.SytaTor.Data;
 using Devart.SytaTor.Oracle;
 using Devart.SytaTor.QueryProfiler;
 using Devart.Shell;
-using jqxf;
+using Devart.Shell.Data;
 
 namespace Devart.SytaTor.QueryProfiler.Oracle
 {
@@ -45,7 +45,7 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     {
       List<ProfilerElement> profilerElementList = new List<ProfilerElement>()
       {
-        new ProfilerElement(ProfilerElementType.ExecutionPlan, (object) GetExecutionPlan(e, (ISqlStatement) f.Statements[0]))
+        new ProfilerElement(ProfilerElementType.QueryPlan, (object) GetExecutionPlan(e, (ISqlStatement) f.Statements[0]))
       };
       DataTable propertiesTable = GetPropertiesTable();
       double num = 0.0;
@@ -64,7 +64,7 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
         // snapshot is taken here instead.
         if (statisticsTable == null)
           statisticsTable = GetSessionStatistics(e);
-        profilerElementList.Add(new ProfilerElement(ProfilerElementType.SessionStatistics, (object) GetStatisticsChanges(dataTable, statisticsTable)));
+        profilerElementList.Add(new ProfilerElement(ProfilerElementType.ServerOutput, (object) GetStatisticsChanges(dataTable, statisticsTable)));
         if (IsCancelling)
           return (ProfilerHistoryElement) null;
         // Total is the sum of both phases, e.g. 0.120000 execute plus 0.030000 fetch gives
@@ -107,11 +107,11 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       return e.ErrorProvider?.AddError(f, g, h, (object) i);
     }
 
-    private DataTable CreatePlanTable(List<Aqxq> e)
+    private DataTable CreatePlanTable(List<OqPlanItem> e)
     {
       DataTable dataTable = new DataTable()
       {
-        TableName = ProfilerElementType.ExecutionPlan.ToString()
+        TableName = ProfilerElementType.QueryPlan.ToString()
       };
       dataTable.Columns.Add("Name");
       dataTable.Columns.Add("ObjectOwner");
@@ -130,8 +130,8 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       dataTable.Columns.Add("ImageIndex", typeof (int)).ColumnMapping = MappingType.Hidden;
       dataTable.Columns.Add("Disabled", typeof (bool)).ColumnMapping = MappingType.Hidden;
       // The sixteen values must follow the column order declared above.
-      foreach (Aqxq row in e)
-        dataTable.Rows.Add(new object[16]{(object) row.VqxN, (object) row.ObjectOwner, (object) row.ObjectName, (object) row.OptimizerMode, (object) row.Options, (object) row.Step, (object) row.UqxP(), (object) row.BqxV(), (object) row.Cost, (object) row.Bytes, (object) row.Rows, (object) row.PartitionStart, (object) row.PartitionStop, (object) row.Description, (object) row.ImageIndex, (object) row.Xqx4()});
+      foreach (OqPlanItem row in e)
+        dataTable.Rows.Add(new object[16]{(object) row.Name, (object) row.ObjectOwner, (object) row.ObjectName, (object) row.OptimizerMode, (object) row.Options, (object) row.Step, (object) row.GetId(), (object) row.GetParentId(), (object) row.Cost, (object) row.Bytes, (object) row.Rows, (object) row.PartitionStart, (object) row.PartitionStop, (object) row.Description, (object) row.ImageIndex, (object) row.IsInactive()});
       return dataTable;
     }
 
@@ -139,24 +139,24 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Post-order walk: children, whose parent field equals this row's key, are numbered before the
     /// row itself, so the root gets the highest number. The counter is shared through ref.
     /// </summary>
-    private void NumberPlanSteps(IList<Aqxq> e, Aqxq f, ref int g)
+    private void NumberPlanSteps(IList<OqPlanItem> e, OqPlanItem f, ref int g)
     {
       int count = e.Count;
       for (int index = 0; index < count; ++index)
       {
-        Aqxq row = e[index];
-        if (row.BqxV() == f.UqxP())
+        OqPlanItem row = e[index];
+        if (row.GetParentId() == f.GetId())
           NumberPlanSteps(e, row, ref g);
       }
       ++g;
-      f.sqxj(g, count);
+      f.SetStep(g, count);
     }
 
     private DataTable GetExecutionPlan(CancelableCommand e, ISqlStatement f)
     {
       try
       {
-        List<Aqxq> e1 = ExplainPlan(e, f);
+        List<OqPlanItem> e1 = ExplainPlan(e, f);
         // Cancellation is reported as an exception so no partial plan is shown.
         return !IsCancelling ? CreatePlanTable(e1) : throw new OperationCanceledException();
       }
@@ -181,9 +181,9 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Runs EXPLAIN PLAN under a unique statement id, reads the rows back as a tree from ID 0, then
     /// always deletes them.
     /// </summary>
-    private List<Aqxq> ExplainPlan(CancelableCommand e, ISqlStatement f)
+    private List<OqPlanItem> ExplainPlan(CancelableCommand e, ISqlStatement f)
     {
-      List<Aqxq> e1 = new List<Aqxq>();
+      List<OqPlanItem> e1 = new List<OqPlanItem>();
       string str = CreateStatementId();
       try
       {
@@ -195,12 +195,12 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
           int f1;
           if (TryGetOtherXmlOrdinal(e2, out f1))
           {
-            IList<OqDZ> planNodes = (IList<OqDZ>) null;
+            IList<OqPlanNode> planNodes = (IList<OqPlanNode>) null;
             // OTHER_XML is read only from the first row that gets parsed; the tree starts at ID 0,
             // so that is the root row.
             while (e2.Read())
             {
-              e1.Add(new Aqxq(e2));
+              e1.Add(new OqPlanItem(e2));
               if (planNodes == null)
                 planNodes = ParseOtherXml(e2.GetValue(f1));
             }
@@ -208,22 +208,22 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
             {
               for (int index = 0; index < planNodes.Count; ++index)
               {
-                OqDZ planNode = planNodes[index];
+                OqPlanNode planNode = planNodes[index];
                 // Each parsed node is matched to the plan row with the same key; unmatched nodes
                 // are ignored.
-                Aqxq row = e1.Where<Aqxq>(pi => pi.UqxP() == (decimal) planNode.aqDI()).FirstOrDefault<Aqxq>();
+                OqPlanItem row = e1.Where<OqPlanItem>(pi => pi.GetId() == (decimal) planNode.Id).FirstOrDefault<OqPlanItem>();
                 if (row != null)
-                  row.UqxA(planNode.GqDm());
+                  row.SetIsInactive(planNode.IsInactive);
               }
             }
           }
           // Reached only when the OTHER_XML column is absent, since the loop above has already
           // drained the reader.
           while (e2.Read())
-            e1.Add(new Aqxq(e2));
+            e1.Add(new OqPlanItem(e2));
           int g = 0;
           // Assumes at least one plan row; an empty result makes e1[0] throw.
-          NumberPlanSteps((IList<Aqxq>) e1, e1[0], ref g);
+          NumberPlanSteps((IList<OqPlanItem>) e1, e1[0], ref g);
         }
       }
       finally
@@ -245,10 +245,10 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// <summary>
     /// Returns null for DBNull, for non-string values and for text that is not well-formed XML.
     /// </summary>
-    private IList<OqDZ> ParseOtherXml(object e)
+    private IList<OqPlanNode> ParseOtherXml(object e)
     {
       if (Convert.IsDBNull(e))
-        return (IList<OqDZ>) null;
+        return (IList<OqPlanNode>) null;
       if (e is string s)
       {
         XmlDocument xmlDocument = new XmlDocument();
@@ -258,11 +258,11 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
         }
         catch
         {
-          return (IList<OqDZ>) null;
+          return (IList<OqPlanNode>) null;
         }
-        return OqDZ.CqD3(xmlDocument);
+        return OqPlanNode.Load(xmlDocument);
       }
-      return (IList<OqDZ>) null;
+      return (IList<OqPlanNode>) null;
     }
 
     private static string CreateStatementId()

@@ -31,5 +31,6 @@ namespace Devart.SytaTor
 	public static class HelpKeywords
 	{
 		public const string SessionManager = "SessionManager";
+		public const string AssignPlanTable = "AssignPlanTable";
 	}
 }

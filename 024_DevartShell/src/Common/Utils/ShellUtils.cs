@@ -56,6 +56,8 @@ namespace Devart.Shell.Common.Utils
         {
             return (prefix ? "0x" : string.Empty) + BitConverter.ToString(bytes).Replace("-", string.Empty);
         }
+
+        public static bool IsNull(object value) => value == null || value is DBNull;
     }
 
     public static class FileUtils

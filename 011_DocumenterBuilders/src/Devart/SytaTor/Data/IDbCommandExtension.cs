@@ -14,5 +14,9 @@ namespace Devart.SytaTor.Data
 	/// </summary>
 	public interface IDbCommandExtension : IDbCommand
 	{
+		/// <summary>
+		/// Whether the parameters that the text names and the command lacks are bound (as NULL).
+		/// </summary>
+		bool ParameterCheck { get; set; }
 	}
 }
