@@ -70,5 +70,96 @@ namespace SytaTor.Tests.QueryProfiler
                 Assert.Empty(Query("SELECT * FROM PLAN_TABLE"));
             }
         }
+
+        private static ProfilerHistoryElement Run(DateTime date, DataTable statistics)
+        {
+            var properties = new DataTable("Properties");
+            properties.Columns.Add("Name", typeof(string));
+            properties.Columns.Add("Value", typeof(object));
+            properties.Rows.Add(ProviderSR.ExecutionTime, "0.120000");
+            var plan = new DataTable(ProfilerElementType.QueryPlan.ToString());
+            plan.Columns.Add("Name");
+            plan.Columns.Add("Description").ColumnMapping = MappingType.Hidden;
+            plan.Columns.Add("ImageIndex", typeof(int)).ColumnMapping = MappingType.Hidden;
+            plan.Columns.Add("Disabled", typeof(bool)).ColumnMapping = MappingType.Hidden;
+            plan.Rows.Add("SELECT STATEMENT", "The query", 5, false);
+            return new ProfilerHistoryElement("SELECT * FROM DEPT", date, 0.12f, properties,
+                new[] { new ProfilerElement(ProfilerElementType.QueryPlan, plan), new ProfilerElement(ProfilerElementType.ServerOutput, statistics) });
+        }
+
+        private static DataTable Statistics(params object[] namesAndValues)
+        {
+            var table = new DataTable(ProfilerElementType.ServerOutput.ToString());
+            table.Columns.Add("VARIABLE_NAME", typeof(string));
+            table.Columns.Add("VALUE", typeof(decimal));
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                table.Rows.Add(namesAndValues[i], namesAndValues[i + 1]);
+            }
+            return table;
+        }
+
+        [Fact]
+        public void SavedHistoryLoadsBackWithItsTypesHiddenPlanColumnsAndOutputErrors()
+        {
+            DataTable failed = Statistics();
+            failed.ExtendedProperties.Add("Error", "no access");
+            string file = Path.Combine(Dir, "history.xml");
+            var serializer = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<SqlProfilerHistorySerializer>();
+            serializer.Save(file, new[] { Run(new DateTime(2026, 12, 14, 10, 0, 0), Statistics("execute count", 2m)), Run(new DateTime(2026, 12, 14, 10, 5, 0), failed) });
+
+            IList<ProfilerHistoryElement> history = serializer.Load(file);
+
+            Assert.Equal(2, history.Count);
+            Assert.Equal(new DateTime(2026, 12, 14, 10, 5, 0), history[1].Date);
+            Assert.Equal(0.12m, ((DataTable)history[0].Properties).Rows[0]["Value"]);
+            var plan = (DataTable)history[0].GetElement(ProfilerElementType.QueryPlan).Data;
+            Assert.Equal(new object[] { "SELECT STATEMENT", "The query", 5, false }, plan.Rows[0].ItemArray);
+            Assert.Equal(new[] { MappingType.Element, MappingType.Hidden, MappingType.Hidden, MappingType.Hidden }, plan.Columns.Cast<DataColumn>().Select(c => c.ColumnMapping).ToArray());
+            Assert.Equal(new[] { "execute count 2" }, Rows((DataTable)history[0].GetElement(ProfilerElementType.ServerOutput).Data, "VARIABLE_NAME", "VALUE"));
+            Assert.Equal("no access", ((DataTable)history[1].GetElement(ProfilerElementType.ServerOutput).Data).ExtendedProperties["Error"]);
+        }
+
+        private class Errors : IMessageService
+        {
+            public readonly List<string> Shown = new List<string>();
+
+            public bool AskQuestion(IWin32Window owner, string message, string caption) => true;
+
+            public void ShowError(IWin32Window owner, Exception exception) => Shown.Add(exception.Message);
+        }
+
+        [Fact]
+        public void ComparedStatisticsShowTheirChangeFromTheFirstRun_OutputsWithAnErrorDontCompare()
+        {
+            var errors = new Errors();
+            IMessageService messages = ServiceManager.Messages;
+            ServiceManager.Messages = errors;
+            var profiler = (SqlProfilerControl)ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<IQueryProfilerControl>();
+            using (var form = new Form { Controls = { profiler } })
+            {
+                form.Show();
+                profiler.AddHistoryElement(Run(new DateTime(2026, 12, 14, 10, 0, 0), Statistics("consistent gets", 200m, "sorts (rows)", 1000m, "parse count (total)", 0m)));
+                profiler.AddHistoryElement(Run(new DateTime(2026, 12, 14, 10, 5, 0), Statistics("consistent gets", 250m, "sorts (rows)", 1005m, "parse count (total)", 3m)));
+                TreeView runs = Descendants(profiler).OfType<TreeView>().Single();
+                runs.Nodes[0].Checked = runs.Nodes[1].Checked = true;
+                runs.SelectedNode = runs.Nodes[1].Nodes[1];
+                ToolStripItem compare = Descendants(profiler).OfType<ToolStrip>().Single().Items[ProviderSR.ProfilerCompare];
+                compare.PerformClick();
+
+                DataGridView grid = Descendants(profiler).OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "250 (+25%)", "1005", "3" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["value2"].FormattedValue));
+                Assert.Empty(errors.Shown);
+
+                DataTable failed = Statistics();
+                failed.ExtendedProperties.Add("Error", "no access");
+                profiler.AddHistoryElement(Run(new DateTime(2026, 12, 14, 10, 10, 0), failed));
+                runs.Nodes[2].Checked = true;
+                runs.SelectedNode = runs.Nodes[1].Nodes[1];
+                compare.PerformClick();
+                Assert.Equal(new[] { ProviderSR.ProfilerCannotCompare }, errors.Shown);
+            }
+            ServiceManager.Messages = messages;
+        }
     }
 }
