@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -8,8 +9,10 @@ namespace Devart.Shell
     /// <summary>
     /// The shell's commands: what modules add, where command bars place them, and the targets that
     /// handle them. A command goes to the targets in the order they were added, until one handles it.
+    /// The popup of an object (GetPopupProvider) holds the commands on no bar that its handlers
+    /// leave visible for it.
     /// </summary>
-    public class CommandService : ICommandsIntegration, ICommandBarService, IShellIntegration
+    public class CommandService : ICommandsIntegration, ICommandBarService, IShellIntegration, IPopupService
     {
         public class Command : ICommand
         {
@@ -99,5 +102,28 @@ namespace Devart.Shell
         public bool Update(ICommand command, object instance) => _targets.Any(t => t.UpdateCommand(command, instance) == CommandStatus.Handled);
 
         public bool Invoke(ICommand command, object instance) => _targets.ToList().Any(t => t.InvokeCommand(command, instance) == CommandStatus.Handled);
+
+        public IPopupProvider GetPopupProvider(Type type) => new PopupProvider(this);
+
+        private class PopupProvider : IPopupProvider, ICommandTarget
+        {
+            private readonly CommandService _commands;
+
+            public PopupProvider(CommandService commands)
+            {
+                _commands = commands;
+            }
+
+            public string Title => string.Empty;
+
+            public IList<CommandInfo> GetPopupCommands(object target, ICommand command)
+            {
+                return _commands._commands.Where(c => !_commands.IsPlaced(c) && _commands.Update(c, target) && c.Visible).Select(c => new CommandInfo { Command = c }).ToList();
+            }
+
+            public CommandStatus UpdateCommand(ICommand command, object target) => _commands.Update(command, target) ? CommandStatus.Handled : CommandStatus.Unhandled;
+
+            public CommandStatus InvokeCommand(ICommand command, object target) => _commands.Invoke(command, target) ? CommandStatus.Handled : CommandStatus.Unhandled;
+        }
     }
 }

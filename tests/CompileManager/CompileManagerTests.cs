@@ -58,25 +58,34 @@ namespace SytaTor.Tests.CompileManager
         private static string[] Rows(DataGridView grid) =>
             grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Type"].Value + " " + r.Cells["Name"].Value).ToArray();
 
-        [Fact]
-        public void FindInvalidObjectsListsTheSchemasObjects_CompileEndsInTheLicenceRefusal()
+        /// <summary>
+        /// Commands › FindInvalidObjects › Find Invalid Objects, on the default connection; the
+        /// document's control once its grids (invalid, valid) are filled.
+        /// </summary>
+        private CompileManagerControl FindInvalidObjects(MainWindow window)
         {
             Connect();
             // Mono posts WinForms' continuations to the thread that first made a control; the work
             // posted here runs on this test's thread instead.
             WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(posted);
+            window.Show();
+            var commands = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Commands").DropDownItems;
+            commands.OfType<ToolStripMenuItem>().Single(m => m.Text == "FindInvalidObjects").DropDownItems
+                .OfType<ToolStripMenuItem>().Single(i => i.Text == "Find Invalid Objects").PerformClick();
+            var control = Descendants(window.Documents.SelectedTab).OfType<CompileManagerControl>().Single();
+            WaitFor(() => Descendants(control).OfType<DataGridView>().Last().Rows.Count > 0);
+            return control;
+        }
+
+        [Fact]
+        public void FindInvalidObjectsListsTheSchemasObjects_CompileEndsInTheLicenceRefusal()
+        {
             using (var window = new MainWindow())
             {
-                window.Show();
-                var commands = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Commands").DropDownItems;
-                commands.OfType<ToolStripMenuItem>().Single(m => m.Text == "FindInvalidObjects").DropDownItems
-                    .OfType<ToolStripMenuItem>().Single(i => i.Text == "Find Invalid Objects").PerformClick();
-                var document = (ugsc.CompileManagerDocument)ServiceManager.Documents.ActiveDocument;
-                Assert.Equal("Invalid Objects (hr)", document.Name);
-                var control = Descendants(window.Documents.SelectedTab).OfType<CompileManagerControl>().Single();
+                var control = FindInvalidObjects(window);
+                Assert.Equal("Invalid Objects (hr)", ServiceManager.Documents.ActiveDocument.Name);
                 DataGridView[] grids = Descendants(control).OfType<DataGridView>().ToArray();
-                WaitFor(() => grids[1].Rows.Count > 0);
 
                 Assert.Equal(new[] { "PACKAGE BODY PAY", "PROCEDURE ADD_JOB", "ARRAY TYPE PHONES" }, Rows(grids[0]));
                 Assert.Equal(new[] { "FUNCTION GET_SAL", "PACKAGE PAY", "OBJECT TYPE ADDRESS" }, Rows(grids[1]));
@@ -96,6 +105,23 @@ namespace SytaTor.Tests.CompileManager
                 }
                 Assert.Contains("license", error.ToString());
                 Assert.Equal(OperationStatus.Pending, (OperationStatus)grids[0].Rows[1].Cells["Result"].Value);
+            }
+        }
+
+        [Fact]
+        public void ARowsPopupFindsItsObjectInTheDatabaseExplorer()
+        {
+            using (var window = new MainWindow())
+            {
+                DataGridView invalid = Descendants(FindInvalidObjects(window)).OfType<DataGridView>().First();
+                invalid.CurrentCell = invalid.Rows[1].Cells["Name"];
+                invalid.ContextMenuStrip.Show(invalid, System.Drawing.Point.Empty);
+                Assert.Equal(new[] { "Find in Database Explorer" }, invalid.ContextMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                invalid.ContextMenuStrip.Items[0].PerformClick();
+                invalid.ContextMenuStrip.Close();
+
+                TreeNode selected = Descendants(window).OfType<DatabaseExplorer>().SelectMany(Descendants).OfType<TreeView>().Single().SelectedNode;
+                Assert.Equal(new[] { "ADD_JOB", "Procedures", "HR" }, new[] { selected.Text, selected.Parent.Text, selected.Parent.Parent.Text });
             }
         }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Utils;
 
 namespace Devart.SytaTor
@@ -140,19 +141,16 @@ namespace Devart.SytaTor
 
 		private void OnContextMenuOpening(object sender, CancelEventArgs e)
 		{
-			var commands = (CommandService)ServiceManager.CommandBars;
 			object instance = _tree.SelectedNode?.Tag;
+			IPopupProvider popup = ((IPopupService)ServiceManager.CommandBars).GetPopupProvider(instance?.GetType());
 			ToolStripItemCollection items = _tree.ContextMenuStrip.Items;
 			items.Clear();
-			foreach (string group in commands.Groups)
+			// The menus' commands stay there; the others apply to the node when their handler leaves
+			// them visible.
+			foreach (CommandInfo info in popup.GetPopupCommands(instance, null))
 			{
-				foreach (CommandService.Command command in commands.GetCommands(group))
-				{
-					// The menus' commands stay there; the others apply to the node when their handler
-					// leaves them visible.
-					if (!commands.IsPlaced(command) && commands.Update(command, instance) && command.Visible)
-						items.Add(new ToolStripMenuItem(string.IsNullOrEmpty(command.Text) ? command.Name : command.Text, null, (s, a) => commands.Invoke(command, instance)) { Enabled = command.Enabled });
-				}
+				ICommand command = info.Command;
+				items.Add(new ToolStripMenuItem(string.IsNullOrEmpty(command.Text) ? command.Name : command.Text, null, (s, a) => ((ICommandTarget)popup).InvokeCommand(command, instance)) { Enabled = command.Enabled });
 			}
 			e.Cancel = items.Count == 0;
 		}

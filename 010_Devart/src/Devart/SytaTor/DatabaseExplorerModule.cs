@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.SytaTor.DbObjects.Oracle;
+using Devart.SytaTor.SqlSearch.Provider;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 
@@ -41,11 +43,25 @@ namespace Devart.SytaTor
 			commands.AddGroup("DatabaseExplorer");
 			commands.Add("NewConnection", "DatabaseExplorer", "Database", "New Connection...", "Creates a database connection", -1);
 			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Button, "NewConnection", "DatabaseExplorer", "CRDatabaseMenu", 10);
+			commands.Add("FindInDbExplorer", "DatabaseExplorer", "Database", "Find in Database Explorer", "Selects the object's node in the Database Explorer", -1);
 		}
 
 		protected override void RegisterCommandHandlers()
 		{
 			CommandTarget.RegisterCommandHandlers("NewConnection", "DatabaseExplorer", NewConnection_Invoke);
+			CommandTarget.RegisterCommandHandlers("FindInDbExplorer", "DatabaseExplorer", FindInDbExplorer_Invoke,
+				(ICommand command, ref CommandStatus status, object instance) => command.Visible = command.Enabled = (instance as OracleDbObject)?.ConnectionSupport != null);
+		}
+
+		/// <summary>
+		/// An object made from its name (not a node) is selected as the node of its folder.
+		/// </summary>
+		private void FindInDbExplorer_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			var dbObject = (OracleDbObject)instance;
+			IIocContainer container = ServiceManager.GetContainer(dbObject.ConnectionSupport.Provider);
+			var info = new DbObjectInfo(dbObject.Owner, null, dbObject.Name, dbObject.ObjectType, null, null, container.Resolve<ISchemaObjectNameConverter>());
+			ServiceManager.GetService<IExplorerService>().Select(container.Resolve<IDbObjectProvider>().GetObject(dbObject.ConnectionSupport, info));
 		}
 
 		private void NewConnection_Invoke(ICommand command, ref CommandStatus status, object instance)

@@ -50,6 +50,8 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			invalidGrid.CurrentCellDirtyStateChanged += (s, e) => invalidGrid.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			invalidGrid.DataBindingComplete += (s, e) => SetColumns(invalidGrid);
 			validGrid.DataBindingComplete += (s, e) => SetColumns(validGrid);
+			invalidGrid.ContextMenuStrip = CreatePopup(invalidGrid);
+			validGrid.ContextMenuStrip = CreatePopup(validGrid);
 			viewModel = new CompileManagerViewModel(this);
 			UpdateButtons();
 		}
@@ -152,6 +154,37 @@ namespace Devart.SytaTor.CompileManager.Oracle
 					column.HeaderText = caption;
 				}
 			}
+		}
+
+		/// <summary>
+		/// A row's popup (the right button focuses the row): the commands that the explorer's popup
+		/// offers for its object and CompileObjectCommandProvider lets through.
+		/// </summary>
+		private ContextMenuStrip CreatePopup(DataGridView grid)
+		{
+			var popup = new ContextMenuStrip();
+			grid.CellMouseDown += (s, e) =>
+			{
+				if (e.Button == MouseButtons.Right && e.RowIndex >= 0)
+					grid.CurrentCell = grid.Rows[e.RowIndex].Cells[Math.Max(e.ColumnIndex, 0)];
+			};
+			popup.Opening += (s, e) =>
+			{
+				popup.Items.Clear();
+				if (link != null && grid.CurrentRow?.DataBoundItem is DataRowView row)
+				{
+					var provider = new CompileObjectCommandProvider((CompileObject)row["CompileObjectInstance"], link.DataConnection);
+					foreach (CommandInfo info in provider.GetPopupCommands(null, null) ?? new List<CommandInfo>())
+					{
+						ICommand command = info.Command;
+						provider.UpdateCommand(command, null);
+						if (command.Visible)
+							popup.Items.Add(new ToolStripMenuItem(command.Text, null, (o, a) => provider.InvokeCommand(command, null)) { Enabled = command.Enabled });
+					}
+				}
+				e.Cancel = popup.Items.Count == 0;
+			};
+			return popup;
 		}
 
 		private static DataGridView CreateGrid(bool readOnly)

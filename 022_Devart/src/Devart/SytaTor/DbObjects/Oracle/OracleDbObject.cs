@@ -1,9 +1,10 @@
 namespace Devart.SytaTor.DbObjects.Oracle
 {
   /// <summary>
-  /// An Oracle schema object: owner, name and type ("Procedure", "PackageBody", …).
+  /// An Oracle schema object: owner, name and type ("Procedure", "PackageBody", …), on the
+  /// connection it was made for.
   /// </summary>
-  public class OracleDbObject : IDbObject
+  public class OracleDbObject : IDbObject, IConnectionProvider
   {
     public OracleDbObject(string owner, string name, string objectType)
     {
@@ -17,6 +18,8 @@ namespace Devart.SytaTor.DbObjects.Oracle
     public string Name { get; }
 
     public string ObjectType { get; }
+
+    public IDataConnectionSupport ConnectionSupport { get; set; }
   }
 
   /// <summary>

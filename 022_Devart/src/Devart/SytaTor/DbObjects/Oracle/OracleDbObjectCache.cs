@@ -54,11 +54,11 @@ namespace Devart.SytaTor.DbObjects.Oracle
       switch (typeName)
       {
         case "Package":
-          return new OraclePackage(owner, objectName) { Body = FindBody(owner, objectName, "PACKAGE BODY", "PackageBody") };
+          return new OraclePackage(owner, objectName) { Body = FindBody(owner, objectName, "PACKAGE BODY", "PackageBody"), ConnectionSupport = connection };
         case "ObjectType":
-          return new OracleObjectType(owner, objectName) { Body = FindBody(owner, objectName, "TYPE BODY", "TypeBody") };
+          return new OracleObjectType(owner, objectName) { Body = FindBody(owner, objectName, "TYPE BODY", "TypeBody"), ConnectionSupport = connection };
         default:
-          return new OracleDbObject(owner, objectName, typeName);
+          return new OracleDbObject(owner, objectName, typeName) { ConnectionSupport = connection };
       }
     }
 
