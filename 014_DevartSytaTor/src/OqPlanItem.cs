@@ -20,10 +20,8 @@ namespace Devart.SytaTor
     /// <param name="reader">The reader to read a row from.</param>
     public OqPlanItem(IDataReader reader)
     {
-      // Only overflow is translated; a missing column or a DBNull in a number other than
-      // parent_id throws from the reader unchanged. A NULL text (the statement's own step has no
-      // options, owner or object) reads as empty.
-      string Text(string name) => reader.IsDBNull(reader.GetOrdinal(name)) ? String.Empty : reader.GetString(reader.GetOrdinal(name));
+      // Only overflow is translated; a missing column or a DBNull in any field other than
+      // parent_id throws from the reader unchanged.
       try
       {
         _id = reader.GetDecimal(reader.GetOrdinal("id"));
@@ -36,13 +34,13 @@ namespace Devart.SytaTor
         _cost = reader.GetDecimal(reader.GetOrdinal("cost"));
         _rows = reader.GetDecimal(reader.GetOrdinal("cardinality"));
         _bytes = reader.GetDecimal(reader.GetOrdinal("bytes"));
-        _operation = Text("operation");
-        _options = Text("options");
-        _objectOwner = Text("object_owner");
-        _objectName = Text("object_name");
-        _optimizer = Text("optimizer");
-        _partitionStart = Text("partition_start");
-        _partitionStop = Text("partition_stop");
+        _operation = reader.GetString(reader.GetOrdinal("operation"));
+        _options = reader.GetString(reader.GetOrdinal("options"));
+        _objectOwner = reader.GetString(reader.GetOrdinal("object_owner"));
+        _objectName = reader.GetString(reader.GetOrdinal("object_name"));
+        _optimizer = reader.GetString(reader.GetOrdinal("optimizer"));
+        _partitionStart = reader.GetString(reader.GetOrdinal("partition_start"));
+        _partitionStop = reader.GetString(reader.GetOrdinal("partition_stop"));
       }
       catch (OverflowException ex)
       {

@@ -1,6 +1,7 @@
 // Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows (a CLOB
 // column's as OracleLob: a column named as one that a table declares CLOB or NCLOB), its columns named
 // in upper case as Oracle names unquoted ones, their ProviderType the DbType of their declared type, its errors while reading raised as OracleException.
+// GetString reads a NULL as an empty string.
 using System;
 using System.Collections;
 using System.Data;
@@ -67,7 +68,11 @@ namespace Devart.Data.Oracle
         public override long GetInt64(int ordinal) => _reader.GetInt64(ordinal);
         public override string GetName(int ordinal) => _reader.GetName(ordinal).ToUpperInvariant();
         public override int GetOrdinal(string name) => _reader.GetOrdinal(name);
-        public override string GetString(int ordinal) => _reader.GetString(ordinal);
+        /// <summary>
+        /// A NULL reads as an empty string, as the provider gives it (the code reads nullable
+        /// columns with GetString and tests the text).
+        /// </summary>
+        public override string GetString(int ordinal) => _reader.IsDBNull(ordinal) ? string.Empty : _reader.GetString(ordinal);
         public override object GetValue(int ordinal)
         {
             object value = _reader.GetValue(ordinal);
