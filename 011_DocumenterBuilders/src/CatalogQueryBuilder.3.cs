@@ -3,6 +3,7 @@ namespace DocumenterBuilders
 	using Devart.SytaTor;
 	using Devart.SytaTor.StringTemplate;
 	using Devart.Shell;
+	using Devart.Shell.Common.Utils;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

@@ -1,7 +1,5 @@
-using System.Data;
 using Devart.Shell;
 using Devart.SytaTor.DbObjectModels.Oracle;
-using Devart.SytaTor.Common.Oracle;
 using Devart.SytaTor;
 
 namespace DocumenterBuilders

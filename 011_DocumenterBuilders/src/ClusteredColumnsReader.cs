@@ -1,6 +1,7 @@
 namespace DocumenterBuilders
 {
     using System.Data;
+    using Devart.Shell.Data;
     using Devart.SytaTor;
     using Devart.SytaTor.DbObjectModels.Oracle;
     using DT = Devart.SytaTor.DbObjectType;

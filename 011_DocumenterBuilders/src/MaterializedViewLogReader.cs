@@ -20,7 +20,7 @@ namespace DocumenterBuilders {
       return BuildQuery("MaterializedViewLog", condition);
     }
     public override void Read(IDataReader reader) {
-      OracleMaterializedViewLogModel model = new OracleMaterializedViewLogModel(new ObjectModelName(Context.NameConverter, null), RfJn());
+      OracleMaterializedViewLogModel model = new OracleMaterializedViewLogModel(new ObjectModelName(Context.NameConverter, null), GetLocation());
       model.Name = reader.GetString(reader.GetOrdinal("object_name"));
       model.IsCache = reader.GetString(reader.GetOrdinal("CACHE")).Trim() == "Y";
       model.IsFilterColumns = string.Equals(reader.GetString(reader.GetOrdinal("FILTER_COLUMNS")), "Yes", StringComparison.OrdinalIgnoreCase);
@@ -34,7 +34,7 @@ namespace DocumenterBuilders {
         model.IsIncludeNewValues = false;
       }
       model.Logging = reader.GetString(reader.GetOrdinal("LOGGING"));
-      model.Master = yfJe(reader.GetString(reader.GetOrdinal("MASTER")), DbObjectType.Table);
+      model.Master = CreateObjectReference(reader.GetString(reader.GetOrdinal("MASTER")), DbObjectType.Table);
       model.IsPartitioned = string.Equals(reader.GetString(reader.GetOrdinal("PARTITIONED")), "Yes", StringComparison.OrdinalIgnoreCase);
       model.TablespaceName = reader.GetString(reader.GetOrdinal("TABLESPACE_NAME"));
       // DEGREE and INSTANCES stay unset when empty; non-empty values are trimmed.
@@ -73,18 +73,18 @@ namespace DocumenterBuilders {
         model.StagingLogName = reader.GetString(reader.GetOrdinal("LOG_TABLE"));
       }
       options = new PhysicalOptions(false);
-      options.Initialize(reader, model, (long)JfJx().ServerVersionNumber);
+      options.Initialize(reader, model, (long)GetServerInfo().ServerVersionNumber);
       model.PhysicalOptions = options;
       model.Status = reader.GetString(reader.GetOrdinal("STATUS"));
       // Missing CREATED or LAST_DDL_TIME values fall back to DateTime.MinValue.
-      model.CreateDate = ReaderExtensions.nfJ4<DateTime>(reader, "CREATED", DateTime.MinValue);
-      model.ModifyDate = ReaderExtensions.nfJ4<DateTime>(reader, "LAST_DDL_TIME", DateTime.MinValue);
+      model.CreateDate = ReaderExtensions.GetValueOrDefault<DateTime>(reader, "CREATED", DateTime.MinValue);
+      model.ModifyDate = ReaderExtensions.GetValueOrDefault<DateTime>(reader, "LAST_DDL_TIME", DateTime.MinValue);
       model.RootUID = model.ParentUID = databaseModel.UID;
-      model.Parent = yfJe(databaseModel.Name, DbObjectType.Database);
+      model.Parent = CreateObjectReference(databaseModel.Name, DbObjectType.Database);
       // The master table reference shares the log's database parent so it resolves in the same
       // schema.
       model.Master.Parent = model.Parent;
-      ofJG(model);
+      AddModel(model);
     }
     /// <summary>
     /// Classifies PURGE_INTERVAL: empty gives "None", an expression without "SYSDATE + INTERVAL"

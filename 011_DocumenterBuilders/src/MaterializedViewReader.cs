@@ -19,7 +19,7 @@ namespace DocumenterBuilders {
           }, { "Name", reader.GetString(reader.GetOrdinal("object_name")) } } };
       ObjectModelName nameRef = name;
       nameRef.RootUID = nameRef.ParentUID = rootModel.UID;
-      OracleMaterializedViewModel model = new OracleMaterializedViewModel(name, RfJn());
+      OracleMaterializedViewModel model = new OracleMaterializedViewModel(name, GetLocation());
       ReadTableProperties(reader, model);
       string query = reader.GetString(reader.GetOrdinal("QUERY"));
       // The defining query is stored through the cache under slot 5, the same slot the body
@@ -76,9 +76,9 @@ namespace DocumenterBuilders {
       } else {
         model.IsUseIndex = true;
       }
-      model.Parent = yfJe(rootModel.Name, DbObjectType.Database);
+      model.Parent = CreateObjectReference(rootModel.Name, DbObjectType.Database);
       model.Parent.Object = rootModel;
-      ofJG(model);
+      AddModel(model);
     }
   }
 }

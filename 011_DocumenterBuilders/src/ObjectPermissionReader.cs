@@ -22,32 +22,32 @@ namespace DocumenterBuilders {
       serverModel = Context.GetRootModel(DbObjectType.Server);
     }
     public override void Read(IDataReader reader) {
-      OraclePermissionModel permission = new OraclePermissionModel(new ObjectModelName(Context.NameConverter, null), RfJn());
+      OraclePermissionModel permission = new OraclePermissionModel(new ObjectModelName(Context.NameConverter, null), GetLocation());
       permission.PermissionType = "GRANT";
       permission.Action = reader.GetString(reader.GetOrdinal("privilege"));
       permission.AdminOption = reader.GetString(reader.GetOrdinal("grantable")).Equals("YES", StringComparison.OrdinalIgnoreCase);
       string grantee = reader.GetString(reader.GetOrdinal("grantee"));
-      permission.Owner = yfJe(grantee, ownerType, DbObjectReferenceType.Product);
+      permission.Owner = CreateObjectReference(grantee, ownerType, DbObjectReferenceType.Product);
       string objectType = reader.GetString(reader.GetOrdinal("object_type"));
       // Column grants target a column whose parent is the table, of unknown type, under the
       // grantor's schema; other grants target the object directly under the grantor.
       if (objectType.Equals("column", StringComparison.OrdinalIgnoreCase)) {
         string columnName = reader.GetString(reader.GetOrdinal("COLUMN_NAME"));
-        permission.Target = yfJe(columnName, DbObjectType.Column);
+        permission.Target = CreateObjectReference(columnName, DbObjectType.Column);
         string tableName = reader.GetString(reader.GetOrdinal("TABLE_NAME"));
-        permission.Target.Parent = yfJe(tableName, DbObjectType.Unknown);
+        permission.Target.Parent = CreateObjectReference(tableName, DbObjectType.Unknown);
         string grantor = reader.GetString(reader.GetOrdinal("grantor"));
-        permission.Target.Parent.Parent = yfJe(grantor, DbObjectType.Database);
+        permission.Target.Parent.Parent = CreateObjectReference(grantor, DbObjectType.Database);
       } else {
         string objectName = reader.GetString(reader.GetOrdinal("TABLE_NAME"));
-        permission.Target = yfJe(objectName, GetObjectType(objectType));
+        permission.Target = CreateObjectReference(objectName, GetObjectType(objectType));
         string objectGrantor = reader.GetString(reader.GetOrdinal("grantor"));
-        permission.Target.Parent = yfJe(objectGrantor, DbObjectType.Database);
+        permission.Target.Parent = CreateObjectReference(objectGrantor, DbObjectType.Database);
       }
       permission.RootUID = permission.ParentUID = serverModel.UID;
       // Permissions hang off the server root rather than a database.
       permission.Parent = new DbObjectReference(){ObjectType = DbObjectType.Server};
-      ofJG(permission);
+      AddModel(permission);
     }
     /// <summary>
     /// Maps catalog object type text case-insensitively; anything unmatched becomes Unknown.

@@ -30,7 +30,7 @@ namespace DocumenterBuilders {
       string owner = ownerIndex == -1 ? databaseModel.Name : reader.GetString(ownerIndex);
       // lastIndex carries the previous match position between rows to speed up lookups of
       // consecutive lines.
-      OracleObjectTypeModel objectType = (object)ReaderExtensions.ofJl(objectTypes, owner, name, ref lastIndex) as OracleObjectTypeModel;
+      OracleObjectTypeModel objectType = (object)ReaderExtensions.FindByOwnerAndName(objectTypes, owner, name, ref lastIndex) as OracleObjectTypeModel;
       // Rows for types not in the collection are skipped.
       if ((object)objectType != null) {
         string text = objectType.Body.DefinitionText;

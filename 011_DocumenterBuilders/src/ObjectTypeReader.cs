@@ -24,17 +24,17 @@ namespace DocumenterBuilders {
           } } };
       ObjectModelName nameRef = name;
       nameRef.RootUID = nameRef.ParentUID = databaseModel.UID;
-      OracleObjectTypeModel model = new OracleObjectTypeModel(name, RfJn());
+      OracleObjectTypeModel model = new OracleObjectTypeModel(name, GetLocation());
       model.Status = reader.GetString(reader.GetOrdinal("status"));
       // CREATED and LAST_DDL_TIME are read without null checks, so they must be present for every
       // row.
       model.CreateDate = reader.GetDateTime(reader.GetOrdinal("created"));
       model.ModifyDate = reader.GetDateTime(reader.GetOrdinal("last_ddl_time"));
-      model.Parent = yfJe(databaseModel.Name, DbObjectType.Database);
+      model.Parent = CreateObjectReference(databaseModel.Name, DbObjectType.Database);
       model.Parent.Object = databaseModel;
       // The type is registered before its body so the body can use the type's UID as root and
       // parent.
-      ofJG(model);
+      AddModel(model);
       string bodyName = reader.GetString(reader.GetOrdinal("body"));
       // An empty body column means the type has no body.
       if (!string.IsNullOrEmpty(bodyName)) {
@@ -43,11 +43,11 @@ namespace DocumenterBuilders {
             } } };
         ObjectModelName bodyNameRef = bodyModelName;
         bodyNameRef.RootUID = bodyNameRef.ParentUID = model.UID;
-        OracleTypeBodyModel body = new OracleTypeBodyModel(bodyModelName, RfJn());
+        OracleTypeBodyModel body = new OracleTypeBodyModel(bodyModelName, GetLocation());
         body.Status = reader.GetString(reader.GetOrdinal("body_status"));
         body.CreateDate = reader.GetDateTime(reader.GetOrdinal("body_created"));
         body.ModifyDate = reader.GetDateTime(reader.GetOrdinal("body_last_ddl_time"));
-        body.Parent = yfJe(model.Name, DbObjectType.ObjectType);
+        body.Parent = CreateObjectReference(model.Name, DbObjectType.ObjectType);
         body.Parent.Object = model;
         model.Body = body;
       }

@@ -115,7 +115,7 @@ namespace DocumenterBuilders
 			{
 				oracleColumnModel.IsDefaultOnNulls = new bool?(string.Equals(reader.GetString(reader.GetOrdinal("DEFAULT_ON_NULL")), "YES", StringComparison.OrdinalIgnoreCase));
 			}
-			if (Context.ServerInfo.IsPropertySupported("SupportsInMemoryColumnStore") && OracleColumnReader.FindFieldIndex(reader, "INMEMORY_COMPRESSION") >= 0)
+			if (Context.ServerInfo.IsPropertySupported("SupportsInMemoryColumnStore") && FindFieldIndex(reader, "INMEMORY_COMPRESSION") >= 0)
 			{
 				string text2 = ReaderExtensions.GetValueOrDefault<string>(reader, "INMEMORY_COMPRESSION", null);
 				// Only an empty value or NO INMEMORY turns the option off; comparisons ignore

@@ -10,6 +10,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using SchemaType = Devart.SytaTor.SchemaType;
 
 namespace DocumenterBuilders
 {

@@ -27,7 +27,7 @@ namespace DocumenterBuilders {
       int ownerIndex = FindFieldIndex(reader, "OWNER");
       // Without an OWNER column the current database name is used as owner.
       string owner = ownerIndex == -1 ? databaseModel.Name : reader.GetString(ownerIndex);
-      OraclePackageModel package = (object)ReaderExtensions.ofJl(packages, owner, name, ref lastIndex) as OraclePackageModel;
+      OraclePackageModel package = (object)ReaderExtensions.FindByOwnerAndName(packages, owner, name, ref lastIndex) as OraclePackageModel;
       // Rows for packages not in the collection are skipped.
       if ((object)package != null) {
         string text = package.Body.DefinitionText;

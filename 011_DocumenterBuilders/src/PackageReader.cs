@@ -24,14 +24,14 @@ namespace DocumenterBuilders {
           } } };
       ObjectModelName nameRef = name;
       nameRef.RootUID = nameRef.ParentUID = databaseModel.UID;
-      OraclePackageModel model = new OraclePackageModel(name, RfJn());
+      OraclePackageModel model = new OraclePackageModel(name, GetLocation());
       model.Status = reader.GetString(reader.GetOrdinal("status"));
       model.CreateDate = reader.GetDateTime(reader.GetOrdinal("created"));
       model.ModifyDate = reader.GetDateTime(reader.GetOrdinal("last_ddl_time"));
-      model.Parent = yfJe(databaseModel.Name, DbObjectType.Database);
+      model.Parent = CreateObjectReference(databaseModel.Name, DbObjectType.Database);
       model.Parent.Object = databaseModel;
       // The package is registered before its body so the body can use the package's UID.
-      ofJG(model);
+      AddModel(model);
       string bodyName = reader.GetString(reader.GetOrdinal("body"));
       // An empty body column means the package has no body.
       if (!string.IsNullOrEmpty(bodyName)) {
@@ -40,12 +40,12 @@ namespace DocumenterBuilders {
             } } };
         ObjectModelName bodyNameRef = bodyModelName;
         bodyNameRef.RootUID = bodyNameRef.ParentUID = model.UID;
-        OraclePackageBodyModel body = new OraclePackageBodyModel(bodyModelName, RfJn());
+        OraclePackageBodyModel body = new OraclePackageBodyModel(bodyModelName, GetLocation());
         body.Status = reader.GetString(reader.GetOrdinal("body_status"));
         // Body dates are read without null checks, so a body row must carry them.
         body.CreateDate = reader.GetDateTime(reader.GetOrdinal("body_created"));
         body.ModifyDate = reader.GetDateTime(reader.GetOrdinal("body_last_ddl_time"));
-        body.Parent = yfJe(model.Name, DbObjectType.Package);
+        body.Parent = CreateObjectReference(model.Name, DbObjectType.Package);
         body.Parent.Object = model;
         model.Body = body;
       }

@@ -32,11 +32,11 @@ namespace DocumenterBuilders {
         routine = new OracleProcedureModel(name, packageModel.Location);
       }
       routine.Overload = reader.GetString(reader.GetOrdinal("overload"));
-      routine.Parent = yfJe(routine.Name, routine.Type);
+      routine.Parent = CreateObjectReference(routine.Name, routine.Type);
       routine.Parent.Object = packageModel;
       // The routine is linked into the package as an incoming reference rather than registered as
       // a separate object.
-      lfJv(packageModel, routine.Name, routine.Type, DbObjectReferenceType.IncomingReference).Object = routine;
+      AddObjectReference(packageModel, routine.Name, routine.Type, DbObjectReferenceType.IncomingReference).Object = routine;
     }
   }
 }

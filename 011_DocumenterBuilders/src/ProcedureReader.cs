@@ -24,15 +24,15 @@ namespace DocumenterBuilders {
           }, { "Name", reader.GetString(reader.GetOrdinal("object_name")) } } };
       ObjectModelName nameRef = name;
       nameRef.RootUID = nameRef.ParentUID = databaseModel.UID;
-      OracleProcedureModel model = new OracleProcedureModel(name, RfJn());
+      OracleProcedureModel model = new OracleProcedureModel(name, GetLocation());
       model.Status = reader.GetString(reader.GetOrdinal("status"));
       // CREATED and LAST_DDL_TIME are read without null checks, so they must be present for every
       // row.
       model.CreateDate = reader.GetDateTime(reader.GetOrdinal("created"));
       model.ModifyDate = reader.GetDateTime(reader.GetOrdinal("last_ddl_time"));
-      model.Parent = yfJe(databaseModel.Name, DbObjectType.Database);
+      model.Parent = CreateObjectReference(databaseModel.Name, DbObjectType.Database);
       model.Parent.Object = databaseModel;
-      ofJG(model);
+      AddModel(model);
     }
   }
 }

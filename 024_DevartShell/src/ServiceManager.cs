@@ -120,6 +120,14 @@ namespace Devart.Shell
                 ShowError(exception);
         }
 
+        /// <summary>
+        /// Notes an exception that the code let pass: in the trace, not to the user.
+        /// </summary>
+        public static void TraceException(object sender, Exception exception)
+        {
+            System.Diagnostics.Trace.WriteLine($"{sender?.GetType().Name}: {exception}");
+        }
+
         private static void ShowError(Exception exception)
         {
             MessageBox.Show(MainWindow, exception.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -6,7 +6,7 @@
 // ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
 // with a parameter not supplied). A COMMIT or ROLLBACK with no transaction open does nothing, as on
 // Oracle. A hierarchical query over one table (CONNECT BY … START WITH …) is a recursive one; EXPLAIN
-// PLAN is OracleExplainPlan's. Each command counts in the session's statistics (V$MYSTAT).
+// PLAN is OracleExplainPlan's; the (+) outer joins are OracleOuterJoins'; USER is the user logged on. Each command counts in the session's statistics (V$MYSTAT).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -81,6 +81,10 @@ namespace Devart.Data.Oracle
 
         private static string Translate(string sql)
         {
+            sql = OracleOuterJoins.Translate(sql);
+            // USER, the user logged on, is the session's (a temporary table of one row).
+            sql = Regex.Replace(sql, @"(?<=\bSELECT\s+|,\s*)USER(?=\s*(,|\bFROM\b))", "(SELECT USERNAME FROM temp.\"SESSION$USER\") AS \"USER\"", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"(?<![\w.""$#])USER(?![\w$#""(])", "(SELECT USERNAME FROM temp.\"SESSION$USER\")", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
             sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);

@@ -92,6 +92,7 @@ namespace Devart.Data.Oracle
                 _database = Convert.ToString(Execute("SELECT USERNAME FROM ALL_USERS WHERE USERNAME = :value", user));
                 if (string.IsNullOrEmpty(_database))
                     throw new OracleException(1017, "ORA-01017: invalid username/password; logon denied");
+                Execute("CREATE TEMP TABLE \"SESSION$USER\" AS SELECT :value USERNAME", _database);
                 Execute("CREATE TEMP TABLE \"V$MYSTAT\" AS SELECT 0 SID, \"STATISTIC#\", 0 VALUE FROM V$STATNAME");
                 _statistics = true;
             }

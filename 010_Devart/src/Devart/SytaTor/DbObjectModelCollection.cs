@@ -18,6 +18,11 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
+		/// The member types read for the owner.
+		/// </summary>
+		public DbObjectType LoadUpMask { get; set; }
+
+		/// <summary>
 		/// The members of the type given (any of its types, for a combined one).
 		/// </summary>
 		public IList<IDbObjectModel> GetMembersOfType(DbObjectType type)

@@ -46,6 +46,7 @@ namespace Devart.SytaTor
 		public static readonly DbObjectType ServerRole = Create("ServerRole");
 		public static readonly DbObjectType Profile = Create("Profile");
 		public static readonly DbObjectType Permission = Create("Permission");
+		public static readonly DbObjectType DataType = Create("DataType");
 
 		/// <summary>
 		/// The user-defined data types.

@@ -5,7 +5,8 @@ using Devart.SytaTor.Data;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The schemas a connection lists: the users' ones, the system ones, or both. No value
+	/// The schemas a connection lists: the users' ones, the system ones, or both; Owned, only the
+	/// user's own (the catalog read through USER_ views); DataBase, the whole database. No value
 	/// (default) is no schema type.
 	/// </summary>
 	[Flags]
@@ -13,7 +14,9 @@ namespace Devart.SytaTor
 	{
 		Normal = 1,
 		System = 2,
-		Both = Normal | System
+		Both = Normal | System,
+		Owned = 4,
+		DataBase = 8
 	}
 
 	/// <summary>
@@ -44,6 +47,7 @@ namespace Devart.SytaTor
 		DataConnectionModel DataConnectionModel { get; }
 		Guid Provider { get; }
 		string ConnectionString { get; }
+		string ServerIdentity { get; }
 		string Database { get; }
 		bool IsOpen { get; }
 		IServerInformation ServerInformation { get; }
@@ -88,5 +92,10 @@ namespace Devart.SytaTor
 		}
 
 		public LockConnectionContext SetDatabase(IDataConnectionSupport connectionSupport) => SetDatabase(connectionSupport.Database);
+
+		/// <summary>
+		/// The database given, else the default one.
+		/// </summary>
+		public LockConnectionContext SetDatabase(string database, string defaultDatabase) => SetDatabase(database ?? defaultDatabase);
 	}
 }

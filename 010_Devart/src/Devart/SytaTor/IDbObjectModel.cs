@@ -10,8 +10,23 @@ namespace Devart.SytaTor
 	{
 		string Name { get; }
 		DbObjectType Type { get; }
+		/// <summary>
+		/// The model's identifier: its qualified name.
+		/// </summary>
+		string UID { get; }
 		string RootUID { get; set; }
-		IDbObjectReference Parent { get; }
+		string ParentUID { get; set; }
+		/// <summary>
+		/// Where the model was read from.
+		/// </summary>
+		ILocation Location { get; }
+		IDbObjectReference Parent { get; set; }
+		bool IsSystem { get; }
+		ModelProperties Properties { get; }
+		/// <summary>
+		/// Where the model's long texts are kept (SetCachedString).
+		/// </summary>
+		ITextCache TextCache { get; set; }
 		DbObjectModelCollection Members { get; }
 		IEnumerable<IDbObjectReference> References { get; }
 

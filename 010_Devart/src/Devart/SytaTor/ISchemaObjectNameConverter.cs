@@ -8,7 +8,19 @@ namespace Devart.SytaTor
 	[Flags]
 	public enum ValidateOptions
 	{
-		None = 0
+		None = 0,
+		/// <summary>
+		/// The name is taken as written, not folded to upper case.
+		/// </summary>
+		CaseSensitive = 1,
+		/// <summary>
+		/// A quoted name loses its quotes.
+		/// </summary>
+		Unquote = 2,
+		/// <summary>
+		/// The name is folded to upper case unless quoted.
+		/// </summary>
+		Normalize = 4
 	}
 
 	public interface ISchemaObjectNameConverter
@@ -26,7 +38,15 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// The name as a statement takes it, quoted where needed.
 		/// </summary>
-		string Validate(string name, ValidateOptions options, IServerInformation serverInformation);
+		string Validate(string name, ValidateOptions options, IServerInformation serverInformation = null);
+
+		string Validate(string name, IServerInformation serverInformation);
+
+		/// <summary>
+		/// The parts of a qualified name (split at the dots outside quotes), trimmed, empty ones
+		/// left out if asked.
+		/// </summary>
+		string[] Split(string name, bool trim, bool removeEmpty);
 
 		bool IsQuoted(string name);
 		string ClearQuotes(string name);

@@ -31,6 +31,11 @@ namespace Devart.SytaTor
 
 		public string ConnectionString => DataConnectionModel.ConnectionString;
 
+		/// <summary>
+		/// The server the connection is to: its Server.
+		/// </summary>
+		public string ServerIdentity => new OracleConnectionStringBuilder(ConnectionString).Server;
+
 		public string Database => _database;
 
 		public bool IsOpen => ServerInformation != null;
@@ -135,7 +140,37 @@ namespace Devart.SytaTor
 
 		public string DoubleStringQuote(string value) => value?.Replace("'", "''");
 
-		public string Validate(string name, ValidateOptions options, IServerInformation serverInformation) => Build(name);
+		public string Validate(string name, ValidateOptions options, IServerInformation serverInformation = null)
+		{
+			if ((options & ValidateOptions.Unquote) != 0)
+				return ClearQuotes(name);
+			if ((options & ValidateOptions.Normalize) != 0 && !IsQuoted(name))
+				return Build(name.ToUpperInvariant());
+			return Build(name);
+		}
+
+		public string Validate(string name, IServerInformation serverInformation) => Validate(name, ValidateOptions.None, serverInformation);
+
+		public string[] Split(string name, bool trim, bool removeEmpty)
+		{
+			var parts = new List<string>();
+			int start = 0;
+			bool quoted = false;
+			for (int i = 0; i <= name.Length; i++)
+			{
+				if (i < name.Length && name[i] == '"')
+					quoted = !quoted;
+				if (i == name.Length || (name[i] == '.' && !quoted))
+				{
+					string part = name.Substring(start, i - start);
+					part = trim ? part.Trim() : part;
+					if (!removeEmpty || part.Length > 0)
+						parts.Add(part);
+					start = i + 1;
+				}
+			}
+			return parts.ToArray();
+		}
 
 		public bool IsQuoted(string name) => name != null && name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"';
 

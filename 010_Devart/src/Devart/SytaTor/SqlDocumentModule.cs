@@ -20,6 +20,7 @@ namespace Devart.SytaTor
 		{
 			builder.CreateContainer(Constants.OracleProviderId).Register<SqlExecutor, ISqlExecutor>();
 			builder.CreateContainer(Constants.OracleProviderId).Register<SqlDocumentOpener, IOpenDocumentProvider>();
+			builder.CreateContainer(Constants.OracleProviderId).Register<SqlCodeFormatter, ICodeFormatter>();
 		}
 	}
 

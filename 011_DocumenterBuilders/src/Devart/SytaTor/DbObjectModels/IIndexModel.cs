@@ -1,14 +1,10 @@
-using System.Collections.Generic;
-
 namespace Devart.SytaTor.DbObjectModels
 {
-    public interface IIndexModel : IDbObjectModel
-    {
-        bool IsUnique { get; }
-
-        /// <summary>
-        /// The references to the indexed columns, in order.
-        /// </summary>
-        IList<IDbObjectReference> Columns { get; }
-    }
+	/// <summary>
+	/// An index; its Columns are the references to the indexed columns, in order.
+	/// </summary>
+	public interface IIndexModel : IColumnReferencesModel
+	{
+		bool IsUnique { get; }
+	}
 }

@@ -1,13 +1,25 @@
+using System.Collections.Generic;
+
 namespace Devart.SytaTor.DbObjectModels
 {
-    /// <summary>
-    /// A primary or unique key; its column references are its references of type Column.
-    /// </summary>
-    public class UniqueKeyModel : DbObjectModel
-    {
-        public UniqueKeyModel(ObjectModelName name, ILocation location)
-            : base(name, location, DbObjectType.UniqueKey)
-        {
-        }
-    }
+	/// <summary>
+	/// A primary or unique key; its column references are its references to columns.
+	/// </summary>
+	public class UniqueKeyModel : DbObjectModel, IColumnReferencesModel
+	{
+		public UniqueKeyModel(ObjectModelName name, ILocation location)
+			: base(name, location, DbObjectType.UniqueKey)
+		{
+		}
+
+		public bool IsPrimary { get; set; }
+
+		public IList<IDbObjectReference> Columns
+		{
+			get
+			{
+				return GetReferencesOfType(DbObjectType.Column);
+			}
+		}
+	}
 }

@@ -1,10 +1,10 @@
 namespace Devart.SytaTor.DbObjectModels.Oracle
 {
-    public class OracleServerModel : DbObjectModel
-    {
-        public OracleServerModel(ILocation location)
-            : base(null, location, DbObjectType.Server)
-        {
-        }
-    }
+	public class OracleServerModel : ServerModel
+	{
+		public OracleServerModel(ILocation location)
+			: base(location)
+		{
+		}
+	}
 }

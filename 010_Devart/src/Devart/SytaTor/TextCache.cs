@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The texts in memory, for as long as their models live.
+	/// </summary>
+	public class TextCache : ITextCache
+	{
+		private readonly ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>> texts = new ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>>();
+
+		public void SetText(IDbObjectModel model, int slot, string text)
+		{
+			Dictionary<int, string> slots = texts.GetOrCreateValue(model);
+			lock (slots)
+				slots[slot] = text;
+		}
+
+		public string GetText(IDbObjectModel model, int slot)
+		{
+			if (!texts.TryGetValue(model, out Dictionary<int, string> slots))
+				return null;
+			lock (slots)
+				return slots.TryGetValue(slot, out string text) ? text : null;
+		}
+	}
+}
