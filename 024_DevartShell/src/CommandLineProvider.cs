@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -91,6 +92,11 @@ namespace Devart.Shell
                 if (e.ExitCode == ErrorCodes.UsageError)
                     WriteUsage(commandLine.Argument);
                 return e.ExitCode;
+            }
+            catch (Exception e) when (e is OperationCanceledException || e is AggregateException aggregate && aggregate.InnerException is OperationCanceledException)
+            {
+                // An error that stops the work (the stop error mode) was reported where it was met.
+                return ErrorCodes.CtrlBreak;
             }
         }
 

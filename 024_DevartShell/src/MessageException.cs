@@ -7,6 +7,10 @@ namespace Devart.Shell
     /// </summary>
     public class MessageException : Exception
     {
+        public MessageException()
+        {
+        }
+
         public MessageException(string message)
             : base(message)
         {

@@ -5,8 +5,11 @@
 // OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too; with
 // ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
 // with a parameter not supplied). A COMMIT or ROLLBACK with no transaction open does nothing, as on
-// Oracle. A hierarchical query over one table (CONNECT BY … START WITH …) is a recursive one; EXPLAIN
-// PLAN is OracleExplainPlan's; the (+) outer joins are OracleOuterJoins'; USER is the user logged on. Each command counts in the session's statistics (V$MYSTAT).
+// Oracle. A hierarchical query over one table (START WITH … and CONNECT BY …, in either order, in a
+// subquery too) is a recursive one; EXPLAIN PLAN is OracleExplainPlan's; the (+) outer joins are
+// OracleOuterJoins'; a JOIN's ON condition names the columns of the tables joined so far
+// (OracleJoinScopes); USER is the user logged on. A column or alias named as a word SQLite reserves
+// (DEFERRABLE, PRIMARY) is quoted; an XMLType's GETCLOBVAL() is its text. Each command counts in the session's statistics (V$MYSTAT).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -79,21 +82,109 @@ namespace Devart.Data.Oracle
             base.Dispose(disposing);
         }
 
-        private static string Translate(string sql)
+        private static string Translate(string sql, SqliteConnection connection)
         {
             sql = OracleOuterJoins.Translate(sql);
+            sql = OracleJoinScopes.Translate(sql, table => Columns(connection, table));
             // USER, the user logged on, is the session's (a temporary table of one row).
             sql = Regex.Replace(sql, @"(?<=\bSELECT\s+|,\s*)USER(?=\s*(,|\bFROM\b))", "(SELECT USERNAME FROM temp.\"SESSION$USER\") AS \"USER\"", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(?<![\w.""$#])USER(?![\w$#""(])", "(SELECT USERNAME FROM temp.\"SESSION$USER\")", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
+            // A column or alias named as a word SQLite reserves (c.DEFERRABLE, … AS primary) is quoted.
+            sql = Regex.Replace(sql, @"(?<=\.|\bAS\s+)(DEFERRABLE|PRIMARY)\b", "\"$1\"", RegexOptions.IgnoreCase);
+            // An XMLType's GETCLOBVAL() is its text, which is what the stand-in keeps of it.
+            sql = Regex.Replace(sql, @"(?<=\w)\.GETCLOBVAL\(\s*\)", string.Empty, RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);
-            sql = Regex.Replace(sql, @"^\s*SELECT\s+(?<columns>[\s\S]+?)\s+FROM\s+(?<table>\S+)\s+CONNECT\s+BY\s+(?<connect>[\s\S]+?)\s+START\s+WITH\s+(?<start>[\s\S]+?)(?<order>\s+ORDER\s+BY\s+[\s\S]+)?$",
-                m => "WITH RECURSIVE \"CONNECT$BY\" AS (SELECT * FROM " + m.Groups["table"].Value + " WHERE " + m.Groups["start"].Value
-                    + " UNION ALL SELECT c.* FROM " + m.Groups["table"].Value + " c JOIN \"CONNECT$BY\" p ON " + Regex.Replace(m.Groups["connect"].Value, @"(PRIOR\s+)?\b([A-Za-z_][\w$]*)\b",
-                        n => Regex.IsMatch(n.Value, "^(AND|OR|NOT)$", RegexOptions.IgnoreCase) ? n.Value : (n.Groups[1].Success ? "p." : "c.") + n.Groups[2].Value, RegexOptions.IgnoreCase)
-                    + ") SELECT " + m.Groups["columns"].Value + " FROM \"CONNECT$BY\"" + m.Groups["order"].Value, RegexOptions.IgnoreCase);
+            if (Regex.IsMatch(sql, @"\bCONNECT\s+BY\b", RegexOptions.IgnoreCase))
+                sql = EachQuery(sql, Hierarchical);
             return Regex.Replace(sql, @"\b(UNION(?:\s+ALL)?)\s*\(\s*SELECT\b", "$1 SELECT * FROM (SELECT", RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>
+        /// A hierarchical query over one table (SELECT … FROM table [alias] [WHERE …] with START
+        /// WITH … and CONNECT BY …, in either order) as a recursive one: the rows START WITH picks,
+        /// then the rows whose CONNECT BY condition holds with a row already read as PRIOR; WHERE
+        /// filters the rows read.
+        /// </summary>
+        private static string Hierarchical(string sql)
+        {
+            return Regex.Replace(sql, @"^\s*SELECT\s+(?<columns>[\s\S]+?)\s+FROM\s+(?<table>[^\s,()]+)(?:\s+(?!(?:WHERE|START|CONNECT)\b)(?<alias>\w+))?(?:\s+WHERE\s+(?<where>[\s\S]+?))?"
+                    + @"\s+(?:CONNECT\s+BY\s+(?<connect>[\s\S]+?)\s+START\s+WITH\s+(?<start>[\s\S]+?)|START\s+WITH\s+(?<start>[\s\S]+?)\s+CONNECT\s+BY\s+(?<connect>[\s\S]+?))(?<order>\s+ORDER\s+BY\s+[\s\S]+?)?\s*$",
+                m =>
+                {
+                    string table = m.Groups["table"].Value, alias = m.Groups["alias"].Success ? " " + m.Groups["alias"].Value : string.Empty;
+                    string qualifier = m.Groups["alias"].Success ? @"(?:\b" + Regex.Escape(m.Groups["alias"].Value) + @"\s*\.\s*)?" : string.Empty;
+                    string connect = Regex.Replace(m.Groups["connect"].Value, @"(PRIOR\s+)?" + qualifier + @"\b([A-Za-z_][\w$]*)\b",
+                        n => Regex.IsMatch(n.Value, "^(AND|OR|NOT)$", RegexOptions.IgnoreCase) ? n.Value : (n.Groups[1].Success ? "p." : "c.") + n.Groups[2].Value, RegexOptions.IgnoreCase);
+                    return "WITH RECURSIVE \"CONNECT$BY\" AS (SELECT * FROM " + table + alias + " WHERE " + m.Groups["start"].Value
+                        + " UNION ALL SELECT c.* FROM " + table + " c JOIN \"CONNECT$BY\" p ON " + connect
+                        + ") SELECT " + m.Groups["columns"].Value + " FROM \"CONNECT$BY\"" + alias
+                        + (m.Groups["where"].Success ? " WHERE " + m.Groups["where"].Value : string.Empty) + m.Groups["order"].Value;
+                }, RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>
+        /// The text with level applied to each query in parentheses (the innermost first), then to
+        /// the whole; strings are left as they are.
+        /// </summary>
+        private static string EachQuery(string sql, Func<string, string> level)
+        {
+            var text = new System.Text.StringBuilder();
+            var starts = new System.Collections.Generic.Stack<int>();
+            for (int i = 0; i < sql.Length; i++)
+            {
+                char c = sql[i];
+                if (c == '\'')
+                {
+                    int end = sql.IndexOf('\'', i + 1);
+                    while (end >= 0 && end + 1 < sql.Length && sql[end + 1] == '\'')
+                        end = sql.IndexOf('\'', end + 2);
+                    end = end < 0 ? sql.Length - 1 : end;
+                    text.Append(sql, i, end - i + 1);
+                    i = end;
+                    continue;
+                }
+                text.Append(c);
+                if (c == '(')
+                    starts.Push(text.Length);
+                else if (c == ')' && starts.Count > 0)
+                {
+                    int start = starts.Pop();
+                    string inner = text.ToString(start, text.Length - 1 - start);
+                    if (Regex.IsMatch(inner, @"^\s*SELECT\b", RegexOptions.IgnoreCase))
+                    {
+                        text.Length = start;
+                        text.Append(level(inner)).Append(')');
+                    }
+                }
+            }
+            return level(text.ToString());
+        }
+
+        /// <summary>
+        /// The columns of a table or view of the stand-in's (null if it has none by that name).
+        /// </summary>
+        private static System.Collections.Generic.ICollection<string> Columns(SqliteConnection connection, string table)
+        {
+            try
+            {
+                using (SqliteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT * FROM " + table + " WHERE 0";
+                    using (SqliteDataReader reader = command.ExecuteReader())
+                    {
+                        var columns = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                        for (int i = 0; i < reader.FieldCount; i++)
+                            columns.Add(reader.GetName(i));
+                        return columns;
+                    }
+                }
+            }
+            catch (SqliteException)
+            {
+                return null;
+            }
         }
 
         private T Run<T>(Func<SqliteCommand, T> run, bool cursor)
@@ -101,7 +192,7 @@ namespace Devart.Data.Oracle
             _command?.Dispose();
             var connection = (OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.");
             _command = connection.Connection.CreateCommand();
-            _command.CommandText = Translate(CommandText);
+            _command.CommandText = Translate(CommandText, connection.Connection);
             foreach (OracleParameter parameter in _parameters)
                 _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
             if (ParameterCheck)
@@ -117,7 +208,7 @@ namespace Devart.Data.Oracle
                 connection.CountStatement(cursor);
                 if (OracleExplainPlan.IsExplainPlan(CommandText))
                 {
-                    OracleExplainPlan.Run(connection.Connection, CommandText, Translate, connection.Database);
+                    OracleExplainPlan.Run(connection.Connection, CommandText, text => Translate(text, connection.Connection), connection.Database);
                     _command.CommandText = "-- explained";
                 }
                 return run(_command);

@@ -1,7 +1,7 @@
 // Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows (a CLOB
 // column's as OracleLob: a column named as one that a table declares CLOB or NCLOB), its columns named
 // in upper case as Oracle names unquoted ones, their ProviderType the DbType of their declared type, its errors while reading raised as OracleException.
-// GetString reads a NULL as an empty string.
+// GetString reads a NULL as an empty string, GetChar a text's first character.
 using System;
 using System.Collections;
 using System.Data;
@@ -54,7 +54,11 @@ namespace Devart.Data.Oracle
         public override bool GetBoolean(int ordinal) => _reader.GetBoolean(ordinal);
         public override byte GetByte(int ordinal) => _reader.GetByte(ordinal);
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => _reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
-        public override char GetChar(int ordinal) => _reader.GetChar(ordinal);
+        /// <summary>
+        /// A text's first character, as the provider reads a CHAR(1) or VARCHAR2(1) column (SQLite's
+        /// reader reads a character as a number).
+        /// </summary>
+        public override char GetChar(int ordinal) => _reader.GetValue(ordinal) is string text && text.Length > 0 ? text[0] : _reader.GetChar(ordinal);
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => _reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
         public override string GetDataTypeName(int ordinal) => _reader.GetDataTypeName(ordinal);
         public override DateTime GetDateTime(int ordinal) => _reader.GetDateTime(ordinal);

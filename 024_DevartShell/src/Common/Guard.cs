@@ -7,6 +7,15 @@ namespace Devart.Shell.Common
         /// <summary>
         /// Throws ArgumentException unless the object is a T.
         /// </summary>
+        /// <summary>
+        /// Throws ArgumentException for a null or empty text.
+        /// </summary>
+        public static void ArgumentNotNullOrEmpty(string value, string name)
+        {
+            if (string.IsNullOrEmpty(value))
+                throw new ArgumentException($"{name} is empty.", name);
+        }
+
         public static void CheckObjectType<T>(object value)
         {
             if (!(value is T))

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using Devart.Shell;
 using Devart.Shell.Core.CommandLine;
 
@@ -29,10 +30,21 @@ namespace Devart.SytaTor
 
 		public IDataConnectionSupport ConnectionSupport { get; private set; }
 
+		/// <summary>
+		/// The connection string a project file (/projfile) holds, when the command reads one.
+		/// </summary>
+		public string ProjectConnectionString { get; protected set; }
+
+		/// <summary>
+		/// What an error ends in: /errormode:ignore|skip|stop.
+		/// </summary>
+		protected ErrorAction errorAction = ErrorAction.Stop;
+
 		public override IDictionary<string, string> GetOptionsDescription(string argument, CommandLineOutputFormatType formatType)
 		{
 			IDictionary<string, string> options = base.GetOptionsDescription(argument, formatType);
 			options.Add("connection", SR.CommandLineOptionConnection);
+			options.Add("errormode", SR.CommandLineOptionErrorMode);
 			return options;
 		}
 
@@ -47,9 +59,43 @@ namespace Devart.SytaTor
 		{
 			if (option.Name.ToLowerInvariant() == "connection")
 				ConnectionString = option.Value;
+			else if (option.Name.ToLowerInvariant() == "errormode")
+				errorAction = Enum.TryParse(option.Value, true, out ErrorAction action) && Enum.IsDefined(typeof(ErrorAction), action)
+					? action
+					: throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(ErrorsRes.CmdLineUnknownSwitch, option.Name));
 			else
 				base.ReadOption(argument, option);
 		}
+
+		/// <summary>
+		/// Refuses an option the argument doesn't have (a usage error).
+		/// </summary>
+		protected void ValidateOption(string argument, string optionName)
+		{
+			if (!GetOptionsDescription(argument, CommandLineOutputFormatType.Text).Keys.Any(k => string.Equals(k, optionName, StringComparison.OrdinalIgnoreCase)))
+				throw new CommandLineUsageException(string.Format(ErrorsRes.CmdLineUnknownSwitch, optionName));
+		}
+
+		/// <summary>
+		/// true, yes, on or 1; false, no, off or 0; null for another text.
+		/// </summary>
+		protected static bool? ConvertToBool(string value)
+		{
+			switch (value?.Trim().ToLowerInvariant())
+			{
+				case "true": case "yes": case "on": case "1":
+					return true;
+				case "false": case "no": case "off": case "0":
+					return false;
+				default:
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// Whether a warning ends the work as an error does: under /errormode:stop.
+		/// </summary>
+		protected bool AbortOnWarnings() => errorAction == ErrorAction.Stop;
 
 		protected override string CheckForRequiredOptions(string argument)
 		{

@@ -168,6 +168,7 @@ namespace Devart.SytaTor
 		public virtual string Name { get; set; }
 		public IDataConnectionSupport ConnectionSupport => Connection.ConnectionSupport;
 		string IDbObject.ObjectType => ToItemType(ObjectType);
+		IDbObjectModel IDbObject.ModelInfo => null;
 
 		/// <summary>
 		/// The object nodes' name of an ALL_OBJECTS type: "PACKAGE BODY" gives "PackageBody", "TYPE" gives "ObjectType".

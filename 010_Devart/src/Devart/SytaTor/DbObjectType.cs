@@ -8,7 +8,7 @@ namespace Devart.SytaTor
 	/// The type of a database object. Each type is a bit of its own; a combination (made with |,
 	/// such as Type or TableSourceMembers) stands for any of its types. Types order by their bits.
 	/// </summary>
-	public sealed class DbObjectType : IComparable<DbObjectType>
+	public sealed class DbObjectType : BitSet, IComparable<DbObjectType>
 	{
 		private static readonly List<DbObjectType> types = new List<DbObjectType>();
 
@@ -136,5 +136,26 @@ namespace Devart.SytaTor
 		{
 			return name;
 		}
+
+		/// <summary>
+		/// The type's name; of a combined type with single, its first type's.
+		/// </summary>
+		public static string ToString(DbObjectType type, bool single)
+		{
+			return single ? (types.FirstOrDefault(t => type.Contains(t)) ?? type).name : type.name;
+		}
+
+		/// <summary>
+		/// The single types the type is made of.
+		/// </summary>
+		public override IEnumerable<BitSet> Split() => types.Where(t => Contains(t));
+	}
+
+	/// <summary>
+	/// A set of flags that splits into its single ones.
+	/// </summary>
+	public abstract class BitSet
+	{
+		public abstract IEnumerable<BitSet> Split();
 	}
 }

@@ -83,11 +83,25 @@ namespace Devart.SytaTor
 	/// </summary>
 	public class LockConnectionContext
 	{
+		private readonly ISchemaObjectNameConverter nameConverter;
+
+		public LockConnectionContext()
+		{
+		}
+
+		/// <summary>
+		/// A context of the provider's container: a database name given quoted is taken unquoted.
+		/// </summary>
+		public LockConnectionContext(Devart.Shell.IIocContainer container)
+		{
+			nameConverter = container.Resolve<ISchemaObjectNameConverter>();
+		}
+
 		public string Database { get; private set; }
 
 		public LockConnectionContext SetDatabase(string database)
 		{
-			Database = database;
+			Database = database != null && nameConverter != null ? nameConverter.ClearQuotes(database) : database;
 			return this;
 		}
 

@@ -13,6 +13,11 @@ namespace Devart.SytaTor
 		/// The object's type as the nodes name it ("Table", "Package", "PackageBody", …).
 		/// </summary>
 		string ObjectType { get; }
+
+		/// <summary>
+		/// The model the object was made from, if it was made from one.
+		/// </summary>
+		IDbObjectModel ModelInfo { get; }
 	}
 
 	/// <summary>

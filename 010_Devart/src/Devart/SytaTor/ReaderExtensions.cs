@@ -16,9 +16,13 @@ namespace Devart.SytaTor
 			return Find(models, m => string.Equals(m.Name, name, StringComparison.Ordinal), ref position);
 		}
 
+		/// <summary>
+		/// The model of the name whose owner (its parent: the schema of a package, the table of a
+		/// constraint) has the owner's name.
+		/// </summary>
 		public static IDbObjectModel FindByOwnerAndName(IDescribeModelCollection models, string owner, string name, ref int position)
 		{
-			return Find(models, m => string.Equals(m.Name, name, StringComparison.Ordinal) && string.Equals(GetOwnerName(m), owner, StringComparison.Ordinal), ref position);
+			return FindModel(models, owner, name, ref position);
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ namespace Devart.SytaTor
 	{
 		public static string CommandLineExecuteArgument => "Executes a script file on a connection";
 		public static string CommandLineOptionConnection => "The connection string";
+		public static string CommandLineOptionErrorMode => "What an error ends in: ignore (go on), skip (leave the object out) or stop (the default)";
 		public static string CommandLineOptionInputFile => "The script file to execute";
 		public static string CommandLineOptionDatabase => "The database the script runs in";
 		public static string CommandLineOptionEncoding => "The encoding of the script file (e.g. utf-8)";
@@ -36,5 +37,7 @@ namespace Devart.SytaTor
 	{
 		public static string ErrorCodesServerConnectionFail => "The connection to the server failed";
 		public static string ErrorCodesResourceUnavailable => "A file is not available";
+		public static string ErrorCodesProjectFileCorrupted => "The project file is damaged";
+		public static string ErrorCodesNoObjectToPerformOperation => "There is no object to work on";
 	}
 }

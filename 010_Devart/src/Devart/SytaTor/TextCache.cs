@@ -8,6 +8,17 @@ namespace Devart.SytaTor
 	/// </summary>
 	public class TextCache : ITextCache
 	{
+		public TextCache()
+		{
+		}
+
+		/// <summary>
+		/// The cache of the product's documents.
+		/// </summary>
+		public TextCache(Devart.Shell.ProductInfo productInfo)
+		{
+		}
+
 		private readonly ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>> texts = new ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>>();
 
 		public void SetText(IDbObjectModel model, int slot, string text)

@@ -1,9 +1,6 @@
 using Devart.SytaTor.DbObjects;
-using Devart.SytaTor.Javascript.Editor;
 using Devart.Shell;
-using Devart.SytaTor.Events;
 using Devart.SytaTor.Readers;
-using Devart.SytaTor.Repository.Tools;
 
 namespace Devart.SytaTor.Documenter
 {

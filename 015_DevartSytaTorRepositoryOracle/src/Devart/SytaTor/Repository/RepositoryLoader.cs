@@ -12,7 +12,7 @@ namespace Devart.SytaTor.Repository
     /// profiles; LoadDatabase a schema's objects, as members of the schema's model. The readers of
     /// a context run in the order added, each query with the schema as its key; a reader that fails
     /// goes to the error handler (true: it and the readers under it are skipped), its children
-    /// follow it.
+    /// follow it. A database is read once.
     /// </summary>
     public class RepositoryLoader
     {
@@ -34,6 +34,7 @@ namespace Devart.SytaTor.Repository
         public ITextCache TextCache { get; set; } = new TextCache();
 
         private ServerReaderContext serverContext;
+        private readonly HashSet<IDbObjectModel> loaded = new HashSet<IDbObjectModel>();
 
         public IDbObjectModel LoadServer(ICategorizedErrorHandler errorHandler)
         {
@@ -61,6 +62,10 @@ namespace Devart.SytaTor.Repository
             }
             IDbObjectModel database = ServerModel.Members.FirstOrDefault(m => m.Type == DbObjectType.Database && m.Name == name)
                 ?? throw new ArgumentException(string.Format(RepositorySR.DatabaseNotFound, name), nameof(name));
+            if (!loaded.Add(database))
+            {
+                return database;
+            }
             var context = new ServerReaderContext(serverContext.Provider, Connection.ConnectionSupport, database, serverContext, TextCache);
             context.SetRootModel(database);
             context.Run(name, errorHandler, Progress);

@@ -9,7 +9,6 @@ using Devart.SytaTor.Utils.ConsoleMode;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.CommandLine;
-using Devart.SytaTor.Interfaces;
 
 namespace Devart.SytaTor.Documenter.ConsoleMode
 {

@@ -6,6 +6,7 @@ using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
+using Devart.Shell.Common;
 
 namespace Devart.SytaTor.Documenter.ConsoleMode
 {

@@ -20,6 +20,8 @@ namespace Devart.SytaTor.DbObjects.Oracle
     public string ObjectType { get; }
 
     public IDataConnectionSupport ConnectionSupport { get; set; }
+
+    public IDbObjectModel ModelInfo => null;
   }
 
   /// <summary>

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Documenter
+{
+	public enum FileFormat
+	{
+		Html,
+		Markdown,
+		Pdf
+	}
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Documenter.Model
+{
+	/// <summary>
+	/// The documenter's project file (.ddoc, XML): its connections (each a name, provider and
+	/// connection string), the document's options, the cover page, and what is included (uid and
+	/// flag, as the strategy keeps them).
+	/// </summary>
+	public static class ProjectManager
+	{
+		/// <summary>
+		/// Reads the project: its connections (temporary ones, or the connection given in place of
+		/// the saved one of its provider), options, cover page and strategy.
+		/// </summary>
+		public static void OpenProjectFile(string fileName, IIocContainer container, bool keepConnections, string name, DocumentationStrategy strategy,
+			ref DataConnectionCollection connections, ref GenerationModel generationModel, IDataConnection dataConnection)
+		{
+			XElement project = XDocument.Load(fileName).Root;
+			var service = ServiceManager.GetService<IDataConnectionService>();
+			var list = new List<IDataConnection>();
+			foreach (XElement saved in project.Elements("Connection"))
+			{
+				var model = new DataConnectionModel
+				{
+					Name = (string)saved.Attribute("Name"),
+					Provider = Guid.Parse((string)saved.Attribute("Provider")),
+					ConnectionString = (string)saved.Attribute("ConnectionString")
+				};
+				list.Add(dataConnection != null && dataConnection.Provider == model.Provider ? dataConnection : service.CreateConnection(model, !keepConnections));
+			}
+			XElement options = project.Element("GenerationOptions");
+			var generationOptions = new GenerationOptions();
+			if (options != null)
+			{
+				generationOptions.Path = (string)options.Attribute("Path");
+				generationOptions.Output = (string)options.Attribute("Output");
+				generationOptions.AppendTimestamp = (bool?)options.Attribute("AppendTimestamp") ?? true;
+				generationOptions.FileFormat = (FileFormat)Enum.Parse(typeof(FileFormat), (string)options.Attribute("FileFormat") ?? nameof(FileFormat.Html));
+			}
+			connections = new DataConnectionCollection(list.Distinct(), generationOptions);
+			XElement cover = project.Element("CoverPage");
+			if (cover != null)
+			{
+				generationModel = new GenerationModel
+				{
+					Title = (string)cover.Attribute("Title"),
+					Description = (string)cover.Attribute("Description"),
+					Author = (string)cover.Attribute("Author"),
+					Copyright = (string)cover.Attribute("Copyright"),
+					CreatedDateFormat = (string)cover.Attribute("CreatedDateFormat"),
+					TitleImage = (string)cover.Attribute("TitleImage"),
+					EnableBreadcrumbs = (bool?)cover.Attribute("EnableBreadcrumbs") ?? true
+				};
+			}
+			foreach (XElement entry in project.Elements("Strategy").Elements("Entry"))
+				strategy.Add((string)entry.Attribute("Uid"), (bool)entry.Attribute("Included"));
+		}
+
+		/// <summary>
+		/// Gives the target the saved cover page's values.
+		/// </summary>
+		public static void ApplyGenerationModel(GenerationModel target, GenerationModel source)
+		{
+			target.Title = source.Title;
+			target.Description = source.Description;
+			target.Author = source.Author;
+			target.Copyright = source.Copyright;
+			target.CreatedDateFormat = source.CreatedDateFormat;
+			target.TitleImage = source.TitleImage;
+			target.EnableBreadcrumbs = source.EnableBreadcrumbs;
+		}
+	}
+}
