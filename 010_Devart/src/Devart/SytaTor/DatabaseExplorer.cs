@@ -169,6 +169,7 @@ namespace Devart.SytaTor
 		public IDataConnectionSupport ConnectionSupport => Connection.ConnectionSupport;
 		string IDbObject.ObjectType => ToItemType(ObjectType);
 		IDbObjectModel IDbObject.ModelInfo => null;
+		string IDbObject.FullName => Owner == null ? Name : Owner + "." + Name;
 
 		/// <summary>
 		/// The object nodes' name of an ALL_OBJECTS type: "PACKAGE BODY" gives "PackageBody", "TYPE" gives "ObjectType".

@@ -30,6 +30,8 @@ namespace Devart.SytaTor
 			return this.Where(m => type.Contains(m.Type)).ToList();
 		}
 
+		public IEnumerable<IDbObjectModel> GetMembers() => this;
+
 		public bool HasMemberOfType(DbObjectType type) => this.Any(m => type.Contains(m.Type));
 
 		protected override void InsertItem(int index, IDbObjectModel item)

@@ -15,6 +15,11 @@ namespace Devart.SytaTor
 		string ObjectType { get; }
 
 		/// <summary>
+		/// The qualified name (owner and name).
+		/// </summary>
+		string FullName { get; }
+
+		/// <summary>
 		/// The model the object was made from, if it was made from one.
 		/// </summary>
 		IDbObjectModel ModelInfo { get; }

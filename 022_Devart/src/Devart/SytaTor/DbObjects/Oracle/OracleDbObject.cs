@@ -22,6 +22,8 @@ namespace Devart.SytaTor.DbObjects.Oracle
     public IDataConnectionSupport ConnectionSupport { get; set; }
 
     public IDbObjectModel ModelInfo => null;
+
+    public string FullName => Owner + "." + Name;
   }
 
   /// <summary>
