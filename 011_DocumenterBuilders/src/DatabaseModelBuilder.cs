@@ -69,13 +69,13 @@ namespace DocumenterBuilders
 			foreach ((string name, DbObjectType type) in Sections)
 			{
 				List<IDocModel> entries = new List<IDocModel>();
+				DocModelCollection section = new DocModelCollection { Name = name, Owner = model, ImageId = 828 };
 				foreach (IDbObjectModel member in dbObject.Members.GetMembersOfType(type).OrderBy(m => m.Name, System.StringComparer.Ordinal))
 				{
-					IDocModel entry = provider.GetBuilder(member.Type).Build(member, model, context);
+					IDocModel entry = provider.GetBuilder(member.Type).Build(member, section, context);
 					entries.Add(entry);
 					built[member.Type] = (built.TryGetValue(member.Type, out IEnumerable<IDocModel> list) ? list : Enumerable.Empty<IDocModel>()).Concat(new[] { entry }).ToList();
 				}
-				DocModelCollection section = new DocModelCollection { Name = name, Owner = model, ImageId = 828 };
 				section.AddObjects(entries, OracleDocumenterSR.GetSectionName(name), PresentationType.Collection, true);
 				model.AddMember(new IncludableProperty(name, section, PresentationType.Collection, true, OracleDocumenterSR.GetSectionName(name)));
 			}

@@ -6,7 +6,7 @@ namespace Devart.Shell
     /// <summary>
     /// Runs the work at once on the caller's thread.
     /// </summary>
-    internal class CallerThreadInvoke : ISynchronizeInvoke
+    internal class CallerThreadInvoke : IDispatcher
     {
         public bool InvokeRequired => false;
 

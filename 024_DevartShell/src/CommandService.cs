@@ -12,7 +12,7 @@ namespace Devart.Shell
     /// The popup of an object (GetPopupProvider) holds the commands on no bar that its handlers
     /// leave visible for it.
     /// </summary>
-    public class CommandService : ICommandsIntegration, ICommandBarService, IShellIntegration, IPopupService
+    public class CommandService : ICommandsIntegration, ICommandBarService, IShellIntegration, IPopupService, ICommandService, IShortcutManager
     {
         public class Command : ICommand
         {

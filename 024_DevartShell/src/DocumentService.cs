@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +11,11 @@ namespace Devart.Shell
         string Name { get; }
 
         string Moniker { get; }
+
+        /// <summary>
+        /// The window showing the document, or null.
+        /// </summary>
+        IDocumentWindow Window { get; }
     }
 
     /// <summary>
@@ -67,7 +73,7 @@ namespace Devart.Shell
             (document as Document)?.Dispose();
         }
 
-        private class DocumentWindow : IDocumentWindow
+        private class DocumentWindow : IDocumentWindow, IWin32Window
         {
             private readonly TabControl tabs;
             private readonly TabPage page;
@@ -85,6 +91,8 @@ namespace Devart.Shell
             }
 
             public void Show() => tabs.SelectedTab = page;
+
+            public IntPtr Handle => page.Handle;
         }
     }
 }

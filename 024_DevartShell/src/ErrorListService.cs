@@ -61,7 +61,7 @@ namespace Devart.Shell
             Error entry = (Error)error;
             Run(() =>
             {
-                List.Items.Add(new ListViewItem(new[] { entry.Category.ToString(), entry.Description, entry.FileName }) { Tag = entry });
+                List.Items.Add(new ListViewItem(new[] { entry.Category.ToString(), entry.Description, entry.Moniker }) { Tag = entry });
             });
         }
 

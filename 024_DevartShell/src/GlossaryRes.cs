@@ -8,6 +8,9 @@ namespace Devart.Shell
         public static string General => "General";
         public static string OkButton => "OK";
         public static string CancelButton => "Cancel";
+        public static string IgnoreButton => "Ignore";
+        public static string IgnoreAllErrors => "Ignore All";
+        public static string AbortButton => "Abort";
         public static string CsvFileFilter => "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
         public static string Functions => "Functions";
         public static string Procedures => "Procedures";

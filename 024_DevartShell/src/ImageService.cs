@@ -7,7 +7,7 @@ namespace Devart.Shell
     /// <summary>
     /// The images that lists and trees show, by name: blank placeholders, one a name.
     /// </summary>
-    public class ImageService
+    public class ImageService : IImageRepository
     {
         private readonly Dictionary<string, int> indexes = new Dictionary<string, int>();
 

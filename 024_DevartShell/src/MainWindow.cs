@@ -9,7 +9,7 @@ namespace Devart.Shell
     /// that Environment › General shows or hides. The main menu's bars are File, Database, Tools,
     /// Window and Help; Commands lists every command group.
     /// </summary>
-    public class MainWindow : Form
+    public class MainWindow : Form, IDispatcher
     {
         private static readonly (string Bar, string Text)[] MainBars =
         {

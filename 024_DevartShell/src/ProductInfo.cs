@@ -8,7 +8,7 @@ namespace Devart.Shell
     /// program runs as a trial.
     /// </summary>
     [LicenseProvider(typeof(MachineLicenseProvider))]
-    public class ProductInfo : ILicenseInfo
+    public class ProductInfo : IProductInfo
     {
         public bool ValidateLicense(bool throwOnFailure)
         {

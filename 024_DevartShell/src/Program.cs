@@ -26,6 +26,7 @@ namespace Devart.Shell
             ServiceManager.MainWindow = window;
             window.Shown += (s, e) => ReportLicense();
             Application.Run(window);
+            ServiceManager.IsUnloading = true;
             return (int)ErrorCodes.Success;
         }
 

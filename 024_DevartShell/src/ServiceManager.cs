@@ -27,6 +27,17 @@ namespace Devart.Shell
 
         public static ICommandBarService CommandBars => commands;
 
+        public static ICommandService Commands => commands;
+
+        public static IShortcutManager Shortcuts => commands;
+
+        public static IVisualStyleService VisualStyle => Shell;
+
+        /// <summary>
+        /// True once the main window has closed.
+        /// </summary>
+        public static bool IsUnloading { get; internal set; }
+
         /// <summary>
         /// The option groups; their values are kept in SettingsFile.
         /// </summary>
@@ -67,7 +78,7 @@ namespace Devart.Shell
         /// <summary>
         /// Runs work on the main window's thread; without a main window, on the caller's.
         /// </summary>
-        public static ISynchronizeInvoke SyncInvoke => MainWindow as ISynchronizeInvoke ?? new CallerThreadInvoke();
+        public static IDispatcher SyncInvoke => MainWindow as IDispatcher ?? new CallerThreadInvoke();
 
         /// <summary>
         /// Usage statistics; they are sent while Environment › General's option is on.
@@ -134,7 +145,7 @@ namespace Devart.Shell
         }
     }
 
-    public class ShellService
+    public class ShellService : IVisualStyleService
     {
         public IdeType IdeType { get; internal set; }
 

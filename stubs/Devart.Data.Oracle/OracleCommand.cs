@@ -6,7 +6,7 @@
 // ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
 // with a parameter not supplied). A COMMIT or ROLLBACK with no transaction open does nothing, as on
 // Oracle. A hierarchical query over one table (START WITH … and CONNECT BY …, in either order, in a
-// subquery too) is a recursive one; EXPLAIN PLAN is OracleExplainPlan's; the (+) outer joins are
+// subquery too) is a recursive one; EXPLAIN PLAN is OracleExplainPlan's, COMMENT ON OracleComments'; the (+) outer joins are
 // OracleOuterJoins'; a JOIN's ON condition names the columns of the tables joined so far
 // (OracleJoinScopes); USER is the user logged on. A column or alias named as a word SQLite reserves
 // (DEFERRABLE, PRIMARY) is quoted; an XMLType's GETCLOBVAL() is its text. Each command counts in the session's statistics (V$MYSTAT).
@@ -210,6 +210,11 @@ namespace Devart.Data.Oracle
                 {
                     OracleExplainPlan.Run(connection.Connection, CommandText, text => Translate(text, connection.Connection), connection.Database);
                     _command.CommandText = "-- explained";
+                }
+                else if (OracleComments.IsComment(CommandText))
+                {
+                    OracleComments.Run(connection.Connection, CommandText, connection.Database);
+                    _command.CommandText = "-- commented";
                 }
                 return run(_command);
             }

@@ -127,6 +127,10 @@ namespace SytaTor.Tests.QueryProfiler
             public bool AskQuestion(IWin32Window owner, string message, string caption) => true;
 
             public void ShowError(IWin32Window owner, Exception exception) => Shown.Add(exception.Message);
+
+            public string DefaultCaption => null;
+
+            public int ShowMessage(IWin32Window owner, string message, string caption, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon) => cancelButton;
         }
 
         [Fact]

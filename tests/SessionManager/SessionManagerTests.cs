@@ -54,6 +54,10 @@ namespace SytaTor.Tests.SessionManager
             public bool AskQuestion(IWin32Window owner, string message, string caption) => true;
 
             public void ShowError(IWin32Window owner, Exception exception) => throw exception;
+
+            public string DefaultCaption => null;
+
+            public int ShowMessage(IWin32Window owner, string message, string caption, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon) => cancelButton;
         }
 
         [Fact]

@@ -236,7 +236,7 @@ namespace xfMc
         private static IDocModel CloneModel(IDocModel model)
         {
             DocModel docModel = new DocModel(model.ObjectType);
-            ((DocModel)model).Jf1g(docModel);
+            ((DocModel)model).CopyTo(docModel);
             return docModel;
         }
 
@@ -285,7 +285,7 @@ namespace xfMc
                     {
                         DocModel docModel = (DocModel)rootModels[i];
                         bool included = docModel.Included;
-                        ((DocModel)entries[i].Model).Jf1g(docModel);
+                        ((DocModel)entries[i].Model).CopyTo(docModel);
                         docModel.Included = included;
                     }
                     IDocModel docModel2 = rootModels[i];
@@ -346,7 +346,7 @@ namespace xfMc
         {
             DocModel docModel = (DocModel)entry.Model;
             IDocModel owner = docModel.Owner;
-            ((DocModel)modelDirector.Build(entry.DbObjectModel, docModel.Owner, new BuilderContext(container, entry.Describer.Mf16()))).Jf1g(docModel);
+            ((DocModel)modelDirector.Build(entry.DbObjectModel, docModel.Owner, new BuilderContext(container, entry.Describer.Mf16()))).CopyTo(docModel);
             docModel.GetProperty("Owner").Value = owner;
         }
 

@@ -1,26 +1,35 @@
-namespace Devart.Shell.Common
+using System;
+
+namespace Devart.Shell
 {
     /// <summary>
-    /// An entry of an error list: what it says, the file (moniker) and lines it is about.
+    /// An entry of the error list: made by its provider (a document's error at a span of its
+    /// text), or of an exception, the document named by its moniker.
     /// </summary>
     public class Error : IError
     {
-        public Error(IErrorProvider errorProvider, ErrorCategory category, string description, string fileName, TextSpan span)
+        public Error(IErrorProvider errorProvider, ErrorCategory category, string description, string moniker, TextSpan span)
         {
             ErrorProvider = errorProvider;
             Category = category;
             Description = description;
-            FileName = fileName;
+            Moniker = moniker;
             Span = span;
         }
 
-        public IErrorProvider ErrorProvider { get; }
+        public Error(ErrorCategory category, Exception exception)
+        {
+            Category = category;
+            Description = exception.Message;
+        }
+
+        public IErrorProvider ErrorProvider { get; set; }
 
         public ErrorCategory Category { get; }
 
         public string Description { get; }
 
-        public string FileName { get; }
+        public string Moniker { get; set; }
 
         public TextSpan Span { get; }
     }

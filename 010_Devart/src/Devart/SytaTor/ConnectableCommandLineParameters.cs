@@ -5,5 +5,6 @@ namespace Devart.SytaTor
 	/// </summary>
 	public class ConnectableCommandLineParameters
 	{
+		public string ConnectionString { get; set; }
 	}
 }

@@ -83,9 +83,9 @@ namespace Devart.SytaTor
 		{
 			switch (value?.Trim().ToLowerInvariant())
 			{
-				case "true": case "yes": case "on": case "1":
+				case "true": case "yes": case "y": case "on": case "1":
 					return true;
-				case "false": case "no": case "off": case "0":
+				case "false": case "no": case "n": case "off": case "0":
 					return false;
 				default:
 					return null;

@@ -84,6 +84,8 @@ namespace Devart.SytaTor
 
 		public DataConnectionModel Model { get; }
 
+		public Guid Id => Model.Id;
+
 		public string Name => Model.Name;
 
 		public Guid Provider => Model.Provider;

@@ -170,6 +170,8 @@ namespace Devart.SytaTor
 		string IDbObject.ObjectType => ToItemType(ObjectType);
 		IDbObjectModel IDbObject.ModelInfo => null;
 		string IDbObject.FullName => Owner == null ? Name : Owner + "." + Name;
+		IServerInformation IDbObject.ServerInformation => ConnectionSupport.ServerInformation;
+		string IDbObject.GetDdlText(ISchemaComparisonOptions options) => DbObjects.Oracle.OracleMetadata.GetDdl(ConnectionSupport, ((IDbObject)this).ObjectType, Owner, Name);
 
 		/// <summary>
 		/// The object nodes' name of an ALL_OBJECTS type: "PACKAGE BODY" gives "PackageBody", "TYPE" gives "ObjectType".

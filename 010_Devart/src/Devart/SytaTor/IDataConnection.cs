@@ -32,6 +32,7 @@ namespace Devart.SytaTor
 
 	public interface IDataConnection
 	{
+		Guid Id { get; }
 		string Name { get; }
 		Guid Provider { get; }
 		IDataConnectionSupport ConnectionSupport { get; }

@@ -23,6 +23,16 @@ namespace Devart.SytaTor
 		/// The model the object was made from, if it was made from one.
 		/// </summary>
 		IDbObjectModel ModelInfo { get; }
+
+		/// <summary>
+		/// The server the object is on.
+		/// </summary>
+		IServerInformation ServerInformation { get; }
+
+		/// <summary>
+		/// The object's DDL as the options have it.
+		/// </summary>
+		string GetDdlText(ISchemaComparisonOptions options);
 	}
 
 	/// <summary>

@@ -12,6 +12,16 @@ namespace Devart.SytaTor
 		/// The text kept for the model in the slot, or null.
 		/// </summary>
 		string GetText(IDbObjectModel model, int slot);
+
+		/// <summary>
+		/// Keeps an object's text (a link's), its moniker.
+		/// </summary>
+		void AddObject(object obj, string moniker);
+
+		/// <summary>
+		/// The text kept for the object, or null.
+		/// </summary>
+		string GetObjectText(object obj);
 	}
 
 	public static class TextCacheExtensions

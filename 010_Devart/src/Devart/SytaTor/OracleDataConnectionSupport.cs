@@ -144,9 +144,10 @@ namespace Devart.SytaTor
 		{
 			if ((options & ValidateOptions.Unquote) != 0)
 				return ClearQuotes(name);
-			if ((options & ValidateOptions.Normalize) != 0 && !IsQuoted(name))
-				return Build(name.ToUpperInvariant());
-			return Build(name);
+			string[] parts = Split(name, true, true);
+			if ((options & ValidateOptions.Normalize) != 0)
+				return Build(parts.Select(n => IsQuoted(n) ? n : n.ToUpperInvariant()).ToArray());
+			return Build(parts);
 		}
 
 		public string Validate(string name, IServerInformation serverInformation) => Validate(name, ValidateOptions.None, serverInformation);

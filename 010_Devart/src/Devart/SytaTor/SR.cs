@@ -5,6 +5,11 @@ namespace Devart.SytaTor
 	/// </summary>
 	public static class SR
 	{
+		public static string UserAbort => "Aborted by the user";
+		public static string CommandLineEditorCaption => "Save as Command Line";
+		public static string CommandLineEditorSave => "Save...";
+		public static string CommandLineEditorCopy => "Copy";
+		public static string CommandLineFileFilter => "Command files (*.cmd;*.bat;*.sh)|*.cmd;*.bat;*.sh|All files (*.*)|*.*";
 		public static string CommandLineExecuteArgument => "Executes a script file on a connection";
 		public static string CommandLineOptionConnection => "The connection string";
 		public static string CommandLineOptionErrorMode => "What an error ends in: ignore (go on), skip (leave the object out) or stop (the default)";

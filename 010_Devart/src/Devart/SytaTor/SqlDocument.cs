@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Common.Document;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 using Devart.SytaTor.QueryProfiler;
 
@@ -51,6 +52,11 @@ namespace Devart.SytaTor
 		public string Moniker { get; private set; }
 
 		public string FileName { get; private set; }
+
+		/// <summary>
+		/// None: the document is its tab's control.
+		/// </summary>
+		public IDocumentWindow Window => null;
 
 		public string Script
 		{

@@ -25,7 +25,7 @@ namespace Devart.SytaTor
 	}
 
 	/// <summary>
-	/// File › New SQL, Open File…, Save, Close; Database › Execute (F5 in the document), Stop
+	/// File › New SQL, Open File… (a file of a document factory's extension opens in its document), Save, Close; Database › Execute (F5 in the document), Stop
 	/// Execution, Query Profiling Mode. A new document is bound to the Database Explorer's connection, else the default
 	/// one.
 	/// </summary>
@@ -102,7 +102,7 @@ namespace Devart.SytaTor
 
 		private void OpenFile_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			using (var dialog = new OpenFileDialog { Filter = "SQL files (*.sql)|*.sql|All files (*.*)|*.*" })
+			using (var dialog = new OpenFileDialog { Filter = "SQL files (*.sql)|*.sql|" + DocumentFactories.OpenFilters + "All files (*.*)|*.*" })
 			{
 				if (dialog.ShowDialog(ServiceManager.MainWindow) != DialogResult.OK)
 					return;
@@ -117,7 +117,11 @@ namespace Devart.SytaTor
 				ServiceManager.HandleException(null, new FileNotFoundException($"Could not find file '{fileName}'.", fileName));
 				return;
 			}
-			OpenDocument(Path.GetFileName(fileName)).Open(fileName);
+			IDocumentFactory factory = DocumentFactories.FindByFile(fileName);
+			if (factory != null)
+				factory.CreateDocument(fileName);
+			else
+				OpenDocument(Path.GetFileName(fileName)).Open(fileName);
 			RecentFiles.Add(fileName);
 		}
 

@@ -20,6 +20,7 @@ namespace Devart.SytaTor
 		}
 
 		private readonly ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>> texts = new ConditionalWeakTable<IDbObjectModel, Dictionary<int, string>>();
+		private readonly ConditionalWeakTable<object, string> objectTexts = new ConditionalWeakTable<object, string>();
 
 		public void SetText(IDbObjectModel model, int slot, string text)
 		{
@@ -35,5 +36,13 @@ namespace Devart.SytaTor
 			lock (slots)
 				return slots.TryGetValue(slot, out string text) ? text : null;
 		}
+
+		public void AddObject(object obj, string moniker)
+		{
+			objectTexts.Remove(obj);
+			objectTexts.Add(obj, moniker);
+		}
+
+		public string GetObjectText(object obj) => objectTexts.TryGetValue(obj, out string text) ? text : null;
 	}
 }

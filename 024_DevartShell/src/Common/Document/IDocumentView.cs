@@ -23,12 +23,4 @@ namespace Devart.Shell.Common.Document
 
         void Show();
     }
-
-    public interface IWindowService
-    {
-        /// <summary>
-        /// Opens the document's initial view in a new window (tab) and shows it.
-        /// </summary>
-        IDocumentWindow CreateDocumentWindow(Document document);
-    }
 }

@@ -14,15 +14,17 @@ namespace Devart.SytaTor.Documenter
 		private string displayName;
 
 		private readonly Property nameProperty = new Property("Name", null, false);
+		private readonly Property ownerProperty = new Property("Owner", null, false);
 
 		/// <summary>
-		/// The model starts with its Name as a property (not shown unless made visible, as a list's
-		/// entries show it).
+		/// The model starts with its Name and Owner as properties (not shown unless made visible, as
+		/// a list's entries show the name).
 		/// </summary>
 		public DocModel(string objectType)
 		{
 			ObjectType = objectType;
 			properties.Add(nameProperty);
+			properties.Add(ownerProperty);
 		}
 
 		public string ObjectType { get; }
@@ -41,9 +43,15 @@ namespace Devart.SytaTor.Documenter
 			set { displayName = value; }
 		}
 
+		protected bool HasDisplayName => displayName != null;
+
 		public int ImageId { get; set; }
 
-		public IDocModel Owner { get; set; }
+		public IDocModel Owner
+		{
+			get { return ownerProperty.Value as IDocModel; }
+			set { ownerProperty.Value = value; }
+		}
 
 		public bool Included { get; set; }
 
@@ -74,6 +82,8 @@ namespace Devart.SytaTor.Documenter
 
 		public T GetMemberValue<T>(string name) => GetMember(name)?.Value is T value ? value : default(T);
 
+		public bool HasMember(string name) => GetMember(name) != null;
+
 		public IDocModel GetServer()
 		{
 			IDocModel model = this;
@@ -83,17 +93,17 @@ namespace Devart.SytaTor.Documenter
 		}
 
 		/// <summary>
-		/// Gives the target this model's identity, values and sections (the target keeps its owner
-		/// and its place in the tree).
+		/// Gives the target this model's identity, owner, values and sections.
 		/// </summary>
 		public void CopyTo(DocModel target)
 		{
 			target.Id = Id;
+			target.Owner = Owner;
 			target.Name = Name;
 			target.displayName = displayName;
 			target.ImageId = ImageId;
 			target.properties.Clear();
-			target.properties.AddRange(properties.Select(p => p == nameProperty ? target.nameProperty : p));
+			target.properties.AddRange(properties.Select(p => p == nameProperty ? target.nameProperty : p == ownerProperty ? target.ownerProperty : p));
 			target.members.Clear();
 			target.members.AddRange(members);
 			foreach (IProperty member in members)

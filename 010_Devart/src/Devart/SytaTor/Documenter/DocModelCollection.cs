@@ -23,6 +23,8 @@ namespace Devart.SytaTor.Documenter
 
 		public int Count => items.Count;
 
+		public int ObjectsCount => items.Count;
+
 		public IEnumerable<IDocModel> Objects => items;
 
 		public PresentationType PresentationType { get; private set; } = PresentationType.Collection;
@@ -33,13 +35,14 @@ namespace Devart.SytaTor.Documenter
 		}
 
 		/// <summary>
-		/// Adds the objects, owned by the collection's owner, listed under the caption and shown
+		/// Adds the objects, listed under the caption (the
+		/// collection's display name, unless it has one) and shown
 		/// as the presentation says; included says whether the section is in the document.
 		/// </summary>
 		public void AddObjects(IEnumerable<IDocModel> objects, string caption, PresentationType presentationType, bool included)
 		{
 			items.AddRange(objects);
-			if (DisplayName == Name)
+			if (!HasDisplayName)
 				DisplayName = caption;
 			PresentationType = presentationType;
 			Included = included;

@@ -37,6 +37,23 @@ namespace Devart.SytaTor.Documenter
 		}
 
 		/// <summary>
+		/// The root of a documentation ("Root", a Project): the cover page (the Unknown kind's
+		/// object) and the Servers section with the servers' objects, in their order.
+		/// </summary>
+		public DocModel Build(IEnumerable<IDbObjectModel> servers)
+		{
+			var root = new DocModel("Project") { Name = "Root", Included = true };
+			root.AddProperty(new Property("CoverPage", GetBuilder(DbObjectType.Unknown).Build(null, root, new BuilderContext(Container, null)), false));
+			var collection = new DocModelCollection { Name = "Servers", Owner = root, Included = true };
+			foreach (IDbObjectModel server in servers)
+			{
+				collection.Add(Build(server, collection, new BuilderContext(Container, null)));
+			}
+			root.AddMember(new Property("Servers", collection, PresentationType.Collection, true, DocumenterSR.Servers));
+			return root;
+		}
+
+		/// <summary>
 		/// The kind's template (its builder's, if it makes one).
 		/// </summary>
 		public IDocModel BuildEmpty(DbObjectType type, IDocModel owner)

@@ -37,6 +37,8 @@ namespace Devart.SytaTor.Documenter
 
 		T GetMemberValue<T>(string name);
 
+		bool HasMember(string name);
+
 		/// <summary>
 		/// The server the object stands on: itself or the owner of type Server above it.
 		/// </summary>

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Devart.Shell;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
-using Devart.SytaTor.DataWizard.WizardMode;
-using Devart.SytaTor.LongTasks;
 
 namespace Devart.SytaTor.Documenter
 {

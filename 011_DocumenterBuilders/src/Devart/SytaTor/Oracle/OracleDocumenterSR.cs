@@ -10,6 +10,7 @@ namespace Devart.SytaTor.Oracle
 	{
 		public static string DatabaseLoading => "Loading the schema ";
 		public static string DocumenterCmdEditor_Schema => "Schema";
+		public static string NoSchemaChecked => "Check a schema to document, or the cover page";
 		public static string SchemaCommandLineParameterDescription => "The schemas to document, separated by commas, or ALLDATABASES for all of them";
 		public static string KeyInfoDescriptionCheckConstraint => "Check constraint: {0}";
 		public static string MemberNameMembers => "Member of";

@@ -24,7 +24,7 @@ namespace Devart.SytaTor.Repository
 
         public IDataConnection Connection { get; }
 
-        public IProgress Progress { get; }
+        public IProgress Progress { get; set; }
 
         public IDbObjectModel ServerModel { get; private set; }
 

@@ -134,10 +134,10 @@ namespace Devart.SytaTor.Repository
         /// </summary>
         private static void IncludeAll(IDocModel model, DocumentationStrategy strategy)
         {
-            foreach (IProperty member in model.Members.Concat(model.Properties))
+            foreach (IIncludable includable in model.Members.Concat(model.Properties).OfType<IIncludable>())
+                includable.Included = strategy.IsIncluded(UidHelper.CreateUid(model) + "." + ((IProperty)includable).Name) ?? true;
+            foreach (IProperty member in model.Members)
             {
-                if (member is IIncludable includable)
-                    includable.Included = strategy.IsIncluded(UidHelper.CreateUid(model) + "." + member.Name) ?? true;
                 if (member.Value is IEnumerable<IDocModel> items)
                 {
                     foreach (IDocModel item in items)

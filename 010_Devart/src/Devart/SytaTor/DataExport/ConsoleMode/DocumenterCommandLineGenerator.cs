@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Devart.SytaTor.DataCompare;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.Shell;
 

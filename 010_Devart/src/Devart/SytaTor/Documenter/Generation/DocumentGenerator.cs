@@ -136,7 +136,10 @@ namespace Devart.SytaTor.Documenter.Generation
 
 		private string UniqueFile(IDocModel model)
 		{
-			string name = Regex.Replace(model.ObjectType + "_" + (model.Owner?.Name ?? string.Empty) + "_" + (model.Name ?? model.Id), @"[^\w.-]", "_");
+			IDocModel owner = model.Owner;
+			while (owner is IDocModelCollection)
+				owner = owner.Owner;
+			string name = Regex.Replace(model.ObjectType + "_" + (owner?.Name ?? string.Empty) + "_" + (model.Name ?? model.Id), @"[^\w.-]", "_");
 			string file = name + extension;
 			for (int n = 2; files.ContainsValue(file); n++)
 				file = name + "_" + n + extension;

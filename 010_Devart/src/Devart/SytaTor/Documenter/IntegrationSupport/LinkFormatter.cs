@@ -1,4 +1,3 @@
-using Devart.SytaTor.DataWizard;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Documenter.IntegrationSupport

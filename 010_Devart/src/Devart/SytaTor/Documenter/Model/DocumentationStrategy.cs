@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Devart.SytaTor.Documenter.SectionToInclude;
 
 namespace Devart.SytaTor.Documenter.Model
 {
@@ -7,7 +8,7 @@ namespace Devart.SytaTor.Documenter.Model
 	/// What a documentation includes: the objects and sections by their uid (UidHelper), each
 	/// included or left out.
 	/// </summary>
-	public class DocumentationStrategy : IEnumerable<KeyValuePair<string, bool>>
+	public class DocumentationStrategy : IEnumerable<KeyValuePair<string, bool>>, IIncludedSection
 	{
 		private readonly Dictionary<string, bool> entries = new Dictionary<string, bool>();
 

@@ -14,8 +14,9 @@ namespace Devart.SytaTor.Documenter.Model
 	public static class ProjectManager
 	{
 		/// <summary>
-		/// Reads the project: its connections (temporary ones, or the connection given in place of
-		/// the saved one of its provider), options, cover page and strategy.
+		/// Reads the project: its connections (the user's of the same connection string, else made,
+		/// temporary unless keepConnections; the connection given takes the place of the saved one
+		/// of its provider, under its name), options, cover page and strategy.
 		/// </summary>
 		public static void OpenProjectFile(string fileName, IIocContainer container, bool keepConnections, string name, DocumentationStrategy strategy,
 			ref DataConnectionCollection connections, ref GenerationModel generationModel, IDataConnection dataConnection)
@@ -31,7 +32,10 @@ namespace Devart.SytaTor.Documenter.Model
 					Provider = Guid.Parse((string)saved.Attribute("Provider")),
 					ConnectionString = (string)saved.Attribute("ConnectionString")
 				};
-				list.Add(dataConnection != null && dataConnection.Provider == model.Provider ? dataConnection : service.CreateConnection(model, !keepConnections));
+				if (dataConnection != null && dataConnection.Provider == model.Provider)
+					model.ConnectionString = dataConnection.ConnectionSupport.ConnectionString;
+				list.Add(service.FirstOrDefault(c => c.Provider == model.Provider && c.ConnectionSupport.ConnectionString == model.ConnectionString)
+					?? service.CreateConnection(model, !keepConnections));
 			}
 			XElement options = project.Element("GenerationOptions");
 			var generationOptions = new GenerationOptions();
@@ -59,6 +63,26 @@ namespace Devart.SytaTor.Documenter.Model
 			}
 			foreach (XElement entry in project.Elements("Strategy").Elements("Entry"))
 				strategy.Add((string)entry.Attribute("Uid"), (bool)entry.Attribute("Included"));
+		}
+
+		/// <summary>
+		/// Writes the project: the connections, options, cover page and strategy that
+		/// OpenProjectFile reads.
+		/// </summary>
+		public static void SaveProjectFile(string fileName, DataConnectionCollection connections, GenerationModel generationModel, DocumentationStrategy strategy)
+		{
+			GenerationOptions options = connections.GenerationOptions;
+			var project = new XElement("DocumenterProject",
+				connections.Connections.Select(c => new XElement("Connection", new XAttribute("Name", c.Name), new XAttribute("Provider", c.Provider),
+					new XAttribute("ConnectionString", c.ConnectionSupport.ConnectionString))),
+				new XElement("GenerationOptions", new XAttribute("Path", options.Path ?? ""), new XAttribute("Output", options.Output ?? ""),
+					new XAttribute("AppendTimestamp", options.AppendTimestamp), new XAttribute("FileFormat", options.FileFormat)),
+				new XElement("CoverPage", new XAttribute("Title", generationModel.Title ?? ""), new XAttribute("Description", generationModel.Description ?? ""),
+					new XAttribute("Author", generationModel.Author ?? ""), new XAttribute("Copyright", generationModel.Copyright ?? ""),
+					new XAttribute("CreatedDateFormat", generationModel.CreatedDateFormat ?? ""), new XAttribute("TitleImage", generationModel.TitleImage ?? ""),
+					new XAttribute("EnableBreadcrumbs", generationModel.EnableBreadcrumbs)),
+				new XElement("Strategy", strategy.Select(e => new XElement("Entry", new XAttribute("Uid", e.Key), new XAttribute("Included", e.Value)))));
+			new XDocument(project).Save(fileName);
 		}
 
 		/// <summary>

@@ -9,12 +9,13 @@ namespace Devart.SytaTor.Documenter.ModelBuilder
 	public static class ModelBuilderUtils
 	{
 		/// <summary>
-		/// The object's DDL from the provider's script builder when it has one; else the source the
-		/// server keeps for it (stored code, a view's query), from the text cache; else none.
+		/// The object's DDL from the provider's script builder when it has one and the DDL engine it
+		/// goes through (IDbObjectTransformer) is there; else the source the server keeps for it
+		/// (stored code, a view's query), from the text cache; else none.
 		/// </summary>
 		public static void AddSqlScriptProperty(IIocContainer container, IDataConnectionSupport connectionSupport, ITextCache textCache, IDbObjectModel dbModel, DocModel docModel)
 		{
-			string script = container.IsRegistered<IModelDdlScriptBuilder>()
+			string script = container.IsRegistered<IModelDdlScriptBuilder>() && container.IsRegistered<Compare.IDbObjectTransformer>()
 				? container.Resolve<IModelDdlScriptBuilder>().GetScript(connectionSupport.ServerInformation, dbModel)
 				: textCache.GetText(dbModel, SourceSlot);
 			if (!string.IsNullOrEmpty(script))

@@ -5,17 +5,18 @@ using Devart.Shell.Integration.Interfaces;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.SytaTor.StringTemplate;
-using DocumenterBuilders;
 
 namespace Devart.SytaTor.Documenter.Oracle
 {
 	/// <summary>
-	/// The documenter's reading of an Oracle server and its document: its readers, the templates
-	/// of their catalog queries, the builders of the documentation model, /document.
+	/// What the documenter needs beside Module.cs's registrations: the templates of the readers'
+	/// catalog queries, the text cache of the documents' readers and describers, and the console's
+	/// error handler, which writes to its output (/document resolves it from the provider's
+	/// container with the output; the GUI's documents ask the user through their own).
 	/// </summary>
 	internal class DocumenterReadingExportModule : IExportModule
 	{
-		public IEnumerable<Type> GetExports() => new[] { typeof(DocumenterReadingRegistration), typeof(OracleCommandLineProvider) };
+		public IEnumerable<Type> GetExports() => new[] { typeof(DocumenterReadingRegistration) };
 	}
 
 	[IocRegistration]
@@ -24,12 +25,8 @@ namespace Devart.SytaTor.Documenter.Oracle
 		public void Register(IIocContainerBuilder builder)
 		{
 			builder.Register<Devart.SytaTor.StringTemplate.StringTemplate, IStringTemplate>();
-			builder.Register<OracleServerReaderProvider, IServerReaderProvider>("DocumenterReaderProvider");
-			builder.Register<OracleDocModelDirector, DocModelDirector>();
-			builder.Register<ConsoleRepositoryErrorHandler, IRepositoryErrorHandler>();
-			builder.RegisterSingletone<OracleDependenciesBuilder, IDependenciesBuilder>();
-			builder.RegisterSingletone<OracleHtmlImageProvider, IImageProvider>();
-			builder.RegisterSingletone<OracleDocModelUtils, DocModelUtils>();
+			builder.RegisterSingletone<TextCache, ITextCache>();
+			builder.CreateContainer(Constants.OracleProviderId).Register<ConsoleRepositoryErrorHandler, IRepositoryErrorHandler>();
 		}
 	}
 }

@@ -24,6 +24,10 @@ namespace Devart.SytaTor.DbObjects.Oracle
     public IDbObjectModel ModelInfo => null;
 
     public string FullName => Owner + "." + Name;
+
+    public IServerInformation ServerInformation => ConnectionSupport.ServerInformation;
+
+    public string GetDdlText(ISchemaComparisonOptions options) => OracleMetadata.GetDdl(ConnectionSupport, ObjectType, Owner, Name);
   }
 
   /// <summary>

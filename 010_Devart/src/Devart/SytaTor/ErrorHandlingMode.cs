@@ -1,4 +1,4 @@
-namespace Devart.SytaTor.Repository
+namespace Devart.SytaTor
 {
     /// <summary>
     /// What becomes of an error met reading a server: Ignore (noted, the work goes on), Break (the

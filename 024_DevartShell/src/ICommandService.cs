@@ -1,0 +1,9 @@
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The shell's commands (CommandService).
+    /// </summary>
+    public interface ICommandService
+    {
+    }
+}
