@@ -30,8 +30,7 @@ namespace SytaTor.Tests.Documenter
         [Fact]
         public void NewDocumentationGeneratesTheSchemasChecked_ItsProjectOpensEqual_ItsCommandLineRunsDocument()
         {
-            // The document's awaits come back to this thread, whose messages Wait pumps.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Pump();
             Connect();
             using (var window = new MainWindow())
             {
@@ -80,7 +79,7 @@ namespace SytaTor.Tests.Documenter
         [Fact]
         public void ADescriptionSavedBackIsTheObjectsComment()
         {
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Pump();
             var document = new DocumenterDocument(Constants.OracleProviderId, null, null);
             document.ViewModel.SetConnections(new[] { Connect() });
             Run(document.ViewModel.BuildAsync(new NoProgress(), null));
@@ -99,17 +98,37 @@ namespace SytaTor.Tests.Documenter
             Assert.Equal("O'Brien's departments", departments.GetMemberValue<string>("Description"));
         }
 
-        private static void Wait(Func<bool> done)
+        /// <summary>
+        /// The document's awaits come back to the test's thread, which Wait runs after the messages
+        /// posted before them (Mono's WinForms context, which controls put in place, posts to the
+        /// thread that first made one).
+        /// </summary>
+        private readonly PumpContext pump = new PumpContext();
+
+        private void Pump()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(pump);
+        }
+
+        public override void Dispose()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = true;
+            base.Dispose();
+        }
+
+        private void Wait(Func<bool> done)
         {
             for (int i = 0; !done() && i < 3000; i++)
             {
                 Application.DoEvents();
+                pump.Run();
                 Thread.Sleep(10);
             }
             Assert.True(done());
         }
 
-        private static void Run(System.Threading.Tasks.Task task)
+        private void Run(System.Threading.Tasks.Task task)
         {
             Wait(() => task.IsCompleted);
             task.GetAwaiter().GetResult();
@@ -120,6 +139,21 @@ namespace SytaTor.Tests.Documenter
 
         private static IEnumerable<Control> Descendants(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        private class PumpContext : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => queue.Enqueue(() => d(state));
+
+            public void Run()
+            {
+                while (queue.TryDequeue(out Action action))
+                {
+                    action();
+                }
+            }
+        }
 
         private class NoProgress : Devart.SytaTor.Repository.IProgress
         {

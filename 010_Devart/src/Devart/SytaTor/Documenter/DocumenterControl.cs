@@ -203,9 +203,10 @@ namespace Devart.SytaTor.Documenter
 			cancellation = new CancellationTokenSource();
 			stop.Enabled = true;
 			errorHandler.Reset();
+			var progress = new Progress(this, cancellation.Token);
 			try
 			{
-				await work(new Progress(this, cancellation.Token));
+				await work(progress);
 				status.Text = string.Empty;
 				return true;
 			}
@@ -220,6 +221,7 @@ namespace Devart.SytaTor.Documenter
 			}
 			finally
 			{
+				progress.Ended = true;
 				stop.Enabled = false;
 				progressBar.Value = 0;
 			}
@@ -301,7 +303,8 @@ namespace Devart.SytaTor.Documenter
 		}
 
 		/// <summary>
-		/// The progress in the status bar, from any thread.
+		/// The progress in the status bar, from any thread; what comes after the work has ended is
+		/// not shown.
 		/// </summary>
 		private class Progress : IProgress
 		{
@@ -330,6 +333,8 @@ namespace Devart.SytaTor.Documenter
 
 			public int StartValue { get; set; }
 
+			public bool Ended { get; set; }
+
 			public void StartProgress(string message) => Show(message, 0);
 
 			public void SetMessage(string message) => Show(message, -1);
@@ -342,6 +347,10 @@ namespace Devart.SytaTor.Documenter
 			{
 				control.BeginInvoke((Action)(() =>
 				{
+					if (Ended)
+					{
+						return;
+					}
 					if (message != null)
 					{
 						control.status.Text = message;
