@@ -65,6 +65,7 @@ namespace Devart.Shell
                     if (i == defaultButton)
                     {
                         form.AcceptButton = button;
+                        form.Shown += (sender, e) => button.Focus();
                     }
                 }
                 form.Controls.Add(layout);

@@ -33,7 +33,9 @@ namespace Devart.SytaTor.Documenter.Model
 					ConnectionString = (string)saved.Attribute("ConnectionString")
 				};
 				if (dataConnection != null && dataConnection.Provider == model.Provider)
+				{
 					model.ConnectionString = dataConnection.ConnectionSupport.ConnectionString;
+				}
 				list.Add(service.FirstOrDefault(c => c.Provider == model.Provider && c.ConnectionSupport.ConnectionString == model.ConnectionString)
 					?? service.CreateConnection(model, !keepConnections));
 			}
