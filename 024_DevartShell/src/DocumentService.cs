@@ -31,6 +31,11 @@ namespace Devart.Shell
         /// </summary>
         IDocument FindDocument(string name);
 
+        /// <summary>
+        /// The first name prefix + number + extension (from 1) that no open document has.
+        /// </summary>
+        string NewDocumentName(string prefix, string extension);
+
         void Open(IDocument document, Control view);
 
         void Close(IDocument document);
@@ -45,6 +50,14 @@ namespace Devart.Shell
         public IDocument ActiveDocument => _pages.FirstOrDefault(p => p.Value == Tabs?.SelectedTab).Key;
 
         public IDocument FindDocument(string name) => _pages.Keys.FirstOrDefault(d => d.Name == name || d.Moniker == name);
+
+        public string NewDocumentName(string prefix, string extension)
+        {
+            int number = 1;
+            while (FindDocument(prefix + number + extension) != null)
+                number++;
+            return prefix + number + extension;
+        }
 
         public void Open(IDocument document, Control view)
         {

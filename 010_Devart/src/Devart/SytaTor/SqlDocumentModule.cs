@@ -92,13 +92,7 @@ namespace Devart.SytaTor
 			OpenDocument(NewDocumentName());
 		}
 
-		internal static string NewDocumentName()
-		{
-			int number = 1;
-			while (ServiceManager.Documents.FindDocument("SQL" + number + ".sql") != null)
-				number++;
-			return "SQL" + number + ".sql";
-		}
+		internal static string NewDocumentName() => ServiceManager.Documents.NewDocumentName("SQL", ".sql");
 
 		private void OpenFile_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{

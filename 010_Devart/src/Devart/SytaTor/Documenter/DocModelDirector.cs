@@ -38,7 +38,8 @@ namespace Devart.SytaTor.Documenter
 
 		/// <summary>
 		/// The root of a documentation ("Root", a Project): the cover page (the Unknown kind's
-		/// object) and the Servers section with the servers' objects, in their order.
+		/// object) and the Servers section with the servers' objects, in their order, each built on
+		/// its connection.
 		/// </summary>
 		public DocModel Build(IEnumerable<IDbObjectModel> servers)
 		{
@@ -47,7 +48,7 @@ namespace Devart.SytaTor.Documenter
 			var collection = new DocModelCollection { Name = "Servers", Owner = root, Included = true };
 			foreach (IDbObjectModel server in servers)
 			{
-				collection.Add(Build(server, collection, new BuilderContext(Container, null)));
+				collection.Add(Build(server, collection, new BuilderContext(Container, server.Location?.FindConnectionSupport())));
 			}
 			root.AddMember(new Property("Servers", collection, PresentationType.Collection, true, DocumenterSR.Servers));
 			return root;

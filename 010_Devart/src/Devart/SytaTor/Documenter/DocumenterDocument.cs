@@ -69,21 +69,11 @@ namespace Devart.SytaTor.Documenter
 		private void SetFileName(string fileName)
 		{
 			FileName = fileName;
-			Name = Moniker = fileName != null ? Path.GetFileName(fileName) : NewDocumentName();
+			Name = Moniker = fileName != null ? Path.GetFileName(fileName) : ServiceManager.Documents.NewDocumentName(DocumenterSR.DocumentationDocumentName, ".ddoc");
 			if (Window != null)
 			{
 				Window.Caption = Name;
 			}
-		}
-
-		private static string NewDocumentName()
-		{
-			int number = 1;
-			while (ServiceManager.Documents.FindDocument(DocumenterSR.DocumentationDocumentName + number + ".ddoc") != null)
-			{
-				number++;
-			}
-			return DocumenterSR.DocumentationDocumentName + number + ".ddoc";
 		}
 	}
 }

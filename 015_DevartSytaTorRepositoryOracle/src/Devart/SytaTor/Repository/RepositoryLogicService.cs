@@ -36,31 +36,29 @@ namespace Devart.SytaTor.Repository
         {
             return Task.Run(() =>
             {
-                var root = new DocModel("Project") { Name = "Root", Included = true };
-                DocModelDirector director = Container.Resolve<DocModelDirector>(TextCache);
-                var coverPage = (DocModel)director.GetBuilder(DbObjectType.Unknown).Build(null, root, new BuilderContext(Container, null));
-                coverPage.Included = strategy.IsIncluded(UidHelper.CreateUid(coverPage)) ?? coverPage.Included;
-                root.AddProperty(new Property("CoverPage", coverPage, false));
-                var servers = new DocModelCollection { Name = "Servers", Owner = root, Included = true };
+                var serverModels = new List<IDbObjectModel>();
                 foreach (RepositoryLoader loader in repositoryLoaders)
                 {
                     loader.TextCache = TextCache;
-                    IDbObjectModel serverModel;
                     try
                     {
-                        serverModel = loader.LoadServer(errorHandler);
+                        serverModels.Add(loader.LoadServer(errorHandler));
                     }
                     catch (Exception e) when (!(e is OperationCanceledException))
                     {
                         Report(e);
                         throw;
                     }
-                    IDocModel server = director.Build(serverModel, servers, new BuilderContext(Container, loader.Connection.ConnectionSupport));
-                    ApplyStrategy(server, strategy);
-                    loaders[server] = loader;
-                    servers.Add(server);
                 }
-                root.AddMember(new Property("Servers", servers, PresentationType.Collection, true, DocumenterSR.Servers));
+                DocModel root = Container.Resolve<DocModelDirector>(TextCache).Build(serverModels);
+                var coverPage = root.GetPropertyValue<DocModel>("CoverPage");
+                coverPage.Included = strategy.IsIncluded(UidHelper.CreateUid(coverPage)) ?? coverPage.Included;
+                int index = 0;
+                foreach (IDocModel server in root.GetMemberValue<IEnumerable<IDocModel>>("Servers"))
+                {
+                    ApplyStrategy(server, strategy);
+                    loaders[server] = repositoryLoaders[index++];
+                }
                 return root;
             });
         }

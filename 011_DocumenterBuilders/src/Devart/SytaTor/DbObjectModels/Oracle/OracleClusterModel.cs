@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Devart.SytaTor.DbObjectModels.Oracle
 {
@@ -9,20 +10,12 @@ namespace Devart.SytaTor.DbObjectModels.Oracle
 	/// </summary>
 	public class OracleClusterModel : DbObjectModel
 	{
-		private readonly List<IColumnModel> columns = new List<IColumnModel>();
-
 		public OracleClusterModel(ObjectModelName name, ILocation location)
 			: base(name, location, DbObjectType.Cluster)
 		{
 		}
 
-		public IList<IColumnModel> Columns
-		{
-			get
-			{
-				return columns;
-			}
-		}
+		public IList<IColumnModel> Columns => Members.OfType<IColumnModel>().ToList();
 
 		public string ClusterType { get; set; }
 
@@ -71,23 +64,5 @@ namespace Devart.SytaTor.DbObjectModels.Oracle
 		public DateTime CreateDate { get; set; }
 
 		public DateTime ModifyDate { get; set; }
-
-		protected override void OnMemberAdded(IDbObjectModel member)
-		{
-			base.OnMemberAdded(member);
-			if (member is IColumnModel column)
-			{
-				columns.Add(column);
-			}
-		}
-
-		protected override void OnMemberRemoved(IDbObjectModel member)
-		{
-			base.OnMemberRemoved(member);
-			if (member is IColumnModel column)
-			{
-				columns.Remove(column);
-			}
-		}
 	}
 }

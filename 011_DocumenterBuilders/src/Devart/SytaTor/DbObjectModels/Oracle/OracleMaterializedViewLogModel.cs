@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Devart.SytaTor.DbObjectModels.Oracle
 {
@@ -32,13 +33,7 @@ namespace Devart.SytaTor.DbObjectModels.Oracle
 			}
 		}
 
-		public IList<IColumnModel> Columns
-		{
-			get
-			{
-				return columns;
-			}
-		}
+		public IList<IColumnModel> Columns => Members.OfType<IColumnModel>().ToList();
 
 		public bool IsCache { get; set; }
 
@@ -83,23 +78,5 @@ namespace Devart.SytaTor.DbObjectModels.Oracle
 		public DateTime CreateDate { get; set; }
 
 		public DateTime ModifyDate { get; set; }
-
-		protected override void OnMemberAdded(IDbObjectModel member)
-		{
-			base.OnMemberAdded(member);
-			if (member is IColumnModel column)
-			{
-				columns.Add(column);
-			}
-		}
-
-		protected override void OnMemberRemoved(IDbObjectModel member)
-		{
-			base.OnMemberRemoved(member);
-			if (member is IColumnModel column)
-			{
-				columns.Remove(column);
-			}
-		}
 	}
 }
