@@ -9,5 +9,6 @@ namespace Devart.Shell
         public static string CmdLineUnknownSwitch => "Unknown option: /{0}";
         public static string CmdLineDuplicateSwitch => "The option /{0} is given more than once";
         public static string CmdLineRequiredSwitch => "The option /{0} is required";
+        public static string InvalidValue => "The value is not valid";
     }
 }

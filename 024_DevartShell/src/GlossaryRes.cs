@@ -26,5 +26,11 @@ namespace Devart.Shell
         public static string Value => "Value";
         public static string Query => "Query";
         public static string Type => "Type";
+        public static string Users => "Users";
+        public static string Roles => "Roles";
+        public static string Profiles => "Profiles";
+        public static string UnitsBytes => "Bytes";
+        public static string UnitsKBytes => "KB";
+        public static string UnitsMBytes => "MB";
     }
 }

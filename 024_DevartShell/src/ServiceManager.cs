@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using Devart.Shell.Common.Document;
 using System.Reflection;
 using System.Windows.Forms;
@@ -67,6 +68,16 @@ namespace Devart.Shell
         public static ImageService Images { get; } = new ImageService();
 
         public static HelpService Help { get; } = new HelpService();
+
+        /// <summary>
+        /// The events the parts publish to one another.
+        /// </summary>
+        public static IEventAggregator Events { get; } = new EventAggregator();
+
+        /// <summary>
+        /// The wait cursor over long work.
+        /// </summary>
+        public static WaitService Wait { get; } = new WaitService();
 
         /// <summary>
         /// The questions to the user (tests answer them with one of their own).
@@ -150,6 +161,11 @@ namespace Devart.Shell
         public IdeType IdeType { get; internal set; }
 
         public ProductInfo ProductInfo { get; } = new ProductInfo();
+
+        /// <summary>
+        /// The culture of the user interface.
+        /// </summary>
+        public CultureInfo Culture => CultureInfo.CurrentUICulture;
     }
 
     /// <summary>

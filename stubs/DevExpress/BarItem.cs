@@ -1,8 +1,9 @@
-// Stands in for DevExpress's DevExpress.XtraBars.BarItem, BarItemVisibility and the ItemClick event
-// (DevExpress is not to be used): a command shown as a WinForms tool strip item in each bar and popup
-// menu that links it. Caption, Hint, Enabled, Visibility and ImageIndex show in every item made for it,
-// also after the bar or menu is built; the image is the BarManager's Images at ImageIndex. A click on
-// an item (or PerformClick) raises ItemClick, with the item's BarManager as the sender.
+// Stands in for DevExpress's DevExpress.XtraBars.BarItem, BarItemVisibility, BarItemPaintStyle and the
+// ItemClick event (DevExpress is not to be used): a command shown as a WinForms tool strip item in each
+// bar and popup menu that links it. Caption, Hint, Enabled, Visibility, ImageIndex and PaintStyle show in
+// every item made for it, also after the bar or menu is built; the image is the BarManager's Images at
+// ImageIndex. A click on an item (or PerformClick) raises ItemClick, with the item's BarManager as the
+// sender.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,6 +15,19 @@ namespace DevExpress.XtraBars
     {
         Always,
         Never
+    }
+
+    /// <summary>
+    /// What a bar's button shows (a menu item shows its image and caption whatever this says).
+    /// Standard and CaptionInMenu: the image, or the caption when it has none; Caption: the caption;
+    /// CaptionGlyph: both.
+    /// </summary>
+    public enum BarItemPaintStyle
+    {
+        Standard,
+        Caption,
+        CaptionInMenu,
+        CaptionGlyph
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -36,6 +50,7 @@ namespace DevExpress.XtraBars
         private bool _enabled = true;
         private BarItemVisibility _visibility;
         private int _imageIndex = -1;
+        private BarItemPaintStyle _paintStyle;
 
         public event ItemClickEventHandler ItemClick;
 
@@ -100,6 +115,16 @@ namespace DevExpress.XtraBars
             }
         }
 
+        public BarItemPaintStyle PaintStyle
+        {
+            get => _paintStyle;
+            set
+            {
+                _paintStyle = value;
+                UpdateToolStripItems();
+            }
+        }
+
         /// <summary>
         /// The BarManager whose Items hold this item.
         /// </summary>
@@ -158,7 +183,9 @@ namespace DevExpress.XtraBars
             item.Enabled = _enabled;
             item.Available = _visibility != BarItemVisibility.Never;
             item.ImageIndex = hasImage ? _imageIndex : -1;
-            item.DisplayStyle = item is ToolStripMenuItem || !hasImage ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+            item.DisplayStyle = item is ToolStripMenuItem ? ToolStripItemDisplayStyle.ImageAndText
+                : _paintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text
+                : hasImage && _paintStyle != BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for DevExpress's DevExpress.XtraGrid.Views.Base.BaseView (DevExpress is not to be used): a
 // view of a GridControl's data, tied to the control by GridControl. The view a control shows is its
-// MainView; a view set on a control that has none becomes it.
+// MainView; a view set on a control that has none becomes it. GotFocus is raised as the grid takes the
+// focus.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -14,6 +15,8 @@ namespace DevExpress.XtraGrid.Views.Base
         private DataGridView _suspendedGrid;
 
         public event EventHandler DoubleClick;
+
+        public event EventHandler GotFocus;
 
         public GridControl GridControl
         {
@@ -105,6 +108,11 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnDoubleClick()
         {
             DoubleClick?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void OnGotFocus()
+        {
+            GotFocus?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -3,9 +3,12 @@
 // box's) whose Properties hold its caption, width mode, whether it takes the grayed state, its check
 // style and its radio group. A CheckEdit of a radio group (RadioGroupIndex 0 or more) acts as a radio
 // button: checking it unchecks the others of its group in the same parent, and a click on it while it
-// is checked leaves it checked.
+// is checked leaves it checked. A RepositoryItemCheckEdit made on its own (a grid column's editor) keeps
+// its settings for whoever draws the checks.
 using System;
+using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
@@ -70,6 +73,14 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         private readonly CheckEdit _owner;
+        private string _caption = string.Empty;
+        private bool _autoWidth;
+        private bool _allowGrayed;
+        private HorzAlignment _glyphAlignment;
+
+        public RepositoryItemCheckEdit()
+        {
+        }
 
         internal RepositoryItemCheckEdit(CheckEdit owner)
         {
@@ -78,14 +89,34 @@ namespace DevExpress.XtraEditors.Repository
 
         public string Caption
         {
-            get => _owner.Text;
-            set => _owner.Text = value;
+            get => _owner != null ? _owner.Text : _caption;
+            set
+            {
+                if (_owner != null)
+                {
+                    _owner.Text = value;
+                }
+                else
+                {
+                    _caption = value ?? string.Empty;
+                }
+            }
         }
 
         public bool AutoWidth
         {
-            get => _owner.AutoSize;
-            set => _owner.AutoSize = value;
+            get => _owner?.AutoSize ?? _autoWidth;
+            set
+            {
+                if (_owner != null)
+                {
+                    _owner.AutoSize = value;
+                }
+                else
+                {
+                    _autoWidth = value;
+                }
+            }
         }
 
         /// <summary>
@@ -94,8 +125,36 @@ namespace DevExpress.XtraEditors.Repository
         /// </summary>
         public bool AllowGrayed
         {
-            get => _owner.ThreeState;
-            set => _owner.ThreeState = value;
+            get => _owner?.ThreeState ?? _allowGrayed;
+            set
+            {
+                if (_owner != null)
+                {
+                    _owner.ThreeState = value;
+                }
+                else
+                {
+                    _allowGrayed = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Where the box sits across the editor: Near at the left, Far at the right, Center (and, in
+        /// a grid cell, Default) in the middle; a CheckEdit left at Default keeps its box's place.
+        /// </summary>
+        public HorzAlignment GlyphAlignment
+        {
+            get => _glyphAlignment;
+            set
+            {
+                _glyphAlignment = value;
+                if (_owner != null && value != HorzAlignment.Default)
+                {
+                    _owner.CheckAlign = value == HorzAlignment.Near ? ContentAlignment.MiddleLeft
+                        : value == HorzAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleCenter;
+                }
+            }
         }
 
         /// <summary>

@@ -165,26 +165,24 @@ namespace DevExpress.XtraGrid.Views.Base
         /// </summary>
         public void PopulateColumns()
         {
-            int focused = FocusedRowHandle;
-            _quietCount++;
-            try
-            {
-                Columns.Clear();
-                object dataSource = GridControl?.DataSource;
-                if (dataSource != null)
-                {
-                    foreach (PropertyDescriptor property in ListBindingHelper.GetListItemProperties(dataSource))
-                    {
-                        Columns.Add(property.Name);
-                    }
-                }
-            }
-            finally
-            {
-                _quietCount--;
-            }
-            KeepFocus(focused == GridControl.InvalidRowHandle ? 0 : focused);
-            CheckFocusedRow();
+            MakeColumns(GridControl?.DataSource, false);
+        }
+
+        /// <summary>
+        /// Makes the columns again, one a field of that data source (in its order), each captioned
+        /// as the DataTable's column is where that has a caption of its own.
+        /// </summary>
+        public void PopulateColumns(object dataSource)
+        {
+            MakeColumns(dataSource, true);
+        }
+
+        /// <summary>
+        /// The DataRow the row shows (for a DataTable or DataView source), or null for no such row.
+        /// </summary>
+        public DataRow GetDataRow(int rowHandle)
+        {
+            return (GetRowItem(rowHandle) as DataRowView)?.Row;
         }
 
         /// <summary>
@@ -557,6 +555,35 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 OnSelectionChanged();
             }
+        }
+
+        private void MakeColumns(object dataSource, bool tableCaptions)
+        {
+            int focused = FocusedRowHandle;
+            _quietCount++;
+            try
+            {
+                Columns.Clear();
+                if (dataSource != null)
+                {
+                    DataTable table = tableCaptions ? GetSourceTable(ListBindingHelper.GetList(dataSource) as IList) : null;
+                    foreach (PropertyDescriptor property in ListBindingHelper.GetListItemProperties(dataSource))
+                    {
+                        GridColumn column = Columns.Add(property.Name);
+                        DataColumn dataColumn = table != null && table.Columns.Contains(property.Name) ? table.Columns[property.Name] : null;
+                        if (dataColumn != null && dataColumn.Caption != dataColumn.ColumnName)
+                        {
+                            column.Caption = dataColumn.Caption;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                _quietCount--;
+            }
+            KeepFocus(focused == GridControl.InvalidRowHandle ? 0 : focused);
+            CheckFocusedRow();
         }
 
         /// <summary>

@@ -1,6 +1,9 @@
 // Stands in for DevExpress's DevExpress.XtraEditors.ComboBoxEdit (DevExpress is not to be used): a
-// WinForms combo box whose Properties hold its items, buttons and text edit style.
+// WinForms combo box whose Properties hold its items, buttons and text edit style. QueryPopUp is raised
+// as the list drops down, so a handler can fill it; cancelling it closes the list again.
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -14,6 +17,8 @@ namespace DevExpress.XtraEditors
             Properties = new RepositoryItemComboBox(this);
         }
 
+        public event CancelEventHandler QueryPopUp;
+
         public RepositoryItemComboBox Properties { get; }
 
         /// <summary>
@@ -23,6 +28,19 @@ namespace DevExpress.XtraEditors
         {
             get => Text;
             set => Text = System.Convert.ToString(value);
+        }
+
+        protected override void OnDropDown(EventArgs e)
+        {
+            var args = new CancelEventArgs();
+            QueryPopUp?.Invoke(this, args);
+            if (args.Cancel)
+            {
+                // The list is being shown now; it is closed once it is.
+                BeginInvoke(new MethodInvoker(() => DroppedDown = false));
+                return;
+            }
+            base.OnDropDown(e);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for DevExpress's DevExpress.XtraGrid.Columns.GridColumn, its collection, OptionsColumn and
 // OptionsColumnFilter, and DevExpress.XtraGrid.ColumnSortMode (DevExpress is not to be used): a grid
 // view's column showing one field of the data source, backed by a WinForms data grid view text column.
+// A cell shows its value as DisplayFormat makes it text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace DevExpress.XtraGrid.Columns
     public class GridColumn
     {
         private string _caption = string.Empty;
+        private RepositoryItem _defaultEdit;
 
         internal GridColumn(string fieldName)
         {
@@ -37,6 +39,7 @@ namespace DevExpress.XtraGrid.Columns
             };
             OptionsColumn = new OptionsColumn(this);
             OptionsFilter = new OptionsColumnFilter();
+            DisplayFormat = new FormatInfo();
         }
 
         /// <summary>
@@ -62,7 +65,7 @@ namespace DevExpress.XtraGrid.Columns
             set
             {
                 _caption = value ?? string.Empty;
-                GridViewColumn.HeaderText = _caption.Length == 0 ? FieldName : _caption;
+                UpdateHeaderText();
             }
         }
 
@@ -109,6 +112,17 @@ namespace DevExpress.XtraGrid.Columns
         public RepositoryItem ColumnEdit { get; set; }
 
         /// <summary>
+        /// The editor the column's cells are edited with: ColumnEdit, or while it is null a text
+        /// editor of the column's own.
+        /// </summary>
+        public RepositoryItem RealColumnEdit => ColumnEdit ?? (_defaultEdit ?? (_defaultEdit = new RepositoryItemTextEdit()));
+
+        /// <summary>
+        /// How the cells' values are made text.
+        /// </summary>
+        public FormatInfo DisplayFormat { get; }
+
+        /// <summary>
         /// Kept only: the grid sorts by the cells' values whatever this says.
         /// </summary>
         public ColumnSortMode SortMode { get; set; }
@@ -132,6 +146,15 @@ namespace DevExpress.XtraGrid.Columns
                 return;
             }
             grid.AutoResizeColumn(GridViewColumn.Index, DataGridViewAutoSizeColumnMode.AllCells);
+        }
+
+        /// <summary>
+        /// The header shows the caption (the field name while it is empty), or nothing while
+        /// OptionsColumn.ShowCaption is off.
+        /// </summary>
+        internal void UpdateHeaderText()
+        {
+            GridViewColumn.HeaderText = !OptionsColumn.ShowCaption ? string.Empty : _caption.Length == 0 ? FieldName : _caption;
         }
 
         /// <summary>
@@ -167,6 +190,8 @@ namespace DevExpress.XtraGrid.Columns
     {
         private readonly GridColumn _owner;
         private DefaultBoolean _allowSort = DefaultBoolean.Default;
+        private bool _allowEdit = true;
+        private bool _showCaption = true;
 
         internal OptionsColumn(GridColumn owner)
         {
@@ -190,6 +215,43 @@ namespace DevExpress.XtraGrid.Columns
         /// Kept only: the stand-in groups no rows.
         /// </summary>
         public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
+
+        /// <summary>
+        /// Kept only: the grid view underneath can focus any of its cells.
+        /// </summary>
+        public bool AllowFocus { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: whether headers can be dragged is the view's AllowColumnMoving, for all columns.
+        /// </summary>
+        public bool AllowMove { get; set; } = true;
+
+        /// <summary>
+        /// Whether the cells can be edited: false makes the grid view's column read-only (the
+        /// stand-in's grid is read-only as a whole, so true changes nothing there).
+        /// </summary>
+        public bool AllowEdit
+        {
+            get => _allowEdit;
+            set
+            {
+                _allowEdit = value;
+                _owner.GridViewColumn.ReadOnly = !value;
+            }
+        }
+
+        /// <summary>
+        /// Whether the header shows the caption; false leaves it empty.
+        /// </summary>
+        public bool ShowCaption
+        {
+            get => _showCaption;
+            set
+            {
+                _showCaption = value;
+                _owner.UpdateHeaderText();
+            }
+        }
     }
 
     public class OptionsColumnFilter

@@ -5,12 +5,14 @@
 // binds with or without a form around it. The mouse and key events of the grid view underneath are
 // raised as the control's own, at the control's coordinates.
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Repository;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid
 {
@@ -50,6 +52,17 @@ namespace DevExpress.XtraGrid
             _grid.RowsRemoved += (s, e) => (_mainView as ColumnView)?.CheckFocusedRow();
             _grid.DataBindingComplete += (s, e) => (_mainView as ColumnView)?.CheckFocusedRow();
             _grid.SelectionChanged += (s, e) => (_mainView as ColumnView)?.OnGridSelectionChanged();
+            _grid.CellPainting += (s, e) => (_mainView as GridView)?.OnGridCellPainting(e);
+            _grid.CellMouseClick += (s, e) =>
+            {
+                // A header's click comes as ColumnHeaderMouseClick (Mono's grid view tells it only so).
+                if (e.RowIndex >= 0)
+                {
+                    (_mainView as GridView)?.OnGridCellMouseClick(e);
+                }
+            };
+            _grid.ColumnHeaderMouseClick += (s, e) => (_mainView as GridView)?.OnGridCellMouseClick(e);
+            _grid.GotFocus += (s, e) => _mainView?.OnGotFocus();
             _grid.DoubleClick += (s, e) =>
             {
                 _mainView?.OnDoubleClick();
@@ -60,6 +73,7 @@ namespace DevExpress.XtraGrid
             _grid.MouseUp += (s, e) => OnMouseUp(e);
             _grid.MouseClick += (s, e) => OnMouseClick(e);
             _grid.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
+            _grid.KeyDown += (s, e) => (_mainView as GridView)?.OnGridKeyDown(e);
             _grid.KeyDown += (s, e) => OnKeyDown(e);
             _grid.KeyUp += (s, e) => OnKeyUp(e);
             _grid.KeyPress += (s, e) => OnKeyPress(e);
@@ -146,6 +160,29 @@ namespace DevExpress.XtraGrid
                 _grid.DrawFocusRect = value;
                 _grid.Invalidate();
             }
+        }
+
+        /// <summary>
+        /// Shows the data source's rows again. A list that tells of its changes (a DataTable, a
+        /// DataView) already shows its rows as they are, so the grid is only repainted (for values
+        /// changed inside the row's objects); another list is read again, the focus kept.
+        /// </summary>
+        public void RefreshDataSource()
+        {
+            if (_dataSource != null && !(ListBindingHelper.GetList(_dataSource) is IBindingList))
+            {
+                var view = _mainView as ColumnView;
+                view?.OnGridRebinding();
+                try
+                {
+                    ((CurrencyManager)BindingContext[_dataSource]).Refresh();
+                }
+                finally
+                {
+                    view?.OnGridRebound();
+                }
+            }
+            _grid.Invalidate();
         }
 
         public void BeginInit()

@@ -1,9 +1,12 @@
 // Stands in for DevExpress's DevExpress.XtraGrid.Views.Grid.GridView, its option groups and
 // DrawFocusRectStyle, and DevExpress.XtraGrid.Views.Base's CustomDrawCell event (DevExpress is not to
-// be used): a ColumnView of plain rows, never grouped. A cell shows its value as text (an empty value as
-// nothing), or the DisplayText a CustomColumnDisplayText handler gives it, then the one a CustomDrawCell
-// handler gives that. Options the grid view underneath has no counterpart for are kept only; each says so.
+// be used): a ColumnView of plain rows, never grouped. A cell shows its value as its column's
+// DisplayFormat makes it text (an empty value as nothing), or the DisplayText a CustomColumnDisplayText
+// handler gives it, then the one a CustomDrawCell handler gives that. Options the grid view underneath
+// has no counterpart for are kept only; each says so. A view built on this one can paint cells and take
+// their clicks and keys itself (OnCellPainting, OnCellMouseClick, OnCellKeyDown).
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -142,11 +145,69 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             object value = e.Value;
             GridColumn column = Columns.Find(grid.Columns[e.ColumnIndex]);
-            string text = RaiseCustomColumnDisplayText(e.RowIndex, column, value, DefaultDisplayText(value));
+            string defaultText = column == null ? DefaultDisplayText(value) : column.DisplayFormat.GetDisplayText(value);
+            string text = RaiseCustomColumnDisplayText(e.RowIndex, column, value, defaultText);
             var args = new RowCellCustomDrawEventArgs(e.RowIndex, column, value, text);
             CustomDrawCell?.Invoke(this, args);
             e.Value = args.DisplayText;
             e.FormattingApplied = true;
+        }
+
+        internal void OnGridCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            DataGridView grid = Grid;
+            GridColumn column = grid == null || e.ColumnIndex < 0 ? null : Columns.Find(grid.Columns[e.ColumnIndex]);
+            if (column != null)
+            {
+                OnCellPainting(e.RowIndex < 0 ? GridControl.InvalidRowHandle : e.RowIndex, column, e);
+            }
+        }
+
+        internal void OnGridCellMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            DataGridView grid = Grid;
+            GridColumn column = grid == null || e.ColumnIndex < 0 ? null : Columns.Find(grid.Columns[e.ColumnIndex]);
+            if (column != null)
+            {
+                Size cellSize = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Size;
+                OnCellMouseClick(e.RowIndex < 0 ? GridControl.InvalidRowHandle : e.RowIndex, column, cellSize, e);
+            }
+        }
+
+        internal void OnGridKeyDown(KeyEventArgs e)
+        {
+            DataGridView grid = Grid;
+            if (grid == null)
+            {
+                return;
+            }
+            GridColumn column = grid.CurrentCell == null ? null : Columns.Find(grid.Columns[grid.CurrentCell.ColumnIndex]);
+            OnCellKeyDown(FocusedRowHandle, column, e);
+        }
+
+        /// <summary>
+        /// For a view built on this one: the grid view is about to paint the column's cell of the
+        /// row, or its header for GridControl.InvalidRowHandle; setting e.Handled leaves the grid's
+        /// own painting out.
+        /// </summary>
+        protected virtual void OnCellPainting(int rowHandle, GridColumn column, DataGridViewCellPaintingEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// For a view built on this one: a click on the column's cell of the row, or on its header
+        /// for GridControl.InvalidRowHandle; e's location is in the cell, of cellSize.
+        /// </summary>
+        protected virtual void OnCellMouseClick(int rowHandle, GridColumn column, Size cellSize, MouseEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// For a view built on this one: a key pressed in the grid while the row is focused, the
+        /// column that of the focused cell (null for none).
+        /// </summary>
+        protected virtual void OnCellKeyDown(int rowHandle, GridColumn column, KeyEventArgs e)
+        {
         }
     }
 

@@ -10,7 +10,8 @@ namespace DevExpress.XtraEditors
     {
         Default,
         None,
-        Vertical
+        Vertical,
+        Horizontal
     }
 
     public enum LineLocation
@@ -35,7 +36,8 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; }
 
         /// <summary>
-        /// Default: the label fits its text; Vertical and None: it keeps the width it is given.
+        /// Default and Horizontal: the label fits its text; Vertical and None: it keeps the width
+        /// it is given.
         /// </summary>
         public LabelAutoSizeMode AutoSizeMode
         {
@@ -43,7 +45,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 _autoSizeMode = value;
-                AutoSize = value == LabelAutoSizeMode.Default;
+                AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
             }
         }
 

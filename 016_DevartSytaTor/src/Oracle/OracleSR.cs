@@ -32,5 +32,28 @@ namespace Devart.SytaTor.Oracle
 		public static string SessionManagerDisconnectSession => "Disconnect the selected session after its current transaction?";
 		public static string SessionManagerTraceEnable => "Enable SQL trace for the selected session?";
 		public static string SessionManagerTraceDisable => "Disable SQL trace for the selected session?";
+		public static string SecurityEditorRoleTitle => "Roles";
+		public static string SecurityEditorSystemPrivilegesTitle => "System Privileges";
+		public static string SecurityEditorObjectPrivilegesTitle => "Object Privileges";
+		public static string SecurityEditorQuotaTitle => "Quotas";
+		public static string SecurityEditorPasswordTitle => "Password";
+		public static string RoleCreated => "The role {0} was created";
+		public static string RoleAltered => "The role {0} was altered";
+		public static string ProfileCreated => "The profile {0} was created";
+		public static string ProfileAltered => "The profile {0} was altered";
+		public static string Authentication_Database => "Database";
+		public static string Authentication_External => "External";
+		public static string Authentication_Global => "Global";
+		public static string Authentication_NotIdentified => "Not Identified";
+		public static string QuotaUnlimites => "Unlimited";
+		public static string QuotaNone => "None";
+		public static string QuotaValue => "Value";
+		public static string RoleDetails => "Role Details";
+		public static string ProfileDetails => "Profile Details";
+		public static string SummaryForUsers => "Summary for Users";
+		public static string SummaryForRoles => "Summary for Roles";
+		public static string SummaryForProfiles => "Summary for Profiles";
+		public static string SelectedRoles => "Selected Roles";
+		public static string SelectedProfiles => "Selected Profiles";
 	}
 }

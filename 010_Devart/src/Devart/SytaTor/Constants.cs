@@ -13,5 +13,10 @@ namespace Devart.SytaTor
 		/// The Session Manager tool window of Oracle connections.
 		/// </summary>
 		public static readonly Guid OracleSessionManagerToolWindowId = new Guid("8BFD8DCF-49E0-428b-A443-365F82C567F3");
+
+		/// <summary>
+		/// The Security Manager tool window of Oracle connections.
+		/// </summary>
+		public static readonly Guid OracleSecurityManagerToolWindowGuid = new Guid("72E2F95C-EFE2-4e36-AE24-FF716EF92EE2");
 	}
 }

@@ -196,6 +196,8 @@ namespace Devart.SytaTor
 		public IDbObject OwnerObject => new ExplorerDatabase { Connection = Connection, Owner = Owner };
 
 		public string ItemType => ToItemType(ObjectType);
+
+		IServerInformation IDbObjectCollection.ServerInformation => ConnectionSupport.ServerInformation;
 	}
 
 	internal class ExplorerService : IExplorerService

@@ -50,6 +50,8 @@ namespace Devart.SytaTor
 		IDbObject OwnerObject { get; }
 
 		string ItemType { get; }
+
+		IServerInformation ServerInformation { get; }
 	}
 
 	/// <summary>

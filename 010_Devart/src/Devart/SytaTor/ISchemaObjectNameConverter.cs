@@ -20,7 +20,32 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// The name is folded to upper case unless quoted.
 		/// </summary>
-		Normalize = 4
+		Normalize = 4,
+		/// <summary>
+		/// The name keeps the case it was typed in, even with Normalize.
+		/// </summary>
+		AsTypedOption = 8,
+		/// <summary>
+		/// The name is one identifier (its dots are its own), quoted unless it is a regular one.
+		/// </summary>
+		QuoteNonRegularNamesOption = 16,
+		/// <summary>
+		/// An empty name gives an empty text; without it AsTypedOption and
+		/// QuoteNonRegularNamesOption refuse an empty name.
+		/// </summary>
+		SkipEmptyNameCheckOption = 32,
+		/// <summary>
+		/// A name that starts with a double quote is refused.
+		/// </summary>
+		NoStartWithQuote = 64,
+		/// <summary>
+		/// A name that ends with a double quote is refused.
+		/// </summary>
+		NoEndWithQuote = 128,
+		/// <summary>
+		/// A name that holds a double quote is refused.
+		/// </summary>
+		NoDblQuotes = 256
 	}
 
 	public interface ISchemaObjectNameConverter
@@ -36,7 +61,8 @@ namespace Devart.SytaTor
 		string DoubleStringQuote(string value);
 
 		/// <summary>
-		/// The name as a statement takes it, quoted where needed.
+		/// The name as a statement takes it, quoted where needed. A name the options refuse
+		/// throws a MessageException.
 		/// </summary>
 		string Validate(string name, ValidateOptions options, IServerInformation serverInformation = null);
 

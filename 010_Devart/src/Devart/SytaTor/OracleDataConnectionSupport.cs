@@ -91,7 +91,9 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// The version comes from the server's banner; HasDbaPrivileges from the session's roles;
 	/// InstanceCount counts the instances (more than one in a cluster); SupportsDisconnectSession (9i
-	/// on) and MaterializedView (8.1 on) are set; ContainerId (12.1 on) is the current container's.
+	/// on), MaterializedView (8.1 on), SupportsUserAuthentication (8 on: global users, password
+	/// limits), SupportsCollation and SupportsUserCollationChange (12.2 on) are set; ContainerId
+	/// (12.1 on) is the current container's.
 	/// </summary>
 	internal class OracleServerInformation : IServerInformation
 	{
@@ -110,6 +112,13 @@ namespace Devart.SytaTor
 				_properties["SupportsDisconnectSession"] = true;
 			if (ServerVersionNumber >= 81000)
 				_properties["MaterializedView"] = true;
+			if (ServerVersionNumber >= 80000)
+				_properties["SupportsUserAuthentication"] = true;
+			if (ServerVersionNumber >= 122000)
+			{
+				_properties["SupportsCollation"] = true;
+				_properties["SupportsUserCollationChange"] = true;
+			}
 			if (ServerVersionNumber >= 120000 && Scalar(connection, "SELECT MIN(CON_ID) FROM V$CONTAINERS") is object containerId && !(containerId is DBNull))
 				_properties["ContainerId"] = Convert.ToInt32(containerId);
 		}
@@ -142,10 +151,33 @@ namespace Devart.SytaTor
 
 		public string Validate(string name, ValidateOptions options, IServerInformation serverInformation = null)
 		{
+			if (string.IsNullOrEmpty(name))
+			{
+				if ((options & ValidateOptions.SkipEmptyNameCheckOption) != 0)
+				{
+					return string.Empty;
+				}
+				if ((options & (ValidateOptions.AsTypedOption | ValidateOptions.QuoteNonRegularNamesOption)) != 0)
+				{
+					throw new Devart.Shell.MessageException(DbErrorsRes.EmptyObjectName);
+				}
+			}
+			else if (((options & ValidateOptions.NoStartWithQuote) != 0 && name[0] == '"')
+				|| ((options & ValidateOptions.NoEndWithQuote) != 0 && name[name.Length - 1] == '"')
+				|| ((options & ValidateOptions.NoDblQuotes) != 0 && name.IndexOf('"') >= 0))
+			{
+				throw new Devart.Shell.MessageException(string.Format(DbErrorsRes.InvalidObjectName, name));
+			}
 			if ((options & ValidateOptions.Unquote) != 0)
 				return ClearQuotes(name);
+			bool fold = (options & ValidateOptions.Normalize) != 0 && (options & ValidateOptions.AsTypedOption) == 0;
+			if ((options & ValidateOptions.QuoteNonRegularNamesOption) != 0)
+			{
+				string identifier = fold && !IsQuoted(name) ? name.ToUpperInvariant() : name;
+				return IsQuoted(identifier) || RegularName.IsMatch(identifier) ? identifier : "\"" + identifier + "\"";
+			}
 			string[] parts = Split(name, true, true);
-			if ((options & ValidateOptions.Normalize) != 0)
+			if (fold)
 				return Build(parts.Select(n => IsQuoted(n) ? n : n.ToUpperInvariant()).ToArray());
 			return Build(parts);
 		}

@@ -33,6 +33,14 @@ namespace Devart.SytaTor
 		public static string FindObjectForm_SearchStated => "Searching...";
 		public static string SessionManagerKillSession => "Kill the selected session?";
 		public static string SessionManagerKillUser => "Kill all sessions of the user {0}?";
+		public static string CreateNewUser => "New User";
+		public static string CreateNewRole => "New Role";
+		public static string CreateNewProfile => "New Profile";
+		public static string DeleteObject => "Delete";
+		public static string DeleteObjectQuestion => "Delete {0}?";
+		public static string ApplyChanges => "Apply";
+		public static string ShowScript => "Script";
+		public static string RefreshSecurity => "Refresh";
 	}
 
 	/// <summary>

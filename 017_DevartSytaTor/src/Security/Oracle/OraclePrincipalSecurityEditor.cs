@@ -5,7 +5,7 @@ using Devart.SytaTor.Oracle;
 using Devart.SytaTor.Security;
 using Devart.Shell;
 
-using FBfx;
+using Devart.SytaTor.SecurityManager.Oracle;
 
 namespace Devart.SytaTor.Security.Oracle
 {
@@ -18,28 +18,28 @@ namespace Devart.SytaTor.Security.Oracle
 			: base(container)
 		{
 			EditorPageInfo _page = EditorPages["General"];
-			_page.EditorPageType = typeof(lBox);
+			_page.EditorPageType = typeof(OracleUserEditorPage);
 			_page.ImageId = 1400;
-			_page.HelpKeyword = YBfU.bBfR;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.UserGeneralPage;
 
 			_page = new EditorPageInfo("PageRoles", OracleSR.SecurityEditorRoleTitle,
-				1404, typeof(MBop));
-			_page.HelpKeyword = YBfU.OBWg;
+				1404, typeof(RolePrivilegeEditorPage));
+			_page.HelpKeyword = OracleSecurityHelpKeywords.UserSystemPrivilegesPage;
 			EditorPages.Add("PageRoles", _page);
 
 			_page = new EditorPageInfo("SystemPrivileges", OracleSR.SecurityEditorSystemPrivilegesTitle,
-				1401, typeof(HBoH));
-			_page.HelpKeyword = YBfU.OBWg;
+				1401, typeof(RoleSystemPrivilegeEditorPage));
+			_page.HelpKeyword = OracleSecurityHelpKeywords.UserSystemPrivilegesPage;
 			EditorPages.Add("SystemPrivileges", _page);
 
 			_page = new EditorPageInfo("ObjectPrivileges", OracleSR.SecurityEditorObjectPrivilegesTitle,
 				1406, typeof(OracleObjectPrivilegeEditorPage));
-			_page.HelpKeyword = YBfU.mBWw;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.UserObjectPrivilegesPage;
 			EditorPages.Add("ObjectPrivileges", _page);
 
 			_page = new EditorPageInfo("PageTablespaceQuota", OracleSR.SecurityEditorQuotaTitle,
-				1402, typeof(SBcr));
-			_page.HelpKeyword = YBfU.TBWM;
+				1402, typeof(Devart.SytaTor.SecurityManager.Oracle.OracleUserQuotaEditor));
+			_page.HelpKeyword = OracleSecurityHelpKeywords.TablespaceQuotasPage;
 			EditorPages.Add("PageTablespaceQuota", _page);
 		}
 

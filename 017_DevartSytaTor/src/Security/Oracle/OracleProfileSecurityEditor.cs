@@ -4,7 +4,7 @@ using Devart.SytaTor.Oracle;
 using Devart.SytaTor.Security;
 using Devart.Shell;
 
-using FBfx;
+using Devart.SytaTor.SecurityManager.Oracle;
 
 namespace Devart.SytaTor.Security.Oracle
 {
@@ -17,14 +17,14 @@ namespace Devart.SytaTor.Security.Oracle
 			: base(container)
 		{
 			EditorPageInfo _page = EditorPages["General"];
-			_page.EditorPageType = typeof(CBS7);
+			_page.EditorPageType = typeof(OracleProfileEditorPage);
 			_page.ImageId = 1408;
-			_page.HelpKeyword = YBfU.aBW2;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.ProfileGeneralPage;
 
 			_page = new EditorPageInfo("PageOptions", OracleSR.SecurityEditorPasswordTitle,
-				1407, typeof(bBoa));
+				1407, typeof(OracleProfilePasswordEditor));
 
-			_page.HelpKeyword = YBfU.gBW3;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.ProfilePasswordLimitsPage;
 			EditorPages.Add("PageOptions", _page);
 			// Messages reported after a profile is created or altered.
 			objectCreated = OracleSR.ProfileCreated;

@@ -4,7 +4,7 @@ using Devart.SytaTor.Oracle;
 using Devart.SytaTor.Security;
 using Devart.Shell;
 
-using FBfx;
+using Devart.SytaTor.SecurityManager.Oracle;
 
 namespace Devart.SytaTor.Security.Oracle
 {
@@ -20,23 +20,23 @@ namespace Devart.SytaTor.Security.Oracle
 			// General already exists in the base EditorPages; only its page type, image and help
 			// are replaced here.
 			EditorPageInfo _page = EditorPages["General"];
-			_page.EditorPageType = typeof(nBoG);
+			_page.EditorPageType = typeof(OracleRoleEditor);
 			_page.ImageId = 1403;
-			_page.HelpKeyword = YBfU.wBfz;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.RoleGeneralPage;
 
 			_page = new EditorPageInfo("PageRoles", OracleSR.SecurityEditorRoleTitle,
-				1404, typeof(MBop));
-			_page.HelpKeyword = YBfU.aBW2;
+				1404, typeof(RolePrivilegeEditorPage));
+			_page.HelpKeyword = OracleSecurityHelpKeywords.ProfileGeneralPage;
 			EditorPages.Add("PageRoles", _page);
 
 			_page = new EditorPageInfo("SystemPrivileges", OracleSR.SecurityEditorSystemPrivilegesTitle,
-				1401, typeof(HBoH));
-			_page.HelpKeyword = YBfU.lBWm;
+				1401, typeof(RoleSystemPrivilegeEditorPage));
+			_page.HelpKeyword = OracleSecurityHelpKeywords.RoleSystemPrivilegesPage;
 			EditorPages.Add("SystemPrivileges", _page);
 
 			_page = new EditorPageInfo("ObjectPrivileges", OracleSR.SecurityEditorObjectPrivilegesTitle,
 				1406, typeof(OracleObjectPrivilegeEditorPage));
-			_page.HelpKeyword = YBfU.kBWY;
+			_page.HelpKeyword = OracleSecurityHelpKeywords.RoleObjectPrivilegesPage;
 			EditorPages.Add("ObjectPrivileges", _page);
 			// Messages reported after a role is created or altered.
 			objectCreated = OracleSR.RoleCreated;

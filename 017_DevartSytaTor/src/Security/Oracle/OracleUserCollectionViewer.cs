@@ -11,7 +11,7 @@ using Devart.Shell;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
-using FBfx;
+using Devart.SytaTor.SecurityManager.Oracle;
 
 namespace Devart.SytaTor.Security.Oracle
 {
@@ -56,7 +56,7 @@ namespace Devart.SytaTor.Security.Oracle
 			// resource strings.
 			Localize();
 
-			helpKeyword = YBfU.XBWQ;
+			helpKeyword = OracleSecurityHelpKeywords.UsersPage;
 
 			// ColumnName is set here rather than in InitializeComponent so it always equals the
 			// static name fields above.
@@ -86,7 +86,7 @@ namespace Devart.SytaTor.Security.Oracle
 		public override void Reload(IDbObjectCollection collection)
 		{
 			base.Reload(collection);
-			dgDbObjectsView.Columns[columnDbObject].Visible =
+			dgDbObjectsView.Columns[CollationColumn].Visible =
 				collection.ServerInformation.IsPropertySupported("SupportsCollation");
 		}
 

@@ -43,7 +43,7 @@ namespace Devart.SytaTor.SecurityManager.Oracle
         /// </summary>
         protected override DbSecurityEditor CreateObjectEditor()
         {
-            return new TBSS(ServiceManager.GetContainer(Constants.OracleProviderId))
+            return new Devart.SytaTor.Security.Oracle.OracleProfileSecurityEditor(ServiceManager.GetContainer(Constants.OracleProviderId))
             {
                 SecurityManager = securityManager,
                 EditorControl = this

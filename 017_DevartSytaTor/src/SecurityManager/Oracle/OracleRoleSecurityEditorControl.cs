@@ -63,7 +63,7 @@ namespace Devart.SytaTor.SecurityManager.Oracle
 
         protected override DbSecurityEditor CreateObjectEditor()
         {
-            return new bBSo(ServiceManager.GetContainer(Constants.OracleProviderId))
+            return new Devart.SytaTor.Security.Oracle.OracleRoleSecurityEditor(ServiceManager.GetContainer(Constants.OracleProviderId))
             {
                 SecurityManager = securityManager,
                 EditorControl = this

@@ -106,7 +106,7 @@ namespace Devart.SytaTor.SecurityManager.Oracle
             switch (objectType)
             {
                 case "User":
-                    return new XBWH();
+                    return new Devart.SytaTor.Security.Oracle.OracleUserCollectionViewer();
                 case "DatabaseRole":
                     return new OracleRoleCollectionViewer();
                 case "Profile":

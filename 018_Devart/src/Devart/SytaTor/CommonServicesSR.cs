@@ -32,5 +32,6 @@ namespace Devart.SytaTor
 	{
 		public const string SessionManager = "SessionManager";
 		public const string AssignPlanTable = "AssignPlanTable";
+		public const string SecurityManager = "SecurityManager";
 	}
 }

@@ -83,6 +83,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
       builder.RegisterSingletone<OracleDbObjectCache, IDbObjectCache>();
       builder.CreateContainer(Constants.OracleProviderId).Register<OracleDbObjectDescriber, Devart.SytaTor.SqlSearch.Provider.IDbObjectDescriber>();
       builder.CreateContainer(Constants.OracleProviderId).Register<OracleDataTypeHelper, Devart.SytaTor.Repository.IDataTypeHelper>();
+      builder.CreateContainer(Constants.OracleProviderId).Register<OracleSecurity, Devart.SytaTor.Security.ISecurityObject>();
       builder.Register<OracleDbObjectUIDGenerator, IDbObjectUIDGenerator>();
     }
   }

@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+    /// <summary>
+    /// Messages made of the service's own: a service that answers ShowMessage (as the tests' do)
+    /// answers these too.
+    /// </summary>
+    public static class MessageServiceExtensions
+    {
+        /// <summary>
+        /// Warns the user: the text with the warning icon and an OK button.
+        /// </summary>
+        public static void ShowWarning(this IMessageService service, IWin32Window owner, string text)
+        {
+            service.ShowMessage(owner, text, service.DefaultCaption, new[] { GlossaryRes.OkButton }, 0, 0, MessageIcon.Warning);
+        }
+    }
+}

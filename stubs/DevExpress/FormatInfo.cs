@@ -1,0 +1,33 @@
+// Stands in for DevExpress's DevExpress.Utils.FormatInfo (DevExpress is not to be used): how a grid
+// column's values are turned into the text its cells show.
+using System;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.Utils
+{
+    public class FormatInfo
+    {
+        /// <summary>
+        /// The provider the values are formatted with; null shows them as they are. A provider that
+        /// gives an ICustomFormatter has a value shown as that formatter's text for it.
+        /// </summary>
+        public IFormatProvider Format { get; set; }
+
+        /// <summary>
+        /// The text the value shows: the custom formatter's (null as nothing), else the value in the
+        /// provider's terms (nothing for null or DBNull).
+        /// </summary>
+        internal string GetDisplayText(object value)
+        {
+            if (Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter formatter)
+            {
+                return formatter.Format(null, value, Format) ?? string.Empty;
+            }
+            if (Format == null || value == null || value is DBNull)
+            {
+                return ColumnView.DefaultDisplayText(value);
+            }
+            return Convert.ToString(value, Format);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for DevExpress's DevExpress.XtraEditors.GroupControl (DevExpress is not to be used): a
+// WinForms group box, a container whose Text is the caption drawn on its top edge.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class GroupControl : GroupBox
+    {
+    }
+}
