@@ -74,6 +74,14 @@ namespace Devart.Shell
             return document.Window = new DocumentWindow(Tabs, _pages[document]);
         }
 
+        public IToolWindow FindToolWindow(Guid id) => ServiceManager.ToolWindows.Find(id);
+
+        public event WindowEventHandler WindowDeactivated
+        {
+            add => ServiceManager.ToolWindows.WindowDeactivated += value;
+            remove => ServiceManager.ToolWindows.WindowDeactivated -= value;
+        }
+
         public void Close(IDocument document)
         {
             (document as Document)?.OnClosing();

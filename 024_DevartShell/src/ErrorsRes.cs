@@ -10,5 +10,6 @@ namespace Devart.Shell
         public static string CmdLineDuplicateSwitch => "The option /{0} is given more than once";
         public static string CmdLineRequiredSwitch => "The option /{0} is required";
         public static string InvalidValue => "The value is not valid";
+        public static string ErrorGeneral => "Error: {0}";
     }
 }

@@ -32,5 +32,19 @@ namespace Devart.Shell
         public static string UnitsBytes => "Bytes";
         public static string UnitsKBytes => "KB";
         public static string UnitsMBytes => "MB";
+        public static string Empty => "(empty)";
+        public static string YesButton => "Yes";
+        public static string NoButton => "No";
+        public static string Tables => "Tables";
+        public static string Output => "Output";
+        public static string Views => "Views";
+        public static string Sequences => "Sequences";
+        public static string BackButton => "< Back";
+        public static string NextButton => "Next >";
+        public static string FinishButton => "Finish";
+        public static string CloseButton => "Close";
+        public static string AddButton => ">";
+        public static string RemoveButton => "<";
+        public static string RemoveAllButton => "<<";
     }
 }

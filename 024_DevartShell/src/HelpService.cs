@@ -14,5 +14,13 @@ namespace Devart.Shell
         {
             Help.ShowHelp(null, HelpFile, HelpNavigator.KeywordIndex, keyword);
         }
+
+        /// <summary>
+        /// The topic of the keyword, over the owner (the main window for null).
+        /// </summary>
+        public void ShowHelpFromF1Keyword(string keyword, IWin32Window owner)
+        {
+            Help.ShowHelp((owner ?? ServiceManager.MainWindow) as Control, HelpFile, HelpNavigator.KeywordIndex, keyword);
+        }
     }
 }

@@ -5,5 +5,9 @@ namespace Devart.Shell
     /// </summary>
     public interface IVisualStyleService
     {
+        /// <summary>
+        /// The skin's color of that kind.
+        /// </summary>
+        System.Drawing.Color GetColor(SkinColors color);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Devart.Shell.Common.Document;
 
 namespace Devart.Shell
@@ -8,5 +9,15 @@ namespace Devart.Shell
         /// Opens the document's initial view in a new window (tab) and shows it.
         /// </summary>
         IDocumentWindow CreateDocumentWindow(Document document);
+
+        /// <summary>
+        /// The main window's tool window of that id, or null when it has none.
+        /// </summary>
+        IToolWindow FindToolWindow(Guid id);
+
+        /// <summary>
+        /// Raised as a tool window stops being the one its panel shows.
+        /// </summary>
+        event WindowEventHandler WindowDeactivated;
     }
 }

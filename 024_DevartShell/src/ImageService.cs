@@ -22,6 +22,14 @@ namespace Devart.Shell
         }
 
         /// <summary>
+        /// The image of that id.
+        /// </summary>
+        public Image GetImage(int imageId)
+        {
+            return ImageList.Images[GetImageIndex(imageId)];
+        }
+
+        /// <summary>
         /// The index of the image of that name (with the overlay given, or -1 for none).
         /// </summary>
         public int GetImageIndex(string name, int overlayIndex)

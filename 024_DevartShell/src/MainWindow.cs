@@ -28,6 +28,7 @@ namespace Devart.Shell
             Controls.Add(Documents);
             ((DocumentService)ServiceManager.Documents).Tabs = Documents;
             Controls.Add(((ErrorListService)ServiceManager.ErrorList).List);
+            AddOutputWindow();
             AddToolWindows();
             MainMenuStrip = new MenuStrip();
             foreach (var (bar, text) in MainBars)
@@ -84,6 +85,18 @@ namespace Devart.Shell
                 return;
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(toolWindows);
+        }
+
+        /// <summary>
+        /// The Output tool window, docked at the bottom, hidden until shown.
+        /// </summary>
+        private void AddOutputWindow()
+        {
+            var tabs = new TabControl { Dock = DockStyle.Bottom, Height = 150, Visible = false };
+            var page = new TabPage(GlossaryRes.Output) { Controls = { new UI.OutputToolWindow { Dock = DockStyle.Fill } } };
+            tabs.TabPages.Add(page);
+            Controls.Add(tabs);
+            ServiceManager.ToolWindows.Add(ToolWindows.Output, tabs, page);
         }
 
         private static void FillRecentFiles(ToolStripMenuItem recent)

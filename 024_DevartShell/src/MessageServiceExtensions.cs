@@ -15,5 +15,13 @@ namespace Devart.Shell
         {
             service.ShowMessage(owner, text, service.DefaultCaption, new[] { GlossaryRes.OkButton }, 0, 0, MessageIcon.Warning);
         }
+
+        /// <summary>
+        /// Asks a yes/no question under the program's caption; true for yes.
+        /// </summary>
+        public static bool AskQuestion(this IMessageService service, IWin32Window owner, string message)
+        {
+            return service.AskQuestion(owner, message, service.DefaultCaption);
+        }
     }
 }

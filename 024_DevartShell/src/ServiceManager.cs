@@ -87,6 +87,11 @@ namespace Devart.Shell
         public static ToolWindowService ToolWindows { get; private set; } = new ToolWindowService();
 
         /// <summary>
+        /// The text of the Output tool window's panes.
+        /// </summary>
+        public static OutputService Output { get; } = new OutputService();
+
+        /// <summary>
         /// Runs work on the main window's thread; without a main window, on the caller's.
         /// </summary>
         public static IDispatcher SyncInvoke => MainWindow as IDispatcher ?? new CallerThreadInvoke();
@@ -166,6 +171,19 @@ namespace Devart.Shell
         /// The culture of the user interface.
         /// </summary>
         public CultureInfo Culture => CultureInfo.CurrentUICulture;
+
+        /// <summary>
+        /// The program's key under HKEY_CURRENT_USER, ending in a backslash.
+        /// </summary>
+        public string GetRegistryRoot() => @"Software\SytaTor\";
+
+        /// <summary>
+        /// The WinForms default's colors.
+        /// </summary>
+        public System.Drawing.Color GetColor(SkinColors color)
+        {
+            return color == SkinColors.NormalText ? System.Drawing.SystemColors.WindowText : System.Drawing.SystemColors.Window;
+        }
     }
 
     /// <summary>

@@ -14,6 +14,12 @@ namespace Devart.Shell
     public interface ICodeEditor
     {
         string Text { get; set; }
+
+        /// <summary>
+        /// What the language service keeps of the editor's text (its scope moniker, …); set by
+        /// ILanguageService.CreateEditorSource.
+        /// </summary>
+        IEditorSource EditorSource { get; set; }
     }
 
     public class TextEditorService
@@ -33,6 +39,8 @@ namespace Devart.Shell
                 ScrollBars = ScrollBars.Both;
                 Font = new Font(FontFamily.GenericMonospace, 10f);
             }
+
+            public IEditorSource EditorSource { get; set; }
         }
     }
 }

@@ -1,17 +1,43 @@
-// Stands in for DevExpress's DevExpress.Utils.AppearanceObject (DevExpress is not to be used): the
-// font an editor draws its text with, applied when Options.UseFont is set.
+// Stands in for DevExpress's DevExpress.Utils.AppearanceObject, TextOptions and WordWrap (DevExpress is
+// not to be used): the font an editor draws its text with, applied when Options.UseFont is set, the
+// style added to the editor's own font (FontStyleDelta), and whether its text wraps (kept only: a
+// label of a fixed width wraps anyway).
 using System;
 using System.Drawing;
 
 namespace DevExpress.Utils
 {
+    public enum WordWrap
+    {
+        Default,
+        Wrap,
+        NoWrap
+    }
+
+    public class TextOptions
+    {
+        public WordWrap WordWrap { get; set; }
+    }
+
     public class AppearanceObject
     {
         private Font _font;
+        private FontStyle _fontStyleDelta;
 
         public AppearanceObject()
         {
             Options = new AppearanceOptions(this);
+        }
+
+        public TextOptions TextOptions { get; } = new TextOptions();
+
+        /// <summary>
+        /// The style the editor's font is drawn with, over its own.
+        /// </summary>
+        public FontStyle FontStyleDelta
+        {
+            get => _fontStyleDelta;
+            set { _fontStyleDelta = value; OnChanged(); }
         }
 
         public event EventHandler Changed;
@@ -42,5 +68,7 @@ namespace DevExpress.Utils
             get => _useFont;
             set { _useFont = value; _owner.OnChanged(); }
         }
+
+        public bool UseTextOptions { get; set; }
     }
 }

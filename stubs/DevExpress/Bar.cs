@@ -1,8 +1,9 @@
 // Stands in for DevExpress's DevExpress.XtraBars.Bar, BarDockStyle and OptionsBar (DevExpress is not to
 // be used): a toolbar of a BarManager. A bar docked at an edge (DockStyle Top, Bottom, Left or Right) is
 // shown as a WinForms tool strip docked there on the manager's Form, outside the form's other docked
-// controls; a bar docked nowhere (None, Standalone) is not shown. Its buttons are its LinksPersistInfo's
-// items, built again when the links change.
+// controls; a Standalone bar is shown at the top of its StandaloneBarDockControl; a bar docked nowhere
+// (None, Standalone without a dock control) is not shown. Its buttons are its LinksPersistInfo's items,
+// built again when the links change; a link's user-defined Width sizes its item.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
@@ -15,6 +16,19 @@ namespace DevExpress.XtraBars
         Right,
         Bottom,
         Standalone
+    }
+
+    [System.Flags]
+    public enum BarCanDockStyle
+    {
+        None = 0,
+        Floating = 1,
+        Top = 2,
+        Left = 4,
+        Right = 8,
+        Bottom = 16,
+        Standalone = 32,
+        All = Floating | Top | Left | Right | Bottom | Standalone
     }
 
     public class Bar
@@ -56,6 +70,23 @@ namespace DevExpress.XtraBars
 
         public LinksInfo LinksPersistInfo { get; }
 
+        /// <summary>
+        /// Kept only: the stand-in's bars are not dragged.
+        /// </summary>
+        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+
+        /// <summary>
+        /// Kept only: each bar docked at an edge takes its own row.
+        /// </summary>
+        public int DockCol { get; set; }
+
+        public int DockRow { get; set; }
+
+        /// <summary>
+        /// Where a Standalone bar is shown.
+        /// </summary>
+        public StandaloneBarDockControl StandaloneBarDockControl { get; set; }
+
         public OptionsBar OptionsBar { get; }
 
         public BarManager Manager { get; internal set; }
@@ -66,6 +97,11 @@ namespace DevExpress.XtraBars
         internal void Show(Control form)
         {
             DockStyle dock = ToDockStyle(_dockStyle);
+            if (_dockStyle == BarDockStyle.Standalone && StandaloneBarDockControl != null)
+            {
+                form = StandaloneBarDockControl;
+                dock = System.Windows.Forms.DockStyle.Top;
+            }
             if (dock == System.Windows.Forms.DockStyle.None)
             {
                 Hide();
@@ -157,7 +193,14 @@ namespace DevExpress.XtraBars
                 {
                     _toolStrip.Items.Add(new ToolStripSeparator());
                 }
-                _toolStrip.Items.Add(link.Item.CreateToolStripItem(false));
+                ToolStripItem item = link.Item.CreateToolStripItem(false);
+                if ((link.UserDefine & BarLinkUserDefines.Width) != 0)
+                {
+                    item.AutoSize = false;
+                    item.Width = link.Width;
+                }
+                item.Available &= link.Visible;
+                _toolStrip.Items.Add(item);
             }
             _toolStrip.ResumeLayout();
         }
@@ -207,5 +250,15 @@ namespace DevExpress.XtraBars
         /// Kept only: a docked tool strip takes its whole row (or column) anyway.
         /// </summary>
         public bool UseWholeRow { get; set; }
+
+        /// <summary>
+        /// Kept only: the stand-in's bars have no close button.
+        /// </summary>
+        public bool DisableClose { get; set; }
+
+        /// <summary>
+        /// Kept only: the stand-in's bars are not customized.
+        /// </summary>
+        public bool DisableCustomization { get; set; }
     }
 }

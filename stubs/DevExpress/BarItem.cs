@@ -153,7 +153,7 @@ namespace DevExpress.XtraBars
         /// </summary>
         internal ToolStripItem CreateToolStripItem(bool inMenu)
         {
-            ToolStripItem item = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+            ToolStripItem item = NewToolStripItem(inMenu);
             item.Tag = this;
             item.Click += (s, e) => OnClick();
             _toolStripItems.Add(item);
@@ -161,7 +161,15 @@ namespace DevExpress.XtraBars
             return item;
         }
 
-        internal void ReleaseToolStripItem(ToolStripItem item)
+        /// <summary>
+        /// A menu item, or a button for a bar.
+        /// </summary>
+        internal virtual ToolStripItem NewToolStripItem(bool inMenu)
+        {
+            return inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+        }
+
+        internal virtual void ReleaseToolStripItem(ToolStripItem item)
         {
             _toolStripItems.Remove(item);
         }

@@ -31,6 +31,16 @@ namespace DevExpress.XtraBars
         public Bars Bars { get; }
 
         /// <summary>
+        /// Kept only: the items' ids are the designer's.
+        /// </summary>
+        public int MaxItemId { get; set; }
+
+        /// <summary>
+        /// The editors' settings the bars' edit items use.
+        /// </summary>
+        public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
+
+        /// <summary>
         /// The control the bars are shown on.
         /// </summary>
         public Control Form

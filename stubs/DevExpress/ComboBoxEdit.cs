@@ -1,6 +1,8 @@
-// Stands in for DevExpress's DevExpress.XtraEditors.ComboBoxEdit (DevExpress is not to be used): a
-// WinForms combo box whose Properties hold its items, buttons and text edit style. QueryPopUp is raised
-// as the list drops down, so a handler can fill it; cancelling it closes the list again.
+// Stands in for DevExpress's DevExpress.XtraEditors.ComboBoxEdit and RepositoryItemComboBox (DevExpress
+// is not to be used): a WinForms combo box whose Properties hold its items, buttons and text edit style.
+// QueryPopUp is raised as the list drops down, so a handler can fill it; cancelling it closes the list
+// again. A RepositoryItemComboBox made on its own (a bar's or grid's editor settings) has one editor of
+// its own holding its items; its KeyDown and SelectedIndexChanged come from that editor (the sender).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,6 +17,13 @@ namespace DevExpress.XtraEditors
         public ComboBoxEdit()
         {
             Properties = new RepositoryItemComboBox(this);
+            HookProperties();
+        }
+
+        internal ComboBoxEdit(RepositoryItemComboBox properties)
+        {
+            Properties = properties;
+            HookProperties();
         }
 
         public event CancelEventHandler QueryPopUp;
@@ -28,6 +37,12 @@ namespace DevExpress.XtraEditors
         {
             get => Text;
             set => Text = System.Convert.ToString(value);
+        }
+
+        private void HookProperties()
+        {
+            KeyDown += (s, e) => Properties.OnKeyDown(this, e);
+            SelectedIndexChanged += (s, e) => Properties.OnSelectedIndexChanged(this, e);
         }
 
         protected override void OnDropDown(EventArgs e)
@@ -51,6 +66,15 @@ namespace DevExpress.XtraEditors.Repository
     {
         private readonly ComboBoxEdit _owner;
         private TextEditStyles _textEditStyle;
+        private BorderStyles _borderStyle;
+
+        /// <summary>
+        /// Settings of their own, with their editor; the buttons are added by the caller.
+        /// </summary>
+        public RepositoryItemComboBox()
+        {
+            _owner = new ComboBoxEdit(this);
+        }
 
         internal RepositoryItemComboBox(ComboBoxEdit owner)
         {
@@ -58,7 +82,60 @@ namespace DevExpress.XtraEditors.Repository
             Buttons.Add(new EditorButton(ButtonPredefines.Combo));
         }
 
+        public event KeyEventHandler KeyDown;
+
+        public event EventHandler SelectedIndexChanged;
+
         public ComboBox.ObjectCollection Items => _owner.Items;
+
+        /// <summary>
+        /// The editor the settings belong to.
+        /// </summary>
+        public ComboBoxEdit Editor => _owner;
+
+        public BorderStyles BorderStyle
+        {
+            get => _borderStyle;
+            set
+            {
+                _borderStyle = value;
+                _owner.FlatStyle = value == BorderStyles.NoBorder ? FlatStyle.Flat : FlatStyle.Standard;
+            }
+        }
+
+        public int DropDownRows
+        {
+            get => _owner.MaxDropDownItems;
+            set => _owner.MaxDropDownItems = value;
+        }
+
+        /// <summary>
+        /// The longest text that can be typed; 0 for no limit.
+        /// </summary>
+        public int MaxLength
+        {
+            get => _owner.MaxLength;
+            set => _owner.MaxLength = value;
+        }
+
+        /// <summary>
+        /// Whether the value cannot be changed: the editor is disabled, and a grid column edited
+        /// with these settings is read-only.
+        /// </summary>
+        public bool ReadOnly
+        {
+            get => !_owner.Enabled;
+            set => _owner.Enabled = !value;
+        }
+
+        internal void OnKeyDown(ComboBoxEdit editor, KeyEventArgs e) => KeyDown?.Invoke(editor, e);
+
+        /// <summary>
+        /// Raises KeyDown for a key of another editor of these settings (a grid cell's).
+        /// </summary>
+        internal void RaiseKeyDown(object sender, KeyEventArgs e) => KeyDown?.Invoke(_owner, e);
+
+        internal void OnSelectedIndexChanged(ComboBoxEdit editor, EventArgs e) => SelectedIndexChanged?.Invoke(editor, e);
 
         /// <summary>
         /// A new combo has its Combo button first; the combo's own drop-down button stands for it.

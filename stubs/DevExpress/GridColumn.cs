@@ -1,7 +1,8 @@
 // Stands in for DevExpress's DevExpress.XtraGrid.Columns.GridColumn, its collection, OptionsColumn and
 // OptionsColumnFilter, and DevExpress.XtraGrid.ColumnSortMode (DevExpress is not to be used): a grid
 // view's column showing one field of the data source, backed by a WinForms data grid view text column.
-// A cell shows its value as DisplayFormat makes it text.
+// A cell shows its value as DisplayFormat makes it text. A column whose ColumnEdit is a combo box's
+// settings (not ReadOnly) is edited as text, its items offered as the text is typed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +11,7 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid
 {
@@ -28,6 +30,15 @@ namespace DevExpress.XtraGrid.Columns
     {
         private string _caption = string.Empty;
         private RepositoryItem _defaultEdit;
+        private RepositoryItem _columnEdit;
+
+        /// <summary>
+        /// A column for the view's Columns.AddRange; FieldName names its field.
+        /// </summary>
+        public GridColumn()
+            : this(string.Empty)
+        {
+        }
 
         internal GridColumn(string fieldName)
         {
@@ -106,10 +117,23 @@ namespace DevExpress.XtraGrid.Columns
         /// </summary>
         public Type ColumnType => (View as ColumnView)?.GetFieldType(FieldName) ?? typeof(object);
 
+        public string Name { get; set; }
+
         /// <summary>
-        /// Kept only: the stand-in's cells are shown as text, not in the editor.
+        /// The cells' editor: a combo box's makes the cells editable (see the top); others are kept
+        /// only, the cells shown as text.
         /// </summary>
-        public RepositoryItem ColumnEdit { get; set; }
+        public RepositoryItem ColumnEdit
+        {
+            get => _columnEdit;
+            set
+            {
+                _columnEdit = value;
+                (View as GridView)?.ApplyOptions();
+            }
+        }
+
+        internal bool IsEditable => _columnEdit is RepositoryItemComboBox combo && !combo.ReadOnly && OptionsColumn.AllowEdit;
 
         /// <summary>
         /// The editor the column's cells are edited with: ColumnEdit, or while it is null a text
@@ -309,6 +333,21 @@ namespace DevExpress.XtraGrid.Columns
         public IEnumerator<GridColumn> GetEnumerator() => _columns.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>
+        /// Adds the columns made by their constructor, after the others.
+        /// </summary>
+        public void AddRange(GridColumn[] columns)
+        {
+            foreach (GridColumn column in columns)
+            {
+                column.View = _view;
+                column.UpdateSortMode();
+                _columns.Add(column);
+                _view.Grid?.Columns.Add(column.GridViewColumn);
+            }
+            (_view as GridView)?.ApplyOptions();
+        }
 
         internal GridColumn Add(string fieldName)
         {

@@ -69,6 +69,10 @@ namespace DevExpress.XtraGrid
                 OnDoubleClick(e);
             };
             _grid.Click += (s, e) => OnClick(e);
+            _grid.MouseClick += (s, e) => (_mainView as GridView)?.OnGridMouseClick(e);
+            _grid.CellValueChanged += (s, e) => (_mainView as GridView)?.OnGridCellValueChanged(e);
+            _grid.RowValidated += (s, e) => (_mainView as GridView)?.OnGridRowValidated(e.RowIndex);
+            _grid.EditingControlShowing += (s, e) => (_mainView as GridView)?.OnGridEditingControlShowing(e);
             _grid.MouseDown += (s, e) => OnMouseDown(e);
             _grid.MouseUp += (s, e) => OnMouseUp(e);
             _grid.MouseClick += (s, e) => OnMouseClick(e);
@@ -142,6 +146,11 @@ namespace DevExpress.XtraGrid
         }
 
         public ViewRepositoryCollection ViewCollection { get; }
+
+        /// <summary>
+        /// The editors' settings the columns use.
+        /// </summary>
+        public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
 
         /// <summary>
         /// Kept only: the stand-in shows no navigator.

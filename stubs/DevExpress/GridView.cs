@@ -4,15 +4,39 @@
 // DisplayFormat makes it text (an empty value as nothing), or the DisplayText a CustomColumnDisplayText
 // handler gives it, then the one a CustomDrawCell handler gives that. Options the grid view underneath
 // has no counterpart for are kept only; each says so. A view built on this one can paint cells and take
-// their clicks and keys itself (OnCellPainting, OnCellMouseClick, OnCellKeyDown).
+// their clicks and keys itself (OnCellPainting, OnCellMouseClick, OnCellKeyDown). Columns edited with a
+// combo box's settings make the grid editable (see GridColumn); RowUpdated tells of an edited row left.
 using System;
+using System.Collections;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
+    public delegate void RowObjectEventHandler(object sender, RowObjectEventArgs e);
+
+    public class RowObjectEventArgs : EventArgs
+    {
+        public RowObjectEventArgs(int rowHandle, object row)
+        {
+            RowHandle = rowHandle;
+            Row = row;
+        }
+
+        public int RowHandle { get; }
+
+        /// <summary>
+        /// The row's item of the data source (a DataRowView for a DataTable).
+        /// </summary>
+        public object Row { get; }
+    }
+
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 
     public class RowCellCustomDrawEventArgs : EventArgs
@@ -50,9 +74,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         RowFocus
     }
 
+    public enum NewItemRowPosition
+    {
+        None,
+        Top,
+        Bottom
+    }
+
     public class GridView : ColumnView
     {
         private DrawFocusRectStyle _focusRectStyle = DrawFocusRectStyle.CellFocus;
+        private int _changedRow = GridControl.InvalidRowHandle;
 
         public GridView()
         {
@@ -62,7 +94,25 @@ namespace DevExpress.XtraGrid.Views.Grid
             OptionsSelection = new GridOptionsSelection(this);
             OptionsMenu = new GridOptionsMenu();
             OptionsView = new GridOptionsView(this);
+            OptionsHint = new GridOptionsHint(this);
         }
+
+        /// <summary>
+        /// Raised as a row whose cells were edited is left (or UpdateCurrentRow ends the editing).
+        /// </summary>
+        public event RowObjectEventHandler RowUpdated;
+
+        /// <summary>
+        /// Raised as a key goes down in the grid (not in a cell's editor).
+        /// </summary>
+        public event KeyEventHandler KeyDown;
+
+        /// <summary>
+        /// Raised as the grid is clicked, with DXMouseEventArgs.
+        /// </summary>
+        public event EventHandler Click;
+
+        public GridOptionsHint OptionsHint { get; }
 
         /// <summary>
         /// Raised as a cell's text is made for showing (or for measuring, as in BestFit).
@@ -114,6 +164,61 @@ namespace DevExpress.XtraGrid.Views.Grid
             ApplyOptions();
         }
 
+        /// <summary>
+        /// Deletes the row's item from the data source.
+        /// </summary>
+        public void DeleteRow(int rowHandle)
+        {
+            switch (GetRowItem(rowHandle))
+            {
+                case DataRowView rowView:
+                    rowView.Delete();
+                    break;
+                case object item when GridControl?.DataSource is IList list && !list.IsReadOnly:
+                    list.Remove(item);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Closes the cell's editor, its changes dropped.
+        /// </summary>
+        public void HideEditor()
+        {
+            Grid?.CancelEdit();
+            Grid?.EndEdit();
+        }
+
+        /// <summary>
+        /// Shows the data source's rows again.
+        /// </summary>
+        public void RefreshData()
+        {
+            if (GridControl?.DataSource != null)
+            {
+                (GridControl.BindingContext[GridControl.DataSource] as CurrencyManager)?.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Ends the editing of the focused row: its values go to the data source (RowUpdated is raised
+        /// when they changed).
+        /// </summary>
+        public void UpdateCurrentRow()
+        {
+            DataGridView grid = Grid;
+            if (grid == null)
+            {
+                return;
+            }
+            grid.EndEdit();
+            if (GridControl.DataSource != null)
+            {
+                (GridControl.BindingContext[GridControl.DataSource] as CurrencyManager)?.EndCurrentEdit();
+            }
+            OnGridRowValidated(FocusedRowHandle);
+        }
+
         internal void ApplyOptions()
         {
             DataGridView grid = Grid;
@@ -121,6 +226,18 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
+            bool editable = OptionsBehavior.Editable && Columns.Any(c => c.IsEditable);
+            grid.ReadOnly = !editable;
+            if (editable)
+            {
+                foreach (GridColumn column in Columns)
+                {
+                    column.GridViewColumn.ReadOnly = !column.IsEditable;
+                }
+            }
+            grid.AllowUserToAddRows = editable && OptionsView.NewItemRowPosition != NewItemRowPosition.None;
+            grid.AllowUserToResizeColumns = OptionsCustomization.AllowColumnResizing;
+            grid.ShowCellToolTips = OptionsHint.ShowCellHints;
             grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             grid.MultiSelect = OptionsSelection.MultiSelect;
             grid.StandardTab = !OptionsNavigation.UseTabKey;
@@ -174,10 +291,61 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
+        internal void OnGridMouseClick(MouseEventArgs e)
+        {
+            Click?.Invoke(this, new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta));
+        }
+
+        internal void OnGridCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                _changedRow = e.RowIndex;
+            }
+        }
+
+        internal void OnGridRowValidated(int rowHandle)
+        {
+            if (rowHandle < 0 || rowHandle != _changedRow)
+            {
+                return;
+            }
+            _changedRow = GridControl.InvalidRowHandle;
+            RowUpdated?.Invoke(this, new RowObjectEventArgs(rowHandle, GetRowItem(rowHandle)));
+        }
+
+        /// <summary>
+        /// A combo box column's text editor offers the combo's items and raises its KeyDown.
+        /// </summary>
+        internal void OnGridEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            DataGridView grid = Grid;
+            GridColumn column = grid?.CurrentCell == null ? null : Columns.Find(grid.Columns[grid.CurrentCell.ColumnIndex]);
+            if (!(column?.ColumnEdit is RepositoryItemComboBox combo) || !(e.Control is TextBox editor))
+            {
+                return;
+            }
+            var items = new AutoCompleteStringCollection();
+            foreach (object item in combo.Items)
+            {
+                items.Add(Convert.ToString(item));
+            }
+            editor.AutoCompleteCustomSource = items;
+            editor.AutoCompleteSource = AutoCompleteSource.CustomSource;
+            editor.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+            editor.KeyDown -= combo.RaiseKeyDown;
+            editor.KeyDown += combo.RaiseKeyDown;
+        }
+
         internal void OnGridKeyDown(KeyEventArgs e)
         {
             DataGridView grid = Grid;
             if (grid == null)
+            {
+                return;
+            }
+            KeyDown?.Invoke(this, e);
+            if (e.Handled)
             {
                 return;
             }
@@ -211,6 +379,35 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
     }
 
+    public class GridOptionsHint
+    {
+        private readonly GridView _view;
+        private bool _showCellHints = true;
+
+        internal GridOptionsHint(GridView view)
+        {
+            _view = view;
+        }
+
+        /// <summary>
+        /// Whether a cell whose text is cut shows it whole as a tooltip.
+        /// </summary>
+        public bool ShowCellHints
+        {
+            get => _showCellHints;
+            set
+            {
+                _showCellHints = value;
+                _view.ApplyOptions();
+            }
+        }
+
+        /// <summary>
+        /// Kept only: the headers show no tooltips.
+        /// </summary>
+        public bool ShowColumnHeaderHints { get; set; } = true;
+    }
+
     public class GridOptionsBehavior
     {
         internal GridOptionsBehavior()
@@ -218,7 +415,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// Kept only: the stand-in's grid is read-only.
+        /// Whether the columns edited with a combo box's settings can be edited (the others never
+        /// are).
         /// </summary>
         public bool Editable { get; set; } = true;
     }
@@ -229,9 +427,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         private bool _allowSort = true;
         private bool _allowColumnMoving = true;
 
+        private bool _allowColumnResizing = true;
+
         internal GridOptionsCustomization(GridView view)
         {
             _view = view;
+        }
+
+        /// <summary>
+        /// Whether the user can drag a header's edge to size its column.
+        /// </summary>
+        public bool AllowColumnResizing
+        {
+            get => _allowColumnResizing;
+            set
+            {
+                _allowColumnResizing = value;
+                _view.ApplyOptions();
+            }
         }
 
         /// <summary>
@@ -283,6 +496,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
+        /// Kept only: Enter ends the cell's editing and goes to the next row.
+        /// </summary>
+        public bool EnterMoveNextColumn { get; set; }
+
+        /// <summary>
         /// True: Tab moves between the cells; false: it moves the focus to the next control.
         /// </summary>
         public bool UseTabKey
@@ -312,6 +530,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceFocusedCell { get; set; } = true;
 
         /// <summary>
+        /// Kept only: the focused row is drawn as the grid view draws it.
+        /// </summary>
+        public bool EnableAppearanceFocusedRow { get; set; } = true;
+
+        /// <summary>
         /// Whether several rows can be selected (with Ctrl and Shift).
         /// </summary>
         public bool MultiSelect
@@ -335,12 +558,23 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// Kept only: the stand-in's headers have no menu.
         /// </summary>
         public bool EnableColumnMenu { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: the stand-in has no footer.
+        /// </summary>
+        public bool EnableFooterMenu { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: the stand-in has no group panel.
+        /// </summary>
+        public bool EnableGroupPanelMenu { get; set; } = true;
     }
 
     public class GridOptionsView
     {
         private readonly GridView _view;
         private bool _showColumnHeaders = true;
+        private NewItemRowPosition _newItemRowPosition;
 
         internal GridOptionsView(GridView view)
         {
@@ -366,5 +600,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// Kept only: the stand-in's grid has no indicator (row header) column.
         /// </summary>
         public bool ShowIndicator { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: the stand-in shows no details.
+        /// </summary>
+        public bool ShowDetailButtons { get; set; } = true;
+
+        /// <summary>
+        /// None: rows are added by the code only; otherwise an editable grid ends with a row for a
+        /// new one.
+        /// </summary>
+        public NewItemRowPosition NewItemRowPosition
+        {
+            get => _newItemRowPosition;
+            set
+            {
+                _newItemRowPosition = value;
+                _view.ApplyOptions();
+            }
+        }
     }
 }

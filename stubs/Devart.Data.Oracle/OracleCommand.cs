@@ -8,7 +8,8 @@
 // Oracle. A hierarchical query over one table (START WITH … and CONNECT BY …, in either order, in a
 // subquery too) is a recursive one; EXPLAIN PLAN is OracleExplainPlan's, COMMENT ON OracleComments'; the (+) outer joins are
 // OracleOuterJoins'; a JOIN's ON condition names the columns of the tables joined so far
-// (OracleJoinScopes); USER is the user logged on. A column or alias named as a word SQLite reserves
+// (OracleJoinScopes); USER is the user logged on. A schema's DDL that SQLite has not (qualified
+// names, sequences, stored code, ALTER TABLE … ADD CONSTRAINT, …) is OracleSchemaStatements'. A column or alias named as a word SQLite reserves
 // (DEFERRABLE, PRIMARY) is quoted; an XMLType's GETCLOBVAL() is its text. Each command counts in the session's statistics (V$MYSTAT).
 using System;
 using System.Data;
@@ -84,6 +85,7 @@ namespace Devart.Data.Oracle
 
         private static string Translate(string sql, SqliteConnection connection)
         {
+            sql = OracleSchemaStatements.Translate(sql, connection);
             sql = OracleOuterJoins.Translate(sql);
             sql = OracleJoinScopes.Translate(sql, table => Columns(connection, table));
             // USER, the user logged on, is the session's (a temporary table of one row).
@@ -192,7 +194,7 @@ namespace Devart.Data.Oracle
             _command?.Dispose();
             var connection = (OracleConnection)DbConnection ?? throw new InvalidOperationException("The command has no connection.");
             _command = connection.Connection.CreateCommand();
-            _command.CommandText = Translate(CommandText, connection.Connection);
+            _command.CommandText = OracleSchemaStatements.IsStatement(CommandText) ? "-- schema statement" : Translate(CommandText, connection.Connection);
             foreach (OracleParameter parameter in _parameters)
                 _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
             if (ParameterCheck)
@@ -215,6 +217,10 @@ namespace Devart.Data.Oracle
                 {
                     OracleComments.Run(connection.Connection, CommandText, connection.Database);
                     _command.CommandText = "-- commented";
+                }
+                else if (OracleSchemaStatements.IsStatement(CommandText))
+                {
+                    OracleSchemaStatements.Run(connection, CommandText);
                 }
                 return run(_command);
             }

@@ -4,7 +4,8 @@
 // that the code's SQL calls are registered as SQLite functions (OracleFunctions). The user logged
 // on must be one of the database's ALL_USERS; its version is V$VERSION's banner. The session's
 // statistics (V$MYSTAT, a row for each of V$STATNAME's) count its commands: 'execute count' and
-// 'parse count (total)' each, 'opened cursors cumulative' each that returns rows.
+// 'parse count (total)' each, 'opened cursors cumulative' each that returns rows. Homes are the
+// machine's Oracle homes (OracleHomeCollection); ClientVersion is the oci.dll version of one.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -43,6 +44,27 @@ namespace Devart.Data.Oracle
         public override string ServerVersion => Convert.ToString(Execute("SELECT BANNER FROM V$VERSION WHERE BANNER LIKE 'Oracle%'"));
 
         public override ConnectionState State => _connection == null ? ConnectionState.Closed : ConnectionState.Open;
+
+        /// <summary>
+        /// The machine's Oracle homes (OracleHomeCollection), read anew each time.
+        /// </summary>
+        public static OracleHomeCollection Homes => new OracleHomeCollection();
+
+        /// <summary>
+        /// The version of the Oracle client the connection goes through: the file version of the
+        /// oci.dll of its Home (the default home when it names none), in the home's bin folder or
+        /// the home itself.
+        /// </summary>
+        public string ClientVersion
+        {
+            get
+            {
+                string home = new OracleConnectionStringBuilder(ConnectionString).Home;
+                string path = (string.IsNullOrEmpty(home) ? Homes.DefaultHome : Homes[home]).Path;
+                string library = System.IO.Path.Combine(path, "bin", "oci.dll");
+                return System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.File.Exists(library) ? library : System.IO.Path.Combine(path, "oci.dll")).FileVersion;
+            }
+        }
 
         internal SqliteConnection Connection => _connection ?? throw new InvalidOperationException("The connection is not open.");
 

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Devart.SytaTor.Common.Oracle;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.UI;

@@ -6,6 +6,7 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.CommandLine;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Devart.SytaTor.SchemaTools
 {
@@ -14,7 +15,8 @@ namespace Devart.SytaTor.SchemaTools
 	/// /connection, in /database when given, printing the progress, each statement's result and
 	/// error, and the outcome. A script error ends the run (exit code CtrlBreak), and an execution
 	/// warning stops it before it starts (CtrlBreak too); a missing input file is
-	/// ResourceUnavailable. Derived commands set the texts before ExecuteScript.
+	/// ResourceUnavailable. Derived commands set the texts before ExecuteScript. Read as "restore"
+	/// (/schemaimport), /zippassword takes the script from the password-protected zip /inputfile.
 	/// </summary>
 	public abstract class ExecuteCommandLineProvider : ConnectableCommandLineProvider, IErrorProvider
 	{
@@ -26,6 +28,7 @@ namespace Devart.SytaTor.SchemaTools
 
 		private string inputFile;
 		private Encoding encoding = Encoding.UTF8;
+		private string zipPassword;
 		private int errorCount;
 
 		protected ExecuteCommandLineProvider(Guid provider)
@@ -84,6 +87,9 @@ namespace Devart.SytaTor.SchemaTools
 						throw new CommandLineException(ErrorCodes.InvalidArgumentValue, e.Message, e);
 					}
 					break;
+				case "zippassword" when argument == "restore":
+					zipPassword = option.Value;
+					break;
 				default:
 					base.ReadOption(argument, option);
 					break;
@@ -128,7 +134,7 @@ namespace Devart.SytaTor.SchemaTools
 				executor.Moniker = moniker;
 				executor.ConnectionSupport = ConnectionSupport;
 				executor.Database = Database;
-				executor.Sql = File.ReadAllText(inputFile, encoding);
+				executor.Sql = zipPassword == null ? File.ReadAllText(inputFile, encoding) : ReadArchivedScript();
 				executor.ErrorProvider = this;
 				try
 				{
@@ -142,6 +148,35 @@ namespace Devart.SytaTor.SchemaTools
 			}
 			WriteCategoryLine(errorCount == 0 ? ErrorCategory.Message : ErrorCategory.Error, errorCount == 0 ? executeCompletedText : executeFailedText);
 			return errorCount == 0 ? ErrorCodes.Success : ErrorCodes.CtrlBreak;
+		}
+
+		/// <summary>
+		/// The script inside the password-protected zip /inputfile: its first file, read in /encoding.
+		/// </summary>
+		private string ReadArchivedScript()
+		{
+			try
+			{
+				using (var archive = new ZipFile(inputFile))
+				{
+					archive.Password = zipPassword;
+					foreach (ZipEntry entry in archive)
+					{
+						if (entry.IsFile)
+						{
+							using (var reader = new StreamReader(archive.GetInputStream(entry), encoding))
+							{
+								return reader.ReadToEnd();
+							}
+						}
+					}
+				}
+			}
+			catch (ZipException e)
+			{
+				throw new CommandLineException(ErrorCodes.InvalidArgumentValue, e.Message, e);
+			}
+			throw new CommandLineException(ErrorCodes.ResourceUnavailable, string.Format(ErrorsRes.FileNotExists, inputFile));
 		}
 
 		/// <summary>

@@ -18,5 +18,22 @@ namespace Devart.SytaTor
 		/// The Security Manager tool window of Oracle connections.
 		/// </summary>
 		public static readonly Guid OracleSecurityManagerToolWindowGuid = new Guid("72E2F95C-EFE2-4e36-AE24-FF716EF92EE2");
+
+		/// <summary>
+		/// The Event Monitor tool window of Oracle connections.
+		/// </summary>
+		public static readonly Guid OracleEventMonitorToolWindowId = new Guid("EBD84CA5-9008-41f3-BF8C-4E8A8DCF48F7");
+
+		/// <summary>
+		/// The quote of identifiers.
+		/// </summary>
+		public const string Quote = "\"";
+
+		/// <summary>
+		/// The quote of strings, and the one closing a string of a list followed by the next's separator.
+		/// </summary>
+		public const string Apostrof = "'";
+
+		public const string ApostrofComa = "', ";
 	}
 }

@@ -55,6 +55,8 @@ namespace Devart.SytaTor
 			return connection;
 		}
 
+		public IDataConnection CreateConnection(DataConnectionModel model, bool temporary, System.Windows.Forms.IWin32Window owner, bool silent) => CreateConnection(model, temporary);
+
 		public IEnumerator<IDataConnection> GetEnumerator() => _connections.GetEnumerator();
 
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

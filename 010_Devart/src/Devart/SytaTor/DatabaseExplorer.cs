@@ -41,7 +41,30 @@ namespace Devart.SytaTor
 			Controls.Add(_tree);
 			_connections.Changed += OnConnectionsChanged;
 			_explorer.SelectRequested += Select;
+			_explorer.ExpandRequested += Expand;
+			_explorer.RefreshRequested += Refresh;
 			OnConnectionsChanged(null, null);
+		}
+
+		private void Expand(IDataConnection connection)
+		{
+			_tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag == connection)?.Expand();
+		}
+
+		/// <summary>
+		/// The connection's node forgets its children; an expanded one reads them again.
+		/// </summary>
+		private void Refresh(IDataConnection connection)
+		{
+			TreeNode node = _tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag == connection);
+			if (node == null)
+				return;
+			bool expanded = node.IsExpanded;
+			node.Collapse();
+			node.Nodes.Clear();
+			node.Nodes.Add(new TreeNode("...") { Tag = Unread });
+			if (expanded)
+				node.Expand();
 		}
 
 		/// <summary>
@@ -75,6 +98,8 @@ namespace Devart.SytaTor
 			{
 				_connections.Changed -= OnConnectionsChanged;
 				_explorer.SelectRequested -= Select;
+				_explorer.ExpandRequested -= Expand;
+				_explorer.RefreshRequested -= Refresh;
 			}
 			base.Dispose(disposing);
 		}
@@ -206,6 +231,16 @@ namespace Devart.SytaTor
 
 		public event Action<ExplorerItem> SelectRequested;
 
+		public event Action<IDataConnection> ExpandRequested;
+
+		public event Action<IDataConnection> RefreshRequested;
+
 		public void Select(IDbObject dbObject) => SelectRequested?.Invoke((ExplorerItem)dbObject);
+
+		public IHierarchy GetHierarchy(IDataConnection connection) => new ExplorerHierarchy(this, connection);
+
+		public void Expand(IDataConnection connection) => ExpandRequested?.Invoke(connection);
+
+		public void Refresh(IDataConnection connection) => RefreshRequested?.Invoke(connection);
 	}
 }

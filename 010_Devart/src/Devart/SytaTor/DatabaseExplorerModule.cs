@@ -29,6 +29,7 @@ namespace Devart.SytaTor
 			oracle.Register<OracleDataConnectionSupport, IDataConnectionSupport>();
 			oracle.Register<OracleSchemaObjectNameConverter, ISchemaObjectNameConverter>();
 			oracle.Register<LockConnectionContext, LockConnectionContext>();
+			oracle.Register<OracleServerInformation, IServerInformation>();
 		}
 	}
 

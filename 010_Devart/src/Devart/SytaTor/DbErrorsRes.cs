@@ -11,5 +11,6 @@ namespace Devart.SytaTor
 		public static string ErrorPasswordsDiffer => "The password and its confirmation differ.";
 		public static string EmptyObjectName => "The name is empty.";
 		public static string InvalidObjectName => "The name {0} is not valid.";
+		public static string InvalidConnectionString => "The connection string {0} is not valid: {1}";
 	}
 }

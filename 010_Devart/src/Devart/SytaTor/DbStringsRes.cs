@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts of connections.
+	/// Texts of connections, the schema tools' menus and the DDL option categories.
 	/// </summary>
 	public static class DbStringsRes
 	{
@@ -20,5 +20,19 @@ namespace Devart.SytaTor
 		public static string SecurityAdminColumn => "Admin Option";
 		public static string SecurityObjectCreated => "{0} was created";
 		public static string SecurityObjectAltered => "{0} was altered";
+		public static string ExpImpText => "Export/Import";
+		public static string FinishPage_Description => "The result of the export";
+		public static string SchemaExportMenuText => "Export Schema...";
+		public static string SchemaExportMenuTooltip => "Exports a schema to a script of DDL and data";
+		public static string SchemaImportMenuText => "Import Schema...";
+		public static string SchemaImportMenuTooltip => "Imports a schema from a script";
+		public static string DdlOptionsCategory_Common => "Common";
+		public static string DdlOptionsCategoryDescription_General => "The options of all objects";
+		public static string DdlOptionsCategory_Data => "Data";
+		public static string DdlOptionsCategoryDescription_Data => "The options of the data statements";
+		public static string DdlOptionsCategory_Partitions => "Partitioning";
+		public static string DdlOptionsCategoryDescription_Partitions => "The options of partitions";
+		public static string DdlOptionsCategory_TablesAndViews => "Tables/Views";
+		public static string DdlOptionsCategoryDescription_Tables => "The options of tables and views";
 	}
 }

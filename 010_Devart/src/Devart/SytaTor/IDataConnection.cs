@@ -7,7 +7,8 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// The schemas a connection lists: the users' ones, the system ones, or both; Owned, only the
 	/// user's own (the catalog read through USER_ views); DataBase, the whole database. No value
-	/// (default) is no schema type.
+	/// (default) is no schema type. UserObjects, AllObjects and AllUserAccessObjects are the names
+	/// the export pages give Normal, System and Both.
 	/// </summary>
 	[Flags]
 	public enum SchemaType
@@ -16,7 +17,10 @@ namespace Devart.SytaTor
 		System = 2,
 		Both = Normal | System,
 		Owned = 4,
-		DataBase = 8
+		DataBase = 8,
+		UserObjects = Normal,
+		AllObjects = System,
+		AllUserAccessObjects = Both
 	}
 
 	/// <summary>
@@ -28,6 +32,22 @@ namespace Devart.SytaTor
 		public string Name { get; set; }
 		public Guid Provider { get; set; }
 		public string ConnectionString { get; set; }
+
+		/// <summary>
+		/// A parameter the connection is made with: a key of its connection string ("Password", …);
+		/// false when the connection string has none.
+		/// </summary>
+		public bool TryGetParameter<T>(string name, out T value)
+		{
+			var builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString };
+			if (builder.TryGetValue(name, out object parameter))
+			{
+				value = (T)Convert.ChangeType(parameter, typeof(T));
+				return true;
+			}
+			value = default(T);
+			return false;
+		}
 	}
 
 	public interface IDataConnection
@@ -41,6 +61,9 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// A connection's link to its server. LockConnection gives the server connection for one
 	/// user at a time, set to the context's database (schema); UnlockConnection gives it back.
+	/// StateChanged is raised when the connection opens. GetProperty gives the connection's named
+	/// values ("ClientVersionNumber", "Tablespaces", "GetConnectedUserName"), read again when
+	/// refresh is set; IsFatalError tells an error that ended the connection.
 	/// </summary>
 	public interface IDataConnectionSupport
 	{
@@ -52,8 +75,12 @@ namespace Devart.SytaTor
 		string Database { get; }
 		bool IsOpen { get; }
 		IServerInformation ServerInformation { get; }
-		SchemaType SchemaType { get; }
+		SchemaType SchemaType { get; set; }
+		IAuthenticationProvider AuthenticationProvider { get; }
+		event EventHandler StateChanged;
 		void Open();
+		object GetProperty(string name, bool refresh = false);
+		bool IsFatalError(Exception exception);
 		IDbCommandExtension CreateCommand(string sql);
 		IDbConnectionExtension LockConnection(LockConnectionContext context);
 		void UnlockConnection(IDbConnectionExtension connection);
@@ -75,6 +102,13 @@ namespace Devart.SytaTor
 		/// A temporary connection is not kept among the user's connections.
 		/// </summary>
 		IDataConnection CreateConnection(DataConnectionModel model, bool temporary);
+
+		/// <summary>
+		/// As CreateConnection(model, temporary); silent: the connection logs on with what its model
+		/// holds, asking the user nothing (over owner). The program's connections never ask: their
+		/// connection strings hold what they log on with.
+		/// </summary>
+		IDataConnection CreateConnection(DataConnectionModel model, bool temporary, System.Windows.Forms.IWin32Window owner, bool silent);
 
 		event EventHandler Changed;
 	}

@@ -20,6 +20,16 @@ namespace Devart.SytaTor
 		string FullName { get; }
 
 		/// <summary>
+		/// The schema the object is in; null for an object of no schema (a user, a role, a tablespace).
+		/// </summary>
+		string Owner { get; }
+
+		/// <summary>
+		/// The connection the object was read on.
+		/// </summary>
+		IDataConnectionSupport ConnectionSupport { get; }
+
+		/// <summary>
 		/// The model the object was made from, if it was made from one.
 		/// </summary>
 		IDbObjectModel ModelInfo { get; }
@@ -81,5 +91,11 @@ namespace Devart.SytaTor
 		/// The object of that (qualified) name and type ("Procedure", "PackageBody", …).
 		/// </summary>
 		IDbObject CreateObjectByType(string name, bool load, bool loadChildren, bool throwIfNotFound, string typeName);
+
+		/// <summary>
+		/// The database (Oracle schema) of that name, null when the server has none; parent is the
+		/// server object it is looked for under, the connection's server when null.
+		/// </summary>
+		IDbObject FindDatabase(string name, IDbObject parent);
 	}
 }

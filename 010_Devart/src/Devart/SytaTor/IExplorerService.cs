@@ -12,5 +12,10 @@ namespace Devart.SytaTor
 		/// reading the nodes above it as needed.
 		/// </summary>
 		void Select(IDbObject dbObject);
+
+		/// <summary>
+		/// The explorer's nodes of the connection: StartRefresh(null) reads them again.
+		/// </summary>
+		Devart.Shell.IHierarchy GetHierarchy(IDataConnection connection);
 	}
 }

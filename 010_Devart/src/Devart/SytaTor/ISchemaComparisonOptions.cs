@@ -7,5 +7,9 @@ namespace Devart.SytaTor
 	/// </summary>
 	public interface ISchemaComparisonOptions : IOptionGroup
 	{
+		/// <summary>
+		/// Adds a group whose options these options hold too (a value set here by name wins).
+		/// </summary>
+		void RegisterOptionGroup(IOptionGroup optionGroup);
 	}
 }

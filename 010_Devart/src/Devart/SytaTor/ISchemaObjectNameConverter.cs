@@ -45,7 +45,53 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// A name that holds a double quote is refused.
 		/// </summary>
-		NoDblQuotes = 256
+		NoDblQuotes = 256,
+		/// <summary>
+		/// Each identifier is quoted unless it is a regular one.
+		/// </summary>
+		IdentifierQuoting = 512,
+		/// <summary>
+		/// The name is one identifier, its dots its own (a local name, not qualified).
+		/// </summary>
+		UseLocalName = 1024,
+		/// <summary>
+		/// A regular identifier (a letter, then letters, digits, _ $ #; folded to upper case) is
+		/// taken.
+		/// </summary>
+		RegularIdentifiers = 2048,
+		/// <summary>
+		/// An irregular identifier (quoted, or holding other characters) is taken, quoted.
+		/// </summary>
+		IrregularIdentifiers = 4096,
+		/// <summary>
+		/// A word the server reserves is taken, quoted. With any of the three identifier kinds, a
+		/// name of a kind not given is refused.
+		/// </summary>
+		KeywordIdentifiers = 8192,
+		/// <summary>
+		/// A double quote in the name is doubled, and the name quoted.
+		/// </summary>
+		DoubleQuota = 16384,
+		/// <summary>
+		/// A name holding characters a regular identifier has not is quoted.
+		/// </summary>
+		SpecialChars = 32768,
+		/// <summary>
+		/// A name holding lower-case letters is quoted, keeping its case.
+		/// </summary>
+		MixCase = 65536,
+		/// <summary>
+		/// The name is one identifier, quoted unless it is a regular one.
+		/// </summary>
+		ToSingleQuote = 131072,
+		/// <summary>
+		/// The spaces around the name are left out.
+		/// </summary>
+		TrimBeginningAndEnding = 262144,
+		/// <summary>
+		/// An unquoted name is folded to upper case.
+		/// </summary>
+		ToUpperUnquoted = 524288
 	}
 
 	public interface ISchemaObjectNameConverter
@@ -76,5 +122,10 @@ namespace Devart.SytaTor
 
 		bool IsQuoted(string name);
 		string ClearQuotes(string name);
+
+		/// <summary>
+		/// The name as the catalog keeps it: a quoted one unquoted, an unquoted one in upper case.
+		/// </summary>
+		string NormalizeObjectName(string name);
 	}
 }

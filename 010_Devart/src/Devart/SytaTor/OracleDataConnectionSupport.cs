@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Devart.Data.Oracle;
 using Devart.SytaTor.Data;
+using Devart.SytaTor.Utils;
 
 namespace Devart.SytaTor
 {
@@ -14,7 +15,15 @@ namespace Devart.SytaTor
 	/// </summary>
 	internal class OracleDataConnectionSupport : IDataConnectionSupport
 	{
+		/// <summary>
+		/// The server's errors that end the session: not logged on or killed (ORA-01012,
+		/// ORA-00028), end of file or lost contact (ORA-03113, ORA-03114, ORA-03135), idle time
+		/// exceeded (ORA-02396), shutdown in progress (ORA-01089, ORA-01092).
+		/// </summary>
+		private static readonly int[] FatalErrors = { 28, 1012, 1089, 1092, 2396, 3113, 3114, 3135 };
+
 		private readonly Stack<OracleConnectionExtension> _free = new Stack<OracleConnectionExtension>();
+		private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 		private string _database;
 
 		public OracleDataConnectionSupport(IDataConnection dataConnection, DataConnectionModel model)
@@ -42,7 +51,11 @@ namespace Devart.SytaTor
 
 		public IServerInformation ServerInformation { get; private set; }
 
-		public SchemaType SchemaType => SchemaType.Normal;
+		public SchemaType SchemaType { get; set; } = SchemaType.Normal;
+
+		public IAuthenticationProvider AuthenticationProvider { get; } = new OracleAuthenticationProvider();
+
+		public event EventHandler StateChanged;
 
 		public void Open()
 		{
@@ -50,7 +63,53 @@ namespace Devart.SytaTor
 			_database = connection.Database;
 			ServerInformation = new OracleServerInformation(connection);
 			UnlockConnection(connection);
+			StateChanged?.Invoke(this, EventArgs.Empty);
 		}
+
+		/// <summary>
+		/// ClientVersionNumber: the Oracle client's version (of the connection's Oracle home),
+		/// encoded as ServerVersionNumber is; Tablespaces: the database's tablespaces
+		/// (OracleTablespace) from DBA_TABLESPACES; GetConnectedUserName: the user the session is
+		/// logged on as. A value once read is kept until refresh.
+		/// </summary>
+		public object GetProperty(string name, bool refresh = false)
+		{
+			lock (_properties)
+			{
+				if (!refresh && _properties.TryGetValue(name, out object known))
+					return known;
+			}
+			object value;
+			switch (name)
+			{
+				case "ClientVersionNumber":
+					using (var connection = new OracleConnection(ConnectionString))
+						value = OracleServerInformation.GetVersionNumber(connection.ClientVersion);
+					break;
+				case "Tablespaces":
+					IDbObjectManager manager = Devart.Shell.ServiceManager.Container.Resolve<IDbObjectCache>().GetManager(this);
+					var tablespaces = new System.Collections.ArrayList();
+					QueryHelper.ExecuteReader(this, "SELECT TABLESPACE_NAME FROM DBA_TABLESPACES ORDER BY TABLESPACE_NAME", reader =>
+					{
+						while (reader.Read())
+							tablespaces.Add(reader.GetString(0));
+					}, null);
+					for (int i = 0; i < tablespaces.Count; i++)
+						tablespaces[i] = manager.CreateObjectByType((string)tablespaces[i], true, false, true, "Tablespace");
+					value = tablespaces;
+					break;
+				case "GetConnectedUserName":
+					value = QueryHelper.ExecuteScalar(this, "SELECT USER FROM DUAL", null);
+					break;
+				default:
+					return null;
+			}
+			lock (_properties)
+				_properties[name] = value;
+			return value;
+		}
+
+		public bool IsFatalError(Exception exception) => exception is OracleException error && Array.IndexOf(FatalErrors, error.Code) >= 0;
 
 		public IDbCommandExtension CreateCommand(string sql) => new OracleCommandExtension { CommandText = sql };
 
@@ -99,13 +158,18 @@ namespace Devart.SytaTor
 	{
 		private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 
+		/// <summary>
+		/// The provider's server information as the container makes it: of no server (version 0),
+		/// it encodes versions (GetServerVersionNumber).
+		/// </summary>
+		public OracleServerInformation()
+		{
+		}
+
 		public OracleServerInformation(OracleConnection connection)
 		{
 			ServerVersion = connection.ServerVersion;
-			Match version = Regex.Match(ServerVersion, @"(\d+)\.(\d+)(?:\.(\d+))?");
-			if (version.Success)
-				ServerVersionNumber = int.Parse(version.Groups[1].Value) * 10000 + int.Parse(version.Groups[2].Value) * 1000
-					+ (version.Groups[3].Success ? int.Parse(version.Groups[3].Value) * 100 : 0);
+			ServerVersionNumber = GetVersionNumber(ServerVersion);
 			_properties["HasDbaPrivileges"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM SESSION_ROLES WHERE ROLE = 'DBA'")) > 0;
 			_properties["InstanceCount"] = Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM GV$INSTANCE"));
 			if (ServerVersionNumber >= 90000)
@@ -131,6 +195,21 @@ namespace Devart.SytaTor
 
 		public object GetProperty(string name) => _properties.TryGetValue(name, out object value) ? value : null;
 
+		public int GetServerVersionNumber(string version) => GetVersionNumber(version);
+
+		/// <summary>
+		/// The number of the first version in the text ("19.0.0.0", a banner's "Release 19.0.0.0.0"),
+		/// 0 when it has none.
+		/// </summary>
+		internal static int GetVersionNumber(string text)
+		{
+			Match version = Regex.Match(text ?? string.Empty, @"(\d+)\.(\d+)(?:\.(\d+))?");
+			if (!version.Success)
+				return 0;
+			return int.Parse(version.Groups[1].Value) * 10000 + int.Parse(version.Groups[2].Value) * 1000
+				+ (version.Groups[3].Success ? int.Parse(version.Groups[3].Value) * 100 : 0);
+		}
+
 		public bool IsPropertySupported(string name) => _properties.ContainsKey(name);
 
 		private static object Scalar(OracleConnection connection, string sql)
@@ -143,6 +222,16 @@ namespace Devart.SytaTor
 	internal class OracleSchemaObjectNameConverter : ISchemaObjectNameConverter
 	{
 		private static readonly Regex RegularName = new Regex(@"^[A-Z][A-Z0-9_$#]*$");
+
+		/// <summary>
+		/// The words Oracle's SQL reserves: as a name they are quoted.
+		/// </summary>
+		private static readonly HashSet<string> ReservedWords = new HashSet<string>(("ACCESS ADD ALL ALTER AND ANY AS ASC AUDIT BETWEEN BY CHAR CHECK CLUSTER COLUMN "
+			+ "COMMENT COMPRESS CONNECT CREATE CURRENT DATE DECIMAL DEFAULT DELETE DESC DISTINCT DROP ELSE EXCLUSIVE EXISTS FILE FLOAT FOR FROM "
+			+ "GRANT GROUP HAVING IDENTIFIED IMMEDIATE IN INCREMENT INDEX INITIAL INSERT INTEGER INTERSECT INTO IS LEVEL LIKE LOCK LONG MAXEXTENTS "
+			+ "MINUS MLSLABEL MODE MODIFY NOAUDIT NOCOMPRESS NOT NOWAIT NULL NUMBER OF OFFLINE ON ONLINE OPTION OR ORDER PCTFREE PRIOR PUBLIC RAW "
+			+ "RENAME RESOURCE REVOKE ROW ROWID ROWNUM ROWS SELECT SESSION SET SHARE SIZE SMALLINT START SUCCESSFUL SYNONYM SYSDATE TABLE THEN TO "
+			+ "TRIGGER UID UNION UNIQUE UPDATE USER VALIDATE VALUES VARCHAR VARCHAR2 VIEW WHENEVER WHERE WITH").Split(' '));
 
 		public string Build(params string[] names) =>
 			string.Join(".", Array.FindAll(names, n => !string.IsNullOrEmpty(n)).Select(n => IsQuoted(n) || RegularName.IsMatch(n) ? n : "\"" + n + "\""));
@@ -170,16 +259,70 @@ namespace Devart.SytaTor
 			}
 			if ((options & ValidateOptions.Unquote) != 0)
 				return ClearQuotes(name);
+			if ((options & (ValidateOptions.RegularIdentifiers | ValidateOptions.IrregularIdentifiers | ValidateOptions.KeywordIdentifiers)) != 0)
+				return ValidateIdentifier(name, options);
+			if ((options & (ValidateOptions.ToSingleQuote | ValidateOptions.TrimBeginningAndEnding | ValidateOptions.ToUpperUnquoted
+				| ValidateOptions.DoubleQuota | ValidateOptions.SpecialChars | ValidateOptions.MixCase)) != 0)
+				return ValidateSingleName(name, options);
 			bool fold = (options & ValidateOptions.Normalize) != 0 && (options & ValidateOptions.AsTypedOption) == 0;
-			if ((options & ValidateOptions.QuoteNonRegularNamesOption) != 0)
+			bool keywords = (options & ValidateOptions.IdentifierQuoting) != 0;
+			if ((options & (ValidateOptions.QuoteNonRegularNamesOption | ValidateOptions.UseLocalName)) != 0)
 			{
 				string identifier = fold && !IsQuoted(name) ? name.ToUpperInvariant() : name;
-				return IsQuoted(identifier) || RegularName.IsMatch(identifier) ? identifier : "\"" + identifier + "\"";
+				return IsQuoted(identifier) || (RegularName.IsMatch(identifier) && !(keywords && ReservedWords.Contains(identifier))) ? identifier : "\"" + identifier + "\"";
 			}
 			string[] parts = Split(name, true, true);
 			if (fold)
-				return Build(parts.Select(n => IsQuoted(n) ? n : n.ToUpperInvariant()).ToArray());
+				parts = parts.Select(n => IsQuoted(n) ? n : n.ToUpperInvariant()).ToArray();
+			if (keywords)
+				return string.Join(".", parts.Select(n => IsQuoted(n) || (RegularName.IsMatch(n) && !ReservedWords.Contains(n)) ? n : "\"" + n + "\""));
 			return Build(parts);
+		}
+
+		public string NormalizeObjectName(string name) => IsQuoted(name) ? ClearQuotes(name) : name?.ToUpperInvariant();
+
+		/// <summary>
+		/// A name of one of the kinds the options take (regular, irregular, keyword), as a statement
+		/// takes it: a regular one in upper case, the others quoted.
+		/// </summary>
+		private string ValidateIdentifier(string name, ValidateOptions options)
+		{
+			if (string.IsNullOrEmpty(name))
+				throw new Devart.Shell.MessageException(DbErrorsRes.EmptyObjectName);
+			bool quoted = IsQuoted(name);
+			string identifier = quoted ? ClearQuotes(name) : name;
+			string upper = identifier.ToUpperInvariant();
+			ValidateOptions kind = quoted || !RegularName.IsMatch(upper) ? ValidateOptions.IrregularIdentifiers
+				: ReservedWords.Contains(upper) ? ValidateOptions.KeywordIdentifiers : ValidateOptions.RegularIdentifiers;
+			if ((options & kind) == 0)
+				throw new Devart.Shell.MessageException(string.Format(DbErrorsRes.InvalidObjectName, name));
+			return kind == ValidateOptions.RegularIdentifiers ? upper : "\"" + identifier + "\"";
+		}
+
+		/// <summary>
+		/// The name as one identifier: trimmed, folded, its double quotes doubled as the options
+		/// ask, and quoted when they find it needs it (a quoted name is left as it is).
+		/// </summary>
+		private static string ValidateSingleName(string name, ValidateOptions options)
+		{
+			string identifier = (options & ValidateOptions.TrimBeginningAndEnding) != 0 ? name?.Trim() : name;
+			if (string.IsNullOrEmpty(identifier) || (identifier.Length > 1 && identifier[0] == '"' && identifier[identifier.Length - 1] == '"'))
+				return identifier;
+			if ((options & ValidateOptions.ToUpperUnquoted) != 0)
+				identifier = identifier.ToUpperInvariant();
+			bool quote = false;
+			if ((options & ValidateOptions.DoubleQuota) != 0 && identifier.IndexOf('"') >= 0)
+			{
+				identifier = identifier.Replace("\"", "\"\"");
+				quote = true;
+			}
+			if ((options & ValidateOptions.MixCase) != 0 && identifier != identifier.ToUpperInvariant())
+				quote = true;
+			if ((options & ValidateOptions.SpecialChars) != 0 && !RegularName.IsMatch(identifier.ToUpperInvariant()))
+				quote = true;
+			if ((options & ValidateOptions.ToSingleQuote) != 0 && !RegularName.IsMatch(identifier))
+				quote = true;
+			return quote ? "\"" + identifier + "\"" : identifier;
 		}
 
 		public string Validate(string name, IServerInformation serverInformation) => Validate(name, ValidateOptions.None, serverInformation);

@@ -22,5 +22,18 @@ namespace Devart.SytaTor
 			IDbObjectCollection collection = instance as IDbObjectCollection;
 			return itemType != null && collection?.ItemType != itemType ? null : collection;
 		}
+
+		/// <summary>
+		/// The connection of the node (a connection, or an object below one); with databaseOnly,
+		/// null unless the node is a database.
+		/// </summary>
+		public static IDataConnectionSupport GetConnectionSupportByObject(object instance, bool databaseOnly)
+		{
+			if (databaseOnly && !(instance is IDatabase))
+			{
+				return null;
+			}
+			return instance as IDataConnectionSupport ?? (instance as IDataConnection)?.ConnectionSupport ?? (instance as IConnectionProvider)?.ConnectionSupport;
+		}
 	}
 }

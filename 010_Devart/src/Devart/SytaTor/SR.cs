@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts of script execution and the console's execute commands.
+	/// Texts of script execution, the console's execute commands, the schema export and the DDL options.
 	/// </summary>
 	public static class SR
 	{
@@ -41,6 +41,44 @@ namespace Devart.SytaTor
 		public static string ApplyChanges => "Apply";
 		public static string ShowScript => "Script";
 		public static string RefreshSecurity => "Refresh";
+		public static string AbortQuestion => "{0} is running. Abort it?";
+		public static string ConfirmFilesReplace => "Some of the files exist already. Replace them?";
+		public static string DatabaseBackupFinished => "The schema export finished";
+		public static string DatabaseBackupStarted => "The schema export started";
+		public static string ErrorOptionsPage_Caption => "Errors Handling";
+		public static string ErrorOptionsPage_Description => "Choose what an error ends in";
+		public static string ProgressPage_Description => "The export runs";
+		public static string SchemaExportCaption => "Schema Export";
+		public static string ShemaExportGenerateScriptAs => "Generate Script As";
+		public static string QuoteIdentifiers_Description => "Writes the names of the objects in double quotes";
+		public static string DdlOption_ExcludeColumnDefaultValues => "Exclude column default values";
+		public static string DdlOptionDescription_ExcludeColumnDefaultValues => "Leaves out the DEFAULT clauses of the columns";
+		public static string DdlOption_FormatDDLText => "Format DDL text";
+		public static string DdlOptionDescription_FormatDDLText => "Formats the text of the DDL statements";
+		public static string DdlOption_GenerateComments => "Generate comments";
+		public static string DdlOptionDescription_GenerateComments => "Writes comments that explain the script";
+		public static string DdlOption_IncludeCascadeConstraints => "Include CASCADE CONSTRAINTS";
+		public static string DdlOptionDescription_IncludeCascadeConstraints => "Writes CASCADE CONSTRAINTS in DROP TABLE";
+		public static string DdlOption_IncludeColumnNames => "Include column names";
+		public static string DdlOptionDescription_IncludeColumnNames => "Writes the column names in INSERT statements";
+		public static string DdlOption_IncludeComments => "Include comments";
+		public static string DdlOptionDescription_IncludeComments => "Writes the COMMENT ON statements of tables and columns";
+		public static string DdlOption_IncludeConstraints => "Include constraints";
+		public static string DdlOptionDescription_IncludeConstraints => "Writes the constraints of the tables";
+		public static string DdlOption_IncludeIndexes => "Include indexes";
+		public static string DdlOptionDescription_IncludeIndexes => "Writes the indexes of the tables";
+		public static string DdlOption_IncludePartitionClause => "Include the partition clause";
+		public static string DdlOptionDescription_IncludePartitionClause => "Writes the partitioning of tables and indexes";
+		public static string DdlOption_IncludePermissions => "Include permissions";
+		public static string DdlOptionDescription_IncludePermissions => "Writes the GRANT statements of the objects";
+		public static string DdlOption_IncludePurge => "Include PURGE";
+		public static string DdlOptionDescription_IncludePurge => "Writes PURGE in DROP TABLE";
+		public static string DdlOption_ListIndividualHashPartitions => "List individual hash partitions";
+		public static string DdlOptionDescription_ListIndividualHashPartitions => "Writes each hash partition instead of their count";
+		public static string DdlOption_UseCreateOrReplace => "Use CREATE OR REPLACE";
+		public static string DdlOptionDescription_UseCreateOrReplace => "Writes CREATE OR REPLACE instead of DROP and CREATE where the object allows it";
+		public static string DdlOption_UseSchemaNamePrefix => "Use the schema name prefix";
+		public static string DdlOptionDescription_UseSchemaNamePrefix => "Names the objects with their schema";
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Devart.Shell;
 
 namespace Devart.SytaTor
 {
@@ -11,6 +12,20 @@ namespace Devart.SytaTor
 		public static string GetImageByType(string typeName)
 		{
 			return typeName;
+		}
+
+		/// <summary>
+		/// The option's value in the group; defaultValue when there is no group or it holds no such
+		/// option.
+		/// </summary>
+		public static T GetOptionValue<T>(IOptionGroup options, string optionName, T defaultValue)
+		{
+			if (options == null || !options.IsOptionSupported(optionName))
+			{
+				return defaultValue;
+			}
+			object value = options.GetValue(optionName);
+			return value is T typed ? typed : defaultValue;
 		}
 
 		/// <summary>

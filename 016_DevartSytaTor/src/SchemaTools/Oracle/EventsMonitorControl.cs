@@ -10,6 +10,8 @@ using Devart.SytaTor.Controls;
 
 using DevExpress.XtraEditors;
 using Devart.Windows.Forms;
+using Devart.Data.Oracle;
+using OracleAlerter = Devart.SytaTor.Oracle.OracleAlerter;
 
 namespace Devart.SytaTor.SchemaTools.Oracle
 {

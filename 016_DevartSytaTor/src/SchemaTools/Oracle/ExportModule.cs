@@ -32,7 +32,7 @@ namespace Devart.SytaTor.SchemaTools.Oracle
 			return new[] {
 				typeof (OracleExecuteCommandLineProvider),
 				typeof (OracleSchemaImportCommandLineProvider),
-				typeof (Uj4t.fjTj),
+				typeof (OracleSchemaExportCommandLineProvider),
 				typeof (IocModuleRegistration),
 				typeof (OracleExecuteScriptModule),
 				typeof (OracleSchemaToolsModule),
@@ -40,10 +40,10 @@ namespace Devart.SytaTor.SchemaTools.Oracle
 				typeof (OracleProjectOptionGroup),
 				typeof (OracleSchemaExportOptionGroup),
 				typeof (OracleProfileDdlOptionsControl),
-				typeof (Uj4t.hj4k),
-				typeof (Uj4t.sjTN),
-				typeof (Uj4t.ujTr),
-				typeof (Uj4t.wjTy),
+				typeof (EventsMonitorControl),
+				typeof (OracleGenerateScriptAsUserSettingsProvider),
+				typeof (OracleProjectWizardUserSettingsProvider),
+				typeof (OracleSchemaExportWizardUserSettingsProvider),
 			};
 		}
 	}

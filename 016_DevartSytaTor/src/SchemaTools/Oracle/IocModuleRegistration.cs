@@ -4,7 +4,6 @@ using Devart.Shell;
 using Devart.SytaTor.Interfaces.SchemaTools;
 using Devart.SytaTor;
 using Devart.SytaTor.Oracle;
-using Uj4t;
 
 namespace Devart.SytaTor.SchemaTools.Oracle
 {
@@ -22,14 +21,14 @@ namespace Devart.SytaTor.SchemaTools.Oracle
 			builder.Register<SchemaExportTemplate, ISchemaExportTemplate>();
 			builder.Register<OracleRestore, IRestore>();
 			builder.Register<OracleExecuteScriptWizard, ExecuteScriptWizard>();
-			builder.Register<njT9, ExecuteScriptConnectionViewModelBase>();
+			builder.Register<OracleExecuteScriptConnectionViewModel, ExecuteScriptConnectionViewModelBase>();
 			// Named registrations are resolved by these exact keys; renaming a key breaks lookups
 			// that use it.
-			builder.Register<rjT5, BaseCommandLineGenerator>("ExecuteCommandLineGenerator");
+			builder.Register<OracleExecuteCommandLineGenerator, BaseCommandLineGenerator>("ExecuteCommandLineGenerator");
 			builder.Register<ExecuteCommandLineParameters, BaseCommandLineParameters>("ExecuteCommandLineParameters");
 			builder.Register<OracleSchemaImportCommandLineGenerator, SchemaImportCommandLineGenerator>();
 			builder.Register<OracleSchemaImportCmdEditorBuilder, SchemaImportCmdEditorBuilder>();
-			builder.Register<GjTd, ExecuteCmdEditorBuilder>();
+			builder.Register<OracleExecuteCmdEditorBuilder, ExecuteCmdEditorBuilder>();
 			builder.Register<OracleSchemaImportCmdEditorModel, SchemaImportCmdEditorModel>();
 			builder.Register<OracleSchemaExportCmdEditorBuilder, SchemaExportCmdEditorBuilder>();
 			builder.Register<OracleSchemaExportCommandLineGenerator, SchemaExportCommandLineGenerator>();

@@ -77,7 +77,7 @@ namespace Devart.SytaTor.Wizards.Export
 
       // In table mode Direct is offered only when no object identifiers were picked.
       if (wizard.Mode == Modes.Table)
-        chkDirect.Enabled = (wizard.DbObjectIdentifiers.Length == 0);
+        chkDirect.Enabled = (wizard.QueryTables.Length == 0);
       else if (wizard.Mode == Modes.Tablespace)
         chkDirect.Enabled = false;
       else
@@ -108,7 +108,7 @@ namespace Devart.SytaTor.Wizards.Export
         if (check != null && check.Enabled && check.Checked)
           param |= (Parameters)Controls[i].Tag;
       }
-      wizard.SetOptions(param);
+      wizard.SelParams = param;
     }
 
     #region Component Designer generated code

@@ -161,7 +161,7 @@ namespace Devart.SytaTor.Wizards.Export
       // Builds a quoted, comma-separated name list; for A and B it gives 'A', 'B' once the
       // trailing two characters are cut.
       string selectedItems = String.Empty;
-      wizard.Tablespaces.Clear();
+      wizard.SelTablespaces.Clear();
       foreach (DictionaryEntry obj1 in ocSpaces.SelectedObjects)
       {
         var layer = (System.Collections.SortedList)obj1.Value;
@@ -173,7 +173,7 @@ namespace Devart.SytaTor.Wizards.Export
           if (chkReadOnly.Checked)
           {
             INode node = (INode)obj2.Value;
-            wizard.Tablespaces.Add((OracleTablespace)node.NodeObject);
+            wizard.SelTablespaces.Add((OracleTablespace)node.NodeObject);
           }
         }
       }
@@ -181,7 +181,7 @@ namespace Devart.SytaTor.Wizards.Export
       // Strips the final two separator characters; an empty selection keeps an empty string.
       if (selectedItems.Length > 2)
         selectedItems = selectedItems.Remove(selectedItems.Length - 2, 2);
-      wizard.SetSelectedTablespaces(selectedItems);
+      wizard.Tablespaces = selectedItems;
 
       _hasSelection = selectedItems.Length > 0;
     }

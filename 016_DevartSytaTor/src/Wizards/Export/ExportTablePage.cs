@@ -8,8 +8,6 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.Oracle;
 using Devart.SytaTor.DbObjectsUI;
 using Devart.SytaTor.Oracle;
-using Devart.SytaTor.SchemaTools.Export.Oracle;
-using Devart.SytaTor.UI.Hierarchy;
 using Devart.Shell;
 using Devart.Shell.Wizards;
 using Devart.Windows.Forms;
@@ -27,7 +25,7 @@ namespace Devart.SytaTor.Wizards.Export
 		private DSimpleButton btQuery;
 		private DCheckEdit chkShowAll;
 		private Container components;
-		private QueryEditForm queryEditForm;
+		private ExportQueryForm queryEditForm;
 		private bool loadState;
 		private IExportWizard exportWizard;
 		private IDataConnectionHierarchy dataConnectionHierarchy;
@@ -213,12 +211,12 @@ namespace Devart.SytaTor.Wizards.Export
 			UpdateButtons();
 			// This is read after the refresh has stopped, so the selection is final. An empty
 			// selection gives an empty string.
-			exportWizard.TableNames = GetTableNames(exportWizard.ClientVersionNumber < 92060, exportWizard.ConnectionSupport.Database, ocTables.SelectedObjects, false);
+			exportWizard.ExpName = GetTableNames(exportWizard.ClientVersionNumber < 92060, exportWizard.ConnectionSupport.Database, ocTables.SelectedObjects, false);
 			
 			if (queryEditForm != null)
-				exportWizard.SourceQuery = queryEditForm.QueryText;
+				exportWizard.QueryTables = queryEditForm.Query;
 			else
-				exportWizard.SourceQuery = string.Empty;
+				exportWizard.QueryTables = string.Empty;
 		}
 		
 		protected override void UpdateButtons()
@@ -232,7 +230,7 @@ namespace Devart.SytaTor.Wizards.Export
 			if (queryEditForm != null)
 			{
 				// A bold button shows that a non-empty custom query is set.
-				if (queryEditForm.QueryText.Length > 0)
+				if (queryEditForm.Query.Length > 0)
 					btQuery.Appearance.FontStyleDelta = System.Drawing.FontStyle.Bold;
 				else
 					btQuery.Appearance.FontStyleDelta = System.Drawing.FontStyle.Regular;
@@ -349,12 +347,12 @@ namespace Devart.SytaTor.Wizards.Export
 		private void BtUserQueryClick(object sender, System.EventArgs e)
 		{
 			if (queryEditForm == null)
-				queryEditForm = new QueryEditForm(exportWizard.ConnectionSupport);
-			string initText = queryEditForm.QueryText;
+				queryEditForm = new ExportQueryForm(exportWizard.ConnectionSupport);
+			string initText = queryEditForm.Query;
 			// Cancel restores the text as it was before the dialog opened, so edits are discarded.
 			if(queryEditForm.ShowDialog((IWin32Window) FindForm()) == DialogResult.Cancel)
 			{
-				queryEditForm.QueryText = initText;
+				queryEditForm.Query = initText;
 				return;
 			}
 			EnableHyperlink();
@@ -485,7 +483,7 @@ namespace Devart.SytaTor.DbObjectsUI
 				if (result[i] is DbObjectCollection)
 				{
 					DbObjectCollection collectionItem = (DbObjectCollection) result[i];
-					if (!collectionItem.Name.Equals(Shell.GlossaryRes.Tables))
+					if (!collectionItem.Name.Equals(Devart.Shell.GlossaryRes.Tables))
 						result.RemoveAt(i--);
 				}
 			
@@ -495,7 +493,7 @@ namespace Devart.SytaTor.DbObjectsUI
 				if (objectItem is DbObjectCollection)
 				{
 					DbObjectCollection collectionItem = (DbObjectCollection) objectItem;
-					if (collectionItem.Name.Equals(Shell.GlossaryRes.Tables))
+					if (collectionItem.Name.Equals(Devart.Shell.GlossaryRes.Tables))
 					{
 						collection = collectionItem;
 						result = null;
@@ -623,9 +621,9 @@ namespace Devart.SytaTor.Wizards.Export
 			{
 				lbViewLog.Text = OracleSR.CheckViewLogExport;
 
-				message = ((IExportWizard)this.Wizard).GetMessage();
+				message = ((IExportWizard)this.Wizard).ResultMessage;
 				chkLog.Text = OracleSR.ExpLogText;
-				allowLog = ((IExportWizard)this.Wizard).AllowLog;
+				allowLog = ((IExportWizard)this.Wizard).ProcessStarted;
 			} else
 			{
 				lbViewLog.Text = OracleSR.CheckViewLogImport;
@@ -713,9 +711,9 @@ namespace Devart.SytaTor.Wizards.Export
 			if (!IsLoading)
 			{
 				if (exportWizardView)
-					((IExportWizard)this.Wizard).IsLog = chkLog.Checked;
+					((IExportWizard)this.Wizard).UseTempFile = chkLog.Checked;
 				else
-					((ImportWizard)this.Wizard).SendLog = chkLog.Checked;
+					((ImportWizard)this.Wizard).IsRunningIncrementalImport = chkLog.Checked;
 			}
 		}
 	}

@@ -186,7 +186,7 @@ namespace Devart.SytaTor.Wizards.Export
                 if (this.hierarchy != null)
                     RemoveHanlers();
 
-                this.hierarchy = new OracleNodesHierarchy(this.wizard.ConnectionSupport);
+                this.hierarchy = new DbObjectsUI.OracleExportDataConnectionHierarchy(this.wizard.ConnectionSupport);
                 this.firstActivated = true;
 
                 this.hierarchy.RefreshStarted += this.RefreshStartedHandler;
@@ -229,7 +229,7 @@ namespace Devart.SytaTor.Wizards.Export
 
             // The first argument is true for client version numbers below 92060 and is passed on
             // to the shared table serializer.
-            this.wizard.TableList = ExportTablePage.SaveSelectedTables(
+            this.wizard.TableList = ExportTablePage.GetTableNames(
                 this.wizard.ClientVersionNumber < 92060,
                 this.wizard.ConnectionSupport.Database, this.oc.SelectedObjects, true);
         }

@@ -6,7 +6,6 @@ using Devart.SytaTor.Oracle;
 using Devart.SytaTor;
 
 using Devart.Common;
-using Devart.Data.Oracle.Schema;
 
 using DevExpress.XtraEditors;
 using Devart.Shell;

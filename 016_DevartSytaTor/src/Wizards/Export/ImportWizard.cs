@@ -10,23 +10,17 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Devart.Common;
-using Devart.Common.Oracle;
 using Devart.Data.Oracle;
 
 using Devart.SytaTor;
 using Devart.SytaTor.Data;
-using Devart.SytaTor.DbObjectControllers.Oracle;
 using Devart.SytaTor.Oracle;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.Oracle;
-using Devart.SytaTor.IO;
-using Devart.SytaTor.Resources;
 using Devart.SytaTor.SchemaTools;
 using Devart.SytaTor.UI;
 using Devart.SytaTor.Wizards;
-using Devart.SytaTor.Wizards.Properties;
 
-using Devart.SchemaTools.Oracle.Sources.Wizards.Export;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.UI;
@@ -416,7 +410,7 @@ namespace Devart.SytaTor.Wizards.Export
 				// FindTool may change the client version it is passed by reference; the adjusted
 				// value is what ClientVersionNumber exposes.
 				int wizardClientVersion = (int)ConnectionSupport.GetProperty("ClientVersionNumber");
-				imp = ToolsUtil.FindTool(builder.Home, false, ConnectionSupport.ServerInformation.ServerVersionNumber, ref wizardClientVersion);
+				imp = Devart.SytaTor.Oracle.Wizards.Utility.ExportUtilityWizard.GetUtilityPath(builder.Home, false, ConnectionSupport.ServerInformation.ServerVersionNumber, ref wizardClientVersion);
 				ClientVersionNumber = wizardClientVersion;
 			}
 		}
@@ -481,7 +475,7 @@ namespace Devart.SytaTor.Wizards.Export
 			if (this.IsRunningIncrementalImport)
 			{
 				// Only incremental runs hand the collected tool output to the finish page here.
-				Garbage.FinalizeParse(logPath, GetFinalizeMessage);
+				FinishPage.PreviewTextReport(logPath, GetFinalizeMessage);
 			}
 		}
 
@@ -497,7 +491,7 @@ namespace Devart.SytaTor.Wizards.Export
 			RegisterPage(typeof(UsersPage), "PageUsers", OracleSR.ImpUsersCaption, OracleSR.ImpUsersDesc, HelpKeywords.ExportImpUsers);
 			RegisterPage(typeof(ImportOptionsPage), "PageImportOptions", OracleSR.ImpOptionsCaption, OracleSR.ImpOptionsDesc, HelpKeywords.ExportImpOptions);
 			RegisterPage(typeof(ProcessPage), "PageProgress", OracleSR.ImpProcessCaption, OracleSR.ImpProcessDesc, HelpKeywords.ExportImpProcess);
-			RegisterPage(typeof(Garbage), "PageFinish", OracleSR.ImpFinishCaption, OracleSR.ImpFinishDesc, HelpKeywords.ExportImpFinish);
+			RegisterPage(typeof(FinishPage), "PageFinish", OracleSR.ImpFinishCaption, OracleSR.ImpFinishDesc, HelpKeywords.ExportImpFinish);
 		}
 		protected override bool CanShowPage(bool forward, string currentPageId, string candidateId)
 		{

@@ -31,7 +31,7 @@ namespace Devart.SytaTor.Wizards.Export
 		/// Constructs a new instance of ModePage
 		/// </summary>
 		/// <param name="wizard">The wizard this page belongs to.</param>
-		public ModePage(Shell.IWizard wizard) : base(wizard)
+		public ModePage(Devart.Shell.IWizard wizard) : base(wizard)
 		{
             InitializeComponent();
             ApplyResources();
@@ -91,7 +91,7 @@ namespace Devart.SytaTor.Wizards.Export
             if (expMode) {
 				// For export with a Normal connection, Full and Tablespace are disabled once on
 				// first activation and stay so.
-				if (((ExportWizard)Wizard).ConnectionMode == OracleConnectMode.Normal.ToString()) {
+				if (((ExportWizard)Wizard).ConnMode == OracleConnectMode.Normal.ToString()) {
 					this.rbSpace.Enabled = this.rbFull.Enabled = false;
 				}
 			}

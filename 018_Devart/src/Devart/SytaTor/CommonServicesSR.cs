@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts of the Session Manager and the Search window.
+	/// Texts of the Session Manager, the Search window and the Generate DDL options.
 	/// </summary>
 	public static class CommonServicesSR
 	{
@@ -23,6 +23,7 @@ namespace Devart.SytaTor
 		public static string SqlSearchFullText => "Source text";
 		public static string SqlSearchData => "Data";
 		public static string SqlSearchFinished => "{0} found";
+		public static string OptionsForm_GenerateDdl => "Generate DDL";
 	}
 
 	/// <summary>
@@ -33,5 +34,32 @@ namespace Devart.SytaTor
 		public const string SessionManager = "SessionManager";
 		public const string AssignPlanTable = "AssignPlanTable";
 		public const string SecurityManager = "SecurityManager";
+		public const string EventMonitor = "EventMonitor";
+		public const string ExportAdditionalQuery = "ExportAdditionalQuery";
+		public const string ExportExpFinish = "ExportExpFinish";
+		public const string ExportExpOptions = "ExportExpOptions";
+		public const string ExportExpProcess = "ExportExpProcess";
+		public const string ExportExpStart = "ExportExpStart";
+		public const string ExportExpTable = "ExportExpTable";
+		public const string ExportExpTablespaces = "ExportExpTablespaces";
+		public const string ExportExpUseFile = "ExportExpUseFile";
+		public const string ExportExpUsers = "ExportExpUsers";
+		public const string ExportImpFinish = "ExportImpFinish";
+		public const string ExportImpFull = "ExportImpFull";
+		public const string ExportImpOptions = "ExportImpOptions";
+		public const string ExportImpProcess = "ExportImpProcess";
+		public const string ExportImpStart = "ExportImpStart";
+		public const string ExportImpTable = "ExportImpTable";
+		public const string ExportImpTableSelect = "ExportImpTableSelect";
+		public const string ExportImpTablespaces = "ExportImpTablespaces";
+		public const string ExportImpUseFile = "ExportImpUseFile";
+		public const string ExportImpUser = "ExportImpUser";
+		public const string ExportImpUsers = "ExportImpUsers";
+		public const string SchemaExportConnectionPage = "SchemaExportConnectionPage";
+		public const string SchemaExportErrorsPage = "SchemaExportErrorsPage";
+		public const string SchemaExportFinishPage = "SchemaExportFinishPage";
+		public const string SchemaExportObjectsPage = "SchemaExportObjectsPage";
+		public const string SchemaExportOptionsPage = "SchemaExportOptionsPage";
+		public const string SchemaExportProgressPage = "SchemaExportProgressPage";
 	}
 }

@@ -116,7 +116,7 @@ namespace Devart.SytaTor.Oracle.Wizards.Utility
 
 			// The output is shown from memory through ReadFileText, under the log file's name.
 			if (isRead)
-				FinishPage.OpenFile(this.LogFileName, this.ReadFileText);
+				FinishPage.PreviewTextReport(this.LogFileName, this.ReadFileText);
 		}
 
 		protected override void RegisterPages()
@@ -523,13 +523,13 @@ namespace Devart.SytaTor.Oracle.Wizards.Utility
         this.Schemas = Constants.Quote + value.Database + Constants.Quote;
       }
 		}
-		internal DbObject Schema
+		public DbObject Schema
 		{
 			get {return this.dbserver;}
 			private set {this.dbserver=value;}
 		}
 
-    internal bool UseTempFile
+    public bool UseTempFile
     {
       get { return this.isRead; }
       set { this.isRead = value; }

@@ -11,6 +11,9 @@ namespace Devart.SytaTor.DbObjects
   /// </summary>
   public abstract class DbObject : IDbObject
   {
+    private static readonly System.Text.RegularExpressions.Regex PlSqlUnit = new System.Text.RegularExpressions.Regex(
+      @"^\s*CREATE\s+(OR\s+REPLACE\s+)?((NON)?EDITIONABLE\s+)?(PROCEDURE|FUNCTION|PACKAGE|TRIGGER|TYPE)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
     private bool isLoaded;
 
     protected DbObject(IIocContainer container, string name, IDataConnectionSupport connectionSupport, IServerInformation serverInformation)
@@ -31,6 +34,11 @@ namespace Devart.SytaTor.DbObjects
     public abstract string ObjectType { get; }
 
     public virtual string FullName => Name;
+
+    /// <summary>
+    /// The schema of a schema object; null for a server-level one.
+    /// </summary>
+    public virtual string Owner { get; set; }
 
     public IDbObjectModel ModelInfo => null;
 
@@ -86,9 +94,39 @@ namespace Devart.SytaTor.DbObjects
 
     public abstract string GetDropStatement();
 
+    /// <summary>
+    /// The statements that create the object as the options have it (schema prefixes, what a
+    /// table takes with it, …); the options' defaults with none.
+    /// </summary>
+    public virtual IList<string> GetCreateStatements(IOptionGroup options)
+    {
+      return GetCreateStatements();
+    }
+
+    /// <summary>
+    /// The statements that turn original into this object, as the options have them.
+    /// </summary>
+    public virtual IList<string> GetAlterStatements(IDbObject original, IOptionGroup options)
+    {
+      return GetAlterStatements(original);
+    }
+
+    /// <summary>
+    /// The statements that drop the object, as the options have them.
+    /// </summary>
+    public virtual IList<string> GetDropStatements(IOptionGroup options)
+    {
+      return new List<string> { GetDropStatement() };
+    }
+
     public string GetAlterText(IDbObject original)
     {
       return Join(GetAlterStatements(original));
+    }
+
+    public string GetAlterText(IDbObject original, IOptionGroup options)
+    {
+      return Join(GetAlterStatements(original, options));
     }
 
     public string GetCreateText()
@@ -96,7 +134,33 @@ namespace Devart.SytaTor.DbObjects
       return Join(GetCreateStatements());
     }
 
-    public string GetDdlText(ISchemaComparisonOptions options) => GetCreateText();
+    public string GetDdlText(ISchemaComparisonOptions options) => Join(GetCreateStatements(options));
+
+    /// <summary>
+    /// The statements as a script: each ends with ";", a PL/SQL unit (CREATE … PROCEDURE,
+    /// FUNCTION, PACKAGE, TRIGGER, TYPE) with a line "/".
+    /// </summary>
+    public static string Join(IList<string> statements)
+    {
+      var text = new System.Text.StringBuilder();
+      foreach (string statement in statements)
+      {
+        if (text.Length > 0)
+        {
+          text.Append(Environment.NewLine);
+        }
+        text.Append(statement.TrimEnd()).Append(IsPlSqlUnit(statement) ? Environment.NewLine + "/" : ";");
+      }
+      return text.ToString();
+    }
+
+    /// <summary>
+    /// Whether the statement creates stored code, which a script ends with "/".
+    /// </summary>
+    public static bool IsPlSqlUnit(string statement)
+    {
+      return PlSqlUnit.IsMatch(statement);
+    }
 
     /// <summary>
     /// Reads the object's own rows from the catalog.
@@ -111,15 +175,6 @@ namespace Devart.SytaTor.DbObjects
       clone.IsNotCreated = IsNotCreated;
       clone.isLoaded = isLoaded;
       return clone;
-    }
-
-    private static string Join(IList<string> statements)
-    {
-      if (statements.Count == 0)
-      {
-        return string.Empty;
-      }
-      return string.Join(";" + Environment.NewLine, statements) + ";";
     }
   }
 }

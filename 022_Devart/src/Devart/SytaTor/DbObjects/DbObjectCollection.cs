@@ -8,7 +8,7 @@ namespace Devart.SytaTor.DbObjects
   /// The objects of one type (ItemType: "User", "DatabaseRole", "Profile"), read by the loader
   /// the first time they are asked for.
   /// </summary>
-  public class DbObjectCollection : IDbObjectCollection, IEnumerable<IDbObject>
+  public class DbObjectCollection : IDbObjectCollection, IEnumerable<IDbObject>, IContainerObject
   {
     private readonly Func<IEnumerable<DbObject>> loader;
     private readonly List<DbObject> items = new List<DbObject>();
@@ -25,6 +25,11 @@ namespace Devart.SytaTor.DbObjects
     public IDbObject OwnerObject { get; }
 
     public string ItemType { get; }
+
+    /// <summary>
+    /// The folder's display name (GlossaryRes.Tables, …).
+    /// </summary>
+    public string Name { get; set; }
 
     public IServerInformation ServerInformation { get; }
 

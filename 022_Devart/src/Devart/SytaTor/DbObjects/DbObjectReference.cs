@@ -16,6 +16,10 @@ namespace Devart.SytaTor.DbObjects
 
     public string Schema { get; }
 
+    string IDbObject.Owner => Schema;
+
+    IDataConnectionSupport IDbObject.ConnectionSupport => null;
+
     public string Name { get; }
 
     /// <summary>

@@ -47,6 +47,11 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 			return AttributeKeys.Select(key => new CmdAttributeModel(key, GetAttributeName(key), generator.Generate(new[] { key }) != program)).ToList();
 		}
 
+		/// <summary>
+		/// The editor's model: this builder and its attributes.
+		/// </summary>
+		public CmdEditorModel EditorModel => new CmdEditorModel(this, BuildAttributesModel());
+
 		public string GetCommandLine(IEnumerable<CmdAttributeModel> attributes)
 		{
 			return CreateGenerator().Generate(new[] { MainAttributeName }.Concat(attributes.Where(a => a.Enabled).Select(a => a.AttributeKey)));

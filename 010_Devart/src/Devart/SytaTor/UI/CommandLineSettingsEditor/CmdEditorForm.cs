@@ -7,8 +7,8 @@ using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
 namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 {
 	/// <summary>
-	/// The command line editor's window: the attributes to check, the line they make, Copy and
-	/// Save (a command file).
+	/// The command line editor's window: the attributes to check (with their tooltips), the line
+	/// they make, Copy and Save (a command file).
 	/// </summary>
 	internal class CmdEditorForm : Form
 	{
@@ -28,6 +28,17 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 			{
 				list.Items.Add(attribute, attribute.Enabled);
 			}
+			var toolTip = new ToolTip();
+			list.MouseMove += (sender, e) =>
+			{
+				int index = list.IndexFromPoint(e.Location);
+				string tip = index >= 0 ? attributes[index].CustomAttributeToolTip : null;
+				if (toolTip.GetToolTip(list) != (tip ?? string.Empty))
+				{
+					toolTip.SetToolTip(list, tip);
+				}
+			};
+			Disposed += (sender, e) => toolTip.Dispose();
 			list.ItemCheck += (sender, e) =>
 			{
 				attributes[e.Index].Enabled = e.NewValue == CheckState.Checked;

@@ -43,7 +43,8 @@ namespace Devart.SytaTor.DbObjects.Oracle
 
     /// <summary>
     /// The object of the name ("OWNER.NAME", the owner defaulting to the connection's schema); a
-    /// package or object type gets its body when ALL_OBJECTS has one.
+    /// package or object type gets its body when ALL_OBJECTS has one; a schema ("Database",
+    /// "Schema") or tablespace is the one of the name.
     /// </summary>
     public IDbObject CreateObjectByType(string name, bool load, bool loadChildren, bool throwIfNotFound, string typeName)
     {
@@ -53,6 +54,16 @@ namespace Devart.SytaTor.DbObjects.Oracle
       string objectName = parts[parts.Length - 1];
       switch (typeName)
       {
+        case "Database":
+        case "Schema":
+          return new OracleSchema(ServiceManager.GetContainer(connection.Provider), objectName, connection, connection.ServerInformation);
+        case "Tablespace":
+          var tablespace = new OracleTablespace(ServiceManager.GetContainer(connection.Provider), objectName, connection, connection.ServerInformation);
+          if (load)
+          {
+            tablespace.Load();
+          }
+          return tablespace;
         case "Package":
           return new OraclePackage(owner, objectName) { Body = FindBody(owner, objectName, "PACKAGE BODY", "PackageBody"), ConnectionSupport = connection };
         case "ObjectType":
@@ -60,6 +71,15 @@ namespace Devart.SytaTor.DbObjects.Oracle
         default:
           return new OracleDbObject(owner, objectName, typeName) { ConnectionSupport = connection };
       }
+    }
+
+    /// <summary>
+    /// The schema (OracleSchema) of the user of that name in ALL_USERS; null when there is none.
+    /// </summary>
+    public IDbObject FindDatabase(string name, IDbObject parent)
+    {
+      object count = QueryHelper.ExecuteScalar(connection, "SELECT COUNT(*) FROM ALL_USERS WHERE USERNAME = :name", null, ("name", name));
+      return Convert.ToInt32(count) > 0 ? CreateObjectByType(name, true, false, true, "Database") : null;
     }
 
     private OracleDbObject FindBody(string owner, string name, string bodyType, string typeName)
@@ -84,6 +104,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
       builder.CreateContainer(Constants.OracleProviderId).Register<OracleDbObjectDescriber, Devart.SytaTor.SqlSearch.Provider.IDbObjectDescriber>();
       builder.CreateContainer(Constants.OracleProviderId).Register<OracleDataTypeHelper, Devart.SytaTor.Repository.IDataTypeHelper>();
       builder.CreateContainer(Constants.OracleProviderId).Register<OracleSecurity, Devart.SytaTor.Security.ISecurityObject>();
+      builder.CreateContainer(Constants.OracleProviderId).Register<OracleDbSecurityDescriber, IDbSecurityDescriber>();
       builder.Register<OracleDbObjectUIDGenerator, IDbObjectUIDGenerator>();
     }
   }

@@ -18,6 +18,11 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor.Models
 
 		public bool Enabled { get; set; }
 
+		/// <summary>
+		/// The attribute's tooltip in the editor, when a command gives one.
+		/// </summary>
+		public string CustomAttributeToolTip { get; set; }
+
 		public override string ToString() => Name;
 	}
 }

@@ -1,0 +1,11 @@
+using DevExpress.XtraBars;
+
+namespace Devart.Windows.Forms.XtraBars
+{
+    /// <summary>
+    /// An editor on the tool windows' bars.
+    /// </summary>
+    public class DBarEditItem : BarEditItem
+    {
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Oracle;
+using Devart.SytaTor.SchemaTools;
+using Mono.Data.Sqlite;
+using SytaTor.Tests.Sql;
+using Xunit;
+
+namespace SytaTor.Tests.SchemaTools
+{
+    /// <summary>
+    /// The schema export (016's OracleSchemaExport, as the program resolves it) of the stand-in's
+    /// schema HR (StandInSchemas.sql), run back into an empty stand-in database; Generate Script As
+    /// of its table EMPLOYEES.
+    /// </summary>
+    public class SchemaExportTests : StandInDatabase
+    {
+        public SchemaExportTests()
+        {
+            Query(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Documenter", "StandInSchemas.sql")));
+        }
+
+        private static string Lines(params string[] lines) => string.Join(Environment.NewLine, lines);
+
+        /// <summary>
+        /// HR's script, the foreign keys of a table disabled while its rows are inserted.
+        /// </summary>
+        private string Export()
+        {
+            IDataConnection connection = Connect();
+            var export = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<ISchemaExport>();
+            var options = new OracleSchemaExportOptionGroup { DisableConstraints = true };
+            var template = new SchemaExportTemplate { Database = "HR", Options = options, DataConnectionModel = connection.ConnectionSupport.DataConnectionModel };
+            var script = new StringWriter();
+            export.Export(template, connection.ConnectionSupport, script);
+            return script.ToString();
+        }
+
+        /// <summary>
+        /// The rows of sql in the database file, each as "value|value".
+        /// </summary>
+        private static List<string> Query(string file, string sql)
+        {
+            var rows = new List<string>();
+            using (var connection = new SqliteConnection("Data Source=" + file))
+            using (SqliteCommand command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = sql;
+                using (SqliteDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        rows.Add(string.Join("|", values));
+                    }
+                }
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void TheScriptCreatesTheTablesWithTheirColumnsAndConstraints_InsertsTheirRows_AndRunsBackIntoAnEmptyDatabase()
+        {
+            string script = Export();
+
+            Assert.Contains(Lines("CREATE TABLE HR.DEPARTMENTS (",
+                "  DEPARTMENT_ID NUMBER(4),",
+                "  DEPARTMENT_NAME VARCHAR2(30) CONSTRAINT DEPT_NAME_NN NOT NULL,",
+                "  CONSTRAINT DEPT_ID_PK PRIMARY KEY (DEPARTMENT_ID),",
+                "  CONSTRAINT DEPT_NAME_UK UNIQUE (DEPARTMENT_NAME)",
+                ")",
+                "TABLESPACE USERS;"), script);
+            Assert.Contains(Lines("  SALARY NUMBER(8,2),", "  DEPARTMENT_ID NUMBER(4),", "  CONSTRAINT EMP_EMP_ID_PK PRIMARY KEY (EMPLOYEE_ID),",
+                "  CONSTRAINT EMP_SALARY_MIN CHECK (salary > 0)"), script);
+            Assert.Contains("CREATE INDEX HR.EMP_NAME_IX ON HR.EMPLOYEES (LAST_NAME) TABLESPACE USERS;", script);
+            Assert.Contains("COMMENT ON COLUMN HR.EMPLOYEES.SALARY IS 'Monthly salary of the employee.';", script);
+            Assert.Contains("ALTER TABLE HR.EMPLOYEES ADD CONSTRAINT EMP_DEPT_FK FOREIGN KEY (DEPARTMENT_ID) REFERENCES HR.DEPARTMENTS (DEPARTMENT_ID);", script);
+            Assert.Contains("CREATE SEQUENCE HR.EMPLOYEES_SEQ START WITH 207 INCREMENT BY 1 MINVALUE 1 NOMAXVALUE NOCACHE NOCYCLE NOORDER;", script);
+            Assert.Contains(Lines("CREATE PACKAGE BODY HR.PAY AS", "  PROCEDURE raise_salary (p_employee_id IN NUMBER, p_percent IN NUMBER) IS"), script);
+            Assert.Contains("INSERT INTO HR.DEPARTMENTS (DEPARTMENT_ID, DEPARTMENT_NAME) VALUES (10, 'Administration');", script);
+            Assert.Contains(Lines("ALTER TABLE HR.EMPLOYEES DISABLE CONSTRAINT EMP_DEPT_FK;", "", "-- Data of HR.EMPLOYEES",
+                "INSERT INTO HR.EMPLOYEES (EMPLOYEE_ID, LAST_NAME, SALARY, DEPARTMENT_ID) VALUES (103, 'Hunold', 9000, 60);"), script);
+            Assert.Contains(Lines("INSERT INTO HR.EMPLOYEES (EMPLOYEE_ID, LAST_NAME, SALARY, DEPARTMENT_ID) VALUES (202, 'Fay', 6000, 20);", "COMMIT;", "", "",
+                "ALTER TABLE HR.EMPLOYEES ENABLE CONSTRAINT EMP_DEPT_FK;"), script);
+            // The departments are made before the employees that refer to them, and filled first.
+            Assert.True(script.IndexOf("CREATE TABLE HR.DEPARTMENTS", StringComparison.Ordinal) < script.IndexOf("CREATE TABLE HR.EMPLOYEES", StringComparison.Ordinal));
+            Assert.True(script.IndexOf("INSERT INTO HR.DEPARTMENTS", StringComparison.Ordinal) < script.IndexOf("INSERT INTO HR.EMPLOYEES", StringComparison.Ordinal));
+
+            string empty = Path.Combine(Dir, "empty.db");
+            Query(empty, System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + @"
+                INSERT INTO V$VERSION VALUES ('Oracle Database 19c Enterprise Edition Release 19.0.0.0.0 - Production');
+                INSERT INTO ALL_USERS VALUES ('HR');");
+            Assert.Equal(ErrorCodes.Success, Program.Main(new[] { "/execute", $"/connection:Server={empty};User Id=hr", "/inputfile:" + WriteScript(script) }));
+
+            Assert.Equal(Query("SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID"), Query(empty, "SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID"));
+            Assert.Equal(Query("SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID"), Query(empty, "SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID"));
+            string employees = Query(empty, "SELECT sql FROM sqlite_master WHERE name = 'EMPLOYEES'")[0];
+            Assert.Contains("CONSTRAINT EMP_EMP_ID_PK PRIMARY KEY (EMPLOYEE_ID)", employees);
+            Assert.Contains("CONSTRAINT EMP_DEPT_FK FOREIGN KEY (DEPARTMENT_ID) REFERENCES DEPARTMENTS (DEPARTMENT_ID)", employees);
+            Assert.Equal(new[] { "EMP_NAME_IX" }, Query(empty, "SELECT name FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL"));
+            Assert.Equal(new[] { "6" }, Query(empty, "SELECT COUNT(*) FROM EMP_DETAILS_VIEW"));
+            Assert.Equal(new[] { "HR|EMPLOYEES_SEQ|207" }, Query(empty, "SELECT SEQUENCE_OWNER, SEQUENCE_NAME, LAST_NUMBER FROM ALL_SEQUENCES"));
+            // The code's source is the same but for its name, which the script writes as the catalog has it.
+            Assert.Equal(new[] { "PACKAGE BODY PAY AS\n" }, Query(empty, "SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE = 1"));
+            Assert.Equal(Query("SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE > 1 ORDER BY LINE"),
+                Query(empty, "SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE > 1 ORDER BY LINE"));
+            Assert.Equal(new[] { "Monthly salary of the employee." }, Query(empty, "SELECT COMMENTS FROM ALL_COL_COMMENTS WHERE TABLE_NAME = 'EMPLOYEES' AND COLUMN_NAME = 'SALARY'"));
+        }
+
+        [Fact]
+        public void GenerateScriptAsGivesATablesCreateAndDropText()
+        {
+            IDataConnection connection = Connect();
+            connection.ConnectionSupport.Open();
+            IDbObject employees = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<IDbObjectCache>().GetManager(connection.ConnectionSupport)
+                .CreateObjectByType("HR.EMPLOYEES", false, false, false, "Table");
+            var options = new OracleGenerateScriptAsOptionGroup();
+            options.IncludeCascadeConstraints = true;
+
+            Assert.Equal(Lines("CREATE TABLE HR.EMPLOYEES (",
+                "  EMPLOYEE_ID NUMBER(6),",
+                "  LAST_NAME VARCHAR2(25) CONSTRAINT EMP_LAST_NAME_NN NOT NULL,",
+                "  SALARY NUMBER(8,2),",
+                "  DEPARTMENT_ID NUMBER(4),",
+                "  CONSTRAINT EMP_EMP_ID_PK PRIMARY KEY (EMPLOYEE_ID),",
+                "  CONSTRAINT EMP_SALARY_MIN CHECK (salary > 0)",
+                ")",
+                "TABLESPACE USERS;",
+                "CREATE INDEX HR.EMP_NAME_IX ON HR.EMPLOYEES (LAST_NAME) TABLESPACE USERS;",
+                "COMMENT ON TABLE HR.EMPLOYEES IS 'Employees of the company, with their salary and department.';",
+                "COMMENT ON COLUMN HR.EMPLOYEES.SALARY IS 'Monthly salary of the employee.';",
+                "ALTER TABLE HR.EMPLOYEES ADD CONSTRAINT EMP_DEPT_FK FOREIGN KEY (DEPARTMENT_ID) REFERENCES HR.DEPARTMENTS (DEPARTMENT_ID);"),
+                ScriptGenerator.Generate(employees, GeneateScriptType.Create, options.CreateComparisonOptions()));
+            Assert.Equal("DROP TABLE HR.EMPLOYEES CASCADE CONSTRAINTS;", ScriptGenerator.Generate(employees, GeneateScriptType.Drop, options.CreateComparisonOptions()));
+            Assert.StartsWith(Lines("DROP TABLE HR.EMPLOYEES CASCADE CONSTRAINTS;", "CREATE TABLE HR.EMPLOYEES ("),
+                ScriptGenerator.Generate(employees, GeneateScriptType.DropAndCreate, options.CreateComparisonOptions()));
+        }
+    }
+}
