@@ -54,6 +54,8 @@ namespace DevExpress.XtraBars
         /// </summary>
         public bool AutoFillWidth { get; set; }
 
+        private const int DefaultEditorWidth = 150;
+
         private ComboBoxEdit Editor => (_edit as RepositoryItemComboBox)?.Editor;
 
         internal override ToolStripItem NewToolStripItem(bool inMenu)
@@ -63,7 +65,8 @@ namespace DevExpress.XtraBars
                 return base.NewToolStripItem(inMenu);
             }
             // The editor sits in a panel of the item's own, so that the item's disposal leaves it.
-            var panel = new Panel { Width = Editor.Width, Height = Editor.Height };
+            // An editor that was given no width of its own gets a combo box's usual one.
+            var panel = new EditorPanel { Width = Math.Max(Editor.Width, DefaultEditorWidth), Height = Editor.Height };
             Editor.Dock = DockStyle.Fill;
             panel.Controls.Add(Editor);
             ShowValue();
@@ -106,6 +109,15 @@ namespace DevExpress.XtraBars
             {
                 EditValue = Editor.Text;
             }
+        }
+
+        /// <summary>
+        /// Keeps the size it is given when the bar lays its items out (a panel would shrink to its
+        /// docked editor's).
+        /// </summary>
+        private sealed class EditorPanel : Panel
+        {
+            public override System.Drawing.Size GetPreferredSize(System.Drawing.Size proposedSize) => Size;
         }
     }
 }

@@ -186,14 +186,17 @@ namespace DevExpress.XtraBars
         {
             ImageList images = Manager?.Images;
             bool hasImage = images != null && _imageIndex >= 0 && _imageIndex < images.Images.Count;
-            item.Text = _caption;
+            // An item without a caption shows its hint, so that it can be told apart (the images are
+            // blank).
+            bool hintShown = string.IsNullOrEmpty(_caption);
+            item.Text = hintShown ? _hint : _caption;
             item.ToolTipText = _hint;
             item.Enabled = _enabled;
             item.Available = _visibility != BarItemVisibility.Never;
             item.ImageIndex = hasImage ? _imageIndex : -1;
             item.DisplayStyle = item is ToolStripMenuItem ? ToolStripItemDisplayStyle.ImageAndText
                 : _paintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text
-                : hasImage && _paintStyle != BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText;
+                : hasImage && !hintShown && _paintStyle != BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText;
         }
     }
 }

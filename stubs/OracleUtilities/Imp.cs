@@ -2,7 +2,8 @@
 // (all), TABLES (by name), FROMUSER (the users' tables; TOUSER, a user each, the users they go to),
 // TRANSPORT_TABLESPACE=Y (a transportable dump's tables, of the TTS_OWNERS users when given). A table
 // missing is created with the dump's columns; one that exists is filled only with IGNORE=Y (else
-// IMP-00015, a warning). Rows are inserted unless ROWS=N, committed after each table (with COMMIT=Y,
+// IMP-00015, a warning). Rows are inserted unless ROWS=N (a row the table refuses is rejected with
+// IMP-00019, a warning), committed after each table (with COMMIT=Y,
 // after each array of 100 rows). SHOW=Y only lists the statements; INDEXFILE writes them to that file
 // (as REM lines) and imports nothing. The stand-in's tables are one namespace: a table goes in by its
 // name alone, whoever its owner.
@@ -137,6 +138,7 @@ namespace OracleUtilities
             bool commitArrays = parameters.IsSet("COMMIT", false);
             string insert = "INSERT INTO " + Logon.Quote(table.Name) + " (" + string.Join(", ", table.Columns.Select(c => Logon.Quote(c.Name)))
                 + ") VALUES (" + string.Join(", ", table.Columns.Select((c, i) => ":p" + i)) + ")";
+            int imported = 0;
             Execute(connection, "BEGIN");
             try
             {
@@ -146,7 +148,19 @@ namespace OracleUtilities
                     {
                         for (int i = 0; i < table.Columns.Count; i++)
                             command.Parameters.Add(new OracleParameter("p" + i, table.Rows[row][i]));
-                        command.ExecuteNonQuery();
+                        try
+                        {
+                            command.ExecuteNonQuery();
+                            imported++;
+                        }
+                        catch (OracleException e)
+                        {
+                            // A row the table refuses (a key it already holds, ...) is left out.
+                            log.WriteLine("IMP-00019: row rejected due to ORACLE error " + e.Code);
+                            log.WriteLine("IMP-00003: ORACLE error " + e.Code + " encountered");
+                            log.WriteLine(e.Message);
+                            warnings = true;
+                        }
                     }
                     if (commitArrays && (row + 1) % ArraySize == 0)
                     {
@@ -161,7 +175,7 @@ namespace OracleUtilities
                 Execute(connection, "ROLLBACK");
                 throw;
             }
-            log.WriteLine(". . importing table " + Logon.Quote(table.Name).PadLeft(32) + table.Rows.Count.ToString().PadLeft(10) + " rows imported");
+            log.WriteLine(". . importing table " + Logon.Quote(table.Name).PadLeft(32) + imported.ToString().PadLeft(10) + " rows imported");
         }
 
         private static bool Exists(OracleConnection connection, string name)

@@ -39,29 +39,6 @@ namespace SytaTor.Tests.SchemaTools
             return script.ToString();
         }
 
-        /// <summary>
-        /// The rows of sql in the database file, each as "value|value".
-        /// </summary>
-        private static List<string> Query(string file, string sql)
-        {
-            var rows = new List<string>();
-            using (var connection = new SqliteConnection("Data Source=" + file))
-            using (SqliteCommand command = connection.CreateCommand())
-            {
-                connection.Open();
-                command.CommandText = sql;
-                using (SqliteDataReader reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        var values = new object[reader.FieldCount];
-                        reader.GetValues(values);
-                        rows.Add(string.Join("|", values));
-                    }
-                }
-            }
-            return rows;
-        }
 
         [Fact]
         public void TheScriptCreatesTheTablesWithTheirColumnsAndConstraints_InsertsTheirRows_AndRunsBackIntoAnEmptyDatabase()
@@ -92,24 +69,24 @@ namespace SytaTor.Tests.SchemaTools
             Assert.True(script.IndexOf("INSERT INTO HR.DEPARTMENTS", StringComparison.Ordinal) < script.IndexOf("INSERT INTO HR.EMPLOYEES", StringComparison.Ordinal));
 
             string empty = Path.Combine(Dir, "empty.db");
-            Query(empty, System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + @"
+            Query(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + @"
                 INSERT INTO V$VERSION VALUES ('Oracle Database 19c Enterprise Edition Release 19.0.0.0.0 - Production');
-                INSERT INTO ALL_USERS VALUES ('HR');");
+                INSERT INTO ALL_USERS VALUES ('HR');", empty);
             Assert.Equal(ErrorCodes.Success, Program.Main(new[] { "/execute", $"/connection:Server={empty};User Id=hr", "/inputfile:" + WriteScript(script) }));
 
-            Assert.Equal(Query("SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID"), Query(empty, "SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID"));
-            Assert.Equal(Query("SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID"), Query(empty, "SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID"));
-            string employees = Query(empty, "SELECT sql FROM sqlite_master WHERE name = 'EMPLOYEES'")[0];
+            Assert.Equal(Query("SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID"), Query("SELECT * FROM EMPLOYEES ORDER BY EMPLOYEE_ID", empty));
+            Assert.Equal(Query("SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID"), Query("SELECT * FROM DEPARTMENTS ORDER BY DEPARTMENT_ID", empty));
+            string employees = Query("SELECT sql FROM sqlite_master WHERE name = 'EMPLOYEES'", empty)[0];
             Assert.Contains("CONSTRAINT EMP_EMP_ID_PK PRIMARY KEY (EMPLOYEE_ID)", employees);
             Assert.Contains("CONSTRAINT EMP_DEPT_FK FOREIGN KEY (DEPARTMENT_ID) REFERENCES DEPARTMENTS (DEPARTMENT_ID)", employees);
-            Assert.Equal(new[] { "EMP_NAME_IX" }, Query(empty, "SELECT name FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL"));
-            Assert.Equal(new[] { "6" }, Query(empty, "SELECT COUNT(*) FROM EMP_DETAILS_VIEW"));
-            Assert.Equal(new[] { "HR|EMPLOYEES_SEQ|207" }, Query(empty, "SELECT SEQUENCE_OWNER, SEQUENCE_NAME, LAST_NUMBER FROM ALL_SEQUENCES"));
+            Assert.Equal(new[] { "EMP_NAME_IX" }, Query("SELECT name FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL", empty));
+            Assert.Equal(new[] { "6" }, Query("SELECT COUNT(*) FROM EMP_DETAILS_VIEW", empty));
+            Assert.Equal(new[] { "HR|EMPLOYEES_SEQ|207" }, Query("SELECT SEQUENCE_OWNER, SEQUENCE_NAME, LAST_NUMBER FROM ALL_SEQUENCES", empty));
             // The code's source is the same but for its name, which the script writes as the catalog has it.
-            Assert.Equal(new[] { "PACKAGE BODY PAY AS\n" }, Query(empty, "SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE = 1"));
+            Assert.Equal(new[] { "PACKAGE BODY PAY AS\n" }, Query("SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE = 1", empty));
             Assert.Equal(Query("SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE > 1 ORDER BY LINE"),
-                Query(empty, "SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE > 1 ORDER BY LINE"));
-            Assert.Equal(new[] { "Monthly salary of the employee." }, Query(empty, "SELECT COMMENTS FROM ALL_COL_COMMENTS WHERE TABLE_NAME = 'EMPLOYEES' AND COLUMN_NAME = 'SALARY'"));
+                Query("SELECT TEXT FROM ALL_SOURCE WHERE NAME = 'PAY' AND TYPE = 'PACKAGE BODY' AND LINE > 1 ORDER BY LINE", empty));
+            Assert.Equal(new[] { "Monthly salary of the employee." }, Query("SELECT COMMENTS FROM ALL_COL_COMMENTS WHERE TABLE_NAME = 'EMPLOYEES' AND COLUMN_NAME = 'SALARY'", empty));
         }
 
         [Fact]

@@ -45,36 +45,13 @@ namespace SytaTor.Tests.SchemaTools
             }
 
             string empty = Path.Combine(Dir, "empty.db");
-            Query(empty, System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + "INSERT INTO ALL_USERS VALUES ('HR');");
+            Query(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OracleDictionary.sql")) + "INSERT INTO ALL_USERS VALUES ('HR');", empty);
             string connection = $"/connection:Server={empty};User Id=hr";
             Assert.Equal(ErrorCodes.InvalidArgumentValue, ConsoleHost.Run(new[] { "/schemaimport", connection, "/schema:HR", "/inputfile:" + archive, "/zippassword:wrong" }, new StringWriter()));
             Assert.Equal(ErrorCodes.Success, ConsoleHost.Run(new[] { "/schemaimport", connection, "/schema:HR", "/inputfile:" + archive, "/zippassword:secret" }, new StringWriter()));
-            Assert.Equal(Query("SELECT * FROM DEPARTMENTS ORDER BY 1"), Query(empty, "SELECT * FROM DEPARTMENTS ORDER BY 1"));
-            Assert.Equal(Query("SELECT * FROM EMPLOYEES ORDER BY 1"), Query(empty, "SELECT * FROM EMPLOYEES ORDER BY 1"));
+            Assert.Equal(Query("SELECT * FROM DEPARTMENTS ORDER BY 1"), Query("SELECT * FROM DEPARTMENTS ORDER BY 1", empty));
+            Assert.Equal(Query("SELECT * FROM EMPLOYEES ORDER BY 1"), Query("SELECT * FROM EMPLOYEES ORDER BY 1", empty));
         }
 
-        /// <summary>
-        /// The rows of sql in another database file, each as "value|value".
-        /// </summary>
-        private static List<string> Query(string file, string sql)
-        {
-            var rows = new List<string>();
-            using (var connection = new SqliteConnection("Data Source=" + file))
-            using (SqliteCommand command = connection.CreateCommand())
-            {
-                connection.Open();
-                command.CommandText = sql;
-                using (SqliteDataReader reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        var values = new object[reader.FieldCount];
-                        reader.GetValues(values);
-                        rows.Add(string.Join("|", values));
-                    }
-                }
-            }
-            return rows;
-        }
     }
 }

@@ -41,12 +41,12 @@ namespace SytaTor.Tests.Sql
             new DataConnectionModel { Name = "hr", Provider = Constants.OracleProviderId, ConnectionString = ConnectionString }, false);
 
         /// <summary>
-        /// The rows of sql, read straight from the database file, each as "value|value".
+        /// The rows of sql, read straight from the database file (or another one), each as "value|value".
         /// </summary>
-        protected List<string> Query(string sql)
+        protected List<string> Query(string sql, string file = null)
         {
             var rows = new List<string>();
-            using (var connection = new SqliteConnection("Data Source=" + File))
+            using (var connection = new SqliteConnection("Data Source=" + (file ?? File)))
             using (SqliteCommand command = connection.CreateCommand())
             {
                 connection.Open();

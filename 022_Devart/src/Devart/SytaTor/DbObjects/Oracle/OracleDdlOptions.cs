@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Devart.Shell;
 
 namespace Devart.SytaTor.DbObjects.Oracle
@@ -85,6 +87,26 @@ namespace Devart.SytaTor.DbObjects.Oracle
     public string Literal(string text)
     {
       return "'" + converter.DoubleStringQuote(text) + "'";
+    }
+
+    /// <summary>
+    /// COMMENT ON of a table or view and of its columns that have comments (none unless the
+    /// options take comments).
+    /// </summary>
+    public IEnumerable<string> CommentStatements(string owner, string name, string comment, IEnumerable<OracleColumn> columns)
+    {
+      if (!Comments)
+      {
+        yield break;
+      }
+      if (!string.IsNullOrEmpty(comment))
+      {
+        yield return "COMMENT ON TABLE " + Name(owner, name) + " IS " + Literal(comment);
+      }
+      foreach (OracleColumn column in columns.Where(c => !string.IsNullOrEmpty(c.Comment)))
+      {
+        yield return "COMMENT ON COLUMN " + Name(owner, name) + "." + Identifier(column.Name) + " IS " + Literal(column.Comment);
+      }
     }
 
     private bool Get(string name, bool defaultValue)

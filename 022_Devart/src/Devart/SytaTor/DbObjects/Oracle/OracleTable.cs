@@ -90,15 +90,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
       {
         statements.AddRange(indexes.Select(i => i.GetCreateStatement(this, ddl)));
       }
-      if (ddl.Comments)
-      {
-        if (!string.IsNullOrEmpty(Comment))
-        {
-          statements.Add("COMMENT ON TABLE " + ddl.Name(Owner, Name) + " IS " + ddl.Literal(Comment));
-        }
-        statements.AddRange(columns.Where(c => !string.IsNullOrEmpty(c.Comment))
-          .Select(c => "COMMENT ON COLUMN " + ddl.Name(Owner, Name) + "." + ddl.Identifier(c.Name) + " IS " + ddl.Literal(c.Comment)));
-      }
+      statements.AddRange(ddl.CommentStatements(Owner, Name, Comment, columns));
       return statements;
     }
 
