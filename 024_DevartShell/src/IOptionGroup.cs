@@ -14,5 +14,11 @@ namespace Devart.Shell
     public static class OptionGroupExtensions
     {
         public static T GetValue<T>(this IOptionGroup group, string optionName) => (T)group.GetValue(optionName);
+
+        /// <summary>
+        /// The option's value in a group of the same type just made (its default).
+        /// </summary>
+        public static object GetDefaultValue(this IOptionGroup group, string optionName) =>
+            ((IOptionGroup)System.Activator.CreateInstance(group.GetType(), true)).GetValue(optionName);
     }
 }

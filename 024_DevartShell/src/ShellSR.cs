@@ -12,5 +12,8 @@ namespace Devart.Shell
         public static string ErrorCodesUnsatisfiedAgrumentDependency => "A required option is missing";
         public static string ErrorCodesInvalidArgumentValue => "Invalid option value";
         public static string ErrorCodesTrialExpired => "The trial period has expired";
+        public static string PleaseWait => "Please wait...";
+        public static string BrowseFolder => "Browse for Folder";
+        public static string FilterFoundCount => "{0} found";
     }
 }

@@ -1,7 +1,7 @@
-// Stands in for DevExpress's DevExpress.Utils.AppearanceObject, TextOptions and WordWrap (DevExpress is
-// not to be used): the font an editor draws its text with, applied when Options.UseFont is set, the
-// style added to the editor's own font (FontStyleDelta), and whether its text wraps (kept only: a
-// label of a fixed width wraps anyway).
+// Stands in for DevExpress's DevExpress.Utils.AppearanceObject, TextOptions, WordWrap and Trimming
+// (DevExpress is not to be used): the font an editor draws its text with, applied when Options.UseFont
+// is set, the style added to the editor's own font (FontStyleDelta), whether its text wraps (kept only:
+// a label of a fixed width wraps anyway) and its horizontal alignment.
 using System;
 using System.Drawing;
 
@@ -14,9 +14,39 @@ namespace DevExpress.Utils
         NoWrap
     }
 
+    public enum Trimming
+    {
+        Default,
+        None,
+        Character,
+        Word,
+        EllipsisCharacter,
+        EllipsisWord,
+        EllipsisPath
+    }
+
     public class TextOptions
     {
+        private HorzAlignment _hAlignment;
+
         public WordWrap WordWrap { get; set; }
+
+        /// <summary>
+        /// Kept only: the text is cut as WinForms cuts it.
+        /// </summary>
+        public Trimming Trimming { get; set; }
+
+        public HorzAlignment HAlignment
+        {
+            get => _hAlignment;
+            set
+            {
+                _hAlignment = value;
+                HAlignmentChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        internal event EventHandler HAlignmentChanged;
     }
 
     public class AppearanceObject

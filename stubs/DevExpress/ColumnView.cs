@@ -6,7 +6,9 @@
 // One row is focused while the view has rows: the first after each rebinding. FocusedRowChanged is
 // raised when the focused handle changes, by the user, the code or a rebinding; not when the same handle
 // comes to show another row. Without MultiSelect the focused row is the selection; with it, the rows
-// the user or SelectRow selected.
+// the user or SelectRow selected. Rows can be filtered: ApplyFindFilter keeps those a shown column's
+// text of holds the text, then CustomRowFilter may decide for each; a filtered-out row is hidden, and
+// keeps its handle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,6 +37,37 @@ namespace DevExpress.XtraGrid.Views.Base
     }
 
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+
+    public delegate void RowFilterEventHandler(object sender, RowFilterEventArgs e);
+
+    /// <summary>
+    /// Whether the data source's row at ListSourceRow is shown: Visible comes in as the find filter
+    /// leaves it; a handler that decides sets Visible and Handled.
+    /// </summary>
+    public class RowFilterEventArgs : EventArgs
+    {
+        public RowFilterEventArgs(int listSourceRow, bool visible)
+        {
+            ListSourceRow = listSourceRow;
+            Visible = visible;
+        }
+
+        public int ListSourceRow { get; }
+
+        public bool Visible { get; set; }
+
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>
+    /// When a grid shows its filter panel; kept only: the stand-in shows none.
+    /// </summary>
+    public enum ShowFilterPanelMode
+    {
+        Default,
+        ShowAlways,
+        Never
+    }
 
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
@@ -96,6 +129,8 @@ namespace DevExpress.XtraGrid.Views.Base
         // The handle of the row whose text CustomColumnDisplayText is being raised for: GetRowHandle
         // looks there first.
         private int _displayTextRow = GridControl.InvalidRowHandle;
+        private string _findFilterText = string.Empty;
+        private int _dataUpdateCount;
 
         protected ColumnView()
         {
@@ -112,6 +147,11 @@ namespace DevExpress.XtraGrid.Views.Base
         /// may change the text.
         /// </summary>
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+        /// <summary>
+        /// Raised for each row as the rows are filtered (see the top).
+        /// </summary>
+        public event RowFilterEventHandler CustomRowFilter;
 
         public GridColumnCollection Columns { get; }
 
@@ -155,6 +195,94 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public int SelectedRowsCount => GetSelectedRows().Length;
+
+        /// <summary>
+        /// The rows the filters leave shown.
+        /// </summary>
+        public int DataRowCount => Grid?.Rows.GetRowCount(DataGridViewElementStates.Visible) ?? 0;
+
+        /// <summary>
+        /// Shows only the rows a shown column's text of holds the text (ignoring case); an empty text
+        /// shows them all. CustomRowFilter has the last word.
+        /// </summary>
+        public void ApplyFindFilter(string text)
+        {
+            _findFilterText = text ?? string.Empty;
+            ApplyRowFilter();
+        }
+
+        /// <summary>
+        /// The rows are not filtered again between BeginDataUpdate and the EndDataUpdate that closes it.
+        /// </summary>
+        public void BeginDataUpdate()
+        {
+            _dataUpdateCount++;
+        }
+
+        public void EndDataUpdate()
+        {
+            if (_dataUpdateCount > 0 && --_dataUpdateCount == 0)
+            {
+                ApplyRowFilter();
+            }
+        }
+
+        /// <summary>
+        /// Shows each row as the find filter and CustomRowFilter decide. A row at the binding's current
+        /// position can't be hidden while the binding runs, so it is hidden with the binding suspended.
+        /// </summary>
+        internal void ApplyRowFilter()
+        {
+            DataGridView grid = Grid;
+            if (grid == null || _dataUpdateCount > 0)
+            {
+                return;
+            }
+            for (int i = 0; i < grid.Rows.Count; i++)
+            {
+                bool visible = MatchesFindFilter(i);
+                if (CustomRowFilter != null)
+                {
+                    var args = new RowFilterEventArgs(GetListSourceRowIndex(i), visible);
+                    CustomRowFilter(this, args);
+                    if (args.Handled)
+                    {
+                        visible = args.Visible;
+                    }
+                }
+                if (grid.Rows[i].Visible == visible)
+                {
+                    continue;
+                }
+                try
+                {
+                    grid.Rows[i].Visible = visible;
+                }
+                catch (InvalidOperationException)
+                {
+                    var manager = (CurrencyManager)GridControl.BindingContext[GridControl.DataSource];
+                    manager.SuspendBinding();
+                    grid.Rows[i].Visible = visible;
+                    manager.ResumeBinding();
+                }
+            }
+        }
+
+        private bool MatchesFindFilter(int rowHandle)
+        {
+            if (_findFilterText.Length == 0)
+            {
+                return true;
+            }
+            foreach (GridColumn column in Columns)
+            {
+                if (column.Visible && DefaultDisplayText(GetRowCellValue(rowHandle, column)).IndexOf(_findFilterText, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
 
         internal virtual bool IsMultiSelect => false;
 
@@ -233,6 +361,14 @@ namespace DevExpress.XtraGrid.Views.Base
                 }
             }
             return GridControl.InvalidRowHandle;
+        }
+
+        /// <summary>
+        /// The data source's item the row shows (a DataRowView for a DataTable), or null for no such row.
+        /// </summary>
+        public object GetRow(int rowHandle)
+        {
+            return GetRowItem(rowHandle);
         }
 
         /// <summary>
@@ -442,6 +578,7 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             KeepFocus(0);
             CheckFocusedRow();
+            ApplyRowFilter();
         }
 
         /// <summary>

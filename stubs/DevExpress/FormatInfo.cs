@@ -1,5 +1,5 @@
 // Stands in for DevExpress's DevExpress.Utils.FormatInfo (DevExpress is not to be used): how a grid
-// column's values are turned into the text its cells show.
+// column's values are turned into the text its cells show (or an editor's value into the text it shows).
 using System;
 using DevExpress.XtraGrid.Views.Base;
 
@@ -14,6 +14,11 @@ namespace DevExpress.Utils
         public IFormatProvider Format { get; set; }
 
         /// <summary>
+        /// The format a value that can be formatted is shown in (e.g. "n2"); empty for none.
+        /// </summary>
+        public string FormatString { get; set; } = string.Empty;
+
+        /// <summary>
         /// The text the value shows: the custom formatter's (null as nothing), else the value in the
         /// provider's terms (nothing for null or DBNull).
         /// </summary>
@@ -22,6 +27,10 @@ namespace DevExpress.Utils
             if (Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter formatter)
             {
                 return formatter.Format(null, value, Format) ?? string.Empty;
+            }
+            if (!string.IsNullOrEmpty(FormatString) && value is IFormattable formattable)
+            {
+                return formattable.ToString(FormatString, Format);
             }
             if (Format == null || value == null || value is DBNull)
             {

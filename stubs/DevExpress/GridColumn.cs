@@ -51,6 +51,11 @@ namespace DevExpress.XtraGrid.Columns
             OptionsColumn = new OptionsColumn(this);
             OptionsFilter = new OptionsColumnFilter();
             DisplayFormat = new FormatInfo();
+            AppearanceHeader = new AppearanceObject();
+            AppearanceHeader.TextOptions.HAlignmentChanged += (s, e) => GridViewColumn.HeaderCell.Style.Alignment =
+                AppearanceHeader.TextOptions.HAlignment == HorzAlignment.Center ? DataGridViewContentAlignment.MiddleCenter
+                : AppearanceHeader.TextOptions.HAlignment == HorzAlignment.Far ? DataGridViewContentAlignment.MiddleRight
+                : DataGridViewContentAlignment.MiddleLeft;
         }
 
         /// <summary>
@@ -85,6 +90,18 @@ namespace DevExpress.XtraGrid.Columns
             get => GridViewColumn.Visible;
             set => GridViewColumn.Visible = value;
         }
+
+        public int Width
+        {
+            get => GridViewColumn.Width;
+            set => GridViewColumn.Width = value;
+        }
+
+        /// <summary>
+        /// How the header's text is drawn: its horizontal alignment (TextOptions.HAlignment) is the
+        /// header cell's; the rest is kept only.
+        /// </summary>
+        public AppearanceObject AppearanceHeader { get; }
 
         /// <summary>
         /// The column's place among the shown columns, -1 while it is hidden. Setting -1 hides the
@@ -246,6 +263,25 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowFocus { get; set; } = true;
 
         /// <summary>
+        /// Whether the user can resize the column.
+        /// </summary>
+        public bool AllowSize
+        {
+            get => _owner.GridViewColumn.Resizable != DataGridViewTriState.False;
+            set => _owner.GridViewColumn.Resizable = value ? DataGridViewTriState.True : DataGridViewTriState.False;
+        }
+
+        /// <summary>
+        /// Whether the column keeps its width as the grid is resized: it is not stretched to fill the
+        /// grid.
+        /// </summary>
+        public bool FixedWidth
+        {
+            get => _owner.GridViewColumn.AutoSizeMode == DataGridViewAutoSizeColumnMode.None;
+            set => _owner.GridViewColumn.AutoSizeMode = value ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;
+        }
+
+        /// <summary>
         /// Kept only: whether headers can be dragged is the view's AllowColumnMoving, for all columns.
         /// </summary>
         public bool AllowMove { get; set; } = true;
@@ -347,6 +383,16 @@ namespace DevExpress.XtraGrid.Columns
                 _view.Grid?.Columns.Add(column.GridViewColumn);
             }
             (_view as GridView)?.ApplyOptions();
+        }
+
+        /// <summary>
+        /// Adds a column showing the field, after the others.
+        /// </summary>
+        public GridColumn AddField(string fieldName)
+        {
+            GridColumn column = Add(fieldName);
+            (_view as GridView)?.ApplyOptions();
+            return column;
         }
 
         internal GridColumn Add(string fieldName)

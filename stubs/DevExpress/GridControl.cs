@@ -51,6 +51,7 @@ namespace DevExpress.XtraGrid
             _grid.RowsAdded += (s, e) => (_mainView as ColumnView)?.CheckFocusedRow();
             _grid.RowsRemoved += (s, e) => (_mainView as ColumnView)?.CheckFocusedRow();
             _grid.DataBindingComplete += (s, e) => (_mainView as ColumnView)?.CheckFocusedRow();
+            _grid.DataBindingComplete += (s, e) => (_mainView as ColumnView)?.ApplyRowFilter();
             _grid.SelectionChanged += (s, e) => (_mainView as ColumnView)?.OnGridSelectionChanged();
             _grid.CellPainting += (s, e) => (_mainView as GridView)?.OnGridCellPainting(e);
             _grid.CellMouseClick += (s, e) =>
@@ -192,6 +193,19 @@ namespace DevExpress.XtraGrid
                 }
             }
             _grid.Invalidate();
+        }
+
+        /// <summary>
+        /// The main view is not laid out again until the EndUpdate that closes this.
+        /// </summary>
+        public void BeginUpdate()
+        {
+            _mainView?.BeginUpdate();
+        }
+
+        public void EndUpdate()
+        {
+            _mainView?.EndUpdate();
         }
 
         public void BeginInit()

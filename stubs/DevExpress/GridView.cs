@@ -197,6 +197,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (GridControl?.DataSource != null)
             {
                 (GridControl.BindingContext[GridControl.DataSource] as CurrencyManager)?.Refresh();
+                ApplyRowFilter();
             }
         }
 
@@ -585,6 +586,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// Kept only: the stand-in has no group panel.
         /// </summary>
         public bool ShowGroupPanel { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: the stand-in has no filter panel.
+        /// </summary>
+        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
 
         public bool ShowColumnHeaders
         {

@@ -4,7 +4,8 @@
 // GROUP BY list loses its parentheses, and a last "AND ROWNUM <= n" is a LIMIT. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
 // OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too; with
 // ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
-// with a parameter not supplied). A COMMIT or ROLLBACK with no transaction open does nothing, as on
+// with a parameter not supplied); a provider value (OracleNumber, OracleDate, OracleTimeStamp, an
+// interval) is bound as its text. A COMMIT or ROLLBACK with no transaction open does nothing, as on
 // Oracle. A hierarchical query over one table (START WITH … and CONNECT BY …, in either order, in a
 // subquery too) is a recursive one; EXPLAIN PLAN is OracleExplainPlan's, COMMENT ON OracleComments'; the (+) outer joins are
 // OracleOuterJoins'; a JOIN's ON condition names the columns of the tables joined so far
@@ -189,6 +190,19 @@ namespace Devart.Data.Oracle
             }
         }
 
+        /// <summary>
+        /// A value as the stand-in keeps it: a provider value (a number, date, timestamp, interval)
+        /// as its text (SQLite reads a number's as the column's number); NULL for null.
+        /// </summary>
+        private static object Bind(object value)
+        {
+            if (value is OracleNumber || value is OracleDate || value is OracleTimeStamp || value is OracleIntervalDS || value is OracleIntervalYM)
+            {
+                return value.ToString();
+            }
+            return value ?? DBNull.Value;
+        }
+
         private T Run<T>(Func<SqliteCommand, T> run, bool cursor)
         {
             _command?.Dispose();
@@ -196,7 +210,7 @@ namespace Devart.Data.Oracle
             _command = connection.Connection.CreateCommand();
             _command.CommandText = OracleSchemaStatements.IsStatement(CommandText) ? "-- schema statement" : Translate(CommandText, connection.Connection);
             foreach (OracleParameter parameter in _parameters)
-                _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value ?? DBNull.Value));
+                _command.Parameters.Add(new SqliteParameter(parameter.ParameterName, Bind(parameter.Value)));
             if (ParameterCheck)
             {
                 foreach (Match name in Regex.Matches(_command.CommandText, @"'(?:[^']|'')*'|""[^""]*""|--[^\n]*|/\*[\s\S]*?\*/|:(\w+)"))

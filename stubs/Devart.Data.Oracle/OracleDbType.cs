@@ -4,6 +4,8 @@ namespace Devart.Data.Oracle
 {
     public enum OracleDbType
     {
-        VarChar
+        VarChar,
+        TimeStamp,
+        TimeStampTZ
     }
 }

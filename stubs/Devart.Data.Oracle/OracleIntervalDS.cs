@@ -1,5 +1,7 @@
-// Stands in for Devart.Data.Oracle's OracleIntervalDS: an INTERVAL DAY TO SECOND.
+// Stands in for Devart.Data.Oracle's OracleIntervalDS: an INTERVAL DAY TO SECOND; its text is
+// Oracle's, +DD HH:MI:SS.FFFFFF.
 using System;
+using System.Globalization;
 
 namespace Devart.Data.Oracle
 {
@@ -13,5 +15,8 @@ namespace Devart.Data.Oracle
         }
 
         public TimeSpan Value => new TimeSpan(ticks);
+
+        public override string ToString() => (ticks < 0 ? "-" : "+") + Value.Duration().Days.ToString("00", CultureInfo.InvariantCulture) + " "
+            + Value.Duration().ToString(@"hh\:mm\:ss\.ffffff", CultureInfo.InvariantCulture);
     }
 }

@@ -2,8 +2,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.Repository.Legacy;
-using Devart.Shell.Utils;
 
 namespace eQMM
 {

@@ -5,9 +5,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.Repository.Legacy;
 using Devart.Shell;
-using Devart.Shell.Utils;
 
 namespace eQMM
 {

@@ -7,6 +7,7 @@ using Devart.SytaTor.DbObjects.Oracle;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Oracle;
+using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor;

@@ -1,14 +1,10 @@
 using System;
 using System.Data;
 using Devart.SytaTor;
-using Devart.SytaTor.Common.Oracle;
-using Devart.SytaTor.Data.Oracle;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.Repository.Legacy;
 using Devart.Shell;
-using Devart.Shell.Utils;
 
 namespace eQMM
 {
@@ -19,7 +15,7 @@ namespace eQMM
 	internal static class OracleMetadataQueries
 	{
 		/// <summary> Queries </summary>
-		public static string GetQuery(string query, IServerInformation info, SchemaType connectionType, string schema = null)
+		public static string GetQuery(string query, IServerInformation info, Devart.SytaTor.SchemaType connectionType, string schema = null)
 		{
 			// The cast assumes the server information always carries a boolean "HasDbaPrivileges";
 			// a missing or non-boolean value throws here.
@@ -34,7 +30,7 @@ namespace eQMM
 			// between the current-schema and all-objects views.
 			return hasDbaPrivileges ?
 				GetDbaQuery(query, info.ServerVersionNumber, schema) :
-				(connectionType == SchemaType.CurrentSchema) ?
+				(connectionType == Devart.SytaTor.SchemaType.Owned) ?
 					GetCurrentSchemaQuery(query, info.ServerVersionNumber, hasDbaPrivileges, schema) :
 					GetAllObjectsQuery(query, info.ServerVersionNumber, schema);
 		}

@@ -5,8 +5,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.Repository.Legacy;
-using Devart.Shell.Utils;
 
 
 namespace eQMM

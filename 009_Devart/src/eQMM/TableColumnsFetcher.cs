@@ -3,8 +3,6 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.Repository.Legacy;
-using Devart.Shell.Utils;
 
 namespace eQMM
 {

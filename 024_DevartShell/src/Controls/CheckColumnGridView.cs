@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
@@ -13,10 +14,11 @@ namespace Devart.Shell.Controls
     /// <summary>
     /// A grid view whose ICheckable cells show a check box, greyed while the value is not Enabled. A
     /// click on an enabled one, or Space while its cell is focused, checks it (unchecks it when it is
-    /// checked) and repaints the grid, for the other checks may follow it. A check column
-    /// (AddCheckColumn) has a check in its header too, showing whether its enabled rows are all
-    /// checked, all unchecked or mixed; a click on that check sets them all checked (all unchecked
-    /// when they are all checked), between BeforeGroupCheckToggle and GroupCheckToggled.
+    /// checked), raises CheckChanged and repaints the grid, for the other checks may follow it. A check
+    /// column (AddCheckColumn) shows its bool values as checks too, and has a check in its header,
+    /// showing whether its enabled rows are all checked, all unchecked or mixed; a click on that check
+    /// sets them all checked (all unchecked when they are all checked), between BeforeGroupCheckToggle
+    /// and GroupCheckToggled.
     /// </summary>
     public class CheckColumnGridView : GridView
     {
@@ -39,6 +41,13 @@ namespace Devart.Shell.Controls
         public event GroupCheckToggledEventHandler BeforeGroupCheckToggle;
 
         public event GroupCheckToggledEventHandler GroupCheckToggled;
+
+        public event CheckChangedEventHandler CheckChanged;
+
+        /// <summary>
+        /// Kept only: the cells' hints show as the grid shows them.
+        /// </summary>
+        public bool AlwaysShowHint { get; set; }
 
         /// <summary>
         /// Gives the column a header check (once; a column added again stays as it is). The column
@@ -73,7 +82,7 @@ namespace Devart.Shell.Controls
                 }
                 return;
             }
-            if (e.Value is ICheckable checkable)
+            if (GetCheck(rowHandle, column) is ICheckable checkable)
             {
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
                 HorzAlignment alignment = (column.RealColumnEdit as RepositoryItemCheckEdit)?.GlyphAlignment ?? HorzAlignment.Default;
@@ -90,7 +99,7 @@ namespace Devart.Shell.Controls
             }
             if (rowHandle != GridControl.InvalidRowHandle)
             {
-                Toggle(GetRowCellValue(rowHandle, column) as ICheckable);
+                Toggle(rowHandle, column);
                 return;
             }
             if (checkColumns.Contains(column))
@@ -107,25 +116,45 @@ namespace Devart.Shell.Controls
 
         protected override void OnCellKeyDown(int rowHandle, GridColumn column, KeyEventArgs e)
         {
-            if (e.KeyData == Keys.Space && column != null && Toggle(GetRowCellValue(rowHandle, column) as ICheckable))
+            if (e.KeyData == Keys.Space && column != null && Toggle(rowHandle, column))
             {
                 e.Handled = true;
             }
         }
 
         /// <summary>
-        /// Checks an enabled check (unchecks it when it is checked) and repaints the grid; false
-        /// for no check or a disabled one.
+        /// Checks the row's enabled check (unchecks it when it is checked), tells CheckChanged and
+        /// repaints the grid; false for no check or a disabled one.
         /// </summary>
-        private bool Toggle(ICheckable checkable)
+        private bool Toggle(int rowHandle, GridColumn column)
         {
+            ICheckable checkable = GetCheck(rowHandle, column);
             if (checkable == null || !checkable.Enabled)
             {
                 return false;
             }
             checkable.CheckState = checkable.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
+            CheckChanged?.Invoke(this, new CheckChangedEventArgs(rowHandle, column, checkable.CheckState == CheckState.Checked));
             GridControl?.Invalidate(true);
             return true;
+        }
+
+        /// <summary>
+        /// The row's check in the column: its ICheckable value, or its bool value in a check column
+        /// (checking it sets the row's field); null for none.
+        /// </summary>
+        private ICheckable GetCheck(int rowHandle, GridColumn column)
+        {
+            object value = GetRowCellValue(rowHandle, column);
+            if (value is ICheckable checkable)
+            {
+                return checkable;
+            }
+            if (value is bool && checkColumns.Contains(column))
+            {
+                return new FieldCheck(GetRow(rowHandle), column.FieldName);
+            }
+            return null;
         }
 
         private void ToggleGroup(GridColumn column)
@@ -134,7 +163,7 @@ namespace Devart.Shell.Controls
             BeforeGroupCheckToggle?.Invoke(this, args);
             for (int row = 0; row < RowCount; row++)
             {
-                if (GetRowCellValue(row, column) is ICheckable checkable && checkable.Enabled)
+                if (GetCheck(row, column) is ICheckable checkable && checkable.Enabled)
                 {
                     checkable.CheckState = args.Checked ? CheckState.Checked : CheckState.Unchecked;
                 }
@@ -153,7 +182,7 @@ namespace Devart.Shell.Controls
             bool anyNotUnchecked = false;
             for (int row = 0; row < RowCount; row++)
             {
-                if (GetRowCellValue(row, column) is ICheckable checkable && checkable.Enabled)
+                if (GetCheck(row, column) is ICheckable checkable && checkable.Enabled)
                 {
                     anyNotChecked |= checkable.CheckState != CheckState.Checked;
                     anyNotUnchecked |= checkable.CheckState != CheckState.Unchecked;
@@ -196,6 +225,29 @@ namespace Devart.Shell.Controls
                 : state == CheckState.Indeterminate ? (enabled ? CheckBoxState.MixedNormal : CheckBoxState.MixedDisabled)
                 : enabled ? CheckBoxState.UncheckedNormal : CheckBoxState.UncheckedDisabled;
             CheckBoxRenderer.DrawCheckBox(graphics, bounds.Location, glyph);
+        }
+
+        /// <summary>
+        /// A row's bool field as a check.
+        /// </summary>
+        private class FieldCheck : ICheckable
+        {
+            private readonly object item;
+            private readonly PropertyDescriptor property;
+
+            public FieldCheck(object item, string fieldName)
+            {
+                this.item = item;
+                property = TypeDescriptor.GetProperties(item).Find(fieldName, true);
+            }
+
+            public bool Enabled => !property.IsReadOnly;
+
+            public CheckState CheckState
+            {
+                get => (bool)property.GetValue(item) ? CheckState.Checked : CheckState.Unchecked;
+                set => property.SetValue(item, value == CheckState.Checked);
+            }
         }
     }
 }

@@ -35,5 +35,18 @@ namespace Devart.SytaTor
 		public const string Apostrof = "'";
 
 		public const string ApostrofComa = "', ";
+
+		/// <summary>
+		/// The schemas of Oracle's own components, which lists of the user's schemas leave out (or
+		/// hide).
+		/// </summary>
+		public static readonly string[] ExcludeSchemaList =
+		{
+			"ANONYMOUS", "APPQOSSYS", "AUDSYS", "CTXSYS", "DBSFWUSER", "DBSNMP", "DIP", "DVF", "DVSYS", "EXFSYS",
+			"FLOWS_FILES", "GGSYS", "GSMADMIN_INTERNAL", "GSMCATUSER", "GSMUSER", "LBACSYS", "MDDATA", "MDSYS",
+			"OJVMSYS", "OLAPSYS", "ORACLE_OCM", "ORDDATA", "ORDPLUGINS", "ORDSYS", "OUTLN", "PUBLIC",
+			"REMOTE_SCHEDULER_AGENT", "SI_INFORMTN_SCHEMA", "SYS", "SYS$UMF", "SYSBACKUP", "SYSDG", "SYSKM", "SYSRAC",
+			"SYSTEM", "WMSYS", "XDB", "XS$NULL"
+		};
 	}
 }

@@ -83,6 +83,11 @@ namespace Devart.SytaTor
 		/// The connection's databases (schemas).
 		/// </summary>
 		IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connection);
+
+		/// <summary>
+		/// Forgets the connection's database names read before, so the next GetDatabaseNames reads them again.
+		/// </summary>
+		void ResetDatabaseNamesCache(IDataConnectionSupport connection);
 	}
 
 	public interface IDbObjectManager

@@ -77,6 +77,40 @@ namespace Devart.Windows.Forms
             return this;
         }
 
+        /// <summary>
+        /// Makes the columns, each sized to its controls but those given their own style (by index).
+        /// </summary>
+        public void InitColumnStyles(int count, params (int Index, ColumnStyle Style)[] styles)
+        {
+            ColumnStyles.Clear();
+            ColumnCount = count;
+            for (int i = 0; i < count; i++)
+            {
+                ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            }
+            foreach ((int index, ColumnStyle style) in styles)
+            {
+                ColumnStyles[index] = style;
+            }
+        }
+
+        /// <summary>
+        /// Makes the rows, each sized to its controls but those given their own style (by index).
+        /// </summary>
+        public void InitRowStyles(int count, params (int Index, RowStyle Style)[] styles)
+        {
+            RowStyles.Clear();
+            RowCount = count;
+            for (int i = 0; i < count; i++)
+            {
+                RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            }
+            foreach ((int index, RowStyle style) in styles)
+            {
+                RowStyles[index] = style;
+            }
+        }
+
         public void EndLayout()
         {
             ResumeLayout(true);

@@ -8,5 +8,10 @@ namespace Devart.Windows.Forms
         /// The space around a document's or dialog's content.
         /// </summary>
         public static Padding DefaultPadding => new Padding(8);
+
+        /// <summary>
+        /// The space around a control of a page.
+        /// </summary>
+        public static Padding DefaultMargin => new Padding(3);
     }
 }

@@ -28,5 +28,28 @@ namespace Devart.SytaTor.DbObjects
     /// Large objects (BLOB, CLOB, NCLOB, BFILE).
     /// </summary>
     bool IsBlob { get; }
+
+    /// <summary>
+    /// One of the server's own types (not a user-defined one).
+    /// </summary>
+    bool IsKnownType { get; }
+
+    bool IsInteger { get; }
+
+    bool IsFloat { get; }
+
+    bool IsDateTime { get; }
+
+    /// <summary>
+    /// A date and time with its zone.
+    /// </summary>
+    bool IsDateTimeOffset { get; }
+
+    /// <summary>
+    /// An interval.
+    /// </summary>
+    bool IsTimeSpan { get; }
+
+    bool IsLogical { get; }
   }
 }

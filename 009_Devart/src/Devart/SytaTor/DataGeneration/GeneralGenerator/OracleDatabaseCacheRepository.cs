@@ -31,14 +31,14 @@ namespace Devart.SytaTor.DataGeneration.GeneralGenerator
 		{
 			foreach (OracleIndex index in dgTable.Indexes)
 			{
-				if (index.Unique && index.Columns.Count > 0)
+				if (index.IsUnique && index.Columns.Count > 0)
 				{
 					List<DgColumn> columns = new List<DgColumn>();
 					for (int i = 0; i < index.Columns.Count; i++)
 					{
 						// Columns are matched by exact, case-sensitive name.
 						DgColumn column =
-							dgTable.Columns.FirstOrDefault(t => t.Name == index.Columns[i].Name);
+							dgTable.Columns.FirstOrDefault(t => t.Name == index.Columns[i]);
 						if (column != null)
 						{
 							columns.Add(column);

@@ -4,8 +4,8 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Devart.ComponentModel;
+using Devart.Data.Oracle;
 using Devart.SytaTor.Compare.Cache;
-using Devart.SytaTor.Data.Oracle;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
@@ -40,7 +40,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
             new System.Globalization.CultureInfo("he-IL"),
             new System.Globalization.CultureInfo("tr-TR"),
             new System.Globalization.CultureInfo("ja"),
-            new System.Globalization.CultureInfo("prs"),
+            GetCulture("prs"),
             new System.Globalization.CultureInfo("es-AR")
         };
         /// <summary>
@@ -586,6 +586,22 @@ namespace Devart.SytaTor.DataGeneration.Oracle
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// The culture of the name; the invariant culture where the platform has none of it (Mono has
+        /// no Dari, prs).
+        /// </summary>
+        private static System.Globalization.CultureInfo GetCulture(string name)
+        {
+            try
+            {
+                return new System.Globalization.CultureInfo(name);
+            }
+            catch (System.Globalization.CultureNotFoundException)
+            {
+                return System.Globalization.CultureInfo.InvariantCulture;
+            }
         }
 
         private byte[] ParseBytes(string text)

@@ -56,16 +56,16 @@ namespace Devart.SytaTor.DbObjects.Oracle
     /// The length in the column's semantics: characters for character semantics and the national
     /// types, bytes otherwise.
     /// </summary>
-    public int Length { get; }
+    public int Length { get; set; }
 
     /// <summary>
     /// The length in bytes; -1 when the catalog gives none.
     /// </summary>
     public int DataLength { get; }
 
-    public int? Precision { get; }
+    public int? Precision { get; set; }
 
-    public int? Scale { get; }
+    public int? Scale { get; set; }
 
     public bool CharUsed { get; }
 
@@ -84,10 +84,42 @@ namespace Devart.SytaTor.DbObjects.Oracle
 
     public bool IsBlob => Name == "BLOB" || Name == "CLOB" || Name == "NCLOB" || Name == "BFILE";
 
+    /// <summary>
+    /// A whole number: INTEGER, or a NUMBER of scale 0.
+    /// </summary>
+    public bool IsInteger => Name == "INTEGER" || Name == "NUMBER" && Scale == 0;
+
+    public bool IsFloat => Name == "FLOAT" || Name == "BINARY_FLOAT" || Name == "BINARY_DOUBLE";
+
+    /// <summary>
+    /// A date and time without a zone: DATE, TIMESTAMP and TIMESTAMP WITH LOCAL TIME ZONE (shown in
+    /// the session's zone).
+    /// </summary>
+    public bool IsDateTime => Name == "DATE" || Name == "TIMESTAMP" || Name == "TIMESTAMP WITH LOCAL TIME ZONE";
+
+    public bool IsDateTimeOffset => Name == "TIMESTAMP WITH TIME ZONE";
+
+    public bool IsTimeSpan => Name == "INTERVAL DAY TO SECOND" || Name == "INTERVAL YEAR TO MONTH";
+
+    public bool IsLogical => Name == "BOOLEAN";
+
     public static explicit operator string(OracleColumnType type)
     {
       return type?.Name;
     }
+
+    /// <summary>
+    /// The type of a name alone (no owner, lengths, precision or scale).
+    /// </summary>
+    public static explicit operator OracleColumnType(string name)
+    {
+      return name == null ? null : new OracleColumnType(name, null, 0, null, null, 0, null);
+    }
+
+    /// <summary>
+    /// The type as a column's definition writes it (ToString).
+    /// </summary>
+    public string GetTypeString() => ToString();
 
     /// <summary>
     /// The type as a column's definition writes it: "NUMBER(8,2)", "VARCHAR2(30)", "VARCHAR2(10

@@ -30,6 +30,13 @@ namespace Devart.SytaTor.DbObjects.Oracle
       }, null);
       return names;
     }
+
+    /// <summary>
+    /// Nothing to forget: GetDatabaseNames reads ALL_USERS each time.
+    /// </summary>
+    public void ResetDatabaseNamesCache(IDataConnectionSupport connection)
+    {
+    }
   }
 
   internal class OracleDbObjectManager : IDbObjectManager

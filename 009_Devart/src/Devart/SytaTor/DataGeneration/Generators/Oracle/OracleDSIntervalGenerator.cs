@@ -250,26 +250,29 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
 		#region Inherited Methods
 
+		protected override object GenerateNextRandom(IDgContext context)
+		{
+			return GenerateRandomValue(context);
+		}
+
 		protected int GetRandomizedFraction()
 		{
 			int result;
-			// Without an else here, zero digits falls through to the last branch and draws up to
-			// MaxAllowedFraction.
+			// Zero digits give no fraction.
 			if (fractionDigits == 0)
 			{
 				result = 0;
 			}
-
-			if (fractionDigits == 1)
+			else if (fractionDigits == 1)
 			{
 				// The result is scaled to milliseconds; for example, a digit of 4 becomes 400 ms.
-				result = Random.Next(0, 9) * 100;
+				result = Random.Next(0, 10) * 100;
 			}
 			else
 			{
 				if (fractionDigits == 2)
 				{
-					result = Random.Next(0, 99) * 10;
+					result = Random.Next(0, 100) * 10;
 				}
 				else
 				{

@@ -6,7 +6,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Oracle;
-using Devart.SytaTor.ProjectModel.Options;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Controls;

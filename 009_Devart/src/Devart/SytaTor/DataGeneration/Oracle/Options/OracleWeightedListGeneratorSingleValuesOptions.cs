@@ -15,7 +15,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 		{
 		}
 
-		public OracleWeightedListGeneratorSingleValuesOptions(Shell.IIocContainer container) : base(container)
+		public OracleWeightedListGeneratorSingleValuesOptions(IIocContainer container) : base(container)
 		{
 		}
 

@@ -1,0 +1,68 @@
+// Stands in for DevExpress's DevExpress.XtraEditors.BaseEdit (DevExpress is not to be used): the base of
+// the editors, a control holding the WinForms editor that does the editing, as tall as that editor;
+// EditValue is the value edited, Text the editor's text.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public abstract class BaseEdit : Control
+    {
+        protected BaseEdit(Control editor)
+        {
+            Editor = editor;
+            editor.Dock = DockStyle.Fill;
+            Controls.Add(editor);
+            Size = new Size(100, editor.PreferredSize.Height);
+            editor.TextChanged += (s, e) => OnTextChanged(e);
+        }
+
+        /// <summary>
+        /// Raised when the user or the code changes the value.
+        /// </summary>
+        public event EventHandler EditValueChanged;
+
+        public abstract object EditValue { get; set; }
+
+        public override string Text
+        {
+            get => Editor?.Text ?? base.Text;
+            set
+            {
+                if (Editor == null)
+                {
+                    base.Text = value;
+                }
+                else
+                {
+                    Editor.Text = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The WinForms editor inside.
+        /// </summary>
+        protected Control Editor { get; }
+
+        protected void OnEditValueChanged()
+        {
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnGotFocus(EventArgs e)
+        {
+            base.OnGotFocus(e);
+            Editor.Focus();
+        }
+
+        /// <summary>
+        /// Keeps the editor's height.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, Editor?.PreferredSize.Height ?? height, specified);
+        }
+    }
+}
