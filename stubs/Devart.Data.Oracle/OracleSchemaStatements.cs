@@ -8,8 +8,10 @@
 // [BODY], TRIGGER, TYPE [BODY]) to ALL_SOURCE, each with its ALL_OBJECTS row; their DROP takes
 // them out. ALTER TABLE … ADD CONSTRAINT makes the table again with the constraint (its rows,
 // indexes and triggers kept); ENABLE and DISABLE CONSTRAINT set ALL_CONSTRAINTS' STATUS (SQLite
-// checks no foreign keys); ALTER SESSION SET CURRENT_SCHEMA changes the current schema; ALTER
-// TABLESPACE sets DBA_TABLESPACES' STATUS. A name without its schema is the current schema's.
+// checks no foreign keys); ENABLE and DISABLE ALL TRIGGERS set the table's ALL_TRIGGERS STATUS (the
+// stand-in's triggers are dictionary rows, never run); ALTER SESSION SET CURRENT_SCHEMA changes
+// the current schema; ALTER TABLESPACE sets DBA_TABLESPACES' STATUS. A name without its schema
+// is the current schema's.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,6 +38,7 @@ namespace Devart.Data.Oracle
             + @"\s+)?(?:PRIMARY\s+KEY|UNIQUE|CHECK|FOREIGN\s+KEY)[\s\S]*?)(?:\s+(?:ENABLE|DISABLE)(?:\s+(?:VALIDATE|NOVALIDATE))?)?\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex ConstraintState = new Regex(@"^\s*ALTER\s+TABLE\s+" + QualifiedName + @"\s+(?<state>ENABLE|DISABLE)(?:\s+(?:VALIDATE|NOVALIDATE))?\s+CONSTRAINT\s+(?<constraint>"
             + Name + @")\s*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex TriggersState = new Regex(@"^\s*ALTER\s+TABLE\s+" + QualifiedName + @"\s+(?<state>ENABLE|DISABLE)\s+ALL\s+TRIGGERS\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex CurrentSchema = new Regex(@"^\s*ALTER\s+SESSION\s+SET\s+CURRENT_SCHEMA\s*=\s*(?<name>" + Name + @")\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex Tablespace = new Regex(@"^\s*ALTER\s+TABLESPACE\s+(?<name>" + Name + @")\s+(?<status>ONLINE|OFFLINE|READ\s+ONLY|READ\s+WRITE)\b[^;]*;?\s*$",
             RegexOptions.IgnoreCase);
@@ -44,7 +47,7 @@ namespace Devart.Data.Oracle
         /// Whether the statement is one the stand-in runs itself (Run), not SQLite.
         /// </summary>
         public static bool IsStatement(string sql) => Code.IsMatch(sql) || Sequence.IsMatch(sql) || Synonym.IsMatch(sql) || Drop.IsMatch(sql)
-            || AddConstraint.IsMatch(sql) || ConstraintState.IsMatch(sql) || CurrentSchema.IsMatch(sql) || Tablespace.IsMatch(sql);
+            || AddConstraint.IsMatch(sql) || ConstraintState.IsMatch(sql) || TriggersState.IsMatch(sql) || CurrentSchema.IsMatch(sql) || Tablespace.IsMatch(sql);
 
         /// <summary>
         /// The statement as SQLite takes it: schema names of ALL_USERS' users (not of the attached
@@ -129,6 +132,11 @@ namespace Devart.Data.Oracle
             {
                 Execute(connection, "UPDATE ALL_CONSTRAINTS SET STATUS = @p0 WHERE OWNER = @p1 AND TABLE_NAME = @p2 AND CONSTRAINT_NAME = @p3",
                     match.Groups["state"].Value.ToUpperInvariant() + "D", Owner(match, schema), Identifier(match.Groups["name"].Value), Identifier(match.Groups["constraint"].Value));
+            }
+            else if ((match = TriggersState.Match(sql)).Success)
+            {
+                Execute(connection, "UPDATE ALL_TRIGGERS SET STATUS = @p0 WHERE TABLE_OWNER = @p1 AND TABLE_NAME = @p2",
+                    match.Groups["state"].Value.ToUpperInvariant() + "D", Owner(match, schema), Identifier(match.Groups["name"].Value));
             }
             else if ((match = CurrentSchema.Match(sql)).Success)
             {

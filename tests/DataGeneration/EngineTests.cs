@@ -5,7 +5,9 @@ using System.Xml.Linq;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Oracle.Generators;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DbObjects.Oracle;
@@ -15,7 +17,8 @@ namespace SytaTor.Tests.DataGeneration
 {
     /// <summary>
     /// The engine through the Oracle container: the generator the registrator chooses for a column,
-    /// in the unique mode; an old .dgen document converted and read.
+    /// in the unique mode; an old .dgen document converted and read; the options' interval and
+    /// time-zone values written to a .dgen and read back.
     /// </summary>
     public class EngineTests : IsolatedSettings
     {
@@ -106,6 +109,45 @@ namespace SytaTor.Tests.DataGeneration
             Assert.IsType<OracleFilesFolderGeneratorOptions>(table.Columns[0].Options);
             Assert.False(table.Columns[1].Checked);
             Assert.Equal(new Guid("00000000-0000-0000-0000-000000000002"), table.Columns[1].GeneratorGuid);
+        }
+
+        [Fact]
+        public void ADgenKeepsTheIntervalAndTimeZoneValuesOfOptions()
+        {
+            var table = new DgTable("HR", "T");
+            var at = new DateTimeOffset(2024, 5, 6, 7, 8, 9, TimeSpan.FromHours(-3));
+            var span = (DSIntervalGeneratorOptions)Options(table, Column("SPAN", "INTERVAL DAY TO SECOND", 2, 6), typeof(OracleDSIntervalGenerator));
+            span.MinValue = new TimeSpan(1, 2, 3, 4, 500);
+            span.Increment = TimeSpan.FromMinutes(90);
+            var constant = (ConstantGeneratorOptions)Options(table, Column("AT", "TIMESTAMP WITH TIME ZONE", null, 6), typeof(OracleConstantGenerator));
+            constant.UserDefinedConstant = at;
+            var zones = (WeightedListGeneratorOptions)Options(table, Column("ZONE", "TIMESTAMP WITH TIME ZONE", null, 6), typeof(OracleWeightedListGeneratorSingleValues));
+            zones.Values = new List<WeightedListItem> { new WeightedListItem(at, 2), new WeightedListItem(at.ToOffset(TimeSpan.FromHours(5.5)), 1) };
+            var terms = (WeightedListGeneratorOptions)Options(table, Column("TERM", "INTERVAL YEAR TO MONTH", 2, null), typeof(OracleWeightedListGeneratorSingleValues));
+            terms.Values = new List<WeightedListItem> { new WeightedListItem(new YMInterval(1, 6), 1), new WeightedListItem(new YMInterval(-2, 3), 1) };
+            var text = new System.IO.StringWriter();
+
+            DocSerializeModel.FromDocument(new DataConnectionModel(), new[] { "HR" }, null, new[] { table }).Save(text);
+
+            Assert.IsType<TimeSpan>(span.Increment);
+            DocSerializeModel model = DocSerializeModel.Load(XDocument.Parse(text.ToString()),
+                oracle.Resolve<DgRegistrator>().Generators.Select(g => g.OptionsType).Where(t => t != null).Distinct().ToArray());
+            List<DgColumn> columns = model.ToTables().Single().Columns;
+            var readSpan = (DSIntervalGeneratorOptions)columns[0].Options;
+            Assert.Equal(new object[] { span.MinValue, span.MaxValue, TimeSpan.FromMinutes(90) }, new[] { readSpan.MinValue, readSpan.MaxValue, readSpan.Increment });
+            Assert.Equal(at, ((ConstantGeneratorOptions)columns[1].Options).UserDefinedConstant);
+            Assert.Equal(zones.Values.Select(v => v.Value), ((WeightedListGeneratorOptions)columns[2].Options).Values.Select(v => v.Value));
+            Assert.Equal(((DateTimeOffset)zones.Values[1].Value).Offset, ((DateTimeOffset)((WeightedListGeneratorOptions)columns[2].Options).Values[1].Value).Offset);
+            Assert.Equal(terms.Values.Select(v => v.Value), ((WeightedListGeneratorOptions)columns[3].Options).Values.Select(v => v.Value));
+        }
+
+        private IGeneratorOptions Options(DgTable table, DgColumn column, Type generator)
+        {
+            GeneratorInfo info = oracle.Resolve<DgRegistrator>().Generators.Single(g => g.Type == generator);
+            column.GeneratorGuid = info.Guid;
+            column.Options = info.CreateOptions(oracle, column, null);
+            table.Columns.Add(column);
+            return column.Options;
         }
     }
 }

@@ -9,6 +9,7 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.Utils;
 using SytaTor.Tests.Sql;
 using Xunit;
@@ -17,7 +18,8 @@ namespace SytaTor.Tests.DataGeneration
 {
     /// <summary>
     /// The stand-in's HR.ITEMS (a unique ID, a NUMBER(5,2) price, a VARCHAR2(10) name, a date) read
-    /// from the catalog and filled by a population with the generators that fit its columns.
+    /// from the catalog and filled by a population with the generators that fit its columns, as the
+    /// population's options ask.
     /// </summary>
     public class OraclePopulationTests : StandInDatabase
     {
@@ -88,6 +90,36 @@ namespace SytaTor.Tests.DataGeneration
                 QueryHelper.ExecuteNonQuery(settings.ConnectionSupport, insert.TrimEnd(';'), null);
             }
             Assert.Equal(new[] { "5" }, Query("SELECT COUNT(*) FROM ITEMS"));
+        }
+
+        [Fact]
+        public void ThePopulationOptionsDisableTheForeignKeysAndTriggersAroundTheInserts_AndShapeTheScript()
+        {
+            Query(@"INSERT INTO ALL_CONSTRAINTS (OWNER, TABLE_NAME, CONSTRAINT_NAME, CONSTRAINT_TYPE, STATUS) VALUES ('HR', 'ITEMS', 'ITEMS_OWNER_FK', 'R', 'ENABLED');
+                INSERT INTO ALL_TRIGGERS (OWNER, TRIGGER_NAME, TABLE_OWNER, TABLE_NAME, STATUS) VALUES ('HR', 'ITEMS_BI', 'HR', 'ITEMS', 'ENABLED');");
+            const string states = "SELECT STATUS FROM ALL_CONSTRAINTS WHERE TABLE_NAME = 'ITEMS' UNION ALL SELECT STATUS FROM ALL_TRIGGERS WHERE TABLE_NAME = 'ITEMS'";
+            (DgSettings settings, List<DgTable> tables) = ReadItems(2);
+            var options = new OracleDataSynchronizationOptions { DisableForeignKeys = true, DisableDmlTriggers = true, UseSchemaNamePrefix = false,
+                IncludePrintComments = true, ExecuteAsSingleTransaction = false, RollbackOnError = false };
+            var population = new DataPopulation(settings) { Options = options };
+            var script = new StringWriter();
+
+            population.WriteScript(tables, script);
+
+            string[] lines = script.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "-- Disable foreign keys", "ALTER TABLE \"ITEMS\" DISABLE CONSTRAINT \"ITEMS_OWNER_FK\";", "-- Disable DML triggers",
+                "ALTER TABLE \"ITEMS\" DISABLE ALL TRIGGERS;", "-- Inserting 2 rows into table \"ITEMS\"", "PROMPT Inserting 2 rows into table \"ITEMS\"" }, lines.Take(6));
+            Assert.All(lines.Skip(6).Take(2), l => Assert.StartsWith("INSERT INTO \"ITEMS\" (", l));
+            Assert.Equal(new[] { "COMMIT;", "-- Enable DML triggers", "ALTER TABLE \"ITEMS\" ENABLE ALL TRIGGERS;", "-- Enable foreign keys",
+                "ALTER TABLE \"ITEMS\" ENABLE CONSTRAINT \"ITEMS_OWNER_FK\";" }, lines.Skip(8));
+
+            var during = new List<string>();
+            population.Progress += (sender, e) => during.AddRange(Query(states));
+            population.Populate(tables, CancellationToken.None);
+
+            Assert.Equal(new[] { "DISABLED", "DISABLED", "DISABLED", "DISABLED" }, during);
+            Assert.Equal(new[] { "ENABLED", "ENABLED" }, Query(states));
+            Assert.Equal(new[] { "2" }, Query("SELECT COUNT(*) FROM ITEMS"));
         }
     }
 }

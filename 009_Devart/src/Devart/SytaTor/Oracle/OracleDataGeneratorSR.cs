@@ -3,7 +3,7 @@ namespace Devart.SytaTor.Oracle
 	/// <summary>
 	/// Oracle texts of data generation: the generators' names and descriptions (DgInfo), the
 	/// connection page, the options' validation messages, the population options' descriptions and the
-	/// population's errors.
+	/// population's errors and script comments.
 	/// </summary>
 	public static class OracleDataGeneratorSR
 	{
@@ -48,5 +48,10 @@ namespace Devart.SytaTor.Oracle
 		public static string DataGenerationOptionDesc_DisableDmlTriggers => "Disables the DML triggers of the tables while the data is inserted";
 		public static string PopulationValueNotConverted => "The generated value {0} can't be written to the column {1} of {2}";
 		public static string PopulationUniqueValuesExhausted => "The generators make no more rows of {0} whose unique indexes' values are new";
+		public static string PopulationScriptDisableForeignKeys => "Disable foreign keys";
+		public static string PopulationScriptEnableForeignKeys => "Enable foreign keys";
+		public static string PopulationScriptDisableDmlTriggers => "Disable DML triggers";
+		public static string PopulationScriptEnableDmlTriggers => "Enable DML triggers";
+		public static string PopulationScriptInsertRows => "Inserting {0} rows into table {1}";
 	}
 }

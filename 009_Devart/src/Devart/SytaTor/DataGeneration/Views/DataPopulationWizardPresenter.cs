@@ -54,7 +54,7 @@ namespace Devart.SytaTor.DataGeneration.Views
 		/// </summary>
 		public void Execute(CancellationToken cancellationToken)
 		{
-			var population = new DataPopulation(Settings);
+			var population = new DataPopulation(Settings) { Options = Options };
 			switch (Output)
 			{
 				case DataPopulationOutput.Execute:
