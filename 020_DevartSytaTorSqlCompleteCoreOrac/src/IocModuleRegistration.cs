@@ -8,6 +8,8 @@ using Devart.SytaTor.SqlComplete.Core.Features.QuickInfo;
 using Devart.SytaTor.SqlComplete.Core.Features.Refactoring;
 using Devart.SytaTor.SqlComplete.Core.Oracle.ContextDetection;
 using Devart.SytaTor.SqlComplete.Core.Oracle.Features.Common.Generators;
+using Devart.SytaTor.SqlComplete.Core.Oracle.Features.CodeCompletion.ContextHelpers;
+using Devart.SytaTor.SqlComplete.Core.Oracle.Features.Navigation;
 using Devart.SytaTor.SqlComplete.Core.Oracle.Search;
 using Devart.SytaTor.SqlComplete.Core.Search;
 using Devart.Shell;

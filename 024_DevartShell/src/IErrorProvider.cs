@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Devart.Shell
 {
     public enum ErrorCategory
@@ -47,10 +49,28 @@ namespace Devart.Shell
         {
             StartLine = startLine;
             EndLine = endLine;
+            Start = Point.Empty;
+            End = Point.Empty;
+        }
+
+        /// <summary>
+        /// From a place to a place of a text (X the column, Y the line, both from 0); the lines
+        /// count from 1.
+        /// </summary>
+        public TextSpan(Point start, Point end)
+        {
+            StartLine = start.Y + 1;
+            EndLine = end.Y + 1;
+            Start = start;
+            End = end;
         }
 
         public int StartLine { get; }
 
         public int EndLine { get; }
+
+        public Point Start { get; }
+
+        public Point End { get; }
     }
 }

@@ -12,7 +12,7 @@ internal class OracleGroupByContext : GroupByContext
 
     protected override bool ExcludeFunction(KeywordItem i)
     {
-        // Tokens passing fE0v.oE0k are always kept, overriding any base exclusion.
-        return !fE0v.oE0k(i.Token) && base.ExcludeFunction(i);
+        // Tokens passing OracleFunctionTokens.IsAllowed are always kept, overriding any base exclusion.
+        return !Devart.SytaTor.SqlComplete.Core.Oracle.Contexts.OracleFunctionTokens.IsAllowed(i.Token) && base.ExcludeFunction(i);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Devart.Shell.Common;
 
 namespace Devart.SytaTor
 {
@@ -12,7 +13,7 @@ namespace Devart.SytaTor
 	{
 		private static readonly List<DbObjectType> types = new List<DbObjectType>();
 
-		public static readonly DbObjectType Unknown = new DbObjectType("Unknown", 0);
+		public static readonly DbObjectType Unknown = new DbObjectType("Unknown", 0, 0);
 		public static readonly DbObjectType Server = Create("Server");
 		public static readonly DbObjectType Database = Create("Database");
 		public static readonly DbObjectType Schema = Create("Schema");
@@ -59,27 +60,37 @@ namespace Devart.SytaTor
 		public static readonly DbObjectType TableSourceMembers = Column | Index | UniqueKey | ForeignKey | CheckConstraint | Period | Trigger;
 
 		private readonly string name;
-		private readonly ulong bits;
 
-		private DbObjectType(string name, ulong bits)
+		private DbObjectType(string name, ulong low, ulong high)
+			: base(low, high)
 		{
 			this.name = name;
-			this.bits = bits;
 		}
 
-		private static DbObjectType Create(string name)
+		/// <summary>
+		/// A new single type with a bit of its own (at most 128 in all).
+		/// </summary>
+		public static DbObjectType Create(string name)
 		{
-			DbObjectType type = new DbObjectType(name, 1UL << types.Count);
+			int index = types.Count;
+			DbObjectType type = new DbObjectType(name, index < 64 ? 1UL << index : 0, index < 64 ? 0 : 1UL << (index - 64));
 			types.Add(type);
 			return type;
 		}
 
 		/// <summary>
-		/// True when every type of the given one is one of this type's.
+		/// The type with the given bits: a known single one, else a combination named after its
+		/// types.
 		/// </summary>
-		public bool Contains(DbObjectType type)
+		private static DbObjectType FromBits(ulong low, ulong high)
 		{
-			return (object)type != null && type.bits != 0 && (bits & type.bits) == type.bits;
+			return types.FirstOrDefault(t => t.Low == low && t.High == high)
+				?? (low == 0 && high == 0 ? Unknown : new DbObjectType(string.Join("|", types.Where(t => ((low & t.Low) | (high & t.High)) != 0).Select(t => t.name)), low, high));
+		}
+
+		protected override BitSet Create(ulong low, ulong high)
+		{
+			return FromBits(low, high);
 		}
 
 		/// <summary>
@@ -103,8 +114,12 @@ namespace Devart.SytaTor
 
 		public static DbObjectType operator |(DbObjectType left, DbObjectType right)
 		{
-			ulong bits = left.bits | right.bits;
-			return types.FirstOrDefault(t => t.bits == bits) ?? new DbObjectType(string.Join("|", types.Where(t => (bits & t.bits) != 0).Select(t => t.name)), bits);
+			return (DbObjectType)((BitSet)left | right);
+		}
+
+		public static DbObjectType operator &(DbObjectType left, DbObjectType right)
+		{
+			return (DbObjectType)((BitSet)left & right);
 		}
 
 		public static bool operator ==(DbObjectType left, DbObjectType right)
@@ -119,17 +134,17 @@ namespace Devart.SytaTor
 
 		public int CompareTo(DbObjectType other)
 		{
-			return (object)other == null ? 1 : bits.CompareTo(other.bits);
+			return (object)other == null ? 1 : High != other.High ? High.CompareTo(other.High) : Low.CompareTo(other.Low);
 		}
 
 		public override bool Equals(object obj)
 		{
-			return obj is DbObjectType other && other.bits == bits;
+			return base.Equals(obj);
 		}
 
 		public override int GetHashCode()
 		{
-			return bits.GetHashCode();
+			return base.GetHashCode();
 		}
 
 		public override string ToString()
@@ -151,11 +166,4 @@ namespace Devart.SytaTor
 		public override IEnumerable<BitSet> Split() => types.Where(t => Contains(t));
 	}
 
-	/// <summary>
-	/// A set of flags that splits into its single ones.
-	/// </summary>
-	public abstract class BitSet
-	{
-		public abstract IEnumerable<BitSet> Split();
-	}
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using Devart.Shell;
+using Devart.SytaTor.LanguageService;
 
 namespace Devart.SytaTor
 {
@@ -21,9 +23,33 @@ namespace Devart.SytaTor
 			ServerInformation = serverInformation;
 		}
 
+		/// <summary>
+		/// For a text that starts at a rule of the grammar (SQL completion's inserted text).
+		/// </summary>
+		public CodeFormatterSettings(IIocContainer container, StartParseRule startRule)
+		{
+			Container = container;
+			StartRule = startRule;
+		}
+
 		public IIocContainer Container { get; }
 
 		public IServerInformation ServerInformation { get; }
+
+		public StartParseRule StartRule { get; }
+
+		/// <summary>
+		/// Columns put before every line but the first (the text goes in at that column).
+		/// </summary>
+		public int InitialIndent { get; set; }
+
+		/// <summary>
+		/// A place in the text (X column, Y line); with TraceCaretPosition the formatter moves it
+		/// to the same place of the laid-out text.
+		/// </summary>
+		public Point CaretPosition { get; set; }
+
+		public bool TraceCaretPosition { get; set; }
 	}
 
 	/// <summary>
@@ -38,7 +64,29 @@ namespace Devart.SytaTor
 				return null;
 			string[] lines = text.Replace("\r\n", "\n").Split('\n').Select(l => l.TrimEnd()).ToArray();
 			int first = Array.FindIndex(lines, l => l.Length > 0), last = Array.FindLastIndex(lines, l => l.Length > 0);
-			return first < 0 ? string.Empty : string.Join(Environment.NewLine, lines, first, last - first + 1);
+			if (first < 0)
+			{
+				return string.Empty;
+			}
+			int indent = settings != null ? settings.InitialIndent : 0;
+			if (indent > 0)
+			{
+				for (int i = first + 1; i <= last; i++)
+				{
+					if (lines[i].Length > 0)
+					{
+						lines[i] = new string(' ', indent) + lines[i];
+					}
+				}
+			}
+			if (settings != null && settings.TraceCaretPosition)
+			{
+				Point caret = settings.CaretPosition;
+				int y = Math.Min(Math.Max(caret.Y, first), last);
+				int x = Math.Min(caret.X + (y > first ? indent : 0), lines[y].Length);
+				settings.CaretPosition = new Point(x, y - first);
+			}
+			return string.Join(Environment.NewLine, lines, first, last - first + 1);
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,6 +9,7 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
+using Devart.SytaTor.DeclarationRepository;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 using Devart.SytaTor.QueryProfiler;
 
@@ -19,9 +22,10 @@ namespace Devart.SytaTor
 	/// the Output list. An execution warning asks the user whether to run the script. In profiling
 	/// mode Execute profiles the query instead (the provider's IQueryProfiler, on a worker thread):
 	/// its runs show in the Profiler tab (the provider's IQueryProfilerControl), its error in the
-	/// Output list.
+	/// Output list. The editor completes names from the connection's dictionary (its provider's
+	/// completion host): the member list (Ctrl+Space), go to definition (F12), the smart tag (Ctrl+.).
 	/// </summary>
-	public class SqlDocument : UserControl, IDocument, IErrorProvider
+	public class SqlDocument : UserControl, IDocument, IErrorProvider, ISqlCompleteEnvironmentDescriptor
 	{
 		private readonly ComboBox _connections = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
 		private readonly ICodeEditor _editor = ServiceManager.TextEditors.CreateEditor(TextEditorType.Sql);
@@ -32,6 +36,8 @@ namespace Devart.SytaTor
 		private IQueryProfiler _profiler;
 		private bool _profilingMode;
 		private bool _profileCancelled;
+		private ISqlCompleteWindowHostHelper _sqlCompleteWindowHost;
+		private IDefaultNameMap _defaultNames;
 
 		public SqlDocument(string name, IDataConnection connection)
 		{
@@ -47,6 +53,10 @@ namespace Devart.SytaTor
 			Controls.Add(new Splitter { Dock = DockStyle.Bottom });
 			Controls.Add(_results);
 			Controls.Add(_connections);
+			ServiceManager.GetService<ILanguageService>().CreateEditorSource(_editor);
+			_editor.EditorSource.Moniker = Moniker;
+			_connections.SelectedIndexChanged += (s, e) => AttachSqlComplete();
+			AttachSqlComplete();
 		}
 
 		public string Moniker { get; private set; }
@@ -65,6 +75,38 @@ namespace Devart.SytaTor
 		}
 
 		public IDataConnection Connection => _connections.SelectedItem as IDataConnection;
+
+		public Guid FactoryId => Connection?.Provider ?? Constants.OracleProviderId;
+
+		public string ActiveScope => Moniker;
+
+		/// <summary>
+		/// The document's own names and its connection's.
+		/// </summary>
+		public IList<string> LegalScopes
+		{
+			get
+			{
+				var scopes = new List<string> { ActiveScope };
+				if (Connection != null)
+					scopes.Add(SqlCompleteUtils.GetConnectionScopeMoniker(Connection.ConnectionSupport));
+				return scopes;
+			}
+		}
+
+		public IDataConnectionSupport ConnectionSupport => Connection?.ConnectionSupport;
+
+		/// <summary>
+		/// The connection's database (known once it is open) owns unqualified names.
+		/// </summary>
+		public IDefaultNameMap GetDefaultOwners(Point caretPosition)
+		{
+			if (_defaultNames != null && _defaultNames.GetCurrentOwner(DeclarationType.Database) == null)
+				_defaultNames.SetCurrentOwner(DeclarationType.Database, ConnectionSupport.Database);
+			return _defaultNames;
+		}
+
+		public ISqlScriptState GetScriptState(Point caretPosition) => ((IDbEditorSource)_editor.EditorSource).GetScriptState(caretPosition, TextAction.Edit);
 
 		public bool IsExecuting => _executor?.IsRunning == true || _profiler != null;
 
@@ -172,7 +214,10 @@ namespace Devart.SytaTor
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				Cancel();
+				_sqlCompleteWindowHost?.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -192,6 +237,7 @@ namespace Devart.SytaTor
 		{
 			FileName = fileName;
 			Name = Moniker = Path.GetFileName(fileName);
+			_editor.EditorSource.Moniker = Moniker;
 			if (Parent != null)
 				Parent.Text = Name;
 		}
@@ -202,6 +248,23 @@ namespace Devart.SytaTor
 				return base.ProcessCmdKey(ref msg, keyData);
 			Execute();
 			return true;
+		}
+
+		/// <summary>
+		/// Puts the completion host of the chosen connection's provider on the editor, with the
+		/// connection's database as the owner of unqualified names; none without a connection.
+		/// </summary>
+		private void AttachSqlComplete()
+		{
+			_sqlCompleteWindowHost?.Dispose();
+			_sqlCompleteWindowHost = null;
+			if (Connection == null)
+				return;
+			IIocContainer provider = ServiceManager.GetContainer(Connection.Provider);
+			_defaultNames = provider.Resolve<IDefaultNameMap>();
+			_defaultNames.SetCurrentOwner(DeclarationType.Database, Connection.ConnectionSupport.Database);
+			_sqlCompleteWindowHost = provider.Resolve<ISqlCompleteWindowHostHelper>(_editor, this, null);
+			_sqlCompleteWindowHost.CreateAdapter(null);
 		}
 
 		private void ShowTable(DataTable table)

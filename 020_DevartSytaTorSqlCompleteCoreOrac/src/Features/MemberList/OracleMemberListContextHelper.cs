@@ -36,7 +36,7 @@ namespace Devart.SytaTor.SqlComplete.Core.Oracle.Features.MemberList
             SqlSyntaxSchema sqlSchema = (SqlSyntaxSchema)syntaxSchema;
             // The detector is passed as a factory rather than an instance, so the state decides
             // when to create it. Each call builds a new one over the same schema.
-            return new IdentifiersStackState(sqlSchema, () => new pELV.JELH(sqlSchema));
+            return new IdentifiersStackState(sqlSchema, () => new Oracle.SyntaxContexts.OracleComplexIdentifierState(sqlSchema));
         }
     }
 }

@@ -1,15 +1,27 @@
+using System;
 using System.Collections.Generic;
-using Devart.SytaTor.DeclarationRepository;
+using Devart.Shell.Common;
 
 namespace Devart.SytaTor
 {
 	internal class DefaultNameMap : IDefaultNameMap
 	{
-		private readonly Dictionary<DeclarationType, string> owners = new Dictionary<DeclarationType, string>();
+		private readonly Dictionary<BitSet, string> owners = new Dictionary<BitSet, string>();
 
-		public void SetCurrentOwner(DeclarationType type, string owner)
+		public void SetCurrentOwner(BitSet type, string owner)
 		{
 			owners[type] = owner;
+		}
+
+		public bool IsDefaultOwner(BitSet type, string name)
+		{
+			string owner = GetCurrentOwner(type);
+			return owner != null && string.Equals(owner, name, StringComparison.OrdinalIgnoreCase);
+		}
+
+		public string GetCurrentOwner(BitSet type)
+		{
+			return owners.TryGetValue(type, out string owner) ? owner : null;
 		}
 	}
 }

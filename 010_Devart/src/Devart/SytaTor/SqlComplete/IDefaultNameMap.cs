@@ -1,4 +1,4 @@
-using Devart.SytaTor.DeclarationRepository;
+using Devart.Shell.Common;
 
 namespace Devart.SytaTor
 {
@@ -8,6 +8,16 @@ namespace Devart.SytaTor
 	/// </summary>
 	public interface IDefaultNameMap
 	{
-		void SetCurrentOwner(DeclarationType type, string owner);
+		void SetCurrentOwner(BitSet type, string owner);
+
+		/// <summary>
+		/// True when the name is the current owner of the kind (case ignored).
+		/// </summary>
+		bool IsDefaultOwner(BitSet type, string name);
+
+		/// <summary>
+		/// The current owner of the kind; null when none is set.
+		/// </summary>
+		string GetCurrentOwner(BitSet type);
 	}
 }

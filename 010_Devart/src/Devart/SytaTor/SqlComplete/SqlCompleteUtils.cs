@@ -1,3 +1,7 @@
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor.DeclarationRepository;
+
 namespace Devart.SytaTor
 {
 	public static class SqlCompleteUtils
@@ -8,11 +12,19 @@ namespace Devart.SytaTor
 		public static string GetConnectionScopeMoniker(IDataConnectionSupport connectionSupport) => connectionSupport.Provider.ToString("B") + connectionSupport.ServerIdentity;
 
 		/// <summary>
-		/// Makes the database's names of the connection's server a scope that completion offers. The
-		/// completion engine (020) is not in the build, so there is no scope to add them to.
+		/// Makes the schemas of the connection's server a scope that completion offers (read from
+		/// the dictionary once; their objects load when first asked for), the database among them.
 		/// </summary>
 		public static void AddServerScope(IDataConnectionSupport connectionSupport, string database)
 		{
+			IDeclarationRepository repository = ServiceManager.GetService<IDeclarationRepository>();
+			var loader = (DictionaryLoader)repository.CreateLoader(connectionSupport);
+			var roots = repository.GetScopeRoots(new[] { loader.ScopeMoniker }, loader);
+			if (!string.IsNullOrEmpty(database) && !roots.Any(r => r.Name == database))
+			{
+				roots.Add(loader.CreateSchema(database));
+				repository.AddScope(loader.ScopeMoniker, roots);
+			}
 		}
 	}
 }

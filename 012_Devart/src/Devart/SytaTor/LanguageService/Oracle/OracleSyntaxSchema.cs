@@ -1,13 +1,20 @@
+using Devart.SytaTor.LanguageService.Lexer;
+
 namespace Devart.SytaTor.LanguageService.Oracle
 {
-	public class OracleSyntaxSchema : ISyntaxSchema
+	public class OracleSyntaxSchema : SqlSyntaxSchema
 	{
-		public int GetTokenNumber(string name)
+		protected override TokenInfo[] Tokens
+		{
+			get { return OracleTokens.Categories; }
+		}
+
+		public override int GetTokenNumber(string name)
 		{
 			return GetTokenNumber(name, -1);
 		}
 
-		public int GetTokenNumber(string name, int defaultNumber)
+		public override int GetTokenNumber(string name, int defaultNumber)
 		{
 			int number;
 			return OracleTokens.Numbers.TryGetValue(name, out number) ? number : defaultNumber;

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.DeclarationRepository
+{
+	public enum ReferenceState
+	{
+		Unresolved,
+		Resolved,
+		Failed
+	}
+}
