@@ -9,12 +9,17 @@ namespace DevExpress.XtraEditors
 {
     public abstract class BaseEdit : Control
     {
+        // The editor's own height, taken before it is docked (Mono's NumericUpDown gives no usable
+        // preferred height).
+        private readonly int editorHeight;
+
         protected BaseEdit(Control editor)
         {
             Editor = editor;
+            editorHeight = editor.Height;
             editor.Dock = DockStyle.Fill;
             Controls.Add(editor);
-            Size = new Size(100, editor.PreferredSize.Height);
+            Size = new Size(100, editorHeight);
             editor.TextChanged += (s, e) => OnTextChanged(e);
         }
 
@@ -24,6 +29,14 @@ namespace DevExpress.XtraEditors
         public event EventHandler EditValueChanged;
 
         public abstract object EditValue { get; set; }
+
+        /// <summary>
+        /// As wide as it is made, as tall as its editor wants (a layout asks this of an auto-sized cell).
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return new Size(Width, editorHeight);
+        }
 
         public override string Text
         {
@@ -62,7 +75,7 @@ namespace DevExpress.XtraEditors
         /// </summary>
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            base.SetBoundsCore(x, y, width, Editor?.PreferredSize.Height ?? height, specified);
+            base.SetBoundsCore(x, y, width, Editor == null ? height : editorHeight, specified);
         }
     }
 }
