@@ -11,7 +11,7 @@
 // OracleOuterJoins'; a JOIN's ON condition names the columns of the tables joined so far
 // (OracleJoinScopes); USER is the user logged on. A schema's DDL that SQLite has not (qualified
 // names, sequences, stored code, ALTER TABLE … ADD CONSTRAINT, …) is OracleSchemaStatements'. A column or alias named as a word SQLite reserves
-// (DEFERRABLE, PRIMARY) is quoted; an XMLType's GETCLOBVAL() is its text. Each command counts in the session's statistics (V$MYSTAT).
+// (DEFERRABLE, PRIMARY) is quoted; an INTERVAL DAY TO SECOND or YEAR TO MONTH column type is "TEXT DAY TO SECOND" or "TEXT YEAR TO MONTH"; an XMLType's GETCLOBVAL() is its text. Each command counts in the session's statistics (V$MYSTAT).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -97,6 +97,10 @@ namespace Devart.Data.Oracle
             sql = Regex.Replace(sql, @"(?<=\.|\bAS\s+)(DEFERRABLE|PRIMARY)\b", "\"$1\"", RegexOptions.IgnoreCase);
             // An XMLType's GETCLOBVAL() is its text, which is what the stand-in keeps of it.
             sql = Regex.Replace(sql, @"(?<=\w)\.GETCLOBVAL\(\s*\)", string.Empty, RegexOptions.IgnoreCase);
+            // A column declared INTERVAL DAY [(n)] TO SECOND [(n)] or INTERVAL YEAR [(n)] TO MONTH is
+            // "TEXT DAY TO SECOND" or "TEXT YEAR TO MONTH" (a name holding INT would make SQLite keep
+            // numbers); its values are their text.
+            sql = Regex.Replace(sql, @"\bINTERVAL\s+(DAY|YEAR)\s*(?:\(\s*\d+\s*\))?\s+TO\s+(SECOND|MONTH)\s*(?:\(\s*\d+\s*\))?", m => "\"TEXT " + m.Groups[1].Value.ToUpperInvariant() + " TO " + m.Groups[2].Value.ToUpperInvariant() + "\"", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);
             if (Regex.IsMatch(sql, @"\bCONNECT\s+BY\b", RegexOptions.IgnoreCase))

@@ -1,7 +1,8 @@
 // Stands in for Devart.Data.Oracle's OracleDataReader: the stand-in server's (SQLite's) rows (a CLOB
 // column's as OracleLob: a column named as one that a table declares CLOB or NCLOB), its columns named
 // in upper case as Oracle names unquoted ones, their ProviderType the DbType of their declared type, its errors while reading raised as OracleException.
-// GetString reads a NULL as an empty string, GetChar a text's first character.
+// GetString reads a NULL as an empty string, GetChar a text's first character; an INTERVAL DAY TO
+// SECOND or YEAR TO MONTH column's (declared "TEXT DAY TO SECOND", "TEXT YEAR TO MONTH") value is an OracleIntervalDS or OracleIntervalYM.
 using System;
 using System.Collections;
 using System.Data;
@@ -64,7 +65,17 @@ namespace Devart.Data.Oracle
         public override DateTime GetDateTime(int ordinal) => _reader.GetDateTime(ordinal);
         public override decimal GetDecimal(int ordinal) => _reader.GetDecimal(ordinal);
         public override double GetDouble(int ordinal) => _reader.GetDouble(ordinal);
-        public override Type GetFieldType(int ordinal) => IsLob(ordinal) ? typeof(OracleLob) : _reader.GetFieldType(ordinal);
+        public override Type GetFieldType(int ordinal)
+        {
+            switch (_reader.GetDataTypeName(ordinal)?.ToUpperInvariant())
+            {
+                case "TEXT DAY TO SECOND":
+                    return typeof(OracleIntervalDS);
+                case "TEXT YEAR TO MONTH":
+                    return typeof(OracleIntervalYM);
+            }
+            return IsLob(ordinal) ? typeof(OracleLob) : _reader.GetFieldType(ordinal);
+        }
         public override float GetFloat(int ordinal) => _reader.GetFloat(ordinal);
         public override Guid GetGuid(int ordinal) => _reader.GetGuid(ordinal);
         public override short GetInt16(int ordinal) => _reader.GetInt16(ordinal);
@@ -80,6 +91,17 @@ namespace Devart.Data.Oracle
         public override object GetValue(int ordinal)
         {
             object value = _reader.GetValue(ordinal);
+            if (value is string interval)
+            {
+                // An interval column's text is read as the provider's interval value.
+                switch (_reader.GetDataTypeName(ordinal)?.ToUpperInvariant())
+                {
+                    case "TEXT DAY TO SECOND":
+                        return OracleIntervalDS.Parse(interval);
+                    case "TEXT YEAR TO MONTH":
+                        return OracleIntervalYM.Parse(interval);
+                }
+            }
             return IsLob(ordinal) && value is string text ? new OracleLob(text) : value;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
@@ -6,6 +7,7 @@ using System.Linq;
 using System.Text;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
+using Devart.SytaTor.DataExportImport.DataExport.Interfaces;
 
 namespace Devart.SytaTor.DataExport
 {
@@ -18,6 +20,11 @@ namespace Devart.SytaTor.DataExport
 		IDataReader DataSource { get; set; }
 
 		DataExportTableMap Columns { get; set; }
+
+		/// <summary>
+		/// Turn a value of a type one of them serves into the value written (its text is written).
+		/// </summary>
+		IList<IValueConverterProvider> ValueConverters { get; set; }
 
 		/// <summary>
 		/// Raised before each row; Abort ends the export there.
@@ -61,6 +68,8 @@ namespace Devart.SytaTor.DataExport
 
 		public DataExportTableMap Columns { get; set; }
 
+		public IList<IValueConverterProvider> ValueConverters { get; set; }
+
 		public event EventHandler<RowExportEventArgs> RowExporting;
 
 		public void Export(Stream stream)
@@ -79,10 +88,16 @@ namespace Devart.SytaTor.DataExport
 				}
 				if (args.Action == RowExportAction.Export)
 				{
-					writer.WriteLine(string.Join(",", ordinals.Select(i => Quote(DataSource.IsDBNull(i) ? string.Empty : Convert.ToString(DataSource.GetValue(i))))));
+					writer.WriteLine(string.Join(",", ordinals.Select(i => Quote(DataSource.IsDBNull(i) ? string.Empty : Convert.ToString(ConvertValue(DataSource.GetValue(i)))))));
 				}
 			}
 			writer.Flush();
+		}
+
+		private object ConvertValue(object value)
+		{
+			IValueConverter converter = ValueConverters?.Select(p => p.GetConverter(value.GetType())).FirstOrDefault(c => c != null);
+			return converter == null ? value : converter.Convert(value);
 		}
 
 		private static string Quote(string value)
