@@ -88,7 +88,7 @@ namespace ugsc
 				// Errors from the old manager are removed before it is disposed, while its
 				// provider is still reachable.
 				RemoveErrors();
-				Devart.Shell.Common.Utils.ObjectExtensions.TryDispose(compileManager);
+				ObjectExtensions.TryDispose(compileManager);
 			}
 			compileManager = new CompileManagerModel(val);
 			compileManager.SetStateHandler(this);

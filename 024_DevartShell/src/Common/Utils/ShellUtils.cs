@@ -5,17 +5,6 @@ using Microsoft.Win32;
 
 namespace Devart.Shell.Common.Utils
 {
-    public static class ObjectExtensions
-    {
-        /// <summary>
-        /// Disposes the object if it is disposable.
-        /// </summary>
-        public static void TryDispose(object value)
-        {
-            (value as IDisposable)?.Dispose();
-        }
-    }
-
     public static class IocContainerExtentions
     {
         public static T Resolve<T>(IIocContainer container)

@@ -202,7 +202,7 @@ namespace Devart.SytaTor.DataGeneration
 			var alters = new List<(string Comment, List<string> Statements)>
 			{
 				(enable ? OracleDataGeneratorSR.PopulationScriptEnableForeignKeys : OracleDataGeneratorSR.PopulationScriptDisableForeignKeys,
-					foreignKeys.Select(k => "ALTER TABLE " + GetName(k.Table, schemaPrefix) + state + " CONSTRAINT " + QuoteName(k.Name)).ToList()),
+					foreignKeys.Select(k => "ALTER TABLE " + GetName(k.Table, schemaPrefix) + state + " CONSTRAINT " + DgTable.QuoteName(k.Name)).ToList()),
 				(enable ? OracleDataGeneratorSR.PopulationScriptEnableDmlTriggers : OracleDataGeneratorSR.PopulationScriptDisableDmlTriggers,
 					GetOption("DisableDmlTriggers", false) ? tables.Select(t => "ALTER TABLE " + GetName(t, schemaPrefix) + state + " ALL TRIGGERS").ToList() : new List<string>())
 			};
@@ -365,12 +365,7 @@ namespace Devart.SytaTor.DataGeneration
 		/// </summary>
 		private static string GetName(DgTable table, bool schemaPrefix)
 		{
-			return schemaPrefix ? table.FullName : QuoteName(table.Name);
-		}
-
-		private static string QuoteName(string name)
-		{
-			return "\"" + name.Replace("\"", "\"\"") + "\"";
+			return schemaPrefix ? table.FullName : DgTable.QuoteName(table.Name);
 		}
 
 		private static string Quote(string text)

@@ -26,7 +26,7 @@ namespace Devart.SytaTor.DataGeneration
 		/// <summary>
 		/// The quoted name with its schema: "HR"."T".
 		/// </summary>
-		public string FullName => (string.IsNullOrEmpty(Schema) ? string.Empty : Quote(Schema) + ".") + Quote(Name);
+		public string FullName => (string.IsNullOrEmpty(Schema) ? string.Empty : QuoteName(Schema) + ".") + QuoteName(Name);
 
 		public List<DgColumn> Columns { get; }
 
@@ -41,7 +41,7 @@ namespace Devart.SytaTor.DataGeneration
 			return FullName;
 		}
 
-		private static string Quote(string name)
+		internal static string QuoteName(string name)
 		{
 			return "\"" + name.Replace("\"", "\"\"") + "\"";
 		}

@@ -21,13 +21,8 @@ namespace Devart.SytaTor.DataGeneration.Generators
 			{
 				return base.GetQuery();
 			}
-			string table = string.IsNullOrEmpty(tableOptions.Schema) ? Quote(tableOptions.Table) : Quote(tableOptions.Schema) + "." + Quote(tableOptions.Table);
-			return "SELECT " + Quote(tableOptions.Column) + " FROM " + table + " WHERE " + Quote(tableOptions.Column) + " IS NOT NULL";
-		}
-
-		private static string Quote(string name)
-		{
-			return "\"" + name.Replace("\"", "\"\"") + "\"";
+			string table = string.IsNullOrEmpty(tableOptions.Schema) ? DgTable.QuoteName(tableOptions.Table) : DgTable.QuoteName(tableOptions.Schema) + "." + DgTable.QuoteName(tableOptions.Table);
+			return "SELECT " + DgTable.QuoteName(tableOptions.Column) + " FROM " + table + " WHERE " + DgTable.QuoteName(tableOptions.Column) + " IS NOT NULL";
 		}
 	}
 }
