@@ -30,7 +30,8 @@ namespace Devart.SytaTor.Security
 		public string HelpKeyword => helpKeyword;
 
 		/// <summary>
-		/// Reads the folder's objects and shows a row for each.
+		/// Reads the folder's objects (the list gives the properties the rows show) and shows a row for
+		/// each.
 		/// </summary>
 		public virtual void Reload(IDbObjectCollection collection)
 		{
@@ -39,7 +40,6 @@ namespace Devart.SytaTor.Security
 			dtDbObjects.Rows.Clear();
 			foreach (DbObject dbObject in objects)
 			{
-				dbObject.Load();
 				object[] row = GetDbObjectRow(dbObject);
 				if (row != null)
 				{
