@@ -76,6 +76,8 @@ namespace Devart.Shell
 
         public IToolWindow FindToolWindow(Guid id) => ServiceManager.ToolWindows.Find(id);
 
+        public IWin32Window DialogOwner => ServiceManager.MainWindow;
+
         public event WindowEventHandler WindowDeactivated
         {
             add => ServiceManager.ToolWindows.WindowDeactivated += value;

@@ -13,6 +13,7 @@ namespace Devart.Shell
         public static string AbortButton => "Abort";
         public static string CsvFileFilter => "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
         public static string Functions => "Functions";
+        public static string Objects => "Objects";
         public static string Procedures => "Procedures";
         public static string Triggers => "Triggers";
         public static string Packages => "Packages";
@@ -39,6 +40,7 @@ namespace Devart.Shell
         public static string Output => "Output";
         public static string Views => "Views";
         public static string Sequences => "Sequences";
+        public static string Schema => "Schema";
         public static string BackButton => "< Back";
         public static string NextButton => "Next >";
         public static string FinishButton => "Finish";

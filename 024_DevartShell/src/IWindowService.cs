@@ -16,6 +16,11 @@ namespace Devart.Shell
         IToolWindow FindToolWindow(Guid id);
 
         /// <summary>
+        /// The owner of the dialogs the parts show (the main window).
+        /// </summary>
+        System.Windows.Forms.IWin32Window DialogOwner { get; }
+
+        /// <summary>
         /// Raised as a tool window stops being the one its panel shows.
         /// </summary>
         event WindowEventHandler WindowDeactivated;

@@ -65,11 +65,12 @@ namespace Devart.Shell
         }
 
         /// <summary>
-        /// The exported tool windows, as tabs of a panel docked left.
+        /// The exported tool windows, as tabs of a panel docked left (or right, as their layout asks).
         /// </summary>
         private void AddToolWindows()
         {
             var toolWindows = new TabControl { Dock = DockStyle.Left, Width = 280 };
+            var rightToolWindows = new TabControl { Dock = DockStyle.Right, Width = 280 };
             foreach (Type type in ServiceManager.Exports)
             {
                 if (type.GetCustomAttribute<ToolWindowAttribute>() is ToolWindowAttribute toolWindow)
@@ -77,9 +78,18 @@ namespace Devart.Shell
                     var control = (Control)Activator.CreateInstance(type, true);
                     control.Dock = DockStyle.Fill;
                     var page = new TabPage(toolWindow.Caption) { Controls = { control } };
-                    toolWindows.TabPages.Add(page);
-                    ServiceManager.ToolWindows.Add(new Guid(toolWindow.Id), toolWindows, page);
+                    var layout = type.GetCustomAttribute<ToolWindowLayoutAttribute>();
+                    var tabs = layout?.DockingSide == DockingSide.Right ? rightToolWindows : toolWindows;
+                    if (layout?.Width > 0)
+                        tabs.Width = layout.Width;
+                    tabs.TabPages.Add(page);
+                    ServiceManager.ToolWindows.Add(new Guid(toolWindow.Id), tabs, page);
                 }
+            }
+            if (rightToolWindows.TabPages.Count > 0)
+            {
+                Controls.Add(new Splitter { Dock = DockStyle.Right });
+                Controls.Add(rightToolWindows);
             }
             if (toolWindows.TabPages.Count == 0)
                 return;

@@ -178,6 +178,11 @@ namespace Devart.Shell
         public string GetRegistryRoot() => @"Software\SytaTor\";
 
         /// <summary>
+        /// A folder of the program's data: the folder of the settings file.
+        /// </summary>
+        public string GetDirectory(ShellDirectoryType type) => System.IO.Path.GetDirectoryName(SettingsFile.FileName);
+
+        /// <summary>
         /// The WinForms default's colors.
         /// </summary>
         public System.Drawing.Color GetColor(SkinColors color)

@@ -4,24 +4,76 @@
 // style and its radio group. A CheckEdit of a radio group (RadioGroupIndex 0 or more) acts as a radio
 // button: checking it unchecks the others of its group in the same parent, and a click on it while it
 // is checked leaves it checked. A RepositoryItemCheckEdit made on its own (a grid column's editor) keeps
-// its settings for whoever draws the checks.
+// its settings for whoever draws the checks. EditValue is the check, or a value of another kind whose
+// check the repository item's GetStateByValue gives; EditorClassInfo names the editor's registration.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors
 {
     public class CheckEdit : CheckBox
     {
+        private static readonly EditorClassInfo CheckEditInfo = new EditorClassInfo("CheckEdit", typeof(CheckEdit),
+            typeof(RepositoryItemCheckEdit), typeof(CheckEditViewInfo), new CheckEditPainter(), true);
+
+        private object editValue;
+
         public CheckEdit()
         {
             Properties = new RepositoryItemCheckEdit(this);
+            ViewInfo = new CheckEditViewInfo(() => base.CheckState = Properties.StateByValue(EditValue));
         }
 
         public RepositoryItemCheckEdit Properties { get; }
+
+        public CheckEditViewInfo ViewInfo { get; }
+
+        /// <summary>
+        /// Raised when the value changes (the check, or EditValue set).
+        /// </summary>
+        public event EventHandler EditValueChanged;
+
+        protected virtual EditorClassInfo EditorClassInfo => CheckEditInfo;
+
+        /// <summary>
+        /// The edited value: the check (a bool, null when grayed) unless a value of another kind was
+        /// set, whose check the repository item's GetStateByValue gives.
+        /// </summary>
+        public virtual object EditValue
+        {
+            get
+            {
+                if (editValue != null && !(editValue is bool))
+                {
+                    return editValue;
+                }
+                return base.CheckState == CheckState.Indeterminate ? null : (object)Checked;
+            }
+            set
+            {
+                editValue = value;
+                base.CheckState = Properties.StateByValue(value);
+                OnEditValueChanged();
+            }
+        }
+
+        public new virtual CheckState CheckState
+        {
+            get => base.CheckState;
+            set => base.CheckState = value;
+        }
+
+        protected virtual void OnEditValueChanged()
+        {
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
 
         private bool IsRadio => Properties.RadioGroupIndex >= 0;
 
@@ -78,8 +130,31 @@ namespace DevExpress.XtraEditors.Repository
         private bool _allowGrayed;
         private HorzAlignment _glyphAlignment;
 
+        private static readonly EditorClassInfo CheckEditInfo = new EditorClassInfo("CheckEdit", typeof(CheckEdit),
+            typeof(RepositoryItemCheckEdit), typeof(CheckEditViewInfo), new CheckEditPainter(), true);
+
         public RepositoryItemCheckEdit()
         {
+        }
+
+        protected virtual EditorClassInfo EditorClassInfo => CheckEditInfo;
+
+        /// <summary>
+        /// The check a value shows: true checked, false unchecked, null or DBNull grayed when that is
+        /// allowed (else unchecked), anything else unchecked.
+        /// </summary>
+        protected virtual CheckState GetStateByValue(object val, bool allowGrayed)
+        {
+            if (val is bool check)
+            {
+                return check ? CheckState.Checked : CheckState.Unchecked;
+            }
+            return (val == null || val is DBNull) && allowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
+        }
+
+        internal CheckState StateByValue(object val)
+        {
+            return GetStateByValue(val, AllowGrayed);
         }
 
         internal RepositoryItemCheckEdit(CheckEdit owner)

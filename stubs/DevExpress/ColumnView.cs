@@ -62,6 +62,15 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>
     /// When a grid shows its filter panel; kept only: the stand-in shows none.
     /// </summary>
+    public enum ShowButtonModeEnum
+    {
+        Default,
+        ShowAlways,
+        ShowForFocusedRow,
+        ShowForFocusedCell,
+        ShowOnlyInEditor
+    }
+
     public enum ShowFilterPanelMode
     {
         Default,

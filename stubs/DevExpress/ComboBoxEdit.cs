@@ -31,6 +31,15 @@ namespace DevExpress.XtraEditors
         public RepositoryItemComboBox Properties { get; }
 
         /// <summary>
+        /// The text shown as the mouse rests on the editor.
+        /// </summary>
+        public string ToolTip
+        {
+            get => TextEdit.ToolTips.GetToolTip(this);
+            set => TextEdit.ToolTips.SetToolTip(this, value);
+        }
+
+        /// <summary>
         /// The edited value: the text.
         /// </summary>
         public object EditValue
@@ -100,6 +109,19 @@ namespace DevExpress.XtraEditors.Repository
             {
                 _borderStyle = value;
                 _owner.FlatStyle = value == BorderStyles.NoBorder ? FlatStyle.Flat : FlatStyle.Standard;
+            }
+        }
+
+        /// <summary>
+        /// Whether the text typed is completed from the items.
+        /// </summary>
+        public bool AutoComplete
+        {
+            get => _owner.AutoCompleteMode != AutoCompleteMode.None;
+            set
+            {
+                _owner.AutoCompleteMode = value ? AutoCompleteMode.SuggestAppend : AutoCompleteMode.None;
+                _owner.AutoCompleteSource = value ? AutoCompleteSource.ListItems : AutoCompleteSource.None;
             }
         }
 

@@ -168,6 +168,25 @@ namespace DevExpress.XtraGrid.Columns
         /// </summary>
         public ColumnSortMode SortMode { get; set; }
 
+        /// <summary>
+        /// Kept only: the grid view underneath sorts by one column, as its header is clicked.
+        /// </summary>
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
+        /// <summary>
+        /// Kept only: the stand-in filters no rows by column.
+        /// </summary>
+        public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
+
+        /// <summary>
+        /// The header's tooltip.
+        /// </summary>
+        public string ToolTip
+        {
+            get => GridViewColumn.ToolTipText;
+            set => GridViewColumn.ToolTipText = value;
+        }
+
         public OptionsColumn OptionsColumn { get; }
 
         public OptionsColumnFilter OptionsFilter { get; }
@@ -301,6 +320,15 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         /// <summary>
+        /// Whether the cells can't be changed: the grid view's column is read-only.
+        /// </summary>
+        public bool ReadOnly
+        {
+            get => _owner.GridViewColumn.ReadOnly;
+            set => _owner.GridViewColumn.ReadOnly = value;
+        }
+
+        /// <summary>
         /// Whether the header shows the caption; false leaves it empty.
         /// </summary>
         public bool ShowCaption
@@ -312,6 +340,13 @@ namespace DevExpress.XtraGrid.Columns
                 _owner.UpdateHeaderText();
             }
         }
+    }
+
+    /// <summary>
+    /// A column's filter condition; the stand-in keeps none.
+    /// </summary>
+    public class ColumnFilterInfo
+    {
     }
 
     public class OptionsColumnFilter

@@ -85,6 +85,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private DrawFocusRectStyle _focusRectStyle = DrawFocusRectStyle.CellFocus;
         private int _changedRow = GridControl.InvalidRowHandle;
+        private int _rowHeight;
 
         public GridView()
         {
@@ -113,6 +114,70 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler Click;
 
         public GridOptionsHint OptionsHint { get; }
+
+        public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
+
+        /// <summary>
+        /// The rows' height in pixels (0 or less: the grid's own).
+        /// </summary>
+        public int RowHeight
+        {
+            get => _rowHeight;
+            set
+            {
+                _rowHeight = value;
+                ApplyOptions();
+            }
+        }
+
+        /// <summary>
+        /// The handle of the first row shown; setting it scrolls there (a handle out of the rows does
+        /// nothing).
+        /// </summary>
+        public int TopRowIndex
+        {
+            get => Grid?.FirstDisplayedScrollingRowIndex ?? 0;
+            set
+            {
+                DataGridView grid = Grid;
+                if (grid != null && value >= 0 && value < grid.Rows.Count)
+                {
+                    grid.FirstDisplayedScrollingRowIndex = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives the grid the focus.
+        /// </summary>
+        public void Focus()
+        {
+            GridControl?.Focus();
+        }
+
+        /// <summary>
+        /// Scrolls the row into view when it is not shown.
+        /// </summary>
+        public void MakeRowVisible(int rowHandle, bool invalidate)
+        {
+            DataGridView grid = Grid;
+            if (grid != null && rowHandle >= 0 && rowHandle < grid.Rows.Count && !grid.Rows[rowHandle].Displayed)
+            {
+                grid.FirstDisplayedScrollingRowIndex = rowHandle;
+            }
+        }
+
+        /// <summary>
+        /// Takes the row out of the selection.
+        /// </summary>
+        public void UnselectRow(int rowHandle)
+        {
+            DataGridView grid = Grid;
+            if (grid != null && rowHandle >= 0 && rowHandle < grid.Rows.Count)
+            {
+                grid.Rows[rowHandle].Selected = false;
+            }
+        }
 
         /// <summary>
         /// Raised as a cell's text is made for showing (or for measuring, as in BestFit).
@@ -243,6 +308,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.MultiSelect = OptionsSelection.MultiSelect;
             grid.StandardTab = !OptionsNavigation.UseTabKey;
             grid.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
+            if (_rowHeight > 0)
+            {
+                grid.RowTemplate.Height = _rowHeight;
+            }
             GridControl.DrawFocusRect = FocusRectStyle != DrawFocusRectStyle.None;
         }
 
@@ -269,7 +338,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             CustomDrawCell?.Invoke(this, args);
             e.Value = args.DisplayText;
             e.FormattingApplied = true;
+            CellFormatting?.Invoke(e.RowIndex, column?.FieldName, e.CellStyle);
         }
+
+        /// <summary>
+        /// Raised as a cell is formatted, with its style (a behaviour attached to the view sets it).
+        /// </summary>
+        internal event Action<int, string, DataGridViewCellStyle> CellFormatting;
 
         internal void OnGridCellPainting(DataGridViewCellPaintingEventArgs e)
         {
@@ -420,6 +495,33 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// are).
         /// </summary>
         public bool Editable { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: typing in the stand-in's grid searches nothing.
+        /// </summary>
+        public bool AllowIncrementalSearch { get; set; }
+
+        /// <summary>
+        /// Kept only: the stand-in's editable cells are edited as the grid view underneath edits them.
+        /// </summary>
+        public EditorShowMode EditorShowMode { get; set; }
+
+        /// <summary>
+        /// Kept only: the grid view underneath keeps its current row as its rows change.
+        /// </summary>
+        public bool KeepFocusedRowOnUpdate { get; set; }
+    }
+
+    public class GridOptionsFind
+    {
+        internal GridOptionsFind()
+        {
+        }
+
+        /// <summary>
+        /// Kept only: the stand-in has no find panel (ApplyFindFilter filters the rows).
+        /// </summary>
+        public bool AllowFindPanel { get; set; } = true;
     }
 
     public class GridOptionsCustomization
@@ -611,6 +713,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// Kept only: the stand-in shows no details.
         /// </summary>
         public bool ShowDetailButtons { get; set; } = true;
+
+        /// <summary>
+        /// Kept only: the rows are as tall as RowHeight makes them.
+        /// </summary>
+        public bool RowAutoHeight { get; set; }
+
+        /// <summary>
+        /// Kept only: the stand-in's cells show their editors' buttons as the grid view underneath does.
+        /// </summary>
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
 
         /// <summary>
         /// None: rows are added by the code only; otherwise an editable grid ends with a row for a

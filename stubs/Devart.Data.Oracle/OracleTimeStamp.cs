@@ -35,6 +35,11 @@ namespace Devart.Data.Oracle
 
         public OracleDbType TimeStampType => type;
 
+        /// <summary>
+        /// The time zone as its offset: +hh:mm or -hh:mm.
+        /// </summary>
+        public string TimeZone => (Offset < TimeSpan.Zero ? "-" : "+") + Offset.ToString(@"hh\:mm", CultureInfo.InvariantCulture);
+
         public override string ToString()
         {
             string text = Value.ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF", CultureInfo.InvariantCulture);

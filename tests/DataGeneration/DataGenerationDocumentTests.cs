@@ -180,13 +180,13 @@ namespace SytaTor.Tests.DataGeneration
         private static T Descendant<T>(Control control, string name) where T : Control =>
             Descendants(control).OfType<T>().Single(c => c.Name == name);
 
-        private static IEnumerable<Control> Descendants(Control control) =>
+        internal static IEnumerable<Control> Descendants(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         /// <summary>
         /// Keeps the messages the program would show (the errors with their stack), answering none.
         /// </summary>
-        private class Messages : IMessageService
+        internal class Messages : IMessageService
         {
             public readonly List<string> Texts = new List<string>();
 

@@ -8,6 +8,7 @@ using Devart.SytaTor.Oracle;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Common.AsyncOperation;
 
 
 namespace lgon

@@ -65,7 +65,7 @@ namespace CopilotSessionHistory
 		{
 			// The predicate overload of IndexOf finds the first session with this Id; an unknown
 			// Id gives -1 and the call does nothing, so deleting twice is harmless.
-			int num = ((System.Collections.Generic.IList<Devart.SytaTor.Copilot.Data.CopilotSessionModel>)sessions.Value).IndexOf((System.Predicate<Devart.SytaTor.Copilot.Data.CopilotSessionModel>)((Devart.SytaTor.Copilot.Data.CopilotSessionModel s) => s.Id == g));
+			int num = sessions.Value.FindIndex((System.Predicate<Devart.SytaTor.Copilot.Data.CopilotSessionModel>)((Devart.SytaTor.Copilot.Data.CopilotSessionModel s) => s.Id == g));
 			if (num >= 0)
 			{
 				// The store is updated before the in-memory list, so if the delete throws, the
@@ -104,7 +104,7 @@ namespace CopilotSessionHistory
 			// ignored.
 			if (d.PropertyName == "Name" || d.PropertyName == "ModifiedDate")
 			{
-				((Devart.SytaTor.Copilot.Data.CopilotSessionModel)c).fgHk(false);
+				((Devart.SytaTor.Copilot.Data.CopilotSessionModel)c).Save();
 			}
 		}
 

@@ -2,6 +2,7 @@ using Devart.ComponentModel;
 using Devart.SytaTor;
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.Data.Chat;
+using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.Metadata;
 using Devart.SytaTor.DeclarationRepository;
 using Devart.Shell;

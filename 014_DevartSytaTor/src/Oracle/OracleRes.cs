@@ -5,6 +5,7 @@ namespace Devart.SytaTor.Oracle
   /// </summary>
   internal static class OracleRes
   {
+    public static string SnapshotDestinationControl_lbDatabase_Text => "Schema:";
     public static string PlanTableEditorForm_btOk_Text => "OK";
     public static string PlanTableEditorForm_btHelp_Text => "Help";
     public static string PlanTableEditorForm_btCancel_Text => "Cancel";

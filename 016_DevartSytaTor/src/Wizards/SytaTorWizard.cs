@@ -166,6 +166,14 @@ namespace Devart.SytaTor.Wizards
 		}
 
 		/// <summary>
+		/// The page of that id, once it has been shown (else null).
+		/// </summary>
+		public WizardPage GetPage(string id)
+		{
+			return pages.Find(p => p.Id == id)?.Page;
+		}
+
+		/// <summary>
 		/// Adds a page, after those registered before it; the page type has a constructor taking the
 		/// wizard.
 		/// </summary>

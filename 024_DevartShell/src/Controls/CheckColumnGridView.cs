@@ -50,6 +50,26 @@ namespace Devart.Shell.Controls
         public bool AlwaysShowHint { get; set; }
 
         /// <summary>
+        /// Kept only, as the following: the options of the grid's look and behaviour that the grid
+        /// leaves to WinForms.
+        /// </summary>
+        public bool AllowEditorNullInput { get; set; }
+
+        public bool AllowReorderingDuringCustomization { get; set; }
+
+        public ushort BestFitMaxColumnsCount { get; set; }
+
+        public string CustomizationHelpKeyword { get; set; }
+
+        public bool DoubleClickSupressesClick { get; set; }
+
+        public bool KeepSelection { get; set; }
+
+        public bool SimulateMultiCheck { get; set; }
+
+        public bool UseGdiPlusPainter { get; set; }
+
+        /// <summary>
         /// Gives the column a header check (once; a column added again stays as it is). The column
         /// is not sorted by a header click.
         /// </summary>

@@ -1,4 +1,5 @@
 using DevExpress.XtraGrid.Views.Base;
+using Devart.Windows.Forms.Data;
 
 namespace Devart.Shell.Controls
 {
@@ -9,8 +10,8 @@ namespace Devart.Shell.Controls
         /// </summary>
         public static void ApplyGridFilter(ColumnView view, ApplyFilterEventArgs e)
         {
-            view.ApplyFindFilter(e.FilterText);
-            e.FoundCount = view.DataRowCount;
+            view.ApplyFindFilter(e.FilterValue);
+            e.FilteredCount = view.DataRowCount;
         }
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Devart.Windows.Forms.Data;
 
 namespace Devart.Shell.Controls
 {
@@ -20,13 +22,31 @@ namespace Devart.Shell.Controls
             edText.TextChanged += (s, e) => UpdateFilter();
         }
 
-        public event ApplyFilterEventHandler ApplyFilter;
+        public event EventHandler<ApplyFilterEventArgs> ApplyFilter;
 
         public bool ShowCount
         {
             get => lbCount.Visible;
             set => lbCount.Visible = value;
         }
+
+        public bool ReadOnly
+        {
+            get => edText.ReadOnly;
+            set => edText.ReadOnly = value;
+        }
+
+        /// <summary>
+        /// Kept only, as the following: the box shows no image, no menu of its own, and takes
+        /// the height and border of a text box.
+        /// </summary>
+        public bool ShowImage { get; set; }
+
+        public object MenuManager { get; set; }
+
+        public bool EditorAutoHeight { get; set; }
+
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
 
         public string FilterText
         {
@@ -41,7 +61,7 @@ namespace Devart.Shell.Controls
         {
             var args = new ApplyFilterEventArgs(edText.Text);
             ApplyFilter?.Invoke(this, args);
-            lbCount.Text = string.Format(ShellSR.FilterFoundCount, args.FoundCount);
+            lbCount.Text = string.Format(ShellSR.FilterFoundCount, args.FilteredCount);
         }
     }
 }

@@ -14,6 +14,25 @@ namespace Devart.Shell.Controls
 
         public string HelpKeyword { get; set; }
 
+        /// <summary>
+        /// How the dialog's parts are laid out: one under another (Vertical) or side by side; the
+        /// dialogs lay their controls out themselves, so it is kept only.
+        /// </summary>
+        public LayoutInfo LayoutInfo { get; set; }
+
+        /// <summary>
+        /// Fits the controls to the dialog's size once it is loaded.
+        /// </summary>
+        protected virtual void AdjustControls()
+        {
+        }
+
+        protected override void OnLoad(System.EventArgs e)
+        {
+            AdjustControls();
+            base.OnLoad(e);
+        }
+
         protected override void OnHelpRequested(HelpEventArgs hevent)
         {
             if (!string.IsNullOrEmpty(HelpKeyword))

@@ -12,5 +12,6 @@ namespace Devart.SytaTor
 		public static string EmptyObjectName => "The name is empty.";
 		public static string InvalidObjectName => "The name {0} is not valid.";
 		public static string InvalidConnectionString => "The connection string {0} is not valid: {1}";
+		public static string Comparison_SelectDatabases => "Choose the source and the target.";
 	}
 }

@@ -34,5 +34,6 @@ namespace Devart.SytaTor
 		public static string DdlOptionsCategoryDescription_Partitions => "The options of partitions";
 		public static string DdlOptionsCategory_TablesAndViews => "Tables/Views";
 		public static string DdlOptionsCategoryDescription_Tables => "The options of tables and views";
+		public static string RefreshDatabasesItem => "(Refresh)";
 	}
 }

@@ -55,6 +55,10 @@ namespace Devart.SytaTor
 		/// </summary>
 		UseLocalName = 1024,
 		/// <summary>
+		/// The same as UseLocalName: the name is one identifier.
+		/// </summary>
+		SingleName = UseLocalName,
+		/// <summary>
 		/// A regular identifier (a letter, then letters, digits, _ $ #; folded to upper case) is
 		/// taken.
 		/// </summary>

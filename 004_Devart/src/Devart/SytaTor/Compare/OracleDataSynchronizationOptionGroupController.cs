@@ -4,6 +4,7 @@ using Devart.SytaTor.Oracle;
 using Devart.Shell;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using lgon;
 
 namespace Devart.SytaTor.Compare
 {

@@ -5,6 +5,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Oracle;
+using Devart.SytaTor.Compare.Oracle;
 
 namespace Devart.SytaTor.Compare
 {

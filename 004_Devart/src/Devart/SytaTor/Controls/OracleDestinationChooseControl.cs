@@ -3,7 +3,6 @@ using Devart.SytaTor.Compare.UI.Wizards;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.Snapshot;
-using Devart.SytaTor.UI.Controls.Common;
 using Devart.SytaTor.UI.Interfaces;
 using Devart.SytaTor.UI.Presenters;
 using Devart.SytaTor.Utils;

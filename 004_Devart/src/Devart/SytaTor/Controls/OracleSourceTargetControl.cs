@@ -4,15 +4,14 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Oracle;
-using Devart.SytaTor.Oracle.UI.Interfaces;
 using Devart.SytaTor.Snapshot;
 using Devart.SytaTor.UI;
-using Devart.SytaTor.UI.Controls.Common.SchemaMapping;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
 using Devart.Shell.Integration.VisualStudio;
 using Devart.Windows.Forms;
+using Devart.Windows.Forms.Data;
 
 using Devart.SytaTor.Compare.MetadataProviders;
 

@@ -4,7 +4,6 @@ using Devart.Shell.Integration.Interfaces;
 using Devart.ComponentModel;
 using Devart.Shell.Integration;
 using Devart.Shell.Common;
-using Devart.Shell.Resources;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Oracle;

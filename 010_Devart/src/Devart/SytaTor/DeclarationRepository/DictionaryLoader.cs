@@ -213,26 +213,26 @@ namespace Devart.SytaTor.DeclarationRepository
 			Read("SELECT SUBPROGRAM_ID, PROCEDURE_NAME FROM ALL_PROCEDURES WHERE OWNER = :owner AND OBJECT_NAME = :name AND PROCEDURE_NAME IS NOT NULL"
 				+ " ORDER BY SUBPROGRAM_ID", reader => routines.Add(new KeyValuePair<int, string>(Convert.ToInt32(reader.GetValue(0)), reader.GetString(1))),
 				("owner", owner), ("name", package.Name));
-			var arguments = new Dictionary<int, List<Argument>>();
+			var arguments = new Dictionary<int, List<RoutineArgument>>();
 			Read(ArgumentsQuery + " AND PACKAGE_NAME = :name ORDER BY SUBPROGRAM_ID, POSITION", reader =>
 			{
 				int subprogram = Convert.ToInt32(reader.GetValue(6));
-				if (!arguments.TryGetValue(subprogram, out List<Argument> list))
+				if (!arguments.TryGetValue(subprogram, out List<RoutineArgument> list))
 				{
-					arguments[subprogram] = list = new List<Argument>();
+					arguments[subprogram] = list = new List<RoutineArgument>();
 				}
 				list.Add(ReadArgument(reader));
 			}, ("owner", owner), ("name", package.Name));
 			foreach (KeyValuePair<int, string> routine in routines)
 			{
-				arguments.TryGetValue(routine.Key, out List<Argument> list);
-				package.Members.Add(CreateRoutine(routine.Value, list ?? new List<Argument>()));
+				arguments.TryGetValue(routine.Key, out List<RoutineArgument> list);
+				package.Members.Add(CreateRoutine(routine.Value, list ?? new List<RoutineArgument>()));
 			}
 		}
 
 		private void LoadParameters(ICompositeDeclaration routine, string owner)
 		{
-			var arguments = new List<Argument>();
+			var arguments = new List<RoutineArgument>();
 			Read(ArgumentsQuery + " AND OBJECT_NAME = :name AND PACKAGE_NAME IS NULL ORDER BY POSITION", reader => arguments.Add(ReadArgument(reader)),
 				("owner", owner), ("name", routine.Name));
 			AddParameters(routine, arguments);
@@ -241,16 +241,16 @@ namespace Devart.SytaTor.DeclarationRepository
 		private const string ArgumentsQuery = "SELECT ARGUMENT_NAME, POSITION, DATA_TYPE, TYPE_OWNER, TYPE_NAME, TYPE_SUBNAME, SUBPROGRAM_ID, IN_OUT"
 			+ " FROM ALL_ARGUMENTS WHERE OWNER = :owner AND DATA_LEVEL = 0";
 
-		private static Argument ReadArgument(IDataReader reader)
+		private static RoutineArgument ReadArgument(IDataReader reader)
 		{
 			string typeName = GetString(reader, 4);
 			DataTypeInfo dataType = typeName == null
 				? new DataTypeInfo(null, GetString(reader, 2))
 				: new DataTypeInfo(GetString(reader, 3), typeName + (reader.IsDBNull(5) ? string.Empty : "." + reader.GetString(5)));
-			return new Argument(GetString(reader, 0), reader.IsDBNull(1) ? -1 : Convert.ToInt32(reader.GetValue(1)), dataType, GetString(reader, 7));
+			return new RoutineArgument(GetString(reader, 0), reader.IsDBNull(1) ? -1 : Convert.ToInt32(reader.GetValue(1)), dataType, GetString(reader, 7));
 		}
 
-		private IDeclaration CreateRoutine(string name, List<Argument> arguments)
+		private IDeclaration CreateRoutine(string name, List<RoutineArgument> arguments)
 		{
 			bool isFunction = arguments.Any(a => a.Position == 0);
 			CompositeDeclaration routine = isFunction
@@ -265,9 +265,9 @@ namespace Devart.SytaTor.DeclarationRepository
 		/// Adds the named arguments as parameters; the result (position 0) is the function's type.
 		/// A routine without arguments has one row without name and type, which adds nothing.
 		/// </summary>
-		private void AddParameters(ICompositeDeclaration routine, List<Argument> arguments)
+		private void AddParameters(ICompositeDeclaration routine, List<RoutineArgument> arguments)
 		{
-			foreach (Argument argument in arguments)
+			foreach (RoutineArgument argument in arguments)
 			{
 				if (argument.Position == 0)
 				{

@@ -3,7 +3,6 @@ using Devart.SytaTor.Compare.Oracle.Data.Synchronization;
 using Devart.SytaTor.Oracle;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Wizards;
-using Devart.SytaTor.Wizards.UI;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare.Wizards

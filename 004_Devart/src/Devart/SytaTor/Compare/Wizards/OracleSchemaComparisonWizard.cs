@@ -14,6 +14,7 @@ using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.Utils;
+using Devart.SytaTor.Wizards;
 using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
 
@@ -67,7 +68,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
       var sourceTargetPage = (OracleSourceTargetPage)this.GetPage("PageSchemaComparisonSourceTarget");
       OracleSchemaComparison currentComparison = (OracleSchemaComparison)this.SchemaComparison;
-      (sourceTargetPage.SourceTargetControl as OracleSourceTargetControl)?.SchemaMappingControl?.ReadFrom(currentComparison.SchemaMapping, currentComparison.Options);
+      (sourceTargetPage.SourceTargetControl as OracleSourceTargetControl)?.SchemaMappingControl?.LoadMapping(currentComparison.SchemaMapping, currentComparison.Options);
     }
 
     #endregion

@@ -10,6 +10,7 @@ using Devart.Shell;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Oracle;
+using lgon;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -135,8 +136,8 @@ namespace Devart.SytaTor.Compare.Wizards
 		    var exception = e.GetException();
 		    if (exception != null)
 		    {
-			    Shell.ServiceManager.TraceException(this, exception);
-			    Shell.ServiceManager.Messages.ShowError(Shell.ServiceManager.MainWindow, exception);
+			    ServiceManager.TraceException(this, exception);
+			    ServiceManager.Messages.ShowError(ServiceManager.MainWindow, exception);
 		    }
 		    mappingControl.LoadMapping(SchemaMapping, _comparison.Options);
 	    }

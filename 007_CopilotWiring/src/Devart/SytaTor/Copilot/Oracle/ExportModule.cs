@@ -3,7 +3,6 @@ using Devart.SytaTor.Copilot.Metadata;
 using Devart.SytaTor.Copilot.Oracle.Resources;
 using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.ViewModel;
-using Devart.SytaTor.DatabaseDiagram;
 using Devart.SytaTor.DeclarationRepository;
 using Devart.SytaTor.SqlComplete;
 using Devart.Shell;

@@ -5,9 +5,9 @@ namespace Devart.SytaTor.DeclarationRepository
 	/// <summary>
 	/// A row of ALL_ARGUMENTS: a parameter (position 1 on) or a function's result (position 0).
 	/// </summary>
-	internal class Argument
+	internal class RoutineArgument
 	{
-		public Argument(string name, int position, DataTypeInfo dataType, string inOut)
+		public RoutineArgument(string name, int position, DataTypeInfo dataType, string inOut)
 		{
 			Name = name;
 			Position = position;

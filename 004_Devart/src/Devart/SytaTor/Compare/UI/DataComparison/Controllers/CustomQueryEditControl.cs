@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
+{
+	/// <summary>
+	/// The editor of a data comparison's custom query. Registered for the provider; nothing opens it yet.
+	/// </summary>
+	public class CustomQueryEditControl : UserControl
+	{
+	}
+}

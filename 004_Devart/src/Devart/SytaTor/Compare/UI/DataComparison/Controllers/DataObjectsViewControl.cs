@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
+{
+	/// <summary>
+	/// The view of a data comparison's objects. Registered for the provider; nothing opens it yet.
+	/// </summary>
+	public class DataObjectsViewControl : UserControl
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
+{
+	/// <summary>
+	/// The dialog filtering a data comparison's rows. Registered for the provider; nothing opens it yet.
+	/// </summary>
+	public class FilterForm : Form
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace Devart.Shell
+{
+    /// <summary>
+    /// The side of the main window a tool window's panel is docked to.
+    /// </summary>
+    public enum DockingSide
+    {
+        Left,
+        Right
+    }
+}
