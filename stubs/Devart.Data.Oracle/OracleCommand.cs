@@ -1,7 +1,8 @@
 // Stands in for Devart.Data.Oracle's OracleCommand: runs its text on the stand-in server (SQLite)
 // as it stands, but for spellings that SQLite reads otherwise: names holding # (SERIAL#) are
 // quoted, a parenthesized query after UNION [ALL] is read from as a subquery, a parenthesized
-// GROUP BY list loses its parentheses, and a last "AND ROWNUM <= n" is a LIMIT. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
+// GROUP BY list loses its parentheses, a last "AND ROWNUM <= n" is a LIMIT, and DBMS_METADATA.GET_DDL
+// is the text SQLite keeps of the object. What SQLite can't run (Oracle-only syntax, PL/SQL blocks) fails with an
 // OracleException carrying SQLite's message. Oracle's :name parameters are SQLite's too; with
 // ParameterCheck those the text names and Parameters lacks are bound as NULL (SQLite refuses a text
 // with a parameter not supplied); a provider value (OracleNumber, OracleDate, OracleTimeStamp, an
@@ -101,6 +102,9 @@ namespace Devart.Data.Oracle
             // "TEXT DAY TO SECOND" or "TEXT YEAR TO MONTH" (a name holding INT would make SQLite keep
             // numbers); its values are their text.
             sql = Regex.Replace(sql, @"\bINTERVAL\s+(DAY|YEAR)\s*(?:\(\s*\d+\s*\))?\s+TO\s+(SECOND|MONTH)\s*(?:\(\s*\d+\s*\))?", m => "\"TEXT " + m.Groups[1].Value.ToUpperInvariant() + " TO " + m.Groups[2].Value.ToUpperInvariant() + "\"", RegexOptions.IgnoreCase);
+            // DBMS_METADATA.GET_DDL(type, name, owner) is the text the stand-in's table, view, index or
+            // trigger was made with.
+            sql = Regex.Replace(sql, @"\bDBMS_METADATA\.GET_DDL\s*\(\s*[^,()]+,\s*([^,()]+),\s*[^,()]+\)", "(SELECT sql FROM sqlite_master WHERE name = $1 COLLATE NOCASE)", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bGROUP\s+BY\s*\(([^()]*)\)", "GROUP BY $1", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\s+AND\s+ROWNUM\s*<=\s*(\d+)\s*$", " LIMIT $1", RegexOptions.IgnoreCase);
             if (Regex.IsMatch(sql, @"\bCONNECT\s+BY\b", RegexOptions.IgnoreCase))

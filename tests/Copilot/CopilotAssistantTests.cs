@@ -1,7 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using CopilotSessionHistory;
 using Devart.Shell;
@@ -40,32 +40,6 @@ namespace SytaTor.Tests.Copilot
         }
 
         [Fact]
-        public async Task TheObjectsNamesToolCallIsAnsweredFromTheDatabaseAndTheSessionKept()
-        {
-            Query("INSERT INTO ALL_OBJECTS VALUES ('HR', 'DEPT', 'TABLE', 'VALID'), ('HR', 'EMP_V', 'VIEW', 'VALID');");
-            IDataConnectionSupport connection = Connect().ConnectionSupport;
-            connection.Open();
-            var model = container.Resolve<CopilotModel>();
-            model.Context = new CopilotContext(container, connection);
-            model.Token = "token";
-            model.History.OpenHistory();
-
-            CopilotMessageModel reply = await model.SendAsync(model.History.CreateSession(), "which tables are there?", CancellationToken.None);
-
-            // The stand-in answers the tool's result with "Tool: <the last message>".
-            Assert.Equal("Tool: Schema: HR\nTable: DEPT\nView: EMP_V", reply.Text);
-            Assert.Equal("ObjectsNames", reply.ToolCalls.Single().Name);
-            model.History.Close();
-            using (var reopened = new SessionHistoryManager(container))
-            {
-                reopened.OpenHistory();
-                CopilotSessionModel session = Assert.Single(reopened.Sessions);
-                Assert.Equal("which tables are there?", session.Name);
-                Assert.Equal(new[] { "which tables are there?", reply.Text }, session.Messages.Select(m => m.Text));
-            }
-        }
-
-        [Fact]
         public void SessionsSavedToTheHistoryAreListedAfterReopeningIt()
         {
             using (var history = new SessionHistoryManager(container))
@@ -86,21 +60,41 @@ namespace SytaTor.Tests.Copilot
         }
 
         [Fact]
-        public void TheWindowShowsTheRefusedSignInsMessage()
+        public void TheWindowShowsTheRefusedSignInsMessageAndBehindItTheReply()
         {
+            Query("INSERT INTO ALL_OBJECTS VALUES ('HR', 'DEPT', 'TABLE', 'VALID');");
             SynchronizationContext context = SynchronizationContext.Current;
             using (var window = new OracleCopilotToolWindow())
             {
                 // Mono's WinForms context posts to the thread that made the first one, which an
                 // earlier test may have left idle: the window's continuations run on the pool here.
                 SynchronizationContext.SetSynchronizationContext(null);
-                Task shown = window.ShowAssistantAsync(null);
-                shown.Wait(30000);
+                IDataConnectionSupport connection = Connect().ConnectionSupport;
+                Assert.True(window.ShowAssistantAsync(connection).Wait(30000));
 
                 Assert.Equal(CopilotSR.LogInInvalidLicenseNumber, window.Controls.Find("statusLabel", true).Single().Text);
-                Assert.Null(container.Resolve<CopilotModel>().Token);
+                var model = container.Resolve<CopilotModel>();
+                Assert.Null(model.Token);
+                // Behind the sign-in: the model is handed a token, as the client takes one.
+                model.Token = "token";
+                Assert.True(window.ShowAssistantAsync(connection).Wait(30000));
+                Control[] controls = Descendants(window).ToArray();
+                controls.OfType<TextBox>().Single().Text = "which tables are there?";
+                controls.OfType<Button>().Single(b => b.Text == CopilotSR.Send).PerformClick();
+                RichTextBox conversation = controls.OfType<RichTextBox>().Single();
+                for (int i = 0; i < 3000 && !conversation.Text.Contains("Tool:"); i++)
+                {
+                    Thread.Sleep(10);
+                }
+
+                Assert.Contains("Tool: Schema: HR\nTable: DEPT", conversation.Text.Replace("\r", string.Empty));
+                // The stand-in answers the tool's result with "Tool: <the last message>"; the session keeps both.
+                Assert.Equal(new[] { "which tables are there?", "ObjectsNames" }, model.History.Sessions.Single().Messages.Select(m => m.Role == ChatMessageRole.User ? m.Text : m.ToolCalls.Single().Name));
             }
             SynchronizationContext.SetSynchronizationContext(context);
         }
+
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
     }
 }
