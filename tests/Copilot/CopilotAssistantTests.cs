@@ -35,6 +35,7 @@ namespace SytaTor.Tests.Copilot
         public override void Dispose()
         {
             container.Resolve<CopilotModel>().History.Dispose();
+            container.Resolve<CopilotModel>().Token = null;
             service.Dispose();
             base.Dispose();
         }

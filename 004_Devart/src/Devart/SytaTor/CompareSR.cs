@@ -16,7 +16,7 @@ namespace Devart.SytaTor
 		public static string DataSourceExportForm_Snapshot_Text => "Snapshot";
 		public static string DataSourceExportForm_Schema => "Schema:";
 		public static string DataSourceExportForm_File => "Snapshot file:";
-		public static string DataSourceExportForm_Browse => "...";
+		public static string BrowseButton => "...";
 		public static string DataSourceExportForm_Compress => "Compress the snapshot";
 		public static string DataSourceExportForm_Filter => "Snapshots (*.snap)|*.snap|All files (*.*)|*.*";
 		public static string DataSourceExportForm_Ok => "&OK";
@@ -85,7 +85,6 @@ namespace Devart.SytaTor
 		public static string SchemaComparisonOptionsPageDescription => "Choose the options of the schema comparison";
 		public static string Comparison_NoSourceOrTarget => "Choose the source and the target of the comparison.";
 		public static string Snapshot_Invalid => "The file {0} is not a snapshot.";
-		public static string Snapshot_NoSchema => "The snapshot has no schema {0}.";
 		public static string SchemaComparison_ServerVersionNotSupported => "The server version is not supported";
 		public static string SchemaComparison_SourceServerVersionNotSupported => "The version of the source server is not supported";
 		public static string SchemaComparison_TargetServerVersionNotSupported => "The version of the target server is not supported";

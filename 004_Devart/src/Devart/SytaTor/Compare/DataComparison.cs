@@ -152,7 +152,8 @@ namespace Devart.SytaTor.Compare
 		private static string KeyOf(object[] row, int[] key)
 		{
 			return string.Join("\u0001", key.Select(i => row[i] == null ? "\u0000"
-				: IsNumber(row[i]) ? Convert.ToDecimal(row[i]).ToString("G29", CultureInfo.InvariantCulture) : Convert.ToString(row[i], CultureInfo.InvariantCulture)));
+				: IsNumber(row[i]) ? Convert.ToDecimal(row[i]).ToString("G29", CultureInfo.InvariantCulture)
+				: row[i] is byte[] bytes ? BitConverter.ToString(bytes) : Convert.ToString(row[i], CultureInfo.InvariantCulture)));
 		}
 	}
 }

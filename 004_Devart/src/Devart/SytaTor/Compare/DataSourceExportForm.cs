@@ -62,7 +62,7 @@ namespace Devart.SytaTor.Compare
 			Controls.Add(layout);
 			AcceptButton = btOk;
 			CancelButton = btCancel;
-			btBrowse.Text = CompareSR.DataSourceExportForm_Browse;
+			btBrowse.Text = CompareSR.BrowseButton;
 			btBrowse.Click += (s, e) => Browse();
 			btOk.Click += (s, e) => Ok();
 		}

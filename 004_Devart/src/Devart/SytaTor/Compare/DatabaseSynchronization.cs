@@ -68,23 +68,6 @@ namespace Devart.SytaTor.Compare
 			return script.ToString();
 		}
 
-		/// <summary>
-		/// Writes the script to the file (the options' SynchronizationFileName, else the default one
-		/// when fileName is null).
-		/// </summary>
-		public void SaveScript(string fileName)
-		{
-			if (fileName == null)
-			{
-				fileName = GetOption<string>("SynchronizationFileName");
-			}
-			if (string.IsNullOrEmpty(fileName))
-			{
-				fileName = DefaultSynchronizationFilePath;
-			}
-			File.WriteAllText(fileName, BuildScript());
-		}
-
 		public void Execute()
 		{
 			var provider = DestinationProvider as DatabaseMetadataProvider;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MetadataProviders;
 
@@ -44,7 +45,9 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The DDL as it is compared: its lines without trailing blanks, in one line-ending style.
+		/// The DDL as it is compared: its lines without trailing blanks, in one line-ending style,
+		/// without its schema's name (two mapped schemas compare by what they define); with
+		/// IgnoreWhiteSpace each run of white space one blank, with IgnoreCase in upper case.
 		/// </summary>
 		protected virtual string NormalizeDdl(string ddl, string schema)
 		{
@@ -52,8 +55,19 @@ namespace Devart.SytaTor.Compare
 			{
 				return string.Empty;
 			}
-			return string.Join("\n", ddl.Replace("\r\n", "\n").Split('\n').Select(l => l.TrimEnd())).Trim();
+			string text = string.Join("\n", ddl.Replace("\r\n", "\n").Split('\n').Select(l => l.TrimEnd())).Trim();
+			if (!string.IsNullOrEmpty(schema))
+			{
+				text = Regex.Replace(text, "(\"" + Regex.Escape(schema) + "\"|\\b" + Regex.Escape(schema) + ")\\.", string.Empty, RegexOptions.IgnoreCase);
+			}
+			if (IsSet("IgnoreWhiteSpace"))
+			{
+				text = Regex.Replace(text, @"\s+", " ");
+			}
+			return IsSet("IgnoreCase") ? text.ToUpperInvariant() : text;
 		}
+
+		private bool IsSet(string option) => Options != null && Options.IsOptionSupported(option) && Options.GetValue<bool>(option);
 
 		private IList<ComparedObject> ReadObjects(IMetadataProvider provider, string schema)
 		{

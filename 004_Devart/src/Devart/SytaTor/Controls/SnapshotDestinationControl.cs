@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Controls
 		protected Label lbDatabase = new Label { Name = "lbDatabase", AutoSize = true, Anchor = AnchorStyles.Left };
 		protected Label lbDatabaseValue = new Label { Name = "lbDatabaseValue", AutoSize = true, Anchor = AnchorStyles.Left };
 		protected TextBox edPath = new TextBox { Name = "edPath", Dock = DockStyle.Fill };
-		protected Button btBrowse = new Button { Name = "btBrowse", Text = "...", AutoSize = true };
+		protected Button btBrowse = new Button { Name = "btBrowse", Text = CompareSR.BrowseButton, AutoSize = true };
 		protected ISnapshotInfo snapshotInfo;
 
 		public SnapshotDestinationControl(IIocContainer container)

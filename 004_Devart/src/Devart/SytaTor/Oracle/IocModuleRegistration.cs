@@ -26,20 +26,6 @@ namespace Devart.SytaTor.Oracle
 			// container other Oracle screens resolve from.
 			var container = parent.CreateContainer(typeof(OracleComparisonService).GUID);
 
-			container.Register<OracleComparisonService, IComparisonService>();
-			container.Register<OracleSchemaComparison, ISchemaComparison>();
-			container.Register<Devart.SytaTor.Compare.Oracle.Data.OracleDataComparison, DataComparison>();
-			container.Register<CompareProviderSpecifics, CompareProviderSpecifics>();
-			container.Register<OracleDatabaseMetadataProvider, Devart.SytaTor.Compare.MetadataProviders.DatabaseMetadataProvider>();
-			container.Register<OracleSnapshotMetadataProvider, Devart.SytaTor.Compare.MetadataProviders.SnapshotMetadataProvider>();
-			container.Register<Devart.SytaTor.Compare.Cache.DataSerializer, Devart.SytaTor.Compare.Cache.IDataSerializer>();
-			container.Register<OracleSchemaSynchronization, DatabaseSynchronization<SchemaComparisonObject>>();
-			container.Register<Devart.SytaTor.Compare.Oracle.Data.Synchronization.OracleDataSynchronization, DatabaseSynchronization<DataComparisonObject>>();
-			container.Register<Devart.SytaTor.Compare.Oracle.Data.Synchronization.OracleDmlGenerator, Devart.SytaTor.Compare.Data.Synchronization.IDmlGenerator>();
-			container.Register<OracleSchemaComparisonOptionGroup, ISchemaComparisonOptionGroup>();
-			container.Register<Devart.SytaTor.Compare.ConsoleMode.ComparisonReportFormatHelper, Devart.SytaTor.Compare.ConsoleMode.ComparisonReportFormatHelper>();
-			container.Register<Devart.SytaTor.Compare.ConsoleMode.CompareCommandLineGenerator, Devart.SytaTor.Compare.ConsoleMode.CompareCommandLineGenerator>();
-
 			container.Register<OracleSnapshotCmdEditorBuilder, SnapshotCmdEditorBuilder>();
 			container.Register<SnapshotCmdEditorModel, SnapshotCmdEditorModel>();
 

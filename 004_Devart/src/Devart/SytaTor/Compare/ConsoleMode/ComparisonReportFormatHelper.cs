@@ -3,8 +3,7 @@ using Devart.SytaTor.Compare.Report;
 namespace Devart.SytaTor.Compare.ConsoleMode
 {
 	/// <summary>
-	/// The report options of a comparison type (the formats its reports have), and each format's
-	/// file extension.
+	/// The report options of a comparison type (the formats its reports have).
 	/// </summary>
 	public class ComparisonReportFormatHelper
 	{
@@ -18,22 +17,6 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 					? ReportType.Html | ReportType.Xls | ReportType.Xml | ReportType.XmlForExcel
 					: ReportType.Html | ReportType.Xls | ReportType.Csv
 			};
-		}
-
-		public static string GetFileExtension(ReportType reportType)
-		{
-			switch (reportType)
-			{
-				case ReportType.Xls:
-					return ".xls";
-				case ReportType.Xml:
-				case ReportType.XmlForExcel:
-					return ".xml";
-				case ReportType.Csv:
-					return ".csv";
-				default:
-					return ".html";
-			}
 		}
 	}
 }

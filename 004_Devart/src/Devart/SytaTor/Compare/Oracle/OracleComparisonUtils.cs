@@ -7,8 +7,8 @@ using Devart.SytaTor.Snapshot;
 namespace Devart.SytaTor.Compare.Oracle
 {
 	/// <summary>
-	/// Helpers of the Oracle comparison: the one pair of schemas a mapping of two schemas holds,
-	/// and what an Oracle snapshot's reader makes of the file.
+	/// The one pair of schemas an Oracle comparison's mapping of two schemas holds, and what an
+	/// Oracle snapshot's reader makes of the file.
 	/// </summary>
 	public static class OracleComparisonUtils
 	{

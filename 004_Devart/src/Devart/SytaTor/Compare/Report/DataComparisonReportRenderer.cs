@@ -36,7 +36,7 @@ namespace Devart.SytaTor.Compare.Report
 			{
 				foreach (RowDifference row in table.Rows.Where(r => r.State != ComparisonState.Equal))
 				{
-					yield return new[] { (table.Source ?? table.Target).FullName, row.State.ToString(), Serialize(row.SourceValues), Serialize(row.TargetValues),
+					yield return new[] { (table.Source ?? table.Target).FullName, row.State.GetText(), Serialize(row.SourceValues), Serialize(row.TargetValues),
 						dmlGenerator?.Generate(table, row, true, true, null) };
 				}
 			}

@@ -23,7 +23,7 @@ namespace Devart.SytaTor.Compare.Report
 
 		protected IEnumerable<IList<string>> GetRows()
 		{
-			return Objects.Select(o => (IList<string>)new[] { o.ObjectType, o.Source?.FullName, o.Target?.FullName, o.State.ToString() });
+			return Objects.Select(o => (IList<string>)new[] { o.ObjectType, o.Source?.FullName, o.Target?.FullName, o.State.GetText() });
 		}
 
 		protected IEnumerable<SchemaComparisonObject> Objects => Comparison.Result?.ComparisonObjects.OfType<SchemaComparisonObject>() ?? Enumerable.Empty<SchemaComparisonObject>();

@@ -66,7 +66,22 @@ namespace Devart.SytaTor.Compare.Wizards
 			if (comparison.Result == null || (wizardController.CompareOperations & CompareOperationType.DescribeObjects) != 0
 				|| wizardController.IsMappingChanged || comparison.Result.ComparisonObjects.Count == 0)
 			{
-				WaitExecutor.Run(CompareSR.DataComparisonMappingPage_Caption, CompareSR.DataComparisonMappingPage_Describing, FindForm().Location, comparison.DescribeObjects);
+				Exception error = null;
+				WaitExecutor.Run(CompareSR.DataComparisonMappingPage_Caption, CompareSR.DataComparisonMappingPage_Describing, FindForm().Location, () =>
+				{
+					try
+					{
+						comparison.DescribeObjects();
+					}
+					catch (Exception exception)
+					{
+						error = exception;
+					}
+				});
+				if (error != null)
+				{
+					ServiceManager.Messages.ShowError(FindForm(), error);
+				}
 				wizardController.CompareOperations &= ~CompareOperationType.DescribeObjects;
 				wizardController.CompareOperations |= CompareOperationType.DataCompare;
 			}

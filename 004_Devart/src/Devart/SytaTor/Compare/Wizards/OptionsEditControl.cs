@@ -151,13 +151,20 @@ namespace Devart.SytaTor.Compare.Wizards
 					editor.Control = textBox;
 				}
 				tlpOptions.Controls.Add(editor.Control, 1, row);
-				if (controller != null && controller.HasSpecialEditor(context, group, editor.Option.Id))
+			}
+			if (controller != null && controller.HasSpecialEditor(context, group, editor.Option.Id))
+			{
+				editor.EditButton = new Button { Text = CompareSR.BrowseButton, AutoSize = true };
+				editor.EditButton.Click += (s, e) => EditOption(editor);
+				if (editor.Control is TextBox textBox)
 				{
-					editor.EditButton = new Button { Text = "...", AutoSize = true };
-					editor.EditButton.Click += (s, e) => EditOption(editor);
-					((TextBox)editor.Control).ReadOnly = true;
-					tlpOptions.Controls.Add(editor.EditButton, 2, row);
+					textBox.ReadOnly = true;
 				}
+				else if (editor.Control is CheckBox)
+				{
+					tlpOptions.SetColumnSpan(editor.Control, 2);
+				}
+				tlpOptions.Controls.Add(editor.EditButton, 2, row);
 			}
 			editor.Control.Enter += (s, e) => lbDescription.Text = controller?.GetDescription(context, group, editor.Option.Id) ?? editor.Option.Description;
 		}

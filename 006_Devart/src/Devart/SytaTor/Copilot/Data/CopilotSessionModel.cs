@@ -57,9 +57,11 @@ namespace Devart.SytaTor.Copilot.Data
 
 		public CopilotMessageModel AddMessage(ChatMessageRole role, string text)
 		{
+			// The messages are read before the store gets the new one, so that it is listed once.
+			IList<CopilotMessageModel> list = Messages;
 			history.AddMessage(Id, role, text);
 			var message = new CopilotMessageModel(role, text);
-			Messages.Add(message);
+			list.Add(message);
 			session.ModifiedDate = DateTime.Now;
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ModifiedDate)));
 			return message;

@@ -2,7 +2,7 @@ namespace Devart.SytaTor.Copilot.Oracle
 {
 	/// <summary>
 	/// The assistant's shortcuts in the default keyboard scheme. The shell keeps no keyboard schemes
-	/// (IShortcutManager has no members), so the scheme binds no key yet.
+	/// (IShortcutManager has no members), so the scheme binds no key.
 	/// </summary>
 	public static class DefaultShortcuts
 	{

@@ -93,11 +93,12 @@ namespace Devart.SytaTor.Copilot.View
 			{
 				return;
 			}
-			CopilotSessionModel session = sessionsBox.SelectedItem as CopilotSessionModel ?? model.History.CreateSession();
+			CopilotSessionModel session = sessionsBox.SelectedItem as CopilotSessionModel;
 			inputBox.Clear();
 			sendButton.Enabled = false;
 			try
 			{
+				session = session ?? model.History.CreateSession();
 				Task<CopilotMessageModel> reply = model.SendAsync(session, question, CancellationToken.None);
 				FillSessions(session);
 				await reply;

@@ -18,11 +18,6 @@ namespace Devart.SytaTor.Compare.UI.Oracle
             yield return typeof(IocModuleRegistration);
             yield return typeof(OracleDataCompareModule);
             yield return typeof(OracleSchemaCompareModule);
-            yield return typeof(DataEditorOptionGroup);
-            yield return typeof(Devart.SytaTor.Compare.Oracle.OracleSchemaComparisonOptionGroup);
-            yield return typeof(Devart.SytaTor.Compare.Oracle.OracleSchemaSynchronizationOptionGroup);
-            yield return typeof(Devart.SytaTor.Compare.Oracle.Data.Comparison.OracleDataComparisonOptionGroup);
-            yield return typeof(Devart.SytaTor.Compare.Oracle.Data.Synchronization.OracleDataSynchronizationOptionGroup);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
 {
 	/// <summary>
-	/// The dialog filtering a data comparison's rows. Registered for the provider; nothing opens it yet.
+	/// The dialog filtering a data comparison's rows. Registered for the provider; nothing opens it.
 	/// </summary>
 	public class FilterForm : Form
 	{

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
 		protected RadioButton rbSaveToFile = new RadioButton { Name = "rbSaveToFile", AutoSize = true };
 		protected RadioButton rbExecuteToDatabase = new RadioButton { Name = "rbExecuteToDatabase", AutoSize = true };
 		protected TextBox edFileName = new TextBox { Name = "edFileName", Dock = DockStyle.Fill };
-		protected Button btBrowse = new Button { Name = "btBrowse", Text = "...", AutoSize = true };
+		protected Button btBrowse = new Button { Name = "btBrowse", Text = CompareSR.BrowseButton, AutoSize = true };
 		protected CheckBox chkRefreshAfter = new CheckBox { Name = "chkRefreshAfter", AutoSize = true };
 		private readonly Button btSaveCommandLine = new Button { Name = "btSaveCommandLine", Text = CompareSR.SaveCommandLine, AutoSize = true, Dock = DockStyle.Bottom };
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Compare;
@@ -138,15 +139,27 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
 			Script = null;
 			if (Options.GetValue<SynchronizeType>("SynchronizeType") == SynchronizeType.Execute)
 			{
+				Exception error = null;
 				bool finished = WaitExecutor.Run(Caption, CompareSR.SynchronizationInProgress, Location, () =>
 				{
-					ExecuteScript(ScriptBefore);
-					databaseSynchronization.Execute();
-					ExecuteScript(ScriptAfter);
+					try
+					{
+						ExecuteScript(ScriptBefore);
+						databaseSynchronization.Execute();
+						ExecuteScript(ScriptAfter);
+					}
+					catch (Exception exception)
+					{
+						error = exception;
+					}
 				});
 				if (!finished)
 				{
 					Abort();
+				}
+				else if (error != null)
+				{
+					ExceptionDispatchInfo.Capture(error).Throw();
 				}
 				return;
 			}
