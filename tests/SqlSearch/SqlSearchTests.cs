@@ -37,7 +37,7 @@ namespace SytaTor.Tests.SqlSearch
         private IList<DbObjectInfo> Search(ObjectSearchOperation operation)
         {
             System.Exception error = null;
-            operation.Completed += (s, e) => error = e.Error;
+            operation.Done += (s, e) => error = e.Error;
             operation.Start(true);
             Assert.Null(error);
             return operation.Results;

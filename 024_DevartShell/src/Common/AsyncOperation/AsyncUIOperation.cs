@@ -1,20 +1,19 @@
 using System;
-using System.Threading;
-using Devart.SytaTor;
 
 namespace Devart.Shell.Common.AsyncOperation
 {
     /// <summary>
-    /// Work (DoWork) that Start runs on the caller's thread (wait) or on a worker thread, with a
-    /// status text for the user; Cancel asks it to stop at its next check of CancelRequested.
-    /// Completed is raised when it ends, with its error if it failed.
+    /// An AsyncOperation with a status text for the user; Done is raised on the thread the work
+    /// ended on.
     /// </summary>
-    public abstract class AsyncUIOperation : IAsyncOperation
+    public abstract class AsyncUIOperation : AsyncOperation
     {
-        private volatile bool cancelRequested;
         private string statusText;
 
-        public bool CancelRequested => cancelRequested;
+        protected AsyncUIOperation()
+            : base(null, false)
+        {
+        }
 
         public string StatusText
         {
@@ -27,57 +26,5 @@ namespace Devart.Shell.Common.AsyncOperation
         }
 
         public event EventHandler StatusTextChanged;
-
-        public event EventHandler<AsyncOperationCompletedEventArgs> Completed;
-
-        public void Start(bool wait)
-        {
-            cancelRequested = false;
-            if (wait)
-            {
-                Run();
-            }
-            else
-            {
-                ThreadPool.QueueUserWorkItem(state => Run());
-            }
-        }
-
-        public void Cancel()
-        {
-            cancelRequested = true;
-        }
-
-        protected abstract void DoWork();
-
-        private void Run()
-        {
-            Exception error = null;
-            try
-            {
-                DoWork();
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            catch (Exception exception)
-            {
-                error = exception;
-            }
-            Completed?.Invoke(this, new AsyncOperationCompletedEventArgs(error, cancelRequested));
-        }
-    }
-
-    public class AsyncOperationCompletedEventArgs : EventArgs
-    {
-        public AsyncOperationCompletedEventArgs(Exception error, bool cancelled)
-        {
-            Error = error;
-            Cancelled = cancelled;
-        }
-
-        public Exception Error { get; }
-
-        public bool Cancelled { get; }
     }
 }

@@ -158,7 +158,7 @@ namespace Devart.SytaTor.SqlSearch
         operation.FindObjects["Table"].UnionWith(tables.Select(t => database + "." + t));
         operation.FindObjects["View"].UnionWith(views.Select(v => database + "." + v));
       });
-      dataObjects.Completed += (s, e) => BeginInvoke(new Action(() =>
+      dataObjects.Done += (s, e) => BeginInvoke(new Action(() =>
       {
         running = null;
         if (e.Error != null)
@@ -178,7 +178,7 @@ namespace Devart.SytaTor.SqlSearch
     private void Run(ObjectSearchOperation operation)
     {
       operation.StatusTextChanged += (s, e) => BeginInvoke(new Action(() => status.Text = operation.StatusText));
-      operation.Completed += (s, e) => BeginInvoke(new Action(() =>
+      operation.Done += (s, e) => BeginInvoke(new Action(() =>
       {
         running = null;
         foreach (DbObjectInfo info in operation.Results)
@@ -193,7 +193,7 @@ namespace Devart.SytaTor.SqlSearch
       operation.Start(false);
     }
 
-    private void Finish(AsyncOperationCompletedEventArgs e)
+    private void Finish(AsyncOperationEventArgs e)
     {
       find.Text = CommonServicesSR.SqlSearchFind;
       if (e.Error != null)
