@@ -90,9 +90,15 @@ namespace Devart.Data.Oracle
             sql = OracleSchemaStatements.Translate(sql, connection);
             sql = OracleOuterJoins.Translate(sql);
             sql = OracleJoinScopes.Translate(sql, table => Columns(connection, table));
-            // USER, the user logged on, is the session's (a temporary table of one row).
-            sql = Regex.Replace(sql, @"(?<=\bSELECT\s+|,\s*)USER(?=\s*(,|\bFROM\b))", "(SELECT USERNAME FROM temp.\"SESSION$USER\") AS \"USER\"", RegexOptions.IgnoreCase);
-            sql = Regex.Replace(sql, @"(?<![\w.""$#])USER(?![\w$#""(])", "(SELECT USERNAME FROM temp.\"SESSION$USER\")", RegexOptions.IgnoreCase);
+            // USER, the user logged on, is the session's (a temporary table of one row); not in strings,
+            // quoted names, nor the keyword of ALTER, CREATE and DROP USER.
+            string[] parts = Regex.Split(sql, @"('(?:[^']|'')*'|""[^""]*"")");
+            for (int i = 0; i < parts.Length; i += 2)
+            {
+                parts[i] = Regex.Replace(parts[i], @"(?<=\bSELECT\s+|,\s*)USER(?=\s*(,|\bFROM\b))", "(SELECT USERNAME FROM temp.\"SESSION$USER\") AS \"USER\"", RegexOptions.IgnoreCase);
+                parts[i] = Regex.Replace(parts[i], @"(?<![\w.""$#])(?<!\b(?:ALTER|CREATE|DROP)\s+)USER(?![\w$#""(])", "(SELECT USERNAME FROM temp.\"SESSION$USER\")", RegexOptions.IgnoreCase);
+            }
+            sql = string.Concat(parts);
             sql = Regex.Replace(sql, @"(?<![\w""$#])([A-Za-z_][\w$]*#[\w$#]*)", "\"$1\"");
             // A column or alias named as a word SQLite reserves (c.DEFERRABLE, … AS primary) is quoted.
             sql = Regex.Replace(sql, @"(?<=\.|\bAS\s+)(DEFERRABLE|PRIMARY)\b", "\"$1\"", RegexOptions.IgnoreCase);

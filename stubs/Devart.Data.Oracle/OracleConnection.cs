@@ -2,7 +2,7 @@
 // server). The server is a plain stand-in: the SQLite database file that Server names, attached
 // again as SYS and PUBLIC so that sys.all_objects and "PUBLIC".dual resolve; the Oracle functions
 // that the code's SQL calls are registered as SQLite functions (OracleFunctions). The user logged
-// on must be one of the database's ALL_USERS; its version is V$VERSION's banner. The session's
+// on must be one of the database's ALL_USERS; LIKE compares case; its version is V$VERSION's banner. The session's
 // statistics (V$MYSTAT, a row for each of V$STATNAME's) count its commands: 'execute count' and
 // 'parse count (total)' each, 'opened cursors cumulative' each that returns rows. Homes are the
 // machine's Oracle homes (OracleHomeCollection); ClientVersion is the oci.dll version of one.
@@ -111,6 +111,8 @@ namespace Devart.Data.Oracle
                 _connection.Open();
                 Execute("ATTACH DATABASE :value AS SYS", builder.Server);
                 Execute("ATTACH DATABASE :value AS PUBLIC", builder.Server);
+                // LIKE compares case, as Oracle's does.
+                Execute("PRAGMA case_sensitive_like = ON", null);
                 _database = Convert.ToString(Execute("SELECT USERNAME FROM ALL_USERS WHERE USERNAME = :value", user));
                 if (string.IsNullOrEmpty(_database))
                     throw new OracleException(1017, "ORA-01017: invalid username/password; logon denied");

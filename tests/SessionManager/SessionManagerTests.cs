@@ -61,7 +61,7 @@ namespace SytaTor.Tests.SessionManager
         }
 
         [Fact]
-        public void SessionManagerListsTheSessions_TheFocusedOnesCursorsComeWithTheirText_KillAnswersWithTheOutcome()
+        public void SessionManagerListsTheSessions_TheFocusedOnesCursorsComeWithTheirText_StatisticsWithTheirClass_KillAnswersWithTheOutcome()
         {
             Connect();
             using (var window = new MainWindow())
@@ -85,6 +85,13 @@ namespace SytaTor.Tests.SessionManager
                 }
                 Assert.Equal(new[] { "CURRENT QUERY SELECT * FROM EMP", "LAST QUERY UPDATE DEPT SET", "OPEN PL/SQL BEGIN" }, Rows(cursors, "CURSOR_TYPE", "SQL_TEXT"));
                 Assert.Equal("SELECT * FROM EMP WHERE DEPTNO = 10", Descendants(manager).OfType<TextBox>().Single(t => t.Multiline).Text);
+                Descendants(manager).OfType<DevExpress.XtraTab.XtraTabControl>().Single().SelectedTabPageIndex = 1;
+                for (int i = 0; i < 300 && !(cursors.DataSource is System.Data.DataTable t && t.TableName == "Statistics"); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(new[] { "User user calls 14", "User session logical reads 250" }, Rows(cursors, "CLASS_NAME", "STAT_NAME", "VALUE"));
 
                 ServiceManager.Messages = new Answer();
                 var error = new StringWriter();

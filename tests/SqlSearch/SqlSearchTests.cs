@@ -59,9 +59,9 @@ namespace SytaTor.Tests.SqlSearch
         }
 
         [Fact]
-        public void DataSearchFindsTheRowsThatHoldTheValue()
+        public void DataSearchFindsTheRowsThatHoldTheValue_MatchCaseTheOnesThatHoldItsCase()
         {
-            IList<DbObjectInfo> found = Search(new ObjectSearchOperation(provider)
+            System.Func<IList<DbObjectInfo>> search = () => Search(new ObjectSearchOperation(provider)
             {
                 SearchMode = ObjectSearchMode.SearchModeBySchemaName,
                 Pattern = "search",
@@ -69,7 +69,9 @@ namespace SytaTor.Tests.SqlSearch
                 Databases = new List<string> { "HR" },
                 FindObjects = new Dictionary<string, HashSet<string>> { { "Table", new HashSet<string> { "HR.DEPT" } }, { "View", new HashSet<string>() } }
             });
-            Assert.Equal(new[] { "HR.DEPT DNAME = RESEARCH" }, found.Select(r => r.FullName + " " + r.Details));
+            Assert.Equal(new[] { "HR.DEPT DNAME = RESEARCH" }, search().Select(r => r.FullName + " " + r.Details));
+            provider.FindOptions.MatchCase = true;
+            Assert.Empty(search());
         }
     }
 }
