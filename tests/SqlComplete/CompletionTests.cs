@@ -48,6 +48,18 @@ namespace SytaTor.Tests.SqlComplete
             editor.Select(text.Length, 0);
         }
 
+        /// <summary>
+        /// Types the keys at the caret as the keyboard does: each one's key press, then the change of the text.
+        /// </summary>
+        private static void Press(TextBox box, string keys)
+        {
+            foreach (char key in keys)
+            {
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs(key) });
+                box.SelectedText = key.ToString();
+            }
+        }
+
         [Fact]
         public void AfterFromTheSchemasTablesAreOfferedAndTheChosenOneIsInserted()
         {
@@ -77,6 +89,38 @@ namespace SytaTor.Tests.SqlComplete
             Type("BEGIN\r\n  pkg.");
             Assert.True(host.ShowMemberList());
             Assert.Equal(new[] { "GET_NAME", "RAISE_SAL" }, host.ShownItems.OfType<IDeclaration>().Select(i => i.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void ADotTypedAfterASchemasNameInTheOpenListShowsTheSchemasObjects()
+        {
+            Query("INSERT INTO ALL_USERS VALUES ('SCOTT'); INSERT INTO ALL_OBJECTS VALUES ('SCOTT', 'BONUS', 'TABLE', 'VALID');");
+            using (var form = new Form { Controls = { document } })
+            {
+                form.Show();
+                Type("SELECT * FROM ");
+                Press(editor, "s");
+                Assert.Contains("SCOTT", host.ShownItems.Select(i => i.Name));
+                Press(editor, "cott.");
+                Assert.True(host.IsListShown);
+                Assert.Equal(new[] { "BONUS" }, host.ShownItems.Select(i => i.Name));
+                form.Controls.Remove(document);
+            }
+        }
+
+        [Fact]
+        public void TypingOnAConnectionThatCannotOpenOffersNothing()
+        {
+            IDataConnection refused = ServiceManager.GetService<IDataConnectionService>().CreateConnection(
+                new DataConnectionModel { Name = "nobody", Provider = Constants.OracleProviderId, ConnectionString = $"Server={File};User Id=nobody" }, false);
+            using (var other = new SqlDocument("refused.sql", refused))
+            {
+                var box = (TextBox)typeof(SqlDocument).GetField("_editor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(other);
+                box.Text = "SELECT * FROM ";
+                box.Select(box.TextLength, 0);
+                Press(box, "e");
+                Assert.Equal("SELECT * FROM e", box.Text);
+            }
         }
 
         [Fact]

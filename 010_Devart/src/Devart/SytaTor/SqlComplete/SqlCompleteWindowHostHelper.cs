@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Drawing;
 using System.Linq;
 using System.Text;
@@ -66,14 +67,24 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
-		/// Shows the items the context at the caret offers; false when there are none.
+		/// Shows the items the context at the caret offers; false when there are none (or the
+		/// connection's server can't be read).
 		/// </summary>
 		public bool ShowMemberList()
 		{
 			int caret = editor.SelectionStart;
-			EntireContext context = GetContext(SqlCompleteFeature.CompletionProposal, caret);
-			memberList = (MemberListViewModelProvider)workspace.CreateProvider(ViewModelProviderNames.MemberList, environment);
-			memberList.Initialize(context);
+			try
+			{
+				EntireContext context = GetContext(SqlCompleteFeature.CompletionProposal, caret);
+				memberList = (MemberListViewModelProvider)workspace.CreateProvider(ViewModelProviderNames.MemberList, environment);
+				memberList.Initialize(context);
+			}
+			catch (DbException)
+			{
+				// The connection can't open (or read its dictionary): nothing is offered; running the script reports the error.
+				HideList();
+				return false;
+			}
 			prefixStart = caret - memberList.Prefix.Length;
 			if (memberList.Items.Count == 0 || prefixStart < 0)
 			{
@@ -254,14 +265,14 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
-		/// After a typed character: the open list follows it; a '.' or the first letter of a name
-		/// after a table-source keyword opens it.
+		/// After a typed character: the open list follows it; a '.' (a list open or not) or the first
+		/// letter of a name after a table-source keyword opens the list.
 		/// </summary>
 		private void OnTextChanged(object sender, EventArgs e)
 		{
 			char last = typed;
 			typed = '\0';
-			if (list.Visible)
+			if (list.Visible && last != '.')
 			{
 				FilterList();
 				return;
