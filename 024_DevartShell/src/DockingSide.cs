@@ -6,6 +6,11 @@ namespace Devart.Shell
     public enum DockingSide
     {
         Left,
-        Right
+        Right,
+
+        /// <summary>
+        /// Along the bottom, the main window's whole width.
+        /// </summary>
+        Bottom
     }
 }

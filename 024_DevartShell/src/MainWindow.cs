@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -18,6 +20,8 @@ namespace Devart.Shell
 
         private readonly CommandService _commands = (CommandService)ServiceManager.CommandBars;
         private readonly StatusStrip _statusBar = new StatusStrip();
+        private readonly Dictionary<Control, int> _askedWidths = new Dictionary<Control, int>();
+        private bool _fitting;
 
         public MainWindow()
         {
@@ -65,12 +69,14 @@ namespace Devart.Shell
         }
 
         /// <summary>
-        /// The exported tool windows, as tabs of a panel docked left (or right, as their layout asks).
+        /// The exported tool windows, as tabs of a panel docked left (or right or along the bottom, as their
+        /// layout asks); the right and bottom panels are hidden until one of their windows is shown.
         /// </summary>
         private void AddToolWindows()
         {
             var toolWindows = new TabControl { Dock = DockStyle.Left, Width = 280 };
-            var rightToolWindows = new TabControl { Dock = DockStyle.Right, Width = 280 };
+            var rightToolWindows = new TabControl { Dock = DockStyle.Right, Width = 280, Visible = false };
+            var bottomToolWindows = new TabControl { Dock = DockStyle.Bottom, Height = ClientSize.Height / 2, Visible = false };
             foreach (Type type in ServiceManager.Exports)
             {
                 if (type.GetCustomAttribute<ToolWindowAttribute>() is ToolWindowAttribute toolWindow)
@@ -79,7 +85,7 @@ namespace Devart.Shell
                     control.Dock = DockStyle.Fill;
                     var page = new TabPage(toolWindow.Caption) { Controls = { control } };
                     var layout = type.GetCustomAttribute<ToolWindowLayoutAttribute>();
-                    var tabs = layout?.DockingSide == DockingSide.Right ? rightToolWindows : toolWindows;
+                    var tabs = layout?.DockingSide == DockingSide.Right ? rightToolWindows : layout?.DockingSide == DockingSide.Bottom ? bottomToolWindows : toolWindows;
                     if (layout?.Width > 0)
                         tabs.Width = layout.Width;
                     tabs.TabPages.Add(page);
@@ -87,14 +93,50 @@ namespace Devart.Shell
                 }
             }
             if (rightToolWindows.TabPages.Count > 0)
+                AddPanel(rightToolWindows, new Splitter { Dock = DockStyle.Right, Visible = false });
+            if (toolWindows.TabPages.Count > 0)
+                AddPanel(toolWindows, new Splitter { Dock = DockStyle.Left });
+            if (bottomToolWindows.TabPages.Count > 0)
+                AddPanel(bottomToolWindows, new Splitter { Dock = DockStyle.Bottom, Visible = false });
+        }
+
+        /// <summary>
+        /// Adds a panel of tool windows beside its splitter, which shows while the panel does; a side panel
+        /// asks its width (its layout's, then what a splitter or ToolWindowService.Show gives it).
+        /// </summary>
+        private void AddPanel(TabControl tabs, Splitter splitter)
+        {
+            tabs.VisibleChanged += (s, e) => splitter.Visible = tabs.Visible;
+            if (tabs.Dock != DockStyle.Bottom)
             {
-                Controls.Add(new Splitter { Dock = DockStyle.Right });
-                Controls.Add(rightToolWindows);
+                _askedWidths[tabs] = tabs.Width;
+                tabs.SizeChanged += (s, e) =>
+                {
+                    if (!_fitting)
+                        _askedWidths[tabs] = tabs.Width;
+                };
             }
-            if (toolWindows.TabPages.Count == 0)
-                return;
-            Controls.Add(new Splitter { Dock = DockStyle.Left });
-            Controls.Add(toolWindows);
+            Controls.Add(splitter);
+            Controls.Add(tabs);
+        }
+
+        /// <summary>
+        /// Keeps the documents at least a third of the window's width: where the side panels shown ask more
+        /// than the rest, each gets its share of it, the wider one giving up width first.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            _fitting = true;
+            var shown = _askedWidths.Keys.Where(c => c.Visible).ToList();
+            // Each panel beside its splitter (3 px).
+            int room = Math.Max(0, ClientSize.Width - ClientSize.Width / 3 - 3 * shown.Count);
+            foreach (Control panel in shown)
+            {
+                int others = shown.Where(c => c != panel).Sum(c => _askedWidths[c]);
+                panel.Width = Math.Min(_askedWidths[panel], Math.Max(room - others, room / shown.Count));
+            }
+            base.OnLayout(levent);
+            _fitting = false;
         }
 
         /// <summary>

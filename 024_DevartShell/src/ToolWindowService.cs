@@ -35,8 +35,9 @@ namespace Devart.Shell
         }
 
         /// <summary>
-        /// Brings the tool window forward, a panel docked left at least half the main window wide;
-        /// gives its control, or null when the main window has none of that id.
+        /// Brings the tool window forward, a panel docked left at least half the main window wide (as far as
+        /// the main window keeps the documents a third of its width); gives its control, or null when the
+        /// main window has none of that id.
         /// </summary>
         public Control Show(Guid id)
         {

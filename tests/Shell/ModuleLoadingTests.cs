@@ -86,6 +86,22 @@ namespace SytaTor.Tests.Shell
         }
 
         [Fact]
+        public void RightPanelHiddenUntilShown_DocumentsKeepAThirdOfTheWidth()
+        {
+            var assistant = new Guid("24807753-6BA9-4D2C-817C-B960D91B4B30");
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(TestModule).Assembly);
+            using (var window = new MainWindow())
+            {
+                window.Show();
+                Assert.False(ServiceManager.ToolWindows.Find(assistant).Visible);
+                ServiceManager.ToolWindows.Show(assistant);
+                // The Database Explorer's panel widens to half the window.
+                ServiceManager.ToolWindows.Show(new Guid("3B0E9F4C-6D2A-4C8E-A7F1-5E9D2C4B8A10"));
+                Assert.True(window.Documents.Width >= window.ClientSize.Width / 3, window.Documents.Width + " of " + window.ClientSize.Width);
+            }
+        }
+
+        [Fact]
         public void UnknownConsoleCommandPrintsUsage()
         {
             var output = new StringWriter();

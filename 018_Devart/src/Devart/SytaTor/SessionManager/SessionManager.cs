@@ -18,7 +18,9 @@ namespace Devart.SytaTor.SessionManager
 	/// allowed columns, or all of them) above the focused session's details, and the commands
 	/// Refresh, Kill Session and Kill User on the tool bar and the sessions' popup menu. The
 	/// provider's class reads the rows (DoUpdateSessions, DoUpdateAdditional) and runs the kills.
+	/// Docked along the bottom: the provider's details (a cursor list 600 px wide beside its text) need the width.
 	/// </summary>
+	[ToolWindowLayout(DockingSide = DockingSide.Bottom)]
 	public class SessionManager : ToolWindowControl
 	{
 		/// <summary>
