@@ -21,6 +21,9 @@ namespace Devart.Shell
             }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // An exception of a UI event is reported and the program goes on.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => ServiceManager.HandleException(null, e.Exception);
             ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly);
             var window = new MainWindow();
             ServiceManager.MainWindow = window;

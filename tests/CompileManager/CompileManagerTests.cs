@@ -125,6 +125,57 @@ namespace SytaTor.Tests.CompileManager
             }
         }
 
+        [Fact]
+        public void AfterTheLicenceRefusesGenerateScript_TheButtonsAndTheTypeFilterWorkAgain()
+        {
+            using (var window = new MainWindow())
+            {
+                var control = FindInvalidObjects(window);
+                var error = new StringWriter();
+                TextWriter previous = Console.Error;
+                Console.SetError(error);
+                try
+                {
+                    Descendants(control).OfType<Button>().Single(b => b.Text == "Generate Script").PerformClick();
+                    WaitFor(() => { Application.RaiseIdle(EventArgs.Empty); return error.ToString().Contains("license") && Descendants(control).OfType<Button>().All(b => b.Enabled); });
+                }
+                finally
+                {
+                    Console.SetError(previous);
+                }
+                Assert.Contains("license", error.ToString());
+                Assert.All(Descendants(control).Where(c => c is Button || c is CompileObjectTypesEdit), c => Assert.True(c.Enabled, c.Text));
+            }
+        }
+
+        /// <summary>
+        /// The Database Explorer's menu offers Find Invalid Objects on a connection, a schema and the
+        /// folders of the types it compiles; not on the other folders nor on an object.
+        /// </summary>
+        [Fact]
+        public void FindInvalidObjectsIsOfferedOnTheNodesItTakes()
+        {
+            Connect();
+            using (var explorer = new DatabaseExplorer())
+            {
+                TreeView tree = explorer.Controls.OfType<TreeView>().Single();
+                TreeNode hr = tree.Nodes[0];
+                hr.Expand();
+                hr.Nodes[0].Expand();
+                TreeNode procedures = hr.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Procedures");
+                procedures.Expand();
+                var nodes = new[] { hr, hr.Nodes[0], procedures.Nodes[0] }.Concat(hr.Nodes[0].Nodes.Cast<TreeNode>());
+                Func<TreeNode, bool> offered = node =>
+                {
+                    tree.SelectedNode = node;
+                    tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
+                    tree.ContextMenuStrip.Close();
+                    return tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Any(i => i.Text == "Find Invalid Objects");
+                };
+                Assert.Equal(new[] { "hr", "HR", "Procedures", "Functions", "Packages", "Triggers", "Types" }, nodes.Where(offered).Select(n => n.Text));
+            }
+        }
+
         public override void Dispose()
         {
             WindowsFormsSynchronizationContext.AutoInstall = true;

@@ -123,6 +123,15 @@ namespace SytaTor.Tests.Oracle
                 tree.ContextMenuStrip.Close();
                 Assert.Equal("EMP", ((ExplorerItem)NodeCommandModule.Received).Name);
 
+                // EMP selected, the right button pressed on DEPT: its menu runs on DEPT.
+                Rectangle dept = tables.Nodes[0].Bounds;
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, dept.X + 1, dept.Y + 1, 0) });
+                tree.ContextMenuStrip.Show(tree, dept.Location);
+                tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Describe").PerformClick();
+                tree.ContextMenuStrip.Close();
+                Assert.Equal("DEPT", ((ExplorerItem)NodeCommandModule.Received).Name);
+
                 tree.SelectedNode = connectionNode;
                 tree.ContextMenuStrip.Show(tree, Point.Empty);
                 Assert.DoesNotContain(tree.ContextMenuStrip.Items.Cast<ToolStripItem>(), i => i.Text == "Describe");

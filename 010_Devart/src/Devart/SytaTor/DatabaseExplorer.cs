@@ -36,7 +36,8 @@ namespace Devart.SytaTor
 		{
 			_tree.BeforeExpand += (s, e) => e.Cancel = !ReadChildren(e.Node);
 			_tree.AfterSelect += (s, e) => _explorer.CurrentConnection = e.Node.Tag as IDataConnection ?? (e.Node.Tag as ExplorerItem)?.Connection;
-			_tree.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) _tree.SelectedNode = e.Node; };
+			// The right button selects its node before the menu opens (under Mono NodeMouseClick comes after Opening).
+			_tree.MouseDown += (s, e) => { if (e.Button == MouseButtons.Right && _tree.GetNodeAt(e.Location) is TreeNode node) _tree.SelectedNode = node; };
 			_tree.ContextMenuStrip.Opening += OnContextMenuOpening;
 			Controls.Add(_tree);
 			_connections.Changed += OnConnectionsChanged;

@@ -102,9 +102,18 @@ namespace Devart.SytaTor.CompileManager
 
         private void ShowCompileManager_Update(ICommand command, ref CommandStatus status, object instance)
         {
-            // The command is always shown and enabled; when nothing usable is selected, Invoke
-            // falls back to a default connection.
-            command.Visible = command.Enabled = true;
+            // The command is shown where CreateLink takes the node: a connection, a schema, a folder of
+            // a type GetCompileObjectType maps; with no node (the menus) Invoke falls back to a
+            // default connection.
+            try
+            {
+                command.Visible = command.Enabled = instance == null || instance is IDataConnection || PopupProviderUtils.GetDbObject(instance, true) != null
+                    || GetCompileObjectType(PopupProviderUtils.GetDbCollection(instance, null)?.ItemType) != null;
+            }
+            catch (ArgumentException)
+            {
+                command.Visible = command.Enabled = false;
+            }
         }
 
         private void ShowCompileManager_Invoke(ICommand command, ref CommandStatus status, object instance)

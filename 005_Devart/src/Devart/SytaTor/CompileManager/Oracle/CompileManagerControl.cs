@@ -199,6 +199,7 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			{
 				action();
 				UpdateButtons();
+				Application.Idle += UpdateButtonsWhenDone;
 			};
 			buttons.Add(button);
 			toolbar.Controls.Add(button);
@@ -228,6 +229,19 @@ namespace Devart.SytaTor.CompileManager.Oracle
 			}
 			catch (OperationCanceledException)
 			{
+			}
+		}
+
+		/// <summary>
+		/// The buttons and the filter come back once the task of a click has ended (refused, failed
+		/// or done).
+		/// </summary>
+		private void UpdateButtonsWhenDone(object sender, EventArgs e)
+		{
+			if (!viewModel.IsBusy)
+			{
+				Application.Idle -= UpdateButtonsWhenDone;
+				UpdateButtons();
 			}
 		}
 
