@@ -35,8 +35,8 @@ namespace SytaTor.Tests.Documenter
             using (var window = new MainWindow())
             {
                 window.Show();
-                window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File").DropDownItems
-                    .OfType<ToolStripMenuItem>().Single(i => i.Text == "New Documentation").PerformClick();
+                ToolStripMenuItem file = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&File");
+                file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "New Documentation").PerformClick();
                 var document = (DocumenterDocument)ServiceManager.Documents.ActiveDocument;
                 TreeView[] trees = Descendants(document.Control).OfType<TreeView>().OrderBy(t => t.Parent is SplitterPanel ? 0 : 1).ToArray();
                 Wait(() => trees[0].Nodes.Count > 0);
@@ -57,6 +57,13 @@ namespace SytaTor.Tests.Documenter
 
                 string project = Path.Combine(Dir, "hr.ddoc");
                 document.Save(project);
+                System.IO.File.Delete(project);
+                file.ShowDropDown();
+                ToolStripMenuItem save = file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Save");
+                Assert.True(save.Enabled);
+                save.PerformClick();
+                file.HideDropDown();
+                Assert.True(System.IO.File.Exists(project));
                 var reopened = (DocumenterDocument)DocumentFactories.FindByFile(project).CreateDocument(project);
                 Wait(() => reopened.ViewModel.DocumentTree != null);
                 Assert.Equal(new[] { "HR" }, reopened.ViewModel.Databases.Select(d => d.Name));
@@ -67,8 +74,9 @@ namespace SytaTor.Tests.Documenter
                 var editor = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<DocumenterCmdEditorBuilder>(reopened.ViewModel.GetCommandLineParameters());
                 var attributes = typeof(CmdEditorBuilder).GetMethod("BuildAttributesModel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, null);
                 string line = editor.GetCommandLine((IEnumerable<Devart.SytaTor.UI.CommandLineSettingsEditor.Models.CmdAttributeModel>)attributes);
+                Assert.StartsWith("mono \"", line);
                 Directory.Delete(Path.Combine(Dir, "gui"), true);
-                string[] args = Regex.Matches(line, @"(?:""[^""]*""|[^\s""])+").Cast<Match>().Skip(1).Select(m => Regex.Replace(m.Value, @"^(/\w+:)""(.*)""$", "$1$2")).ToArray();
+                string[] args = Regex.Matches(line, @"(?:""[^""]*""|[^\s""])+").Cast<Match>().Skip(2).Select(m => Regex.Replace(m.Value, @"^(/\w+:)""(.*)""$", "$1$2")).ToArray();
                 var output = new StringWriter();
                 Assert.True(ConsoleHost.Run(args, output) == ErrorCodes.Success, output.ToString());
                 Assert.True(System.IO.File.Exists(Path.Combine(Dir, "gui", "Table_HR_EMPLOYEES.html")));

@@ -38,10 +38,13 @@ namespace SytaTor.Tests.Documenter
             string employees = System.IO.File.ReadAllText(Path.Combine(html, "Table_HR_EMPLOYEES.html"));
             Assert.Contains("<h1>EMPLOYEES</h1>", employees);
             Assert.Contains("<td>LAST_NAME</td>", employees);
-            Assert.Contains("<td>EMP_DEPT_FK</td>", employees);
+            Assert.Contains("<td>EMP_DEPT_FK</td><td>DEPARTMENT_ID</td>", employees);
+            Assert.Contains("<td>Monthly salary of the employee.</td>", employees);
+            Assert.Matches("Owner</th><td><a href=\"Database_[^\"]+_HR.html\">HR</a>", employees);
             Assert.Contains("<td>DEPARTMENT_NAME</td>", System.IO.File.ReadAllText(Path.Combine(html, "View_HR_EMP_DETAILS_VIEW.html")));
             Assert.Contains("add_job", System.IO.File.ReadAllText(Path.Combine(html, "Procedure_HR_ADD_JOB.html")));
-            Assert.Contains("<a href=\"Table_SCOTT_BONUS.html\">BONUS</a>", System.IO.File.ReadAllText(Path.Combine(html, "Database__connection_SCOTT.html")));
+            Assert.Contains(">hr@" + File + "</a>", System.IO.File.ReadAllText(Path.Combine(html, "index.html")));
+            Assert.Contains("<a href=\"Table_SCOTT_BONUS.html\">BONUS</a>", System.IO.File.ReadAllText(Directory.GetFiles(html, "Database_hr_*_SCOTT.html").Single()));
 
             Directory.Delete(html, true);
             string markdown = System.IO.File.ReadAllText(Path.Combine(Document("markdown"), "Table_HR_DEPARTMENTS.md"));
@@ -57,6 +60,10 @@ namespace SytaTor.Tests.Documenter
         {
             var output = new StringWriter();
             Assert.Equal(ErrorCodes.InvalidArgumentValue, ConsoleHost.Run(new[] { "/document", "/connection:" + ConnectionString, "/documentformat:word" }, output));
+            Assert.Contains("Invalid value of the option /documentformat: word", output.ToString());
+            output = new StringWriter();
+            Assert.Equal(ErrorCodes.InvalidArgumentValue, ConsoleHost.Run(new[] { "/schemaexport", "/connection:" + ConnectionString, "/errormode:bogus" }, output));
+            Assert.Contains("Invalid value of the option /errormode: bogus", output.ToString());
         }
 
         [Fact]

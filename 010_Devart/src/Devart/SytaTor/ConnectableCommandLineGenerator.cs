@@ -6,10 +6,10 @@ using Devart.Shell;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Writes the command line of a console command from its parameters: the program, then each
-	/// attribute named, as /name, /name:value or /name:"value" (a value with a space is always
-	/// quoted); an attribute without a value is left out. The connection is the base's, the rest
-	/// the command's (AppendAttributeText).
+	/// Writes the command line of a console command from its parameters: the program (under Mono,
+	/// mono "program"), then each attribute named, as /name, /name:value or /name:"value" (a value
+	/// with a space is always quoted); an attribute without a value is left out. The connection is
+	/// the base's, the rest the command's (AppendAttributeText).
 	/// </summary>
 	public class ConnectableCommandLineGenerator
 	{
@@ -25,7 +25,8 @@ namespace Devart.SytaTor
 
 		public string Generate(IEnumerable<string> attributeNames)
 		{
-			var sb = new StringBuilder("\"" + Application.ExecutablePath + "\"");
+			var sb = new StringBuilder((Devart.Windows.Environment.OperatingSystem.Local.Emulation == Devart.Windows.Environment.Emulation.Mono ? "mono " : string.Empty)
+				+ "\"" + Application.ExecutablePath + "\"");
 			foreach (string attributeName in attributeNames)
 			{
 				AppendAttributeText(sb, attributeName);

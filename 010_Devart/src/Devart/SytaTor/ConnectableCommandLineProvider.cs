@@ -10,7 +10,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// A console command that works on a connection of its provider: /connection:"..." is the
 	/// provider's connection string (required unless connectionRequired is false); before the work
-	/// the connection is made and opened.
+	/// the connection is made and opened, named user@server.
 	/// </summary>
 	public abstract class ConnectableCommandLineProvider : CommandLineProvider
 	{
@@ -62,7 +62,7 @@ namespace Devart.SytaTor
 			else if (option.Name.ToLowerInvariant() == "errormode")
 				errorAction = Enum.TryParse(option.Value, true, out ErrorAction action) && Enum.IsDefined(typeof(ErrorAction), action)
 					? action
-					: throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(ErrorsRes.CmdLineUnknownSwitch, option.Name));
+					: throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(ErrorsRes.CmdLineInvalidSwitchValue, option.Name, option.Value));
 			else
 				base.ReadOption(argument, option);
 		}
@@ -118,6 +118,9 @@ namespace Devart.SytaTor
 			try
 			{
 				ConnectionSupport.Open();
+				// Named as the connection dialog names an unnamed connection: user@server.
+				model.TryGetParameter("User Id", out string user);
+				model.Name = user + "@" + ConnectionSupport.ServerIdentity;
 			}
 			catch (ArgumentException e)
 			{

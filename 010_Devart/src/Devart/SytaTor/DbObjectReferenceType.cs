@@ -18,7 +18,11 @@ namespace Devart.SytaTor
 		IndexColumn,
 		UniqueKey,
 		ForeignKey,
-		ForeignKeyColumn,
+		/// <summary>
+		/// A foreign key's own column: the readers name it so, the documenter's builder lists the
+		/// key's ForeignKey references, one and the same.
+		/// </summary>
+		ForeignKeyColumn = ForeignKey,
 		ReferentialConstraint,
 		ConstraintUsingIndex,
 		References,

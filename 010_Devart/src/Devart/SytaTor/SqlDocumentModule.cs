@@ -25,7 +25,7 @@ namespace Devart.SytaTor
 	}
 
 	/// <summary>
-	/// File › New SQL, Open File… (a file of a document factory's extension opens in its document), Save, Close; Database › Execute (F5 in the document), Stop
+	/// File › New SQL, Open File… (a file of a document factory's extension opens in its document), Save (a Documenter document too), Close; Database › Execute (F5 in the document), Stop
 	/// Execution, Query Profiling Mode. A new document is bound to the Database Explorer's connection, else the default
 	/// one.
 	/// </summary>
@@ -121,6 +121,11 @@ namespace Devart.SytaTor
 
 		private void Save_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
+			if (ServiceManager.Documents.ActiveDocument is Documenter.DocumenterDocument documenter)
+			{
+				documenter.Control.Save(documenter.FileName);
+				return;
+			}
 			SqlDocument document = ActiveDocument;
 			string fileName = document.FileName;
 			if (fileName == null)
@@ -138,7 +143,7 @@ namespace Devart.SytaTor
 
 		private void Document_Update(ICommand command, ref CommandStatus status, object instance)
 		{
-			command.Enabled = ActiveDocument != null;
+			command.Enabled = ActiveDocument != null || ServiceManager.Documents.ActiveDocument is Documenter.DocumenterDocument;
 		}
 	}
 }

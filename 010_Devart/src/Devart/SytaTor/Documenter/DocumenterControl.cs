@@ -170,7 +170,10 @@ namespace Devart.SytaTor.Documenter
 			}
 		}
 
-		private void Save(string fileName)
+		/// <summary>
+		/// The tool bar's Save (the file name, else the dialog's) and Save As (null), and File › Save.
+		/// </summary>
+		internal void Save(string fileName)
 		{
 			if (fileName == null)
 			{

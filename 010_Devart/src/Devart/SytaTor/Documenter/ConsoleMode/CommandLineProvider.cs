@@ -157,7 +157,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                         FileFormat.Pdf : string.Compare(option.Value.ToLower(), FileFormat.Html.ToString().ToLower()) == 0 ?
                         FileFormat.Html : string.Compare(option.Value.ToLower(), FileFormat.Markdown.ToString().ToLower()) == 0 ?
                         FileFormat.Markdown : throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(CultureInfo.CurrentCulture,
-                        ErrorsRes.CmdLineUnknownSwitch, option.Name));
+                        ErrorsRes.CmdLineInvalidSwitchValue, option.Name, option.Value));
                     break;
                 case "author":
                     author = option.Value;
@@ -182,7 +182,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                     // rejected with InvalidArgumentValue.
                     bool? hasBreadcrumbs = ConvertToBool(option.Value);
                     if (hasBreadcrumbs == null)
-                        throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(CultureInfo.CurrentCulture, ErrorsRes.CmdLineUnknownSwitch, option.Name));
+                        throw new CommandLineException(ErrorCodes.InvalidArgumentValue, string.Format(CultureInfo.CurrentCulture, ErrorsRes.CmdLineInvalidSwitchValue, option.Name, option.Value));
 
                     // Stays null when the option is absent, so InitializeOptions leaves the
                     // model's own breadcrumbs setting untouched.

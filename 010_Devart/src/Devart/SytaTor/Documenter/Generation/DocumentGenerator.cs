@@ -19,8 +19,8 @@ namespace Devart.SytaTor.Documenter.Generation
 	/// then a page for each included server, database and object of a section (the objects of a
 	/// collection). A page holds its breadcrumbs (the pages above it, if the cover enables them),
 	/// its properties and its included sections: a text, a script, a table of listed objects (a
-	/// row each, their properties as columns), a list of values or links. The format is the
-	/// output settings' (ApplyOptions: the options').
+	/// row each, their properties and descriptions as columns), a list of values or links. The
+	/// format is the output settings' (ApplyOptions: the options').
 	/// </summary>
 	internal class DocumentGenerator
 	{
@@ -218,12 +218,12 @@ namespace Devart.SytaTor.Documenter.Generation
 				if (items.All(i => i is IDocModel model && !files.ContainsKey(model)))
 				{
 					List<IDocModel> models = items.Cast<IDocModel>().ToList();
-					section.Columns = models.SelectMany(m => m.Properties.Where(p => p.Name != "Name" && IsIncluded(p))).Select(p => p.DisplayName ?? p.Name).Distinct().ToList();
+					section.Columns = models.SelectMany(Cells).Select(p => p.DisplayName ?? p.Name).Distinct().ToList();
 					foreach (IDocModel model in models)
 					{
 						var row = new List<DocText> { new DocText(model.DisplayName) };
 						foreach (string column in section.Columns)
-							row.Add(Format(model.Properties.Where(IsIncluded).FirstOrDefault(p => (p.DisplayName ?? p.Name) == column)?.Value));
+							row.Add(Format(Cells(model).FirstOrDefault(p => (p.DisplayName ?? p.Name) == column)?.Value));
 						section.Rows.Add(row);
 					}
 					section.Columns.Insert(0, DocumenterSR.PropertyNameName);
@@ -239,11 +239,18 @@ namespace Devart.SytaTor.Documenter.Generation
 			return section;
 		}
 
+		/// <summary>
+		/// The cells of an object listed as a row: its properties, then its members that are no
+		/// lists (a column's description).
+		/// </summary>
+		private static IEnumerable<IProperty> Cells(IDocModel model) =>
+			model.Properties.Where(p => p.Name != "Name").Concat(model.Members.Where(m => !m.IsList)).Where(IsIncluded);
+
 		private DocText Link(IDocModel model) => new DocText(model.DisplayName, files.TryGetValue(model, out string file) ? file : null);
 
 		/// <summary>
-		/// A value as the page shows it: an object by its name (a link to its page), a yes or no,
-		/// a date, a list joined by commas.
+		/// A value as the page shows it: an object by its name (a link to its page; a collection by
+		/// the schema's or server's), a yes or no, a date, a list joined by commas.
 		/// </summary>
 		private DocText Format(object value)
 		{
@@ -252,6 +259,10 @@ namespace Devart.SytaTor.Documenter.Generation
 				case null:
 					return new DocText(null);
 				case IDocModel model:
+					// A collection (an object's owner as the builders keep it) stands for the schema or
+					// server it belongs to.
+					while (model is IDocModelCollection && model.Owner != null)
+						model = model.Owner;
 					return Link(model);
 				case bool flag:
 					return new DocText(flag ? DocumenterSR.Yes : DocumenterSR.No);
