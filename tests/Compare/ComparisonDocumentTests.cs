@@ -99,6 +99,44 @@ namespace SytaTor.Tests.Compare
             }
         }
 
+        [Fact]
+        public void ReportSuggestsTheComparisonsNameWithTheChosenReportTypesExtension()
+        {
+            string target = Path.Combine(Dir, "target.db");
+            Query("DELETE FROM ALL_OBJECTS WHERE OBJECT_NAME = 'EMP_DETAILS_VIEW';");
+            System.IO.File.Copy(File, target);
+            string project = WriteProject(target, "cmp.dcomp");
+            string reports = Directory.CreateDirectory(Path.Combine(Dir, "reports")).FullName;
+            ServiceManager.Messages = shown;
+            using (var window = new MainWindow())
+            using (var dialogs = new Timer { Interval = 50 })
+            {
+                window.Show();
+                var document = (ComparisonDocument<DataComparisonObject>)DocumentFactories.FindByFile(project).CreateDocument(project);
+                // The save dialog is modal: from a timer, which its loop runs, the name it suggests is accepted in another folder.
+                string suggested = null;
+                dialogs.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Visible);
+                    ComboBox name = dialog?.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    if (name != null)
+                    {
+                        dialogs.Stop();
+                        suggested = name.Text;
+                        name.Text = Path.Combine(reports, suggested);
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }
+                };
+                dialogs.Start();
+
+                ((ToolStrip)DataGenerationDocumentTests.Descendants(document.Control).Single(c => c.Name == "tools")).Items.Cast<ToolStripItem>().Single(i => i.Text == "Report...").PerformClick();
+
+                Assert.True(shown.Texts.Count == 0, string.Join(Environment.NewLine, shown.Texts));
+                Assert.Equal("cmp", suggested);
+                Assert.Equal(new[] { "cmp.html" }, Directory.GetFiles(reports).Select(Path.GetFileName));
+            }
+        }
+
         /// <summary>
         /// A comparison project of HR on the stand-in (the source) and on the file (the target).
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
@@ -230,7 +231,8 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Writes a report of the result, of the type and to the file the user chooses.
+		/// Writes a report of the result, of the type and to the file the user chooses: the
+		/// comparison's name is suggested without its extension, so the dialog adds the chosen type's.
 		/// </summary>
 		public void Report()
 		{
@@ -240,7 +242,7 @@ namespace Devart.SytaTor.Compare
 			}
 			ComparisonReportOptionGroup options = CreateComaprisonReportOptions();
 			ReportType[] types = Enum.GetValues(typeof(ReportType)).Cast<ReportType>().Where(t => (options.EnabledReports & t) != 0).ToArray();
-			using (var dialog = new SaveFileDialog { Filter = string.Join("|", types.Select(GetReportFilter)), FileName = Document?.Name })
+			using (var dialog = new SaveFileDialog { Filter = string.Join("|", types.Select(GetReportFilter)), FileName = Path.GetFileNameWithoutExtension(Document?.Name) })
 			{
 				if (dialog.ShowDialog(this) != DialogResult.OK)
 				{
