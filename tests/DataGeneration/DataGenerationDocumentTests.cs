@@ -59,6 +59,7 @@ namespace SytaTor.Tests.DataGeneration
                 window.Show();
                 // The wizards are modal: their pages are driven from a timer, which their loop runs.
                 var log = new List<string>();
+                string toFile = null;
                 bool driving = false;
                 dialogs.Tick += (sender, e) =>
                 {
@@ -79,6 +80,11 @@ namespace SytaTor.Tests.DataGeneration
                         }
                         else if (wizard is DataPopulationWizard && next.Enabled)
                         {
+                            if (toFile != null && Caption(wizard) == "Output")
+                            {
+                                ((RadioButton)wizard.Controls.Find("rbSaveToFile", true).Single()).Checked = true;
+                                wizard.Controls.Find("edFileName", true).Single().Text = toFile;
+                            }
                             log.Add("population " + Caption(wizard));
                             next.PerformClick();
                         }
@@ -131,6 +137,14 @@ namespace SytaTor.Tests.DataGeneration
                 string script = ((SqlDocument)ServiceManager.Documents.ActiveDocument).Script;
                 Assert.Equal(25, Count(script, "INSERT INTO \"HR\".\"PRODUCTS\""));
                 Assert.Equal(40, Count(script, "INSERT INTO \"HR\".\"ORDERS\""));
+
+                // Populate... into a script file reports the script written, and inserts nothing.
+                toFile = Path.Combine(Dir, "population.sql");
+                Tool(document, "Populate...").PerformClick();
+                Assert.True(shown.Texts.Count == 0, string.Join(Environment.NewLine, shown.Texts));
+                Assert.Equal(65, Count(System.IO.File.ReadAllText(toFile), "INSERT INTO"));
+                Assert.Equal("Rows scripted: 65 (file: " + toFile + ")", Descendant<StatusStrip>(document.Control, "statusStrip").Items["status"].Text);
+                Assert.Equal(new[] { "25" }, Query("SELECT COUNT(*) FROM PRODUCTS"));
 
                 // The project keeps the rows asked and the generators chosen.
                 string project = Path.Combine(Dir, "hr.dgen");

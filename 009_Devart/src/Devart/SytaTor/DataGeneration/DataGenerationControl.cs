@@ -130,9 +130,13 @@ namespace Devart.SytaTor.DataGeneration
 			{
 				return;
 			}
-			if (document.Populate())
+			DataPopulationWizardPresenter population = document.Populate();
+			if (population != null)
 			{
-				status.Text = string.Format(DataGeneratorSR.PopulationDone, document.Tables.Where(t => t.Checked).Sum(t => t.RowsToGenerate), document.Tables.Count(t => t.Checked));
+				// A script written is reported as Generate Script's, with its file; rows inserted as such.
+				status.Text = population.Output == DataPopulationOutput.SaveToFile ? string.Format(DataGeneratorSR.ScriptSaved, population.RowCount, population.FileName)
+					: population.Output == DataPopulationOutput.OpenInEditor ? string.Format(DataGeneratorSR.ScriptDone, population.RowCount)
+					: string.Format(DataGeneratorSR.PopulationDone, population.RowCount, population.Tables.Count);
 			}
 		}
 

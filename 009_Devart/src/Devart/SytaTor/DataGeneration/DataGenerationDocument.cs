@@ -210,15 +210,15 @@ namespace Devart.SytaTor.DataGeneration
 		}
 
 		/// <summary>
-		/// Populates the checked tables as the user chooses in the provider's DataPopulationWizard;
-		/// false when the user cancels or the population fails.
+		/// Populates the checked tables as the user chooses in the provider's DataPopulationWizard:
+		/// the population run (its output, its file); null when the user cancels or the population fails.
 		/// </summary>
-		public bool Populate()
+		public DataPopulationWizardPresenter Populate()
 		{
 			var presenter = new DataPopulationWizardPresenter(Container, Settings, Tables, Options);
 			var wizard = Container.Resolve<DataPopulationWizard>(presenter);
 			wizard.Execute();
-			return wizard.Populated;
+			return wizard.Populated ? presenter : null;
 		}
 
 		/// <summary>

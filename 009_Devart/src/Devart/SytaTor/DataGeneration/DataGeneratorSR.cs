@@ -64,6 +64,7 @@ namespace Devart.SytaTor.DataGeneration
 		public static string TablesLoaded => "Tables: {0}";
 		public static string PopulationDone => "Rows inserted: {0} (tables: {1})";
 		public static string ScriptDone => "Rows scripted: {0}";
+		public static string ScriptSaved => "Rows scripted: {0} (file: {1})";
 		public static string NoTablesChecked => "No table is checked.";
 		public static string ColumnNotSupported => "The data type of the column is not supported";
 		public static string OptionsNotValid => "The options of {0} are not valid: {1}";
