@@ -134,6 +134,28 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
+		/// Picks just the nodes of the objects (in a folder of their schema's node, of their type and
+		/// name), the roots' refresh waited for and the children read on the way; an object with no
+		/// node is left out.
+		/// </summary>
+		public void SelectObjects(IEnumerable<IDbObject> objects)
+		{
+			StopRefresh(true);
+			SelectedObjects.Clear();
+			lbSelected.Items.Clear();
+			foreach (IDbObject dbObject in objects.ToList())
+			{
+				INode node = hierarchy.GetChildren(null).Where(n => n.DisplayText == dbObject.Owner).SelectMany(hierarchy.GetChildren).SelectMany(hierarchy.GetChildren)
+					.FirstOrDefault(n => n.NodeObject is IDbObject o && o.ObjectType == dbObject.ObjectType && o.Name == dbObject.Name);
+				if (node != null)
+				{
+					AddObject(node);
+				}
+			}
+			SelectedObjectsChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>
 		/// Ends the hierarchy's refresh: waits for it and shows what it read, or cancels it.
 		/// </summary>
 		public void StopRefresh(bool wait)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Oracle;
@@ -116,6 +118,65 @@ namespace SytaTor.Tests.SchemaTools
             Assert.Equal("DROP TABLE HR.EMPLOYEES CASCADE CONSTRAINTS;", ScriptGenerator.Generate(employees, GeneateScriptType.Drop, options.CreateComparisonOptions()));
             Assert.StartsWith(Lines("DROP TABLE HR.EMPLOYEES CASCADE CONSTRAINTS;", "CREATE TABLE HR.EMPLOYEES ("),
                 ScriptGenerator.Generate(employees, GeneateScriptType.DropAndCreate, options.CreateComparisonOptions()));
+        }
+
+        [Fact]
+        public void GenerateScriptAsGivesAnIndexsDropAndCreateText()
+        {
+            IDataConnection connection = Connect();
+            connection.ConnectionSupport.Open();
+            IDbObject index = ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<IDbObjectCache>().GetManager(connection.ConnectionSupport)
+                .CreateObjectByType("HR.EMP_NAME_IX", false, false, false, "Index");
+
+            Assert.Equal(Lines("DROP INDEX HR.EMP_NAME_IX;", "CREATE INDEX HR.EMP_NAME_IX ON HR.EMPLOYEES (LAST_NAME) TABLESPACE USERS;"),
+                ScriptGenerator.Generate(index, GeneateScriptType.DropAndCreate, new OracleGenerateScriptAsOptionGroup().CreateComparisonOptions()));
+        }
+
+        [Fact]
+        public void TheWizardsOpenProjectPicksTheProjectsObjects_AndNextGoesOn()
+        {
+            IDataConnection connection = Connect();
+            string project = Path.Combine(Dir, "hr.sep");
+            System.IO.File.WriteAllText(project, $@"<SchemaExportProject>
+                <Connection Name=""hr"" Provider=""{Constants.OracleProviderId}"">{ConnectionString}</Connection><Database>HR</Database><IncludeData>true</IncludeData>
+                <Objects><Object Type=""Table"" Owner=""HR"" Name=""EMPLOYEES"" /><Object Type=""Sequence"" Owner=""HR"" Name=""EMPLOYEES_SEQ"" /></Objects><Options />
+              </SchemaExportProject>");
+            IMessageService messages = ServiceManager.Messages;
+            var shown = new DataGeneration.DataGenerationDocumentTests.Messages();
+            ServiceManager.Messages = shown;
+            try
+            {
+                using (var wizard = new Devart.SytaTor.SchemaTools.Oracle.OracleSchemaExportWizard(ServiceManager.GetContainer(Constants.OracleProviderId)) { IsModal = false })
+                using (var dialogs = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    wizard.ConnectionSupport = connection.ConnectionSupport;
+                    wizard.Execute();
+                    // Open Project...'s file dialog is modal: a timer, which its loop runs, opens the project in it.
+                    dialogs.Tick += (sender, e) =>
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != wizard && f.Visible);
+                        if (dialog != null)
+                        {
+                            dialogs.Stop();
+                            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = project;
+                            ((Button)dialog.AcceptButton).PerformClick();
+                        }
+                    };
+                    dialogs.Start();
+                    ((Button)wizard.Controls.Find("btOpenProject", true)[0]).PerformClick();
+                    wizard.Controls.Find("edFile", true)[0].Text = Path.Combine(Dir, "hr.sql");
+                    ((Button)wizard.Controls.Find("btNext", true)[0]).PerformClick();
+
+                    Assert.Equal(new[] { "EMPLOYEES", "EMPLOYEES_SEQ" }, ((ListBox)wizard.Controls.Find("lbSelected", true)[0]).Items.Cast<object>().Select(i => i.ToString()));
+                    ((Button)wizard.Controls.Find("btNext", true)[0]).PerformClick();
+                    Assert.True(shown.Texts.Count == 0, string.Join(Environment.NewLine, shown.Texts));
+                    Assert.Equal("DDL Options", wizard.Controls.Find("lbCaption", true)[0].Text);
+                }
+            }
+            finally
+            {
+                ServiceManager.Messages = messages;
+            }
         }
     }
 }

@@ -41,14 +41,17 @@ namespace Devart.SytaTor.SchemaTools
 		private SchemaExportWizard ExportWizard => (SchemaExportWizard)Wizard;
 
 		/// <summary>
-		/// The tree is read again for another connection or database.
+		/// The tree is read again for another connection or database; the template's objects (a
+		/// project's, as Open Project... gives them) are the ones picked.
 		/// </summary>
 		protected override void LoadStateInternal(bool reload)
 		{
 			lbSelectObjects.Text = ExportWizard.SelectObjectsText;
 			chkIncludeData.Checked = ExportWizard.Template.IncludeData;
+			IList<IDbObject> objects = ExportWizard.Template.Objects;
 			if (hierarchy != null && hierarchy.ConnectionSupport == ExportWizard.ConnectionSupport && shownDatabase == ExportWizard.Database)
 			{
+				objectSelectControl.SelectObjects(objects);
 				return;
 			}
 			hierarchy?.Dispose();
@@ -56,6 +59,7 @@ namespace Devart.SytaTor.SchemaTools
 			shownDatabase = ExportWizard.Database;
 			objectSelectControl.InitializeTree(hierarchy);
 			objectSelectControl.ExpandNodeByPath(shownDatabase);
+			objectSelectControl.SelectObjects(objects);
 		}
 
 		public override void SaveState()

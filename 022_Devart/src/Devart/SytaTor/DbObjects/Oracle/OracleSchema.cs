@@ -17,7 +17,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
     {
       { "Table", "TABLE" }, { "View", "VIEW" }, { "Sequence", "SEQUENCE" }, { "Synonym", "SYNONYM" }, { "Procedure", "PROCEDURE" },
       { "Function", "FUNCTION" }, { "Package", "PACKAGE" }, { "PackageBody", "PACKAGE BODY" }, { "Trigger", "TRIGGER" },
-      { "ObjectType", "TYPE" }, { "TypeBody", "TYPE BODY" }
+      { "ObjectType", "TYPE" }, { "TypeBody", "TYPE BODY" }, { "Index", "INDEX" }
     };
 
     public OracleSchema(IIocContainer container, string name, IDataConnectionSupport connectionSupport, IServerInformation serverInformation)
@@ -53,7 +53,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
 
     /// <summary>
     /// The objects of the group ("Table", "View", "Sequence", "Synonym", "Procedure", "Function",
-    /// "Package", "PackageBody", "Trigger", "ObjectType", "TypeBody", "MaterializedViewLog";
+    /// "Package", "PackageBody", "Trigger", "ObjectType", "TypeBody", "Index", "MaterializedViewLog";
     /// "User" and "DatabaseRole": those granted privileges on the schema's objects), loaded; none
     /// for another group. Objects of names the server made (SYS_…) and dropped ones (BIN$…) are
     /// left out.
@@ -191,6 +191,8 @@ namespace Devart.SytaTor.DbObjects.Oracle
           return new OracleSynonym(Container, Name, name, ConnectionSupport, ServerInformation);
         case "MaterializedViewLog":
           return new OracleMaterializedViewLog(Container, Name, name, ConnectionSupport, ServerInformation);
+        case "Index":
+          return new OracleIndexObject(Container, Name, name, ConnectionSupport, ServerInformation);
         default:
           return OracleSourceObject.IsSourceType(objectType) ? new OracleSourceObject(Container, Name, name, objectType, ConnectionSupport, ServerInformation) : null;
       }

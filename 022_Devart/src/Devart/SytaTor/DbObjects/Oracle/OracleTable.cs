@@ -258,14 +258,14 @@ namespace Devart.SytaTor.DbObjects.Oracle
       Constraints = constraints;
     }
 
-    private void ReadIndexes((string, object)[] parameters)
+    internal void ReadIndexes((string, object)[] parameters, bool keys = false)
     {
       indexes = new List<OracleIndex>();
-      // A key's index is the key's own: the table's DDL makes it with the key.
+      // A key's index is the key's own: the table's DDL makes it with the key (keys: an index's own DDL reads it too).
       QueryHelper.ExecuteReader(ConnectionSupport, "SELECT OWNER, INDEX_NAME, UNIQUENESS, INDEX_TYPE, TABLESPACE_NAME FROM ALL_INDEXES i"
         + " WHERE TABLE_OWNER = :owner AND TABLE_NAME = :name AND INDEX_TYPE NOT IN ('LOB', 'IOT - TOP')"
-        + " AND NOT EXISTS (SELECT 1 FROM ALL_CONSTRAINTS c WHERE c.OWNER = :owner AND c.TABLE_NAME = :name AND c.CONSTRAINT_TYPE IN ('P', 'U')"
-        + " AND (c.INDEX_NAME = i.INDEX_NAME OR c.CONSTRAINT_NAME = i.INDEX_NAME)) ORDER BY INDEX_NAME", reader =>
+        + (keys ? string.Empty : " AND NOT EXISTS (SELECT 1 FROM ALL_CONSTRAINTS c WHERE c.OWNER = :owner AND c.TABLE_NAME = :name AND c.CONSTRAINT_TYPE IN ('P', 'U')"
+        + " AND (c.INDEX_NAME = i.INDEX_NAME OR c.CONSTRAINT_NAME = i.INDEX_NAME))") + " ORDER BY INDEX_NAME", reader =>
       {
         while (reader.Read())
         {
