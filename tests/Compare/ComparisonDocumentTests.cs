@@ -127,6 +127,8 @@ namespace SytaTor.Tests.Compare
                         ((Button)dialog.AcceptButton).PerformClick();
                     }
                 };
+                // Mono's file dialog opens in the folder it was last in, which an earlier test may have deleted: here, this test's.
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Dir });
                 dialogs.Start();
 
                 ((ToolStrip)DataGenerationDocumentTests.Descendants(document.Control).Single(c => c.Name == "tools")).Items.Cast<ToolStripItem>().Single(i => i.Text == "Report...").PerformClick();

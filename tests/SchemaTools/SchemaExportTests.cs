@@ -162,6 +162,8 @@ namespace SytaTor.Tests.SchemaTools
                             ((Button)dialog.AcceptButton).PerformClick();
                         }
                     };
+                    // Mono's file dialog opens in the folder it was last in, which an earlier test may have deleted: here, this test's.
+                    typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Dir });
                     dialogs.Start();
                     ((Button)wizard.Controls.Find("btOpenProject", true)[0]).PerformClick();
                     wizard.Controls.Find("edFile", true)[0].Text = Path.Combine(Dir, "hr.sql");
