@@ -99,9 +99,21 @@ namespace Devart.Shell
         /// <summary>
         /// Lets the handlers set the command's state; false when no target handles it.
         /// </summary>
-        public bool Update(ICommand command, object instance) => _targets.Any(t => t.UpdateCommand(command, instance) == CommandStatus.Handled);
+        public bool Update(ICommand command, object instance) => GetTargets(instance).Any(t => t.UpdateCommand(command, instance) == CommandStatus.Handled);
 
-        public bool Invoke(ICommand command, object instance) => _targets.ToList().Any(t => t.InvokeCommand(command, instance) == CommandStatus.Handled);
+        public bool Invoke(ICommand command, object instance) => GetTargets(instance).Any(t => t.InvokeCommand(command, instance) == CommandStatus.Handled);
+
+        /// <summary>
+        /// The targets that modules added, then, for a command on no object (a menu's), the active
+        /// document where it is a command target.
+        /// </summary>
+        private IEnumerable<ICommandTarget> GetTargets(object instance)
+        {
+            var targets = _targets.ToList();
+            if (instance == null && ServiceManager.Documents.ActiveDocument is ICommandTarget document)
+                targets.Add(document);
+            return targets;
+        }
 
         public IPopupProvider GetPopupProvider(Type type) => new PopupProvider(this);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -21,6 +22,7 @@ namespace Devart.Shell
         private readonly CommandService _commands = (CommandService)ServiceManager.CommandBars;
         private readonly StatusStrip _statusBar = new StatusStrip();
         private readonly Dictionary<Control, int> _askedWidths = new Dictionary<Control, int>();
+        private readonly Dictionary<Control, Size> _hiddenSizes = new Dictionary<Control, Size>();
         private bool _fitting;
 
         public MainWindow()
@@ -112,7 +114,7 @@ namespace Devart.Shell
                 _askedWidths[tabs] = tabs.Width;
                 tabs.SizeChanged += (s, e) =>
                 {
-                    if (!_fitting)
+                    if (!_fitting && !_hiddenSizes.ContainsKey(tabs))
                         _askedWidths[tabs] = tabs.Width;
                 };
             }
@@ -127,6 +129,8 @@ namespace Devart.Shell
         protected override void OnLayout(LayoutEventArgs levent)
         {
             _fitting = true;
+            if (Visible)
+                KeepHiddenPanelsAside();
             var shown = _askedWidths.Keys.Where(c => c.Visible).ToList();
             // Each panel beside its splitter (3 px).
             int room = Math.Max(0, ClientSize.Width - ClientSize.Width / 3 - 3 * shown.Count);
@@ -137,6 +141,31 @@ namespace Devart.Shell
             }
             base.OnLayout(levent);
             _fitting = false;
+        }
+
+        /// <summary>
+        /// A splitter bounds its drag by the sizes of the controls docked beside it, and by those of
+        /// the ones before it, hidden ones too (Mono's, where a hidden panel stands at 0, 0): while
+        /// hidden, a docked panel is kept empty in the far corner, and gets its size back when shown.
+        /// </summary>
+        private void KeepHiddenPanelsAside()
+        {
+            foreach (Control control in Controls)
+            {
+                if (control.Dock == DockStyle.Fill || control.Dock == DockStyle.None)
+                    continue;
+                if (!control.Visible)
+                {
+                    if (!_hiddenSizes.ContainsKey(control))
+                        _hiddenSizes[control] = control.Size;
+                    control.Bounds = new Rectangle(ClientSize.Width, ClientSize.Height, 0, 0);
+                }
+                else if (_hiddenSizes.TryGetValue(control, out Size size))
+                {
+                    control.Size = size;
+                    _hiddenSizes.Remove(control);
+                }
+            }
         }
 
         /// <summary>

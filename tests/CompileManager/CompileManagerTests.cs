@@ -109,6 +109,26 @@ namespace SytaTor.Tests.CompileManager
         }
 
         [Fact]
+        public void TheMenusRefreshReadsTheListAgain()
+        {
+            using (var window = new MainWindow())
+            {
+                DataGridView invalid = Descendants(FindInvalidObjects(window)).OfType<DataGridView>().First();
+                Query("UPDATE ALL_OBJECTS SET STATUS = 'VALID' WHERE OBJECT_NAME = 'ADD_JOB'");
+                var commands = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Commands");
+                var group = commands.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == "FindInvalidObjects");
+                commands.ShowDropDown();
+                group.ShowDropDown();
+                ToolStripItem refresh = group.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Refresh");
+                Assert.True(refresh.Enabled);
+                commands.HideDropDown();
+                refresh.PerformClick();
+                WaitFor(() => invalid.Rows.Count == 2);
+                Assert.Equal(new[] { "PACKAGE BODY PAY", "ARRAY TYPE PHONES" }, Rows(invalid));
+            }
+        }
+
+        [Fact]
         public void ARowsPopupFindsItsObjectInTheDatabaseExplorer()
         {
             using (var window = new MainWindow())

@@ -93,6 +93,24 @@ namespace SytaTor.Tests.DataGeneration
         }
 
         [Fact]
+        public void ATableOrViewGeneratorDrawsFromTheRowsThatItsPopulationInserted()
+        {
+            Query(@"CREATE TABLE TAGS (ITEM_ID NUMBER(6));
+                INSERT INTO ALL_TABLES (OWNER, TABLE_NAME, STATUS) VALUES ('HR', 'TAGS', 'VALID');
+                INSERT INTO ALL_TAB_COLS (OWNER, TABLE_NAME, COLUMN_NAME, DATA_TYPE, DATA_LENGTH, DATA_PRECISION, DATA_SCALE, NULLABLE, COLUMN_ID,
+                  CHAR_LENGTH, CHAR_USED, HIDDEN_COLUMN, VIRTUAL_COLUMN, USER_GENERATED)
+                VALUES ('HR', 'TAGS', 'ITEM_ID', 'NUMBER', 22, 6, 0, 'Y', 1, 0, NULL, 'NO', 'NO', 'YES');");
+            (DgSettings settings, List<DgTable> tables) = ReadItems(5);
+            DgColumn itemId = tables.Single(t => t.Name == "TAGS").Columns.Single();
+            itemId.GeneratorGuid = new Guid("56d97ae1-41a1-4719-b1c4-8f2fb9b9735c");
+            itemId.Options = new OracleDatabaseTableValuesGeneratorOptions { Schema = "HR", Table = "ITEMS", Column = "ID" };
+
+            new DataPopulation(settings).Populate(tables, CancellationToken.None);
+
+            Assert.Equal(new[] { "5" }, Query("SELECT COUNT(*) FROM TAGS WHERE ITEM_ID IN (SELECT ID FROM ITEMS)"));
+        }
+
+        [Fact]
         public void ThePopulationOptionsDisableTheForeignKeysAndTriggersAroundTheInserts_AndShapeTheScript()
         {
             Query(@"INSERT INTO ALL_CONSTRAINTS (OWNER, TABLE_NAME, CONSTRAINT_NAME, CONSTRAINT_TYPE, STATUS) VALUES ('HR', 'ITEMS', 'ITEMS_OWNER_FK', 'R', 'ENABLED');

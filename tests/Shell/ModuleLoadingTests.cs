@@ -101,6 +101,38 @@ namespace SytaTor.Tests.Shell
             }
         }
 
+        /// <summary>
+        /// The explorer's panel narrows to its splitter's minimum and the Session Manager's grows, past
+        /// the hidden panels (the assistant's, the Output, the Error List).
+        /// </summary>
+        [Fact]
+        public void HiddenPanelsDontBoundTheSplitters()
+        {
+            ServiceManager.Initialize(IdeType.Standalone, typeof(Program).Assembly, typeof(TestModule).Assembly);
+            using (var window = new MainWindow())
+            {
+                window.Show();
+                Control explorer = window.Controls.OfType<TabControl>().Single(t => t.Dock == DockStyle.Left);
+                Drag(window.Controls.OfType<Splitter>().Single(s => s.Dock == DockStyle.Left), -300, 0);
+                Assert.Equal(25, explorer.Width);
+
+                ServiceManager.ToolWindows.Show(new Guid("8BFD8DCF-49E0-428b-A443-365F82C567F3"));
+                Control sessions = window.Controls.OfType<TabControl>().Single(t => t.Dock == DockStyle.Bottom && t.Visible);
+                int height = sessions.Height;
+                Drag(window.Controls.OfType<Splitter>().Single(s => s.Dock == DockStyle.Bottom), 0, -200);
+                Assert.Equal(height + 200, sessions.Height);
+            }
+        }
+
+        private static void Drag(Splitter splitter, int x, int y)
+        {
+            foreach (string name in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+            {
+                typeof(Splitter).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(splitter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, name == "OnMouseDown" ? 0 : x, name == "OnMouseDown" ? 0 : y, 0) });
+            }
+        }
+
         [Fact]
         public void UnknownConsoleCommandPrintsUsage()
         {

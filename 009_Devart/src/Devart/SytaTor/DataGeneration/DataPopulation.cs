@@ -60,6 +60,7 @@ namespace Devart.SytaTor.DataGeneration
 			IDataConnectionSupport connectionSupport = settings.ConnectionSupport;
 			var context = settings.Container.Resolve<LockConnectionContext>();
 			IDbConnectionExtension connection = connectionSupport.LockConnection(settings.DatabaseName == null ? context.SetDatabase(connectionSupport) : context.SetDatabase(settings.DatabaseName));
+			settings.Connection = connection;
 			try
 			{
 				Execute(connection, GetAlters(filled, foreignKeys, false, true).SelectMany(a => a.Statements));
@@ -75,7 +76,7 @@ namespace Devart.SytaTor.DataGeneration
 							transaction?.Commit();
 							transaction?.Dispose();
 							// Read committed is Oracle's own isolation level.
-							transaction = connection.BeginTransaction(IsolationLevel.ReadCommitted);
+							transaction = settings.Transaction = connection.BeginTransaction(IsolationLevel.ReadCommitted);
 						}
 						command = connectionSupport.CreateCommand(GetInsert(table, columns, true) + string.Join(", ", columns.Select((c, i) => ":p" + i)) + ")");
 						command.Connection = connection;
@@ -120,6 +121,8 @@ namespace Devart.SytaTor.DataGeneration
 			}
 			finally
 			{
+				settings.Connection = null;
+				settings.Transaction = null;
 				connectionSupport.UnlockConnection(connection);
 			}
 		}

@@ -1,4 +1,6 @@
+using System.Data;
 using Devart.Shell;
+using Devart.SytaTor.Data;
 
 namespace Devart.SytaTor.DataGeneration
 {
@@ -20,5 +22,13 @@ namespace Devart.SytaTor.DataGeneration
 		public IDataConnectionSupport ConnectionSupport { get; set; }
 
 		public string DatabaseName { get; set; }
+
+		/// <summary>
+		/// The connection and the transaction a population inserts in while it runs, where the
+		/// generators' queries run too, so that they see the rows the run has inserted.
+		/// </summary>
+		public IDbConnectionExtension Connection { get; set; }
+
+		public IDbTransaction Transaction { get; set; }
 	}
 }
