@@ -144,6 +144,11 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && SchemaMapping != null)
+			{
+				SchemaMapping.DescribeSucceeded -= schemaMapping_DescribeSucceeded;
+				SchemaMapping.DescribeFailed -= schemaMapping_DescribeFailed;
+			}
 			base.Dispose(disposing);
 		}
 
