@@ -31,7 +31,7 @@ namespace lgon
 			if (Content is OracleDate || Content is OracleTimeStamp)
 			{
 				if (LobFormatDetector.IsText(format))
-					formatter.Value.FormatCellValue(Content);
+					return formatter.Value.FormatCellValue(Content);
 				else if (format == LobFormat.Binary)
 					return AsBinary(GetFormattedValue(LobFormat.Text));
 			}
