@@ -54,7 +54,10 @@ namespace Devart.SytaTor.CompileManager.Oracle
 					command.Visible = (command.Enabled = _compileObject.HasBody());
 					return default(CommandStatus);
 				}
-				return ((ICommandTarget)_popupProvider).UpdateCommand(command, _dbObject);
+				if (_popupProvider != null)
+				{
+					return ((ICommandTarget)_popupProvider).UpdateCommand(command, _dbObject);
+				}
 			}
 			command.Visible = (command.Enabled = false);
 			return default(CommandStatus);
@@ -62,7 +65,7 @@ namespace Devart.SytaTor.CompileManager.Oracle
 
 		public CommandStatus InvokeCommand(ICommand command, object target)
 		{
-			return ((ICommandTarget)_popupProvider).InvokeCommand(command, _dbObject);
+			return _popupProvider != null ? ((ICommandTarget)_popupProvider).InvokeCommand(command, _dbObject) : default(CommandStatus);
 		}
 
 		public CommandStatus UpdateCommand(string group, string name, object target)
