@@ -509,9 +509,9 @@ namespace ugsc
 
 		private void DisposeTokenSource(Task task)
 		{
-			// A newer RunBackgroundTask may have replaced tokenSource before this runs, so this
-			// can dispose that newer source.
-			if (tokenSource != null)
+			// A newer RunBackgroundTask may have replaced tokenSource before this runs, so the
+			// source is disposed only while this task is still the current one.
+			if (tokenSource != null && task == backgroundTask)
 			{
 				tokenSource.Dispose();
 				tokenSource = null;
