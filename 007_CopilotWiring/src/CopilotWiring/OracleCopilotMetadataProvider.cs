@@ -39,7 +39,7 @@ namespace CopilotWiring
 			// This key must equal the Columns tool's flags exactly.
 			RegisterProvider(
 				DeclarationType.Table | DeclarationType.View | DeclarationType.Column,
-				new DeclarationMetadataProvider(container, CodeContexts.TableFieldsUsage | CodeContexts.FieldsContext, database | DeclarationType.Table | DeclarationType.View, DeclarationType.Column));
+				new DeclarationMetadataProvider(container, CodeContexts.TableFieldsUsage | CodeContexts.FieldsContext, database | DeclarationType.Table | DeclarationType.View | DeclarationType.MaterializedView, DeclarationType.Column));
 
 			RegisterProvider(
 				DeclarationType.Table | DeclarationType.ForeignKey,
