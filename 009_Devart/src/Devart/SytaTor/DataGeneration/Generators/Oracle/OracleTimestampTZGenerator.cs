@@ -166,13 +166,13 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 			var timeZone = new TimeSpan(timeZoneHours, 0, 0);
 
 			// The clock time is treated as UTC and shifted by the zone hours. For example, 10:00
-			// with zone +2 gives 12:00 with offset +00:00.
+			// with zone +2 gives 08:00 with offset +00:00.
 			var date = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Millisecond,
 				DateTimeKind.Utc);
 
 			try
 			{
-				date = date + timeZone;
+				date = date - timeZone;
 				return new DateTimeOffset(date);
 			}
 			catch (ArgumentOutOfRangeException)
