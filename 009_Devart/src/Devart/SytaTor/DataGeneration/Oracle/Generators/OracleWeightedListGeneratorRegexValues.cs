@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
@@ -64,7 +65,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators {
 				decimal result;
 				// Text that does not parse as a decimal is returned unchanged rather than
 				// throwing.
-				if(!decimal.TryParse(Convert.ToString(value), out result))
+				if(!decimal.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Number, CultureInfo.InvariantCulture, out result))
 					return value;
 				return Db2Utils.CorrectDecimalValueByPrecisionAndScale(result, options.ColumnType);
 			}
