@@ -275,7 +275,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 MinTime = timeSpan;
                 // The fraction is read as whole milliseconds; Days, time and Milliseconds all
                 // carry the TimeSpan's sign, and MinTime drops that sign.
-                MinFraction = (decimal)timeSpan.Milliseconds;
+                MinFraction = (decimal)Math.Abs(timeSpan.Milliseconds);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 TimeSpan timeSpan = (TimeSpan)value;
                 MaxDay = timeSpan.Days;
                 MaxTime = timeSpan;
-                MaxFraction = (decimal)timeSpan.Milliseconds;
+                MaxFraction = (decimal)Math.Abs(timeSpan.Milliseconds);
             }
         }
 
