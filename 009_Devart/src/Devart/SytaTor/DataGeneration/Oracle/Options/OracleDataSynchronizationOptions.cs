@@ -411,9 +411,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
 		/// <summary>
 		/// Path and alias strings compare case-insensitively under the current culture, so
-		/// "C:\Data" equals "c:\data". ExecuteAsSingleTransaction, RollbackOnError,
-		/// DropCheckConstraints, CopyBFiles and BackupDatabase state beyond the listed fields are
-		/// not compared here.
+		/// "C:\Data" equals "c:\data". State beyond the listed fields is not compared here.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -438,6 +436,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 				&& RestoreSessionParameters == options.RestoreSessionParameters
 				&& UseSqlExtensionCommands == options.UseSqlExtensionCommands
 				&& ReseedIdentityColumns == options.ReseedIdentityColumns
+				&& ExecuteAsSingleTransaction == options.ExecuteAsSingleTransaction
+				&& RollbackOnError == options.RollbackOnError
+				&& DropCheckConstraints == options.DropCheckConstraints
+				&& CopyBFiles == options.CopyBFiles
 				&& string.Equals(BFileFolderPath, options.BFileFolderPath, StringComparison.CurrentCultureIgnoreCase)
 				&& string.Equals(BFileFolderAlias, options.BFileFolderAlias, StringComparison.CurrentCultureIgnoreCase)
 				&& string.Equals(BlobFolderAlias, options.BlobFolderAlias, StringComparison.CurrentCultureIgnoreCase)
