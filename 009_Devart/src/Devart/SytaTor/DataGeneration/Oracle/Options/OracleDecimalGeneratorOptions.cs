@@ -50,9 +50,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 				// is returned, negated here.
 				if (DataType == null)
 					return new Decimal(-1, -1, -1, true, 0);
-				// For a non-zero scale, the limit comes from precision digits with scale 0 and is
-				// then truncated, so only the integer part is bounded.
-				return Scale != 0 || Scale == Precision ? Math.Truncate(MathHelper.GetMinDecimal(Unsigned, precision, 0)) : base.MinAllowedValue;
+				// For a non-zero scale, the limit is the column's: the smallest number of its
+				// precision and scale.
+				return Scale != 0 || Scale == Precision ? MathHelper.GetMinDecimal(Unsigned, precision, Scale) : base.MinAllowedValue;
 			}
 		}
 
@@ -69,8 +69,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 				// With no data type yet, the largest decimal with all 96 bits set is returned.
 				if (DataType == null)
 					return new Decimal(-1, -1, -1, false, 0);
-				// This mirrors MinAllowedValue and uses the same truncated whole-number bound.
-				return Scale != 0 || Scale == Precision ? Math.Truncate(MathHelper.GetMaxDecimal(precision, 0)) : base.MaxAllowedValue;
+				// This mirrors MinAllowedValue.
+				return Scale != 0 || Scale == Precision ? MathHelper.GetMaxDecimal(precision, Scale) : base.MaxAllowedValue;
 			}
 		}
 
