@@ -30,7 +30,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 				case "BINARY_FLOAT":
 				case "BINARY_DOUBLE":
 					// For precision equal to scale, or for one integer digit, three fractional
-					// patterns come first. The list then holds six items instead of three.
+					// patterns are used instead of the integer ones.
 					if (dbColumnType.Precision != null)
 					{
 						int scale = dbColumnType.Scale != null ? (int)dbColumnType.Scale : 0;
@@ -50,11 +50,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 							}
 						}
 					}
-					// These three patterns are added for every numeric type in this case, whatever
-					// its precision and scale.
-					weightedListItems.Add(new WeightedListItem("1[0-4]+", 25));
-					weightedListItems.Add(new WeightedListItem("2[5-7]+", 15));
-					weightedListItems.Add(new WeightedListItem("3[8-9]+", 10));
+					// These three patterns are added for every numeric type in this case when no
+					// fractional patterns were added above.
+					if (weightedListItems.Count == 0)
+					{
+						weightedListItems.Add(new WeightedListItem("1[0-4]+", 25));
+						weightedListItems.Add(new WeightedListItem("2[5-7]+", 15));
+						weightedListItems.Add(new WeightedListItem("3[8-9]+", 10));
+					}
 					break;
 				case "FLOAT":
 					weightedListItems.Add(new WeightedListItem("[0-4]+", 25));
