@@ -219,9 +219,9 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                             skippedObjects.Remove(UidHelper.CreateUid(databaseDocModel));
                         }
                     }
-                     // Returns after the first server that is itself a database collection, so
-                     // later servers are not visited.
-                     return resultDocModels.ToArray();
+                     // A server that is itself a database collection needs no member search, so
+                     // the loop moves on to the next server.
+                     continue;
                 }
                 // Otherwise databases are sought in the server's collection-valued members.
                 foreach (IProperty databasesModelProperty in databasesModel.Members)
