@@ -223,7 +223,8 @@ namespace xfMc
                     list.Add(new DescribeEntry
                     {
                         Model = CloneModel(docModel),
-                        Describer = describer
+                        Describer = describer,
+                        Root = docModel
                     });
                 }
             }
@@ -270,8 +271,8 @@ namespace xfMc
 
         /// <summary>
         /// Copies described clones back onto the root models, keeping each root's Included flag,
-        /// which the copy would otherwise overwrite. Pairs entries[i] with rootModels[i] by index,
-        /// so it relies on entries lining up with rootModels.
+        /// which the copy would otherwise overwrite. Each entry carries the root model it was
+        /// cloned from, so results go back to that root.
         /// </summary>
         private void ApplyDescribedModels(DescribeEntry[] entries, IDocModel[] rootModels, IIncludedSection includedSection, IProgress progress)
         {
@@ -283,12 +284,12 @@ namespace xfMc
                     progress.CancellationToken.ThrowIfCancellationRequested();
                     if (WasBuilt(entries[i].Model))
                     {
-                        DocModel docModel = (DocModel)rootModels[i];
+                        DocModel docModel = (DocModel)entries[i].Root;
                         bool included = docModel.Included;
                         ((DocModel)entries[i].Model).CopyTo(docModel);
                         docModel.Included = included;
                     }
-                    IDocModel docModel2 = rootModels[i];
+                    IDocModel docModel2 = entries[i].Root;
                     SectionToIncludeUtils.ApplyObjectsIncluded(docModel2, includedSection);
                     IDocModel server = docModel2.GetServer();
                     SectionToIncludeUtils.ApplyPropertiesIncluded(server.Owner, entries[i].Model, includedSection);
@@ -449,6 +450,8 @@ namespace xfMc
             public Kf1y Describer;
 
             public IDbObjectModel DbObjectModel;
+
+            public IDocModel Root;
         }
 
         public EventHandler<global::Devart.Shell.EventArgs<Exception>> ErrorOccurred;
