@@ -286,7 +286,7 @@ ORDER BY
                 //--Package--
                 case "Package":
                     return string.Format(@"SELECT p.object_name, p.status, p.created, p.last_ddl_time,
-  b.object_name AS body, b.STATUS AS body_status, p.created AS body_created, p.last_ddl_time AS body_last_ddl_time
+  b.object_name AS body, b.STATUS AS body_status, b.created AS body_created, b.last_ddl_time AS body_last_ddl_time
   FROM sys.user_objects p, (SELECT object_name, status, created, last_ddl_time FROM sys.user_objects WHERE object_type = 'PACKAGE BODY') b
   WHERE p.object_type = 'PACKAGE' AND p.object_name = b.object_name (+) AND p.OBJECT_NAME NOT LIKE 'BIN$%'
   ORDER BY p.object_name", schemaName);
