@@ -296,7 +296,7 @@ ORDER BY
   o.object_name", owner);
                 case "Package":
                     return string.Format(@"SELECT p.object_name, p.status, p.created, p.last_ddl_time,
-  b.object_name AS body, b.STATUS AS body_status, p.created AS body_created, p.last_ddl_time AS body_last_ddl_time
+  b.object_name AS body, b.STATUS AS body_status, b.created AS body_created, b.last_ddl_time AS body_last_ddl_time
   FROM sys.dba_objects p, (SELECT object_name, owner, status, created, last_ddl_time FROM sys.dba_objects WHERE object_type = 'PACKAGE BODY') b
   WHERE p.object_type = 'PACKAGE' AND p.owner = '{0}' AND p.object_name = b.object_name (+) AND p.OBJECT_NAME NOT LIKE 'BIN$%' AND p.owner = b.owner (+)
   ORDER BY p.object_name", owner);
