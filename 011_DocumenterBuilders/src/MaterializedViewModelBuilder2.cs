@@ -32,7 +32,7 @@ namespace DocumenterBuilders
 		{
 			// Remarks:
 			// All include properties are explicitly initialized with null value for the purpose of preserving common order of properties for all models.
-			DocModel docModel = new DocModel("MaterializedView")
+			DocModel docModel = new DocModel("MaterializedViewLog")
 			{
 				Owner = parent
 			};
