@@ -548,9 +548,10 @@ namespace DocumenterBuilders
                 obj = reader.GetValue(reader.GetOrdinal("PRECISION"));
                 if (obj != DBNull.Value)
                     oracleDataTypeModel.Precision = new int?(Convert.ToInt32(obj));
-                // Unlike SCALE and PRECISION, LENGTH is read with no null check, so a null LENGTH
-                // makes GetInt32 throw.
-                oracleDataTypeModel.Length = new int?(reader.GetInt32(reader.GetOrdinal("LENGTH")));
+                // Like SCALE and PRECISION, a null LENGTH leaves the length unset.
+                obj = reader.GetValue(reader.GetOrdinal("LENGTH"));
+                if (obj != DBNull.Value)
+                    oracleDataTypeModel.Length = new int?(Convert.ToInt32(obj));
             }
             oracleTableTypeModel.DataType = dbObjectReference;
             // Table types hang off the root Database model, so BeforeFetch must have stored it
