@@ -12,7 +12,7 @@ namespace DocumenterBuilders {
     private IDescribeModelCollection packages;
     private int lastIndex;
     private IDbObjectModel databaseModel;
-    public PackageBodyReader() : base(DbObjectType.ObjectTypeBody, "Package Body Source Text") {
+    public PackageBodyReader() : base(DbObjectType.PackageBody, "Package Body Source Text") {
     }
     public override void BeforeFetch() {
       base.BeforeFetch();
