@@ -21,7 +21,7 @@ namespace DocumenterBuilders
 		public override void Read(IDataReader reader)
 		{
 			var model = new ParameterModel(GetModelContext());
-			model.Name = reader.GetString(reader.GetOrdinal("argument_name"));
+			model.Name = reader.IsDBNull(reader.GetOrdinal("argument_name")) ? null : reader.GetString(reader.GetOrdinal("argument_name"));
 			model.Direction = ParseDirection(reader.GetString(reader.GetOrdinal("in_out")));
       model.DataType = ReadDataTypeReference(reader, "data_type");
 
