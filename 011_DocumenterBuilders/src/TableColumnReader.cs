@@ -32,7 +32,10 @@ namespace DocumenterBuilders
 			{
 				model.IsVirtual = String.Equals(reader.GetString(ordinal), "YES", StringComparison.OrdinalIgnoreCase);
 
-				model.ComputeExpression = reader.GetString(reader.GetOrdinal("DATA_DEFAULT")).TrimEnd('\n', '\r', '\t', ' ');
+				if (model.IsVirtual)
+				{
+					model.ComputeExpression = reader.GetString(reader.GetOrdinal("DATA_DEFAULT")).TrimEnd('\n', '\r', '\t', ' ');
+				}
 			}
 
 			model.IsHidden = String.Equals(reader.GetString(reader.GetOrdinal("HIDDEN_COLUMN")), "YES",
