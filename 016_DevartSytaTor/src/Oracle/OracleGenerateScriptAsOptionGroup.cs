@@ -314,6 +314,7 @@ namespace Devart.SytaTor.Oracle
 			options.SetValue(nameof(ListIndividualHashPartitions), ListIndividualHashPartitions);
 			options.SetValue(nameof(IncludeIndexPartitionTablespace), IncludeIndexPartitionTablespace);
 			options.SetValue(nameof(IncludePartitionTablespace), IncludePartitionTablespace);
+			options.SetValue(nameof(IncludeColumnNames), IncludeColumnNames);
 
 			// One switch controls five engine flags. With IncludeConstraints false, foreign keys,
 			// NOT NULL, check, unique constraints and primary keys are all ignored.
