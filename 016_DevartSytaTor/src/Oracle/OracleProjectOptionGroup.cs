@@ -240,7 +240,7 @@ namespace Devart.SytaTor.Oracle
 		[Devart.Shell.Persistent]
 		[System.ComponentModel.Category("Tables/Views")]
 		[System.ComponentModel.DefaultValue(true)]
-        public bool IncludePartitionClause { get; set; }
+        public bool IncludePartitionClause { get; set; } = true;
 
 		/// <summary>
 		/// Initialized to true to match its declared default.
