@@ -405,6 +405,7 @@ namespace Devart.SytaTor.SchemaTools.Oracle
 			}
 			catch (Exception E)
 			{
+				IsListening = false;
 				ServiceManager.HandleException(this, E);
 			}
 		}
@@ -493,7 +494,10 @@ namespace Devart.SytaTor.SchemaTools.Oracle
 			timer.Stop();
 			IsListening = false;
 			if (alerter.Connection != null)
+			{
 				ConnectionSupport.UnlockConnection(alerter.Connection);
+				alerter.Connection = null;
+			}
 		}
 
 		private void WaitAlerts(bool IsCompleteWait)
