@@ -78,10 +78,15 @@ namespace Devart.SytaTor.Wizards.Export
 				// connection mode is not Normal; this is rechecked on every activation.
 				this.rbSpace.Enabled = (((ImportWizard)Wizard).IndexFile == String.Empty) && (((ImportWizard)Wizard).ConnectionMode != OracleConnectMode.Normal.ToString());
 			}
+			else {
+				// For export, Full and Tablespace are allowed only when the connection mode is
+				// not Normal; this is rechecked on every activation.
+				this.rbSpace.Enabled = this.rbFull.Enabled = ((ExportWizard)Wizard).ConnMode != OracleConnectMode.Normal.ToString();
+			}
 
 			// When the selected mode has been disabled, selection falls back to Table so that a
 			// disabled mode is never saved.
-			if (!this.rbSpace.Enabled && this.rbSpace.Checked)
+			if ((!this.rbSpace.Enabled && this.rbSpace.Checked) || (!this.rbFull.Enabled && this.rbFull.Checked))
 				this.rbTable.Checked = true;
 
 			if (firstActivated)
@@ -89,8 +94,7 @@ namespace Devart.SytaTor.Wizards.Export
 			firstActivated = true;
 			
             if (expMode) {
-				// For export with a Normal connection, Full and Tablespace are disabled once on
-				// first activation and stay so.
+				// For export with a Normal connection, Full and Tablespace are disabled.
 				if (((ExportWizard)Wizard).ConnMode == OracleConnectMode.Normal.ToString()) {
 					this.rbSpace.Enabled = this.rbFull.Enabled = false;
 				}
