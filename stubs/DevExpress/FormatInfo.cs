@@ -8,10 +8,13 @@ namespace DevExpress.Utils
     public class FormatInfo
     {
         /// <summary>
-        /// The provider the values are formatted with; null shows them as they are. A provider that
-        /// gives an ICustomFormatter has a value shown as that formatter's text for it.
+        /// The provider the values are formatted with; null shows them as they are. With FormatType
+        /// Custom, a provider that gives an ICustomFormatter has a value shown as that formatter's
+        /// text for it.
         /// </summary>
         public IFormatProvider Format { get; set; }
+
+        public FormatType FormatType { get; set; }
 
         /// <summary>
         /// The format a value that can be formatted is shown in (e.g. "n2"); empty for none.
@@ -19,12 +22,12 @@ namespace DevExpress.Utils
         public string FormatString { get; set; } = string.Empty;
 
         /// <summary>
-        /// The text the value shows: the custom formatter's (null as nothing), else the value in the
-        /// provider's terms (nothing for null or DBNull).
+        /// The text the value shows: the custom formatter's (null as nothing) for Custom, else the
+        /// value in the provider's terms (nothing for null or DBNull).
         /// </summary>
         internal string GetDisplayText(object value)
         {
-            if (Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter formatter)
+            if (FormatType == FormatType.Custom && Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter formatter)
             {
                 return formatter.Format(null, value, Format) ?? string.Empty;
             }

@@ -255,6 +255,7 @@ namespace Devart.SytaTor.SecurityManager.Oracle
 			}
 			// Displays each quota object as None, Unlimited or a number with its unit instead of
 			// the object's default text.
+			dgQuotasView.Columns[COLUMN_QUOTA].DisplayFormat.FormatType = FormatType.Custom;
 			dgQuotasView.Columns[COLUMN_QUOTA].DisplayFormat.Format = new QuotaFormatter();
 		}
 
