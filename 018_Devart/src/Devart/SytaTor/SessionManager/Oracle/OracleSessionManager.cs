@@ -707,7 +707,7 @@ ORDER BY HASH_VALUE, PIECE",
                         {
                             object value = row["USERNAME"];
 
-                            if (value != null && value.ToString() == userName)
+                            if (value != null && value != DBNull.Value && value.ToString() == userName)
                             {
                                 string sql = KillAndDisconnectSessionAlterSql(DisconnectSessionKind.Kill, row["SID"].ToString(), row["SERIAL#"].ToString());
                                 ExecuteNonQuery(sql);
