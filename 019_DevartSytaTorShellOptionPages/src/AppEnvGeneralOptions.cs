@@ -227,9 +227,12 @@ namespace Devart.SytaTor.Shell.OptionPages {
 					ServiceManager.Options.SetValue("RestoreDocuments", "ActivateLastActiveWindow", startupAction.Value == StartupAction.None || startupAction.Value == StartupAction.LoadLastProject);
 				}
 			}
-			// SelectedItem is null if no style was ever matched or chosen, and the cast then fails
-			// on the Style access.
-			m_Shell.SetValue("VisualStyle", ((VisualStyleItem)cbSkin.SelectedItem).Style);
+			// SelectedItem is null if no style was ever matched or chosen; the stored style is then
+			// left as it was.
+			VisualStyleItem styleItem = cbSkin.SelectedItem as VisualStyleItem;
+			if (styleItem != null) {
+				m_Shell.SetValue("VisualStyle", styleItem.Style);
+			}
 			m_Shell.SetValue("EnableFormSkins", this.chkMainFormSkin.Checked);
 			m_Shell.SetValue("EnableMenuAnimation", this.chkEnableMenuAnimation.Checked);
 
