@@ -952,7 +952,11 @@ namespace SetupUtils
         {
             // RegValue reads the 32-bit view of HKLM, where these IDEs register even on 64-bit
             // Windows.
-            return RegValue(@"Software\Microsoft\Microsoft SQL Server\100\Tools\Shell", @"InstallDir");
+            var installDir = RegValue(@"Software\Microsoft\Microsoft SQL Server\100\Tools\Shell", @"InstallDir");
+            if (string.IsNullOrEmpty(installDir))
+                return null;
+
+            return (installDir.EndsWith(".exe")) ? installDir : Path.Combine(installDir, @"Ssms.exe");
         }
 
         private static string GetMS2012Path()
