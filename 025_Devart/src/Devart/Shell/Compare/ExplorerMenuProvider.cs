@@ -462,8 +462,7 @@ namespace Devart.Shell.Compare
     }
 
     /// <summary>
-    /// Not safe to call twice or after a failed construction, because ReleaseComObject throws on
-    /// null.
+    /// Not safe to call twice. References that were never obtained are skipped.
     /// </summary>
     public void Dispose()
     {
@@ -472,19 +471,25 @@ namespace Devart.Shell.Compare
 
       // Releases the references added by GetUIObjectOf and QueryInterface. The RCWs below hold
       // references of their own.
-      Marshal.Release(contextMenuPtr);
-      Marshal.Release(contextMenu2Ptr);
+      if (contextMenuPtr != IntPtr.Zero)
+        Marshal.Release(contextMenuPtr);
+      if (contextMenu2Ptr != IntPtr.Zero)
+        Marshal.Release(contextMenu2Ptr);
 
-      Marshal.ReleaseComObject(contextMenu);
+      if (contextMenu != null)
+        Marshal.ReleaseComObject(contextMenu);
       contextMenu = null;
 
-      Marshal.ReleaseComObject(contextMenu2);
+      if (contextMenu2 != null)
+        Marshal.ReleaseComObject(contextMenu2);
       contextMenu2 = null;
 
-      Marshal.ReleaseComObject(desktopFolder);
+      if (desktopFolder != null)
+        Marshal.ReleaseComObject(desktopFolder);
       desktopFolder = null;
 
-      Marshal.ReleaseComObject(parentFolder);
+      if (parentFolder != null)
+        Marshal.ReleaseComObject(parentFolder);
       parentFolder = null;
 
       for (int i = 0; i < itemPidls.Length; i++)
