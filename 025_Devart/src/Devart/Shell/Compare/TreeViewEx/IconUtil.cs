@@ -34,10 +34,12 @@ namespace Devart.Shell.Compare.TreeViewEx
 		public static Bitmap GetIcon(string filename)
 		{
 			ShellFileInfo info = new ShellFileInfo();
-			SHGetFileInfo(filename, 0, ref info, Marshal.SizeOf(info),
+			IntPtr found = SHGetFileInfo(filename, 0, ref info, Marshal.SizeOf(info),
 				0x000000100 /*SHGFI_ICON*/ |
 				0x000000001 /*SHGFI_SMALLICON*/
 				);
+			if (found == IntPtr.Zero || info.IconHandle == IntPtr.Zero)
+				return null;
 			// ToBitmap copies the pixels, so the icon handle can be destroyed right after.
 			Bitmap result = Icon.FromHandle(info.IconHandle).ToBitmap();
 			// SHGFI_ICON hands the caller an icon handle it owns and must destroy.
