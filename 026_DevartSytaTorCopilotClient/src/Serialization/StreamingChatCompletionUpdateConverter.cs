@@ -60,8 +60,11 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 							// A later "tool_calls" property replaces the earlier list instead of
 							// adding to it.
 							toolCalls = new();
-							foreach (var item in prop.Values())
-								toolCalls.Add(DeserializeToolCallUpdate(item));
+							if (prop.Value.Type != JTokenType.Null)
+							{
+								foreach (var item in prop.Values())
+									toolCalls.Add(DeserializeToolCallUpdate(item));
+							}
 							break;
 						default: break;
 					}
