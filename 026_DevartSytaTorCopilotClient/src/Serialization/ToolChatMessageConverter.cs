@@ -21,6 +21,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 			{
 				string? toolCallId = null;
 				ChatMessageContent? content = null;
+				TimeSpan? elapsed = null;
 
 				var jObject = JObject.Load(reader);
 				foreach (var prop in jObject.Properties())
@@ -42,7 +43,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 					switch (StringComparer.InvariantCultureIgnoreCase.Compare("elapsed", prop.Name))
 					{
 						case 0:
-							TimeSpan.TryParse(prop.Value.ToString(), out _);
+							elapsed = TimeSpan.TryParse(prop.Value.ToString(), out var parsed) ? parsed : (TimeSpan?)null;
 							break;
 						default: break;
 					}
@@ -50,7 +51,7 @@ namespace Devart.SytaTor.Copilot.Client.Serialization
 
 				// A missing tool_call_id stays null, while missing content becomes an empty
 				// collection.
-				return new ToolChatMessage(toolCallId, content ?? new());
+				return new ToolChatMessage(toolCallId, content ?? new()) { Elapsed = elapsed };
 			}
 
 			return null;
