@@ -76,8 +76,8 @@ namespace DocumenterBuilders
                     });
 
             var dataTypeModel = (OracleDataTypeModel)dataType.Object;
-            // Scale and precision are copied only when present, because NULL means unspecified;
-            // LENGTH is read unconditionally and must be non-null.
+            // Scale, precision and length are copied only when present, because NULL means
+            // unspecified.
             if (dataTypeModel != null)
             {
                 object value = reader.GetValue(reader.GetOrdinal("SCALE"));
@@ -92,7 +92,11 @@ namespace DocumenterBuilders
                     dataTypeModel.Precision = Convert.ToInt32(value);
                 }
 
-                dataTypeModel.Length = reader.GetInt32(reader.GetOrdinal("LENGTH"));
+                value = reader.GetValue(reader.GetOrdinal("LENGTH"));
+                if (value != DBNull.Value)
+                {
+                    dataTypeModel.Length = Convert.ToInt32(value);
+                }
             }
 
             item.DataType = dataType;
