@@ -4,6 +4,7 @@ using System.Numerics;
 using System.Text.RegularExpressions;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators;
+using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Oracle.Generators;
@@ -91,6 +92,29 @@ namespace SytaTor.Tests.DataGeneration
             {
                 Assert.InRange(value, -999.99m, 999.99m);
                 Assert.Equal(value, Math.Round(value, 2));
+            }
+
+            // A range beyond the column's largest number does not validate.
+            DgColumn amount = Column("AMOUNT", "NUMBER", 22, 10, 2);
+            var decimals = Options(new OracleDecimalGeneratorOptions(amount, null), amount);
+            decimals.MaxValue = 99999999.99m;
+            Assert.Empty(decimals.Validate());
+            decimals.MaxValue = 100000000m;
+            Assert.NotEmpty(decimals.Validate());
+        }
+
+        [Fact]
+        public void TimestampWithTimeZoneValuesKeepTheirZoneAndClockRange()
+        {
+            DgColumn column = Column("SEEN", "TIMESTAMP WITH TIME ZONE", 13, null, 6);
+            var options = Options(new OracleTimestampTZGeneratorOptions(column, null), column);
+            options.MinDate = options.MaxDate = new DateTime(2024, 3, 1);
+            options.IsRandomizeZone = false;
+            options.MinTimeZone = options.MaxTimeZone = 2;
+            foreach (DateTimeOffset value in Values(new OracleTimestampTZGenerator(options), column))
+            {
+                Assert.Equal(TimeSpan.FromHours(2), value.Offset);
+                Assert.Equal(new DateTime(2024, 3, 1), value.DateTime.Date);
             }
         }
 
