@@ -58,6 +58,9 @@ namespace SytaTor.Tests.Security
                 Assert.Equal(10485760, user.TablespaceQuotas["USERS"].Quota);
 
                 var tabs = Descendants(editor).OfType<DevExpress.XtraTab.XtraTabControl>().Single();
+                tabs.SelectedTabPage = tabs.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Single(p => (string)p.Tag == "PageTablespaceQuota");
+                var quotas = Descendants(editor).OfType<DataGridView>().Single(g => g.Visible);
+                Assert.Equal(new[] { "TEMP " + Devart.SytaTor.Oracle.OracleSR.QuotaNone, "USERS 10 " + GlossaryRes.UnitsMBytes }, quotas.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue + " " + r.Cells[1].FormattedValue));
                 tabs.SelectedTabPage = tabs.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Single(p => (string)p.Tag == "PageRoles");
                 var roles = Descendants(editor).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Visible);
                 var table = (DataTable)roles.DataSource;
