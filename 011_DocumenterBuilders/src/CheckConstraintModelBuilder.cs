@@ -40,13 +40,13 @@ namespace DocumenterBuilders
 
             // The StringBuilder itself is stored as the value, not a string, so any later output
             // depends on how the value is turned into text.
-            obj2.AddProperty((IProperty)new IncludableProperty("Columns", (object)stringBuilder, (PresentationType)1, DocumenterSR.PropertyNameColumns));
-            obj2.AddProperty((IProperty)new IncludableProperty("Constraint", (object)((CheckConstraintModel)obj).LogicalExpression, (PresentationType)1, OracleDocumenterSR.PropertyNameConstraint));
-            obj2.AddProperty((IProperty)new IncludableProperty("Enabled", (object)obj.IsEnabled, (PresentationType)1, OracleDocumenterSR.PropertyNameEnabled));
-            obj2.AddProperty((IProperty)new IncludableProperty("Validate", (object)obj.IsValidate, (PresentationType)1, OracleDocumenterSR.PropertyNameValidate));
-            obj2.AddProperty((IProperty)new IncludableProperty("Rely", (object)obj.IsRely, (PresentationType)1, OracleDocumenterSR.PropertyNameRely));
-            obj2.AddProperty((IProperty)new IncludableProperty("Deferred", (object)obj.Deferred, (PresentationType)1, OracleDocumenterSR.PropertyNameDeferred));
-            obj2.AddProperty((IProperty)new IncludableProperty("Deferrable", (object)obj.Deferrable, (PresentationType)1, OracleDocumenterSR.PropertyNameDeferrable));
+            obj2.AddProperty((IProperty)new IncludableProperty("Columns", (object)stringBuilder, PresentationType.String, DocumenterSR.PropertyNameColumns));
+            obj2.AddProperty((IProperty)new IncludableProperty("Constraint", (object)((CheckConstraintModel)obj).LogicalExpression, PresentationType.String, OracleDocumenterSR.PropertyNameConstraint));
+            obj2.AddProperty((IProperty)new IncludableProperty("Enabled", (object)obj.IsEnabled, PresentationType.String, OracleDocumenterSR.PropertyNameEnabled));
+            obj2.AddProperty((IProperty)new IncludableProperty("Validate", (object)obj.IsValidate, PresentationType.String, OracleDocumenterSR.PropertyNameValidate));
+            obj2.AddProperty((IProperty)new IncludableProperty("Rely", (object)obj.IsRely, PresentationType.String, OracleDocumenterSR.PropertyNameRely));
+            obj2.AddProperty((IProperty)new IncludableProperty("Deferred", (object)obj.Deferred, PresentationType.String, OracleDocumenterSR.PropertyNameDeferred));
+            obj2.AddProperty((IProperty)new IncludableProperty("Deferrable", (object)obj.Deferrable, PresentationType.String, OracleDocumenterSR.PropertyNameDeferrable));
             return (IDocModel)obj2;
         }
 

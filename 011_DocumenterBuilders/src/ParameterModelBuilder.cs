@@ -22,8 +22,8 @@ namespace DocumenterBuilders
             property.Visible = true;
             obj2.Owner = owner;
             // DataType must not be null, since its Name is read without a check.
-            obj2.AddProperty((IProperty)new IncludableProperty("DataType", (object)obj.DataType.Name, (PresentationType)1, DocumenterSR.PropertyNameDataType));
-            obj2.AddProperty((IProperty)new IncludableProperty("Direction", (object)obj.Direction, (PresentationType)1, OracleDocumenterSR.PropertyNameDirection));
+            obj2.AddProperty((IProperty)new IncludableProperty("DataType", (object)obj.DataType.Name, PresentationType.String, DocumenterSR.PropertyNameDataType));
+            obj2.AddProperty((IProperty)new IncludableProperty("Direction", (object)obj.Direction, PresentationType.String, OracleDocumenterSR.PropertyNameDirection));
             return (IDocModel)obj2;
         }
 

@@ -42,34 +42,34 @@ namespace DocumenterBuilders
             ((DocModel)docModelCollection).Name = "Databases";
             // Placeholder sections pass false as the last argument, where the real build passes
             // true.
-            docModelCollection.AddObjects((IEnumerable<IDocModel>)list, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, false);
+            docModelCollection.AddObjects((IEnumerable<IDocModel>)list, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
             // The collection is named "Databases" but is shown under the schemas caption, in both
             // the template and the real build.
-            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Databases", (object)docModelCollection, (PresentationType)6, true, OracleDocumenterSR.PropertyNameSchemas));
+            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Databases", (object)docModelCollection, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
             UserModelBuilder userBuilder = new UserModelBuilder(this.textCache);
             DocModel docModel3 = (DocModel)userBuilder.Build((IDocModel)docModel);
             List<DocModel> list2 = new List<DocModel>(1);
             list2.Add(docModel3);
             DocModelCollection docModelCollection2 = new DocModelCollection();
             ((DocModel)docModelCollection2).Name = "Users";
-            docModelCollection2.AddObjects((IEnumerable<IDocModel>)list2, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, false);
-            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Users", (object)docModelCollection2, (PresentationType)6, true, OracleDocumenterSR.PropertyNameUsers));
+            docModelCollection2.AddObjects((IEnumerable<IDocModel>)list2, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Users", (object)docModelCollection2, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
             DatabaseRoleModelBuilder roleBuilder = new DatabaseRoleModelBuilder(this.textCache);
             DocModel docModel4 = (DocModel)roleBuilder.Build((IDocModel)docModel);
             List<DocModel> list3 = new List<DocModel>(1);
             list3.Add(docModel4);
             DocModelCollection docModelCollection3 = new DocModelCollection();
             ((DocModel)docModelCollection3).Name = "Roles";
-            docModelCollection3.AddObjects((IEnumerable<IDocModel>)list3, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, false);
-            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Roles", (object)docModelCollection3, (PresentationType)6, true, OracleDocumenterSR.PropertyNameRoles));
+            docModelCollection3.AddObjects((IEnumerable<IDocModel>)list3, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Roles", (object)docModelCollection3, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
             ProfileModelBuilder profileBuilder = new ProfileModelBuilder(this.textCache);
             DocModel docModel5 = (DocModel)profileBuilder.Build((IDocModel)docModel);
             List<DocModel> list4 = new List<DocModel>(1);
             list4.Add(docModel5);
             DocModelCollection docModelCollection4 = new DocModelCollection();
             ((DocModel)docModelCollection4).Name = "Profiles";
-            docModelCollection4.AddObjects((IEnumerable<IDocModel>)list4, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, false);
-            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Profiles", (object)docModelCollection4, (PresentationType)6, true, OracleDocumenterSR.PropertyNameProfiles));
+            docModelCollection4.AddObjects((IEnumerable<IDocModel>)list4, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember((IProperty)new global::Devart.SytaTor.Documenter.Property("Profiles", (object)docModelCollection4, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
             return (IDocModel)docModel;
         }
 
@@ -114,8 +114,8 @@ namespace DocumenterBuilders
             ((DocModel)docModelCollection).Name = "Databases";
             ((DocModel)docModelCollection).DisplayName = OracleDocumenterSR.PropertyNameSchemas;
             ((DocModel)docModelCollection).ImageId = 828;
-            docModelCollection.AddObjects((IEnumerable<IDocModel>)list, OracleDocumenterSR.PropertyNameSchemas, (PresentationType)6, true);
-            docModel.AddMember((IProperty)new IncludableProperty("Databases", (object)docModelCollection, (PresentationType)6, true, OracleDocumenterSR.PropertyNameSchemas));
+            docModelCollection.AddObjects((IEnumerable<IDocModel>)list, OracleDocumenterSR.PropertyNameSchemas, PresentationType.Collection, true);
+            docModel.AddMember((IProperty)new IncludableProperty("Databases", (object)docModelCollection, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
             membersOfType = ((DbObjectModel)oracleServerModel).Members.GetMembersOfType(Devart.SytaTor.DbObjectType.User);
             List<DocModel> list2 = new List<DocModel>(membersOfType.Count);
             // With no users the builders are not reached, and an empty "Users" section is still
@@ -138,8 +138,8 @@ namespace DocumenterBuilders
             ((DocModel)docModelCollection2).Name = "Users";
             ((DocModel)docModelCollection2).DisplayName = OracleDocumenterSR.PropertyNameUsers;
             ((DocModel)docModelCollection2).ImageId = 828;
-            docModelCollection2.AddObjects((IEnumerable<IDocModel>)list2, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, true);
-            docModel.AddMember((IProperty)new IncludableProperty("Users", (object)docModelCollection2, (PresentationType)6, true, OracleDocumenterSR.PropertyNameUsers));
+            docModelCollection2.AddObjects((IEnumerable<IDocModel>)list2, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember((IProperty)new IncludableProperty("Users", (object)docModelCollection2, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
             membersOfType = ((DbObjectModel)oracleServerModel).Members.GetMembersOfType(Devart.SytaTor.DbObjectType.DatabaseRole);
             List<DocModel> list3 = new List<DocModel>(membersOfType.Count);
             if (!flag || membersOfType.Count > 0)
@@ -157,8 +157,8 @@ namespace DocumenterBuilders
             ((DocModel)docModelCollection3).Name = "Roles";
             ((DocModel)docModelCollection3).DisplayName = OracleDocumenterSR.PropertyNameRoles;
             ((DocModel)docModelCollection3).ImageId = 828;
-            docModelCollection3.AddObjects((IEnumerable<IDocModel>)list3, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, true);
-            docModel.AddMember((IProperty)new IncludableProperty("Roles", (object)docModelCollection3, (PresentationType)6, true, OracleDocumenterSR.PropertyNameRoles));
+            docModelCollection3.AddObjects((IEnumerable<IDocModel>)list3, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember((IProperty)new IncludableProperty("Roles", (object)docModelCollection3, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
             membersOfType = ((DbObjectModel)oracleServerModel).Members.GetMembersOfType(Devart.SytaTor.DbObjectType.Profile);
             List<DocModel> list4 = new List<DocModel>(membersOfType.Count);
             // The non-short-circuit "|" gives the same result as "||" here, since both operands
@@ -178,8 +178,8 @@ namespace DocumenterBuilders
             ((DocModel)docModelCollection4).Name = "Profiles";
             ((DocModel)docModelCollection4).DisplayName = OracleDocumenterSR.PropertyNameProfiles;
             ((DocModel)docModelCollection4).ImageId = 828;
-            docModelCollection4.AddObjects((IEnumerable<IDocModel>)list4, Devart.SytaTor.DocumenterSR.Objects, (PresentationType)6, true);
-            docModel.AddMember((IProperty)new IncludableProperty("Profiles", (object)docModelCollection4, (PresentationType)6, true, OracleDocumenterSR.PropertyNameProfiles));
+            docModelCollection4.AddObjects((IEnumerable<IDocModel>)list4, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember((IProperty)new IncludableProperty("Profiles", (object)docModelCollection4, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
             // Only users and roles feed the dependency pass. Databases and profiles are never
             // added, and empty lists are left out so their builders are not asked for.
             System.Collections.Generic.IDictionary<Devart.SytaTor.DbObjectType, System.Collections.Generic.IEnumerable<IDocModel>> dictionary = new System.Collections.Generic.Dictionary<Devart.SytaTor.DbObjectType, System.Collections.Generic.IEnumerable<IDocModel>>(2);

@@ -32,18 +32,18 @@ internal class SynonymModelBuilder : IModelBuilder, IEmptyModelBuilder
 		{
 			Owner = owner
 		};
-		model.AddProperty(new IncludableProperty("OwnerName", null, (PresentationType)1, DocumenterSR.PropertyNameOwner));
-		model.AddProperty(new IncludableProperty("Type", null, (PresentationType)1, DocumenterSR.PropertyNameType));
-		model.AddProperty(new IncludableProperty("DbLink", null, (PresentationType)1, OracleDocumenterSR.PropertyNameDbLink));
-		model.AddProperty(new IncludableProperty("ObjectName", null, (PresentationType)1, OracleDocumenterSR.PropertyNameObjectName));
-		model.AddProperty(new IncludableProperty("ObjectOwner", null, (PresentationType)1, OracleDocumenterSR.PropertyNameObjectOwner));
-		model.AddProperty(new IncludableProperty("Status", null, (PresentationType)1, OracleDocumenterSR.PropertyNameStatus));
-		model.AddProperty(new IncludableProperty("Created", null, (PresentationType)1, DocumenterSR.PropertyNameCreated));
-		model.AddProperty(new IncludableProperty("LastModified", null, (PresentationType)1, DocumenterSR.PropertyNameLastModified));
-		model.AddMember(new IncludableProperty("Permissions", (object?)null, (PresentationType)3, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		model.AddMember(new IncludableProperty("SqlScript", (object?)null, (PresentationType)8, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
-		model.AddMember(new IncludableProperty("DependsOn", (object?)null, (PresentationType)6, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
-		model.AddMember(new IncludableProperty("UsedBy", (object?)null, (PresentationType)6, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
+		model.AddProperty(new IncludableProperty("OwnerName", null, PresentationType.String, DocumenterSR.PropertyNameOwner));
+		model.AddProperty(new IncludableProperty("Type", null, PresentationType.String, DocumenterSR.PropertyNameType));
+		model.AddProperty(new IncludableProperty("DbLink", null, PresentationType.String, OracleDocumenterSR.PropertyNameDbLink));
+		model.AddProperty(new IncludableProperty("ObjectName", null, PresentationType.String, OracleDocumenterSR.PropertyNameObjectName));
+		model.AddProperty(new IncludableProperty("ObjectOwner", null, PresentationType.String, OracleDocumenterSR.PropertyNameObjectOwner));
+		model.AddProperty(new IncludableProperty("Status", null, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+		model.AddProperty(new IncludableProperty("Created", null, PresentationType.String, DocumenterSR.PropertyNameCreated));
+		model.AddProperty(new IncludableProperty("LastModified", null, PresentationType.String, DocumenterSR.PropertyNameLastModified));
+		model.AddMember(new IncludableProperty("Permissions", (object?)null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		model.AddMember(new IncludableProperty("SqlScript", (object?)null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
+		model.AddMember(new IncludableProperty("DependsOn", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
+		model.AddMember(new IncludableProperty("UsedBy", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
 		return model;
 	}
 
@@ -58,24 +58,24 @@ internal class SynonymModelBuilder : IModelBuilder, IEmptyModelBuilder
 		docModel.ImageId = 1033;
 		docModel.Name = ((DbObjectModel)oracleSynonymModel).Name;
 		docModel.Owner = owner;
-		docModel.AddProperty(new IncludableProperty("OwnerName", owner, (PresentationType)1, DocumenterSR.PropertyNameOwner));
+		docModel.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
 		// Type, object name and object owner come from the synonym's base object; when it is null
 		// these stay null instead of throwing.
-		docModel.AddProperty(new IncludableProperty("Type", oracleSynonymModel.BaseObject?.ObjectType, (PresentationType)1, DocumenterSR.PropertyNameType));
-		docModel.AddProperty(new IncludableProperty("DbLink", oracleSynonymModel.DbLink, (PresentationType)1, OracleDocumenterSR.PropertyNameDbLink));
-		docModel.AddProperty(new IncludableProperty("ObjectName", oracleSynonymModel.BaseObject?.Name, (PresentationType)1, OracleDocumenterSR.PropertyNameObjectName));
+		docModel.AddProperty(new IncludableProperty("Type", oracleSynonymModel.BaseObject?.ObjectType, PresentationType.String, DocumenterSR.PropertyNameType));
+		docModel.AddProperty(new IncludableProperty("DbLink", oracleSynonymModel.DbLink, PresentationType.String, OracleDocumenterSR.PropertyNameDbLink));
+		docModel.AddProperty(new IncludableProperty("ObjectName", oracleSynonymModel.BaseObject?.Name, PresentationType.String, OracleDocumenterSR.PropertyNameObjectName));
 		// Only BaseObject is null-checked here, so a base object whose Parent is null throws.
-		docModel.AddProperty(new IncludableProperty("ObjectOwner", oracleSynonymModel.BaseObject?.Parent.Name, (PresentationType)1, OracleDocumenterSR.PropertyNameObjectOwner));
-		docModel.AddProperty(new IncludableProperty("Status", oracleSynonymModel.Status, (PresentationType)1, OracleDocumenterSR.PropertyNameStatus));
-		docModel.AddProperty(new IncludableProperty("Created", oracleSynonymModel.CreateDate, (PresentationType)1, DocumenterSR.PropertyNameCreated));
-		docModel.AddProperty(new IncludableProperty("LastModified", oracleSynonymModel.ModifyDate, (PresentationType)1, DocumenterSR.PropertyNameLastModified));
+		docModel.AddProperty(new IncludableProperty("ObjectOwner", oracleSynonymModel.BaseObject?.Parent.Name, PresentationType.String, OracleDocumenterSR.PropertyNameObjectOwner));
+		docModel.AddProperty(new IncludableProperty("Status", oracleSynonymModel.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+		docModel.AddProperty(new IncludableProperty("Created", oracleSynonymModel.CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
+		docModel.AddProperty(new IncludableProperty("LastModified", oracleSynonymModel.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		// Permissions are looked up for the base object, not the synonym itself, so the synonym
 		// shows the grants on what it points to.
 		PermissionModelBuilder permissionModelBuilder = new PermissionModelBuilder(oracleSynonymModel.BaseObject);
 		// Two levels up from the synonym's parent is where the permission members are listed; a
 		// null at either level throws.
 		IList<IDbObjectModel> membersOfType = ((DbObjectModel)oracleSynonymModel).Parent.Object.Parent.Object.Members.GetMembersOfType(DbObjectType.Permission);
-		docModel.AddMember(new IncludableProperty("Permissions", (object?)permissionModelBuilder.GetPermissionsOnReference(membersOfType, docModel), (PresentationType)3, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		docModel.AddMember(new IncludableProperty("Permissions", (object?)permissionModelBuilder.GetPermissionsOnReference(membersOfType, docModel), PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
 		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (IDbObjectModel)(object)oracleSynonymModel, docModel);
 		return docModel;
 	}

@@ -35,27 +35,27 @@ internal class TypeModelBuilder : IModelBuilder, IEmptyModelBuilder
 		{
 			Owner = owner
 		};
-		model.AddProperty(new IncludableProperty("Status", null, (PresentationType)1, OracleDocumenterSR.PropertyNameStatus));
-		model.AddProperty(new IncludableProperty("OwnerName", null, (PresentationType)1, DocumenterSR.PropertyNameOwner));
-		model.AddProperty(new IncludableProperty("DataType", null, (PresentationType)1, DocumenterSR.PropertyNameDataType));
-		model.AddProperty(new IncludableProperty("Length", null, (PresentationType)1, DocumenterSR.PropertyNameLength));
-		model.AddProperty(new IncludableProperty("Precision", null, (PresentationType)1, DocumenterSR.PropertyNamePrecision));
-		model.AddProperty(new IncludableProperty("Scale", null, (PresentationType)1, DocumenterSR.PropertyNameScale));
-		model.AddProperty(new IncludableProperty("DataTypeOwner", null, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeOwner));
-		model.AddProperty(new IncludableProperty("TypeName", null, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeName));
-		model.AddProperty(new IncludableProperty("TypeModification", null, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeModification));
+		model.AddProperty(new IncludableProperty("Status", null, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+		model.AddProperty(new IncludableProperty("OwnerName", null, PresentationType.String, DocumenterSR.PropertyNameOwner));
+		model.AddProperty(new IncludableProperty("DataType", null, PresentationType.String, DocumenterSR.PropertyNameDataType));
+		model.AddProperty(new IncludableProperty("Length", null, PresentationType.String, DocumenterSR.PropertyNameLength));
+		model.AddProperty(new IncludableProperty("Precision", null, PresentationType.String, DocumenterSR.PropertyNamePrecision));
+		model.AddProperty(new IncludableProperty("Scale", null, PresentationType.String, DocumenterSR.PropertyNameScale));
+		model.AddProperty(new IncludableProperty("DataTypeOwner", null, PresentationType.String, OracleDocumenterSR.PropertyNameTypeOwner));
+		model.AddProperty(new IncludableProperty("TypeName", null, PresentationType.String, OracleDocumenterSR.PropertyNameTypeName));
+		model.AddProperty(new IncludableProperty("TypeModification", null, PresentationType.String, OracleDocumenterSR.PropertyNameTypeModification));
 		// ArraySize exists only for collection types, in both template and filled entry, so the
 		// two layouts stay aligned.
 		if (objectType == DbObjectType.CollectionType)
 		{
-			model.AddProperty(new IncludableProperty("ArraySize", null, (PresentationType)1, OracleDocumenterSR.PropertyNameArraySize));
+			model.AddProperty(new IncludableProperty("ArraySize", null, PresentationType.String, OracleDocumenterSR.PropertyNameArraySize));
 		}
-		model.AddProperty(new IncludableProperty("Created", null, (PresentationType)1, DocumenterSR.PropertyNameCreated));
-		model.AddProperty(new IncludableProperty("LastModified", null, (PresentationType)1, DocumenterSR.PropertyNameLastModified));
-		model.AddMember(new IncludableProperty("Permissions", (object?)null, (PresentationType)3, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		model.AddMember(new IncludableProperty("SqlScript", (object?)null, (PresentationType)8, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
-		model.AddMember(new IncludableProperty("DependsOn", (object?)null, (PresentationType)6, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
-		model.AddMember(new IncludableProperty("UsedBy", (object?)null, (PresentationType)6, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
+		model.AddProperty(new IncludableProperty("Created", null, PresentationType.String, DocumenterSR.PropertyNameCreated));
+		model.AddProperty(new IncludableProperty("LastModified", null, PresentationType.String, DocumenterSR.PropertyNameLastModified));
+		model.AddMember(new IncludableProperty("Permissions", (object?)null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		model.AddMember(new IncludableProperty("SqlScript", (object?)null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
+		model.AddMember(new IncludableProperty("DependsOn", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
+		model.AddMember(new IncludableProperty("UsedBy", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
 		return model;
 	}
 
@@ -68,28 +68,28 @@ internal class TypeModelBuilder : IModelBuilder, IEmptyModelBuilder
 		docModel.ImageId = ((objectType != DbObjectType.CollectionType) ? 2423 : 2424);
 		docModel.Name = ((DbObjectModel)oracleTypeModel).Name;
 		docModel.Owner = owner;
-		docModel.AddProperty(new IncludableProperty("Status", oracleTypeModel.Status, (PresentationType)1, OracleDocumenterSR.PropertyNameStatus));
-		docModel.AddProperty(new IncludableProperty("OwnerName", owner, (PresentationType)1, DocumenterSR.PropertyNameOwner));
+		docModel.AddProperty(new IncludableProperty("Status", oracleTypeModel.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+		docModel.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
 		// DataType.Name may be null, giving a null data type; DataType itself is not null-checked.
-		docModel.AddProperty(new IncludableProperty("DataType", oracleTypeModel.DataType.Name?.ToUpperInvariant(), (PresentationType)1, DocumenterSR.PropertyNameDataType));
+		docModel.AddProperty(new IncludableProperty("DataType", oracleTypeModel.DataType.Name?.ToUpperInvariant(), PresentationType.String, DocumenterSR.PropertyNameDataType));
 		// Length, precision and scale stay null when the data type object is not an
 		// IDataTypeModel.
 		IDataTypeModel dataTypeModel = oracleTypeModel.DataType.Object as IDataTypeModel;
 		// For INTERVAL DAY TO SECOND the precision and scale values are relabelled as day and
 		// second, matched case-insensitively, so "interval day to second" counts too.
 		bool isDayToSecondInterval = string.Equals(oracleTypeModel.DataType.Name, "INTERVAL DAY TO SECOND", StringComparison.InvariantCultureIgnoreCase);
-		docModel.AddProperty(new IncludableProperty("Length", dataTypeModel?.Length, (PresentationType)1, DocumenterSR.PropertyNameLength));
-		docModel.AddProperty(new IncludableProperty("Precision", dataTypeModel?.Precision, (PresentationType)1, isDayToSecondInterval ? OracleDocumenterSR.PropertyNameDay : DocumenterSR.PropertyNamePrecision));
-		docModel.AddProperty(new IncludableProperty("Scale", dataTypeModel?.Scale, (PresentationType)1, isDayToSecondInterval ? OracleDocumenterSR.PropertyNameSecond : DocumenterSR.PropertyNameScale));
-		docModel.AddProperty(new IncludableProperty("DataTypeOwner", oracleTypeModel.TypeOwner, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeOwner));
-		docModel.AddProperty(new IncludableProperty("TypeName", oracleTypeModel.TypeName, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeName));
-		docModel.AddProperty(new IncludableProperty("TypeModification", oracleTypeModel.TypeModification, (PresentationType)1, OracleDocumenterSR.PropertyNameTypeModification));
+		docModel.AddProperty(new IncludableProperty("Length", dataTypeModel?.Length, PresentationType.String, DocumenterSR.PropertyNameLength));
+		docModel.AddProperty(new IncludableProperty("Precision", dataTypeModel?.Precision, PresentationType.String, isDayToSecondInterval ? OracleDocumenterSR.PropertyNameDay : DocumenterSR.PropertyNamePrecision));
+		docModel.AddProperty(new IncludableProperty("Scale", dataTypeModel?.Scale, PresentationType.String, isDayToSecondInterval ? OracleDocumenterSR.PropertyNameSecond : DocumenterSR.PropertyNameScale));
+		docModel.AddProperty(new IncludableProperty("DataTypeOwner", oracleTypeModel.TypeOwner, PresentationType.String, OracleDocumenterSR.PropertyNameTypeOwner));
+		docModel.AddProperty(new IncludableProperty("TypeName", oracleTypeModel.TypeName, PresentationType.String, OracleDocumenterSR.PropertyNameTypeName));
+		docModel.AddProperty(new IncludableProperty("TypeModification", oracleTypeModel.TypeModification, PresentationType.String, OracleDocumenterSR.PropertyNameTypeModification));
 		if (objectType == DbObjectType.CollectionType)
 		{
-			docModel.AddProperty(new IncludableProperty("ArraySize", oracleTypeModel.ArraySize, (PresentationType)1, OracleDocumenterSR.PropertyNameArraySize));
+			docModel.AddProperty(new IncludableProperty("ArraySize", oracleTypeModel.ArraySize, PresentationType.String, OracleDocumenterSR.PropertyNameArraySize));
 		}
-		docModel.AddProperty(new IncludableProperty("Created", oracleTypeModel.CreateDate, (PresentationType)1, DocumenterSR.PropertyNameCreated));
-		docModel.AddProperty(new IncludableProperty("LastModified", oracleTypeModel.ModifyDate, (PresentationType)1, DocumenterSR.PropertyNameLastModified));
+		docModel.AddProperty(new IncludableProperty("Created", oracleTypeModel.CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
+		docModel.AddProperty(new IncludableProperty("LastModified", oracleTypeModel.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		// Permissions are gathered from two levels above the type's parent; a missing level
 		// throws.
 		PermissionDocumenter.AddPermissionsProperty(oracleTypeModel, ((DbObjectModel)oracleTypeModel).Parent.Object.Parent.Object, docModel);
