@@ -6,8 +6,7 @@ using DocumenterBuilders;
 namespace Devart.SytaTor.Documenter.Oracle
 {
 	/// <summary>
-	/// Maps each object kind to the builder that produces its document model; Trigger is served by
-	/// ProcedureModelBuilder2.
+	/// Maps each object kind to the builder that produces its document model.
 	/// </summary>
 	public class OracleDocModelDirector : DocModelDirector
 	{
@@ -26,13 +25,13 @@ namespace Devart.SytaTor.Documenter.Oracle
 			Register(DbObjectType.Package, new PackageModelBuilder(cache));
 			Register(DbObjectType.Procedure, new ProcedureModelBuilder(cache));
 			Register(DbObjectType.Function, new FunctionModelBuilder(cache));
-			Register(DbObjectType.Trigger, new ProcedureModelBuilder2(cache));
+			Register(DbObjectType.Trigger, new TriggerModelBuilder(cache));
 			Register(DbObjectType.CollectionType, new TypeModelBuilder(cache, DbObjectType.CollectionType));
 			Register(DbObjectType.ObjectType, new ObjectTypeModelBuilder(cache));
 			Register(DbObjectType.UserTableType, new TypeModelBuilder(cache, DbObjectType.UserTableType));
 			Register(DbObjectType.Sequence, new SequenceModelBuilder(cache));
 			Register(DbObjectType.MaterializedView, new MaterializedViewModelBuilder(cache));
-			Register(DbObjectType.MaterializedViewLog, new MaterializedViewModelBuilder2(cache));
+			Register(DbObjectType.MaterializedViewLog, new MaterializedViewLogModelBuilder(cache));
 			Register(DbObjectType.Synonym, new SynonymModelBuilder(cache));
 			Register(DbObjectType.Cluster, new ClusterModelBuilder(cache));
 			Register(DbObjectType.DatabaseLink, new DatabaseLinkModelBuilder(cache));

@@ -10,14 +10,14 @@ namespace DocumenterBuilders
 	using System.Collections.Generic;
 
 	/// <summary>
-	/// Builds the "Trigger" documentation entry for an Oracle trigger, despite the class name. The
-	/// empty template is typed "Procedure" while populated entries are typed "Trigger".
+	/// Builds the "Trigger" documentation entry for an Oracle trigger. The empty template is typed
+	/// "Procedure" while populated entries are typed "Trigger".
 	/// </summary>
-	internal class ProcedureModelBuilder2 : Devart.SytaTor.Documenter.IModelBuilder, Devart.SytaTor.Documenter.IEmptyModelBuilder
+	internal class TriggerModelBuilder : Devart.SytaTor.Documenter.IModelBuilder, Devart.SytaTor.Documenter.IEmptyModelBuilder
 	{
 		private Devart.SytaTor.ITextCache textCache;
 
-		public ProcedureModelBuilder2(Devart.SytaTor.ITextCache textCache)
+		public TriggerModelBuilder(Devart.SytaTor.ITextCache textCache)
 		{
 			this.textCache = textCache;
 		}

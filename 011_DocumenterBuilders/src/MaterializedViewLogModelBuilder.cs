@@ -11,14 +11,14 @@ namespace DocumenterBuilders
 	/// <summary>
 	/// A builder class for creating Oracle materialized view log documentation models with and without model parameter.
 	/// </summary>
-	internal class MaterializedViewModelBuilder2 : IModelBuilder, IEmptyModelBuilder
+	internal class MaterializedViewLogModelBuilder : IModelBuilder, IEmptyModelBuilder
 	{
 		private readonly ITextCache textCache;
 
 		/// <summary>
-		/// Constructs instance of <see cref="MaterializedViewModelBuilder2"/>.
+		/// Constructs instance of <see cref="MaterializedViewLogModelBuilder"/>.
 		/// </summary>
-		public MaterializedViewModelBuilder2(ITextCache TextCache)
+		public MaterializedViewLogModelBuilder(ITextCache TextCache)
 		{
 			this.textCache = TextCache;
 		}
