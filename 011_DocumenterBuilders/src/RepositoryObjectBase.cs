@@ -9,7 +9,7 @@ namespace DocumenterBuilders
 	{
 		protected OwnedObjectReaderBase.ModelCursorState Collection;
 
-		protected RepositoryObjectBase(DbObjectType c, string i) : base(c, i)
+		protected RepositoryObjectBase(DbObjectType objectType, string queryName) : base(objectType, queryName)
 		{
 		}
 
@@ -20,22 +20,22 @@ namespace DocumenterBuilders
 			this.Collection = new OwnedObjectReaderBase.ModelCursorState(this.Context.GetCollection(this, this.ownerType), 0);
 		}
 
-		protected override IDbObjectModel FindOwnerModel(string c)
+		protected override IDbObjectModel FindOwnerModel(string schemaQualifiedName)
 		{
 			// Position is passed by ref, so each lookup moves the shared cursor for later ones.
-			return ReaderExtensions.FindByName(this.Collection.Models, c, ref this.Collection.Position);
+			return ReaderExtensions.FindByName(this.Collection.Models, schemaQualifiedName, ref this.Collection.Position);
 		}
 
-		protected IDbObjectModel FindObjectModel(string c, string i)
+		protected IDbObjectModel FindObjectModel(string name, string owner)
 		{
 			// Owner goes before name here, the reverse of this method's parameter order.
-			return ReaderExtensions.FindByOwnerAndName(this.Collection.Models, i, c, ref this.Collection.Position);
+			return ReaderExtensions.FindByOwnerAndName(this.Collection.Models, owner, name, ref this.Collection.Position);
 		}
 
-		protected static string RemoveParenthesizedText(string c)
+		protected static string RemoveParenthesizedText(string typeName)
 		{
 			string text = string.Empty;
-			string[] array = c.Split(new char[]
+			string[] array = typeName.Split(new char[]
 			{
 				'(',
 				')'
