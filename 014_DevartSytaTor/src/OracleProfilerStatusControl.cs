@@ -72,7 +72,7 @@ namespace Devart.SytaTor
     {
       ColumnView view = (ColumnView) sender;
 
-      // Compare columns are named "value0", "value1" and so on, and the number after "value" is
+      // Compare columns are named "value1", "value2" and so on, and the number after "value" is
       // the run index.
       if (e.Column.FieldName.StartsWith("value") && IsCompare && e.Value != null)
       {
@@ -93,7 +93,7 @@ namespace Devart.SytaTor
         int index = int.Parse(e.Column.FieldName.Substring("value".Length), System.Globalization.CultureInfo.InvariantCulture);
         if (IsDifferent.ContainsKey(index))
         {
-          // Moving back index-1 columns reaches "value0", the baseline the delta is measured
+          // Moving back index-1 columns reaches "value1", the baseline the delta is measured
           // against.
           object currValue = view.GetRowCellValue(view.GetRowHandle(e.ListSourceRowIndex), view.Columns[view.Columns.IndexOf(e.Column) - index + 1]);
           long currValueI64 = (MiscUtils.IsNull(currValue) ? 0 : Convert.ToInt64(currValue));
