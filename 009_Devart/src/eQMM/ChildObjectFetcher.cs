@@ -31,8 +31,8 @@ namespace eQMM
 				// The child takes its root's RootUID, and the root itself becomes its parent.
 				model.RootUID = rootModel.RootUID;
 				model.ParentUID = rootModel.UID;
-				model.Parent = lQ5o(rootName, rootModel.Type, DbObjectReferenceType.Cache);
-				jQ5W(model, this.objectType);
+				model.Parent = CreateModelReference(rootName, rootModel.Type, DbObjectReferenceType.Cache);
+				AddFetchedModel(model, this.objectType);
 			}
 		}
 

@@ -48,7 +48,7 @@ namespace eQMM
 			// parent.
 			name.RootUID = name.ParentUID = serverModel.UID;
 
-			var model = new OracleSchemaModel(name, dQ56());
+			var model = new OracleSchemaModel(name, GetModelLocation());
 			model.Members.LoadUpMask = DbObjectType.Schema;
 			AddSchemaModel(model);
 		}
@@ -63,7 +63,7 @@ namespace eQMM
 			}
 
 			model.Parent = new DbObjectReference { ObjectType = DbObjectType.Server };
-			jQ5W(model, null);
+			AddFetchedModel(model, null);
 		}
 	}
 
@@ -104,13 +104,13 @@ namespace eQMM
 			};
 			name.RootUID = name.ParentUID = rootModel.UID;
 
-			var model = new OracleMaterializedViewModel(name, dQ56());
+			var model = new OracleMaterializedViewModel(name, GetModelLocation());
 			// The parent is a cache reference to the database model, and its Object is set at once
 			// so it needs no later lookup.
-			model.Parent = lQ5o(rootModel.Name, DbObjectType.Database, DbObjectReferenceType.Cache);
+			model.Parent = CreateModelReference(rootModel.Name, DbObjectType.Database, DbObjectReferenceType.Cache);
 			model.Parent.Object = rootModel;
 
-			jQ5W(model, null);
+			AddFetchedModel(model, null);
 		}
 
 		private Devart.SytaTor.IDbObjectModel databaseModel;

@@ -7,7 +7,7 @@ using Devart.Shell;
 namespace eQMM
 {
 	/// <summary> MetadataFetcher </summary>
-	internal abstract class OracleMetadataFetcher : uQ55
+	internal abstract class OracleMetadataFetcher : OracleReaderBase
 	{
 		/// <summary> MetadataFetcher </summary>
 		public OracleMetadataFetcher(string name) : base(name)
@@ -19,9 +19,9 @@ namespace eQMM
 		{
 			// The connection's schema type decides between the current-schema and all-objects
 			// queries for users without DBA rights.
-			var support = dQ56().FindConnectionSupport();
+			var support = GetModelLocation().FindConnectionSupport();
 
-			return OracleMetadataQueries.GetQuery(objectType, KQ5G(), support.SchemaType, schemaName);
+			return OracleMetadataQueries.GetQuery(objectType, GetServerInformation(), support.SchemaType, schemaName);
 		}
 	}
 }

@@ -79,7 +79,7 @@ namespace eQMM
 			// The search starts at the cursor's saved position; after a hit the cursor moves
 			// there, so rows arriving in sorted order are found without rescanning.
 			var start = vs.Position;
-			model = schemaName == null ? uQ55.lQ5y(vs.Models, name, ref start) : uQ55.VQ5u(vs.Models, name, schemaName, ref start);
+			model = schemaName == null ? OracleReaderBase.FindByName(vs.Models, name, ref start) : OracleReaderBase.FindByNameInSchema(vs.Models, name, schemaName, ref start);
 			if (model != null)
 			{
 				vs.Position = start;

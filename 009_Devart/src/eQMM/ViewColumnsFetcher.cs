@@ -28,7 +28,7 @@ namespace eQMM
 		{
 			// Only the name and a built-in data type are set; length, precision and nullability
 			// from the row are ignored for view columns.
-			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), dQ56());
+			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), GetModelLocation());
 			string table = r.GetString(r.GetOrdinal("TABLE_NAME"));
 
 			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));

@@ -23,7 +23,7 @@ namespace eQMM
 
 		protected override IDbObjectModel FindRootModel(string rootName)
 		{
-			return lQ5y(roots.Models, rootName, ref roots.Position);
+			return FindByName(roots.Models, rootName, ref roots.Position);
 		}
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace eQMM
 
 		public override void Read(IDataReader r)
 		{
-			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), dQ56());
+			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), GetModelLocation());
 			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));
 			// Parenthesized text is left out, so TIMESTAMP(6) is the type TIMESTAMP; the precision is
 			// read from its own column.
@@ -39,7 +39,7 @@ namespace eQMM
 				else if (!model.IsNonDimentional)
 				{
 					// From version 9 on, a string's length is in characters (CHAR_LENGTH).
-					model.Length = KQ5G().ServerVersionNumber >= 90000 && model.IsString ? GetInt(r, "CHAR_LENGTH") : GetInt(r, "DATA_LENGTH");
+					model.Length = GetServerInformation().ServerVersionNumber >= 90000 && model.IsString ? GetInt(r, "CHAR_LENGTH") : GetInt(r, "DATA_LENGTH");
 				}
 			}
 			column.DataType = dataType;
