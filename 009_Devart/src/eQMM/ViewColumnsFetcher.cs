@@ -10,7 +10,7 @@ using System.Text;
 
 namespace eQMM
 {
-	internal class ViewColumnsFetcher : YQQY
+	internal class ViewColumnsFetcher : ColumnsFetcherBase
 	{
 		/// <summary> MetadataFetcher </summary>
 		public ViewColumnsFetcher() : base(DbObjectType.View, "Columns of View")
@@ -32,8 +32,9 @@ namespace eQMM
 			string table = r.GetString(r.GetOrdinal("TABLE_NAME"));
 
 			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));
-			// The raw DATA_TYPE text is normalised by YQQY.yQQQ before it becomes the type name.
-			string dataType = YQQY.yQQQ(r.GetString(r.GetOrdinal("DATA_TYPE")));
+			// The raw DATA_TYPE text is normalised by ColumnsFetcherBase.RemoveParenthesizedText
+			// before it becomes the type name.
+			string dataType = ColumnsFetcherBase.RemoveParenthesizedText(r.GetString(r.GetOrdinal("DATA_TYPE")));
 			column.DataType = new DbObjectReference
 			{
 				Name = dataType,

@@ -11,7 +11,7 @@ namespace eQMM
 	/// A fetcher of table and materialized view columns: each row (ALL_TAB_COLS' columns) is a
 	/// column model with its data type, added under its TABLE_NAME's root.
 	/// </summary>
-	internal abstract class YQQg : YQQY
+	internal abstract class YQQg : ColumnsFetcherBase
 	{
 		protected YQQg(DbObjectType type, string name) : base(type, name)
 		{
@@ -23,7 +23,7 @@ namespace eQMM
 			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));
 			// Parenthesized text is left out, so TIMESTAMP(6) is the type TIMESTAMP; the precision is
 			// read from its own column.
-			string typeName = yQQQ(r.GetString(r.GetOrdinal("DATA_TYPE")));
+			string typeName = RemoveParenthesizedText(r.GetString(r.GetOrdinal("DATA_TYPE")));
 			IDbObjectReference dataType = Context.TypeHelper.CreateTypeReference(
 				new List<Tuple<DataTypeModelProperty, string>> { Tuple.Create(DataTypeModelProperty.Name, typeName) },
 				Context.ServerInfo,

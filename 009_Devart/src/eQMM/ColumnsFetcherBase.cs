@@ -6,11 +6,11 @@ namespace eQMM
 	/// A fetcher of the children (columns) of one kind of root object: the roots are looked up by
 	/// name in the kind's collection, from where the last one was found.
 	/// </summary>
-	internal abstract class YQQY : ChildObjectFetcher
+	internal abstract class ColumnsFetcherBase : ChildObjectFetcher
 	{
 		private ModelCursor roots;
 
-		protected YQQY(DbObjectType type, string name) : base(type, name)
+		protected ColumnsFetcherBase(DbObjectType type, string name) : base(type, name)
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace eQMM
 		/// The text without what stands in parentheses: "TIMESTAMP(6) WITH TIME ZONE" gives
 		/// "TIMESTAMP WITH TIME ZONE".
 		/// </summary>
-		internal static string yQQQ(string text)
+		internal static string RemoveParenthesizedText(string text)
 		{
 			string result = string.Empty;
 			string[] parts = text.Split('(', ')');
