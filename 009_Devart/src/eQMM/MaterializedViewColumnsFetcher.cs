@@ -5,7 +5,7 @@ using Devart.SytaTor.Repository;
 
 namespace eQMM
 {
-	internal class MaterializedViewColumnsFetcher : YQQg
+	internal class MaterializedViewColumnsFetcher : OracleColumnReader
 	{
 		/// <summary> MetadataFetcher </summary>
 		public MaterializedViewColumnsFetcher() : base(DbObjectType.MaterializedView, "Columns of Materialized View")

@@ -6,7 +6,7 @@ using Devart.SytaTor.Repository;
 
 namespace eQMM
 {
-	internal class TableColumnsFetcher : YQQg
+	internal class TableColumnsFetcher : OracleColumnReader
 	{
 		/// <summary> MetadataFetcher </summary>
 		public TableColumnsFetcher() : base(DbObjectType.Table, "Columns of Table")

@@ -11,9 +11,9 @@ namespace eQMM
 	/// A fetcher of table and materialized view columns: each row (ALL_TAB_COLS' columns) is a
 	/// column model with its data type, added under its TABLE_NAME's root.
 	/// </summary>
-	internal abstract class YQQg : ColumnsFetcherBase
+	internal abstract class OracleColumnReader : ColumnsFetcherBase
 	{
-		protected YQQg(DbObjectType type, string name) : base(type, name)
+		protected OracleColumnReader(DbObjectType type, string name) : base(type, name)
 		{
 		}
 
