@@ -56,7 +56,7 @@ namespace eQMM
                 case "INTEGER":
                 case "FLOAT":
                 case "NUMBER":
-                    lQQO.iQQ7(columnType, out decimal minDecimal, out decimal maxDecimal);
+                    OracleNumberRange.GetRange(columnType, out decimal minDecimal, out decimal maxDecimal);
                     return new Tuple<object, object>(minDecimal, maxDecimal);
                 case "INTERVAL YEAR TO MONTH":
                     {
@@ -107,7 +107,7 @@ namespace eQMM
                 case "INTEGER":
                 case "FLOAT":
                 case "NUMBER":
-                    return lQQO.TQQi(1, columnType);
+                    return OracleNumberRange.FitStep(1, columnType);
                 case "INTERVAL YEAR TO MONTH":
                     return new YMInterval(0, 1);
                 case "DATE":

@@ -8,14 +8,14 @@ namespace eQMM
 	/// its values, from its precision and scale as Oracle reads them (a negative scale rounds to
 	/// tens, hundreds, …; a scale above the precision leaves only small fractions).
 	/// </summary>
-	internal static class lQQO
+	internal static class OracleNumberRange
 	{
 		/// <summary>
 		/// The smallest and largest values of the type: NUMBER(5,2) gives ±999.99, NUMBER(3,-2)
 		/// ±99900, NUMBER(2,4) ±0.0099; a NUMBER without precision and INTEGER take 38 digits (as many
 		/// as a decimal holds), a FLOAT its binary precision in decimal digits.
 		/// </summary>
-		public static void iQQ7(DgColumnType columnType, out decimal min, out decimal max)
+		public static void GetRange(DgColumnType columnType, out decimal min, out decimal max)
 		{
 			GetPrecisionScale(columnType, out int precision, out int scale);
 			max = MathHelper.GetMaxDecimal(precision, scale);
@@ -26,7 +26,7 @@ namespace eQMM
 		/// The step of value made to fit the type: a multiple of the type's smallest step (10^-s,
 		/// which is 100 for a scale of -2), and no more than the type's largest value.
 		/// </summary>
-		public static decimal TQQi(int value, DgColumnType columnType)
+		public static decimal FitStep(int value, DgColumnType columnType)
 		{
 			GetPrecisionScale(columnType, out int precision, out int scale);
 			decimal step = scale >= 0 ? 1 / MathHelper.Pow10(Math.Min(scale, 28)) : MathHelper.Pow10(-scale);
