@@ -40,10 +40,10 @@ namespace eQMM
 		}
 
 		/// <summary> MetadataFetcher </summary>
-		public override void Read(IDataReader r)
+		public override void Read(IDataReader reader)
 		{
 			var name = new ObjectModelName(Context.NameConverter)
-			{ Parts = { { "Name", r.GetString(0) } } };
+			{ Parts = { { "Name", reader.GetString(0) } } };
 			// Schemas hang straight off the server, so the server is both their root and their
 			// parent.
 			name.RootUID = name.ParentUID = serverModel.UID;
@@ -91,7 +91,7 @@ namespace eQMM
 		}
 
 		/// <summary> MetadataFetcher </summary>
-		public override void Read(IDataReader r)
+		public override void Read(IDataReader reader)
 		{
 			var rootModel = databaseModel;
 
@@ -99,7 +99,7 @@ namespace eQMM
 			{
 				Parts = {
 					{ "Schema", rootModel.Name },
-					{ "Name", r.GetString(r.GetOrdinal("object_name")) }
+					{ "Name", reader.GetString(reader.GetOrdinal("object_name")) }
 				}
 			};
 			name.RootUID = name.ParentUID = rootModel.UID;

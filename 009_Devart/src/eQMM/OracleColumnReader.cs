@@ -17,13 +17,13 @@ namespace eQMM
 		{
 		}
 
-		public override void Read(IDataReader r)
+		public override void Read(IDataReader reader)
 		{
 			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), GetModelLocation());
-			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));
+			column.Name = reader.GetString(reader.GetOrdinal("COLUMN_NAME"));
 			// Parenthesized text is left out, so TIMESTAMP(6) is the type TIMESTAMP; the precision is
 			// read from its own column.
-			string typeName = RemoveParenthesizedText(r.GetString(r.GetOrdinal("DATA_TYPE")));
+			string typeName = RemoveParenthesizedText(reader.GetString(reader.GetOrdinal("DATA_TYPE")));
 			IDbObjectReference dataType = Context.TypeHelper.CreateTypeReference(
 				new List<Tuple<DataTypeModelProperty, string>> { Tuple.Create(DataTypeModelProperty.Name, typeName) },
 				Context.ServerInfo,
@@ -33,36 +33,36 @@ namespace eQMM
 			{
 				if (model.IsFloat || model.IsTimeStamp || model.IsInterval)
 				{
-					model.Precision = GetInt(r, "DATA_PRECISION");
-					model.Scale = GetInt(r, "DATA_SCALE");
+					model.Precision = GetInt(reader, "DATA_PRECISION");
+					model.Scale = GetInt(reader, "DATA_SCALE");
 				}
 				else if (!model.IsNonDimentional)
 				{
 					// From version 9 on, a string's length is in characters (CHAR_LENGTH).
-					model.Length = GetServerInformation().ServerVersionNumber >= 90000 && model.IsString ? GetInt(r, "CHAR_LENGTH") : GetInt(r, "DATA_LENGTH");
+					model.Length = GetServerInformation().ServerVersionNumber >= 90000 && model.IsString ? GetInt(reader, "CHAR_LENGTH") : GetInt(reader, "DATA_LENGTH");
 				}
 			}
 			column.DataType = dataType;
 			if (typeName != "XMLTYPE")
 			{
-				column.DataTypeOwner = r.GetString(r.GetOrdinal("DATA_TYPE_OWNER"));
+				column.DataTypeOwner = reader.GetString(reader.GetOrdinal("DATA_TYPE_OWNER"));
 			}
-			string charUsed = r.GetString(r.GetOrdinal("CHAR_USED"));
+			string charUsed = reader.GetString(reader.GetOrdinal("CHAR_USED"));
 			if (!string.IsNullOrEmpty(charUsed))
 			{
 				column.CharUsed = string.Equals(charUsed, "B", StringComparison.OrdinalIgnoreCase) ? "Byte" : "Char";
 			}
-			column.Nullable = r.GetString(r.GetOrdinal("NULLABLE")) == "Y";
+			column.Nullable = reader.GetString(reader.GetOrdinal("NULLABLE")) == "Y";
 			// The materialized view query has no DATA_DEFAULT, DATA_TYPE_MOD or VIRTUAL_COLUMN.
-			column.DefaultValue = ReaderExtensions.GetValueOrDefault<string>(r, "DATA_DEFAULT", null)?.TrimEnd('\n', '\r', '\t', ' ');
-			column.IsReference = ReaderExtensions.GetValueOrDefault<string>(r, "DATA_TYPE_MOD", null) == "REF";
-			column.IsVirtual = ReaderExtensions.GetValueOrDefault<string>(r, "VIRTUAL_COLUMN", null) == "YES";
-			AddChildModel(column, r.GetString(r.GetOrdinal("TABLE_NAME")));
+			column.DefaultValue = ReaderExtensions.GetValueOrDefault<string>(reader, "DATA_DEFAULT", null)?.TrimEnd('\n', '\r', '\t', ' ');
+			column.IsReference = ReaderExtensions.GetValueOrDefault<string>(reader, "DATA_TYPE_MOD", null) == "REF";
+			column.IsVirtual = ReaderExtensions.GetValueOrDefault<string>(reader, "VIRTUAL_COLUMN", null) == "YES";
+			AddChildModel(column, reader.GetString(reader.GetOrdinal("TABLE_NAME")));
 		}
 
-		private static int? GetInt(IDataReader r, string name)
+		private static int? GetInt(IDataReader reader, string name)
 		{
-			object value = r.GetValue(r.GetOrdinal(name));
+			object value = reader.GetValue(reader.GetOrdinal(name));
 			return Convert.IsDBNull(value) ? (int?)null : Convert.ToInt32(value);
 		}
 	}

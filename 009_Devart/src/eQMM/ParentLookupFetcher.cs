@@ -20,7 +20,7 @@ namespace eQMM
 		private SortedList<Devart.SytaTor.DbObjectType, ModelCursor> parentCollections;
 
 		/// <summary> MetadataFetcher </summary>
-		protected ParentLookupFetcher(string n, params DbObjectType[] parentTypes) : base(null, n)
+		protected ParentLookupFetcher(string name, params DbObjectType[] parentTypes) : base(null, name)
 		{
 			this.parentTypes = parentTypes;
 		}
@@ -53,11 +53,11 @@ namespace eQMM
 		protected Devart.SytaTor.IDbObjectModel FindParentModel(DbObjectType objectType, string schemaName, string name)
 		{
 			IDbObjectModel model;
-			ModelCursor arg;
+			ModelCursor cursor;
 			// An object kind whose collection was not loaded gives null instead of throwing.
-			if (!parentCollections.TryGetValue(objectType, out arg))
+			if (!parentCollections.TryGetValue(objectType, out cursor))
 				return null;
-			return TryFind(arg, schemaName, name, out model) ? model : null;
+			return TryFind(cursor, schemaName, name, out model) ? model : null;
 		}
 
 		/// <summary> MetadataFetcher </summary>
@@ -74,15 +74,15 @@ namespace eQMM
 			return null;
 		}
 
-		private bool TryFind(ModelCursor vs, string schemaName, string name, out Devart.SytaTor.IDbObjectModel model)
+		private bool TryFind(ModelCursor cursor, string schemaName, string name, out Devart.SytaTor.IDbObjectModel model)
 		{
 			// The search starts at the cursor's saved position; after a hit the cursor moves
 			// there, so rows arriving in sorted order are found without rescanning.
-			var start = vs.Position;
-			model = schemaName == null ? OracleReaderBase.FindByName(vs.Models, name, ref start) : OracleReaderBase.FindByNameInSchema(vs.Models, name, schemaName, ref start);
+			var start = cursor.Position;
+			model = schemaName == null ? OracleReaderBase.FindByName(cursor.Models, name, ref start) : OracleReaderBase.FindByNameInSchema(cursor.Models, name, schemaName, ref start);
 			if (model != null)
 			{
-				vs.Position = start;
+				cursor.Position = start;
 				return true;
 			}
 			return false;
@@ -101,37 +101,37 @@ namespace eQMM
 				(name, pos, type, desc) =>
 					new DbObjectReference { Name = dataTypeName, ReferenceType = DbObjectReferenceType.BuiltInDataType, ObjectType = type });
 
-			var o = (OracleDataTypeModel)result.Object;
-			if (o != null)
+			var dataType = (OracleDataTypeModel)result.Object;
+			if (dataType != null)
 			{
-				var v = row.GetValue(row.GetOrdinal("DATA_SCALE"));
-				if (!Convert.IsDBNull(v))
+				var value = row.GetValue(row.GetOrdinal("DATA_SCALE"));
+				if (!Convert.IsDBNull(value))
 				{
-					o.Scale = Convert.ToInt32(v);
+					dataType.Scale = Convert.ToInt32(value);
 				}
-				v = row.GetValue(row.GetOrdinal("DATA_PRECISION"));
-				if (!Convert.IsDBNull(v))
+				value = row.GetValue(row.GetOrdinal("DATA_PRECISION"));
+				if (!Convert.IsDBNull(value))
 				{
-					o.Precision = Convert.ToInt32(v);
+					dataType.Precision = Convert.ToInt32(value);
 				}
 				// ServerVersionNumber 90000 counts as version 9; from that version on, string
 				// types use CHAR_LENGTH (characters), and other cases use DATA_LENGTH (bytes).
-				if (Context.ServerInfo.ServerVersionNumber >= 9 * 10000 && o.IsString)
+				if (Context.ServerInfo.ServerVersionNumber >= 9 * 10000 && dataType.IsString)
 				{
-					v = row.GetValue(row.GetOrdinal("CHAR_LENGTH"));
-					if (!Convert.IsDBNull(v))
+					value = row.GetValue(row.GetOrdinal("CHAR_LENGTH"));
+					if (!Convert.IsDBNull(value))
 					{
 						// Reads the value through GetInt32 after the DBNull check; scale and
 						// precision are converted with Convert.ToInt32 instead.
-						o.Length = row.GetInt32(row.GetOrdinal("CHAR_LENGTH"));
+						dataType.Length = row.GetInt32(row.GetOrdinal("CHAR_LENGTH"));
 					}
 				}
 				else
 				{
-					v = row.GetValue(row.GetOrdinal("DATA_LENGTH"));
-					if (!Convert.IsDBNull(v))
+					value = row.GetValue(row.GetOrdinal("DATA_LENGTH"));
+					if (!Convert.IsDBNull(value))
 					{
-						o.Length = row.GetInt32(row.GetOrdinal("DATA_LENGTH"));
+						dataType.Length = row.GetInt32(row.GetOrdinal("DATA_LENGTH"));
 					}
 				}
 			}

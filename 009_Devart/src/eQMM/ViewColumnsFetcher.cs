@@ -24,17 +24,17 @@ namespace eQMM
 		}
 
 		/// <summary> MetadataFetcher </summary>
-		public override void Read(IDataReader r)
+		public override void Read(IDataReader reader)
 		{
 			// Only the name and a built-in data type are set; length, precision and nullability
 			// from the row are ignored for view columns.
 			var column = new OracleColumnModel(new ObjectModelName(Context.NameConverter), GetModelLocation());
-			string table = r.GetString(r.GetOrdinal("TABLE_NAME"));
+			string table = reader.GetString(reader.GetOrdinal("TABLE_NAME"));
 
-			column.Name = r.GetString(r.GetOrdinal("COLUMN_NAME"));
+			column.Name = reader.GetString(reader.GetOrdinal("COLUMN_NAME"));
 			// The raw DATA_TYPE text is normalised by ColumnsFetcherBase.RemoveParenthesizedText
 			// before it becomes the type name.
-			string dataType = ColumnsFetcherBase.RemoveParenthesizedText(r.GetString(r.GetOrdinal("DATA_TYPE")));
+			string dataType = ColumnsFetcherBase.RemoveParenthesizedText(reader.GetString(reader.GetOrdinal("DATA_TYPE")));
 			column.DataType = new DbObjectReference
 			{
 				Name = dataType,
