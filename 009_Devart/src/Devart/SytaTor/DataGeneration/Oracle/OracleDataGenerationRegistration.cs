@@ -25,7 +25,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 			oracle.Register<OracleDgRegistrator, DgRegistrator>();
 			oracle.Register<OracleDgColumnTypeHelper, IDgColumnTypeHelper>();
 			oracle.Register<DatabaseValueConverter, IDgDatabaseValueConverter>();
-			oracle.Register<eQMM.OracleDocumentConverter, DgDocumentConverter>();
+			oracle.Register<OracleDocumentConverter, DgDocumentConverter>();
 			oracle.Register<OracleCacheDataSource, CacheDataSource>();
 			oracle.Register<OracleDatabaseCacheRepository, DatabaseCacheRepository>();
 			oracle.Register<OracleDataSynchronizationOptions, DgDataSynchronizationOptions>();

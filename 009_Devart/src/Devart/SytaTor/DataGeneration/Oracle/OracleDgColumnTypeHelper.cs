@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
-	/// The Oracle column type helper of data generation (eQMM.OracleColumnTypeHelper), which also
+	/// The Oracle column type helper of data generation (OracleColumnTypeHelper), which also
 	/// tells the types that data can be generated for.
 	/// </summary>
-	internal class OracleDgColumnTypeHelper : eQMM.OracleColumnTypeHelper
+	internal class OracleDgColumnTypeHelper : OracleColumnTypeHelper
 	{
 		/// <summary>
 		/// The types the helper describes and the value converter converts; BFILE, ROWID, UROWID and

@@ -12,7 +12,7 @@ using Devart.Shell.Common;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
     /// <summary>
     /// Describes each column type of this engine to the generator. Types are matched by their exact

@@ -7,7 +7,7 @@ using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
 
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary> MetadataFetcher </summary>
 	internal abstract class ParentLookupFetcher : ChildObjectFetcher

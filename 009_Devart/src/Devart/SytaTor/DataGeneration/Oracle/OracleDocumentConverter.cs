@@ -8,7 +8,7 @@ using Devart.Shell;
 using System;
 using System.Xml;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
     internal sealed class OracleDocumentConverter : DgDocumentConverter
     {

@@ -8,7 +8,7 @@ using System.Data;
 using System.Text;
 
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	internal class ViewColumnsFetcher : ColumnsFetcherBase
 	{

@@ -1,7 +1,7 @@
 using System;
 using Devart.SytaTor.DataGeneration;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
 	/// The values a NUMBER (FLOAT, INTEGER, DECIMAL) column holds: its range and the steps between

@@ -1,7 +1,7 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Repository;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
 	/// The base of the metadata fetchers: a catalog reader (LookupReaderBase) under the names the

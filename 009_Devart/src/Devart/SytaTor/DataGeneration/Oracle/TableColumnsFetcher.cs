@@ -4,7 +4,7 @@ using Devart.SytaTor.DbObjectModels.Oracle;
 
 using Devart.SytaTor.Repository;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	internal class TableColumnsFetcher : OracleColumnReader
 	{

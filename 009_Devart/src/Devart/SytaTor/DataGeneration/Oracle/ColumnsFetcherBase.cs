@@ -1,6 +1,6 @@
 using Devart.SytaTor;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
 	/// A fetcher of the children (columns) of one kind of root object: the roots are looked up by

@@ -5,7 +5,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
 	/// A fetcher of table and materialized view columns: each row (ALL_TAB_COLS' columns) is a

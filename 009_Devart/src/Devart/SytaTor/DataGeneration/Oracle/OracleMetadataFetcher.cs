@@ -4,7 +4,7 @@ using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary> MetadataFetcher </summary>
 	internal abstract class OracleMetadataFetcher : OracleReaderBase

@@ -3,7 +3,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	internal class MaterializedViewColumnsFetcher : OracleColumnReader
 	{

@@ -6,7 +6,7 @@ using Devart.SytaTor.DbObjectModels.Oracle;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
-namespace eQMM
+namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
 	/// Builds the catalog SQL for one object kind, picking the DBA, ALL or USER dictionary views by
