@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using aWjF;
 using Devart.ComponentModel;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 using Devart.SytaTor.ExecutionListener.Interfaces;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using aWjF;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
 

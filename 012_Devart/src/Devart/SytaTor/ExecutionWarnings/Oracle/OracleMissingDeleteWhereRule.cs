@@ -1,5 +1,4 @@
 using System;
-using aWjF;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 using Devart.SytaTor.ExecutionListener.Interfaces;
 using Devart.SytaTor.LanguageService.Lexer;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using aWjF;
 using Devart.ComponentModel;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 using Devart.SytaTor.ExecutionListener.Interfaces;

@@ -1,8 +1,7 @@
 using System;
-using Devart.SytaTor.ExecutionWarnings.Oracle;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// The BEGIN … END and CASE … END nesting of the tokens a detector is given. An END closes

@@ -1,7 +1,7 @@
 using System;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// Finds the table name of a DELETE or TRUNCATE: the first identifier after it (FROM, TABLE and

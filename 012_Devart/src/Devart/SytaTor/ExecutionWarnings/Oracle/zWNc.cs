@@ -1,21 +1,21 @@
 using System;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
-	/// Finds TRUNCATE.
+	/// Finds DELETE.
 	/// </summary>
-	internal class JWN5 : YWE9
+	internal class zWNc : YWE9
 	{
 		private EventHandler<IToken> found;
 
-		public void CWNf(EventHandler<IToken> handler)
+		public void EWNq(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
 
-		public override void tWNn(IToken token)
+		public override void PWNb(IToken token)
 		{
 			found?.Invoke(this, token);
 		}

@@ -1,21 +1,21 @@
 using System;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
-	/// Finds DELETE.
+	/// Finds TRUNCATE.
 	/// </summary>
-	internal class zWNc : YWE9
+	internal class JWN5 : YWE9
 	{
 		private EventHandler<IToken> found;
 
-		public void EWNq(EventHandler<IToken> handler)
+		public void CWNf(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
 
-		public override void PWNb(IToken token)
+		public override void tWNn(IToken token)
 		{
 			found?.Invoke(this, token);
 		}

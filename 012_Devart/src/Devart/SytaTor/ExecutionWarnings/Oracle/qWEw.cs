@@ -1,7 +1,7 @@
 using Devart.SytaTor;
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// The Oracle execution listener: the warnings of the Oracle rules before an Oracle script

@@ -1,8 +1,7 @@
 using System;
-using Devart.SytaTor.ExecutionWarnings.Oracle;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// Finds what a CREATE defines: a stored unit, PROCEDURE, FUNCTION, PACKAGE or TYPE (PWEb); a

@@ -1,8 +1,7 @@
 using System;
-using Devart.SytaTor.ExecutionWarnings.Oracle;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// Finds the start of a statement other than DELETE and CREATE: the first token after a

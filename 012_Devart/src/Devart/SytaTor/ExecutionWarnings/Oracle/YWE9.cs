@@ -1,7 +1,7 @@
 using System;
 using Devart.SytaTor.LanguageService.Lexer;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// A detector of the execution warnings' rules: the parser hands it every token (vWN0), then

@@ -1,9 +1,8 @@
 using System;
-using Devart.SytaTor.ExecutionWarnings.Oracle;
 using Devart.SytaTor.LanguageService.Lexer;
 using Devart.SytaTor.LanguageService.Oracle;
 
-namespace aWjF
+namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// Finds the end of a block: the delimiter, or the end of the text, after the END that closes
