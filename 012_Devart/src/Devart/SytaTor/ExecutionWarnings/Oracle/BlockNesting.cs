@@ -23,14 +23,14 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// </summary>
 		public bool Next(IToken token)
 		{
-			bool closed = endPending && !YWE9.IsWord(token, "IF") && !token.IsLoop();
-			bool endCase = endPending && YWE9.IsWord(token, "CASE");
+			bool closed = endPending && !DetectorBase.IsWord(token, "IF") && !token.IsLoop();
+			bool endCase = endPending && DetectorBase.IsWord(token, "CASE");
 			if (closed)
 			{
 				Depth = Math.Max(0, Depth - 1);
 			}
-			endPending = YWE9.IsWord(token, "END");
-			if (YWE9.IsWord(token, "CASE") && !endCase)
+			endPending = DetectorBase.IsWord(token, "END");
+			if (DetectorBase.IsWord(token, "CASE") && !endCase)
 			{
 				Depth++;
 			}

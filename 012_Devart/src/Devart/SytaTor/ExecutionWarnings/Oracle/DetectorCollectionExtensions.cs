@@ -19,83 +19,83 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// <summary>
 		/// Called for every token, before any kind-specific call.
 		/// </summary>
-		public static void ProcessToken(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessToken(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.vWN0(token);
+				rule.OnToken(token);
 			}
 		}
 
-		public static void ProcessDelimiter(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessDelimiter(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.SWNp(token);
+				rule.OnDelimiter(token);
 			}
 		}
 
-		public static void ProcessTruncate(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessTruncate(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.tWNn(token);
+				rule.OnTruncate(token);
 			}
 		}
 
-		public static void ProcessCreate(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessCreate(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.PWNl(token);
+				rule.OnCreate(token);
 			}
 		}
 
-		public static void ProcessSet(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessSet(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.QWNh(token);
+				rule.OnSet(token);
 			}
 		}
 
-		public static void ProcessWhere(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessWhere(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.MWNK(token);
+				rule.OnWhere(token);
 			}
 		}
 
-		public static void ProcessTrigger(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessTrigger(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.LWNJ(token);
+				rule.OnTrigger(token);
 			}
 		}
 
-		public static void ProcessUpdate(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessUpdate(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.gWNH(token);
+				rule.OnUpdate(token);
 			}
 		}
 
-		public static void ProcessProcedure(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessProcedure(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.uWNx(token);
+				rule.OnProcedure(token);
 			}
 		}
 
-		public static void ProcessDelete(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessDelete(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.PWNb(token);
+				rule.OnDelete(token);
 			}
 		}
 
@@ -103,67 +103,67 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// Sent once after the last token so that a statement without a trailing delimiter still
 		/// reaches its end.
 		/// </summary>
-		public static void ProcessEnd(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessEnd(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.DWNz(token);
+				rule.OnTextEnd(token);
 			}
 		}
 
-		public static void ProcessPackage(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessPackage(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.YWND(token);
+				rule.OnPackage(token);
 			}
 		}
 
-		public static void ProcessFunction(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessFunction(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.CWN8(token);
+				rule.OnFunction(token);
 			}
 		}
 
-		public static void ProcessBegin(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessBegin(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.zWNR(token);
+				rule.OnBegin(token);
 			}
 		}
 
-		public static void ProcessAs(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessAs(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.EWNU(token);
+				rule.OnAs(token);
 			}
 		}
 
-		public static void ProcessWith(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessWith(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.lWrZ(token);
+				rule.OnWith(token);
 			}
 		}
 
-		public static void ProcessLoop(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessLoop(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.uWr3(token);
+				rule.OnLoop(token);
 			}
 		}
 
-		public static void ProcessIdentifier(this IEnumerable<YWE9> rules, IToken token)
+		public static void ProcessIdentifier(this IEnumerable<DetectorBase> rules, IToken token)
 		{
-			foreach (YWE9 rule in rules)
+			foreach (DetectorBase rule in rules)
 			{
-				rule.zWrI(token);
+				rule.OnIdentifier(token);
 			}
 		}
 	}

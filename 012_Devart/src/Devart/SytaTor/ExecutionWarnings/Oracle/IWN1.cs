@@ -8,7 +8,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the end of a block: the delimiter, or the end of the text, after the END that closes
 	/// the outermost BEGIN.
 	/// </summary>
-	internal class IWN1 : YWE9
+	internal class IWN1 : DetectorBase
 	{
 		private readonly BlockNesting nesting = new BlockNesting();
 		private EventHandler<IToken> found;
@@ -19,12 +19,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			found += handler;
 		}
 
-		public override void zWNR(IToken token)
+		public override void OnBegin(IToken token)
 		{
 			nesting.Begin();
 		}
 
-		public override void vWN0(IToken token)
+		public override void OnToken(IToken token)
 		{
 			closed |= nesting.Next(token) && nesting.Depth == 0;
 			if (token.IsDelimiter() && (closed || token.Type == OracleTokens.Slash))
@@ -33,7 +33,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			}
 		}
 
-		public override void DWNz(IToken token)
+		public override void OnTextEnd(IToken token)
 		{
 			closed |= nesting.End();
 			Raise(token);

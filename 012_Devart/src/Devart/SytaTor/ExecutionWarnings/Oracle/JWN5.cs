@@ -6,7 +6,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds TRUNCATE.
 	/// </summary>
-	internal class JWN5 : YWE9
+	internal class JWN5 : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			found += handler;
 		}
 
-		public override void tWNn(IToken token)
+		public override void OnTruncate(IToken token)
 		{
 			found?.Invoke(this, token);
 		}

@@ -32,7 +32,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// Rebuilt on each access, so detector changes made by a handler apply to the very next
 		/// call, and the array being iterated is a snapshot unaffected by those changes.
 		/// </summary>
-		private YWE9[] ActiveDetectors
+		private DetectorBase[] ActiveDetectors
 		{
 			get { return Rules.SelectMany((RuleBase rule) => rule.Detectors).ToArray(); }
 		}

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// </summary>
 	internal abstract class RuleBase : BaseRule
 	{
-		private readonly List<YWE9> activeDetectors = new List<YWE9>();
+		private readonly List<DetectorBase> activeDetectors = new List<DetectorBase>();
 
 		private int startLine;
 
@@ -22,7 +22,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		{
 		}
 
-		public IReadOnlyCollection<YWE9> Detectors
+		public IReadOnlyCollection<DetectorBase> Detectors
 		{
 			get { return activeDetectors.AsReadOnly(); }
 		}
@@ -37,10 +37,10 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// Duplicates are ignored, so adding a detector already active keeps a single entry and it
 		/// sees each token once.
 		/// </summary>
-		protected void AddDetectors(params YWE9[] items)
+		protected void AddDetectors(params DetectorBase[] items)
 		{
 			Argument.VerifyNotNull(items, "items");
-			foreach (YWE9 item in items)
+			foreach (DetectorBase item in items)
 			{
 				if (!activeDetectors.Contains(item))
 				{
@@ -52,10 +52,10 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// <summary>
 		/// Removing a detector that is not active does nothing.
 		/// </summary>
-		protected void RemoveDetectors(params YWE9[] items)
+		protected void RemoveDetectors(params DetectorBase[] items)
 		{
 			Argument.VerifyNotNull(items, "items");
-			foreach (YWE9 item in items)
+			foreach (DetectorBase item in items)
 			{
 				activeDetectors.Remove(item);
 			}

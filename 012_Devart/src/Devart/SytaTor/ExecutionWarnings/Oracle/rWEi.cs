@@ -7,7 +7,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the table name of a DELETE or TRUNCATE: the first identifier after it (FROM, TABLE and
 	/// the other keywords are no identifiers).
 	/// </summary>
-	internal class rWEi : YWE9
+	internal class rWEi : DetectorBase
 	{
 		private EventHandler<IToken> found;
 		private string name;
@@ -25,7 +25,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			return name;
 		}
 
-		public override void zWrI(IToken token)
+		public override void OnIdentifier(IToken token)
 		{
 			name = token.Text;
 			found?.Invoke(this, token);

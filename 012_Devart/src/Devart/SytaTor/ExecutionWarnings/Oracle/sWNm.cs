@@ -7,7 +7,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the start of a statement other than DELETE and CREATE: the first token after a
 	/// delimiter, or of the text.
 	/// </summary>
-	internal class sWNm : YWE9
+	internal class sWNm : DetectorBase
 	{
 		private EventHandler<IToken> found;
 		private bool started;
@@ -17,7 +17,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			found += handler;
 		}
 
-		public override void vWN0(IToken token)
+		public override void OnToken(IToken token)
 		{
 			if (started || token.IsDelimiter())
 			{
@@ -30,7 +30,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			}
 		}
 
-		public override void SWNp(IToken token)
+		public override void OnDelimiter(IToken token)
 		{
 			started = false;
 		}

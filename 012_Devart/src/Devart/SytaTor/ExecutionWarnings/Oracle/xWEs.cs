@@ -8,7 +8,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the end of a statement: a ';' outside BEGIN … END and CASE … END, or a '/' line
 	/// (pWEF); or the end of the text (TWEO).
 	/// </summary>
-	internal class xWEs : YWE9
+	internal class xWEs : DetectorBase
 	{
 		private readonly BlockNesting nesting = new BlockNesting();
 		private EventHandler<IToken> terminated;
@@ -24,12 +24,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			ended += handler;
 		}
 
-		public override void zWNR(IToken token)
+		public override void OnBegin(IToken token)
 		{
 			nesting.Begin();
 		}
 
-		public override void vWN0(IToken token)
+		public override void OnToken(IToken token)
 		{
 			nesting.Next(token);
 			if (token.IsDelimiter() && (nesting.Depth == 0 || token.Type == OracleTokens.Slash))
@@ -39,7 +39,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			}
 		}
 
-		public override void DWNz(IToken token)
+		public override void OnTextEnd(IToken token)
 		{
 			nesting.Reset();
 			terminated?.Invoke(this, token);

@@ -6,7 +6,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds WHERE.
 	/// </summary>
-	internal class yWNO : YWE9
+	internal class yWNO : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			found += handler;
 		}
 
-		public override void MWNK(IToken token)
+		public override void OnWhere(IToken token)
 		{
 			found?.Invoke(this, token);
 		}

@@ -8,7 +8,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// TRIGGER, whose body is a block (YWER); anything else (jWED). OR REPLACE and the edition
 	/// words before it are passed over.
 	/// </summary>
-	internal class zWEn : YWE9
+	internal class zWEn : DetectorBase
 	{
 		private static readonly string[] Modifiers = { "OR", "REPLACE", "EDITIONABLE", "NONEDITIONABLE", "EDITIONING" };
 
@@ -32,12 +32,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			otherDefinitionFound += handler;
 		}
 
-		public override void PWNl(IToken token)
+		public override void OnCreate(IToken token)
 		{
 			created = true;
 		}
 
-		public override void vWN0(IToken token)
+		public override void OnToken(IToken token)
 		{
 			if (!created || Array.Exists(Modifiers, word => IsWord(token, word)))
 			{

@@ -6,7 +6,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds DELETE.
 	/// </summary>
-	internal class zWNc : YWE9
+	internal class zWNc : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			found += handler;
 		}
 
-		public override void PWNb(IToken token)
+		public override void OnDelete(IToken token)
 		{
 			found?.Invoke(this, token);
 		}

@@ -4,99 +4,99 @@ using Devart.SytaTor.LanguageService.Lexer;
 namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
-	/// A detector of the execution warnings' rules: the parser hands it every token (vWN0), then
-	/// the call for the token's kind, and DWNz once after the last token. Each detector overrides
+	/// A detector of the execution warnings' rules: the parser hands it every token (OnToken), then
+	/// the call for the token's kind, and OnTextEnd once after the last token. Each detector overrides
 	/// the calls it reacts to and raises its events.
 	/// </summary>
-	internal abstract class YWE9
+	internal abstract class DetectorBase
 	{
 		/// <summary>Every token, before its kind-specific call.</summary>
-		public virtual void vWN0(IToken token)
+		public virtual void OnToken(IToken token)
 		{
 		}
 
 		/// <summary>A statement delimiter: ';' or a '/' line.</summary>
-		public virtual void SWNp(IToken token)
+		public virtual void OnDelimiter(IToken token)
 		{
 		}
 
 		/// <summary>TRUNCATE.</summary>
-		public virtual void tWNn(IToken token)
+		public virtual void OnTruncate(IToken token)
 		{
 		}
 
 		/// <summary>CREATE.</summary>
-		public virtual void PWNl(IToken token)
+		public virtual void OnCreate(IToken token)
 		{
 		}
 
 		/// <summary>SET.</summary>
-		public virtual void QWNh(IToken token)
+		public virtual void OnSet(IToken token)
 		{
 		}
 
 		/// <summary>WHERE.</summary>
-		public virtual void MWNK(IToken token)
+		public virtual void OnWhere(IToken token)
 		{
 		}
 
 		/// <summary>TRIGGER.</summary>
-		public virtual void LWNJ(IToken token)
+		public virtual void OnTrigger(IToken token)
 		{
 		}
 
 		/// <summary>UPDATE.</summary>
-		public virtual void gWNH(IToken token)
+		public virtual void OnUpdate(IToken token)
 		{
 		}
 
 		/// <summary>PROCEDURE.</summary>
-		public virtual void uWNx(IToken token)
+		public virtual void OnProcedure(IToken token)
 		{
 		}
 
 		/// <summary>DELETE.</summary>
-		public virtual void PWNb(IToken token)
+		public virtual void OnDelete(IToken token)
 		{
 		}
 
 		/// <summary>The end of the text, with the last token.</summary>
-		public virtual void DWNz(IToken token)
+		public virtual void OnTextEnd(IToken token)
 		{
 		}
 
 		/// <summary>PACKAGE.</summary>
-		public virtual void YWND(IToken token)
+		public virtual void OnPackage(IToken token)
 		{
 		}
 
 		/// <summary>FUNCTION.</summary>
-		public virtual void CWN8(IToken token)
+		public virtual void OnFunction(IToken token)
 		{
 		}
 
 		/// <summary>BEGIN.</summary>
-		public virtual void zWNR(IToken token)
+		public virtual void OnBegin(IToken token)
 		{
 		}
 
 		/// <summary>AS.</summary>
-		public virtual void EWNU(IToken token)
+		public virtual void OnAs(IToken token)
 		{
 		}
 
 		/// <summary>WITH.</summary>
-		public virtual void lWrZ(IToken token)
+		public virtual void OnWith(IToken token)
 		{
 		}
 
 		/// <summary>LOOP.</summary>
-		public virtual void uWr3(IToken token)
+		public virtual void OnLoop(IToken token)
 		{
 		}
 
 		/// <summary>An identifier.</summary>
-		public virtual void zWrI(IToken token)
+		public virtual void OnIdentifier(IToken token)
 		{
 		}
 
