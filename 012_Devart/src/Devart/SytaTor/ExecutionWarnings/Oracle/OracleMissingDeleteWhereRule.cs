@@ -16,7 +16,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// Three separate statement-end detectors exist so that each state reacts to its own end
 		/// without one handler undoing another's work.
 		/// </summary>
-		private zWNc deleteDetector = new zWNc();
+		private DeleteDetector deleteDetector = new DeleteDetector();
 		private rWEi tableNameDetector = new rWEi();
 		private yWNO whereDetector = new yWNO();
 		private zWEn definitionDetector = new zWEn();
@@ -28,7 +28,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 
 		public OracleMissingDeleteWhereRule(IParsingContext context) : base(context)
 		{
-			deleteDetector.EWNq(new EventHandler<IToken>(OnDeleteFound));
+			deleteDetector.AddDeleteFoundHandler(new EventHandler<IToken>(OnDeleteFound));
 			tableNameDetector.uWEL(new EventHandler<IToken>(OnTableNameFound));
 			whereDetector.vWNV(new EventHandler<IToken>(OnWhereFound));
 			definitionDetector.PWEb(new EventHandler<IToken>(OnDefinitionStarted));

@@ -6,11 +6,11 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds DELETE.
 	/// </summary>
-	internal class zWNc : DetectorBase
+	internal class DeleteDetector : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
-		public void EWNq(EventHandler<IToken> handler)
+		public void AddDeleteFoundHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
