@@ -17,7 +17,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// without one handler undoing another's work.
 		/// </summary>
 		private DeleteDetector deleteDetector = new DeleteDetector();
-		private rWEi tableNameDetector = new rWEi();
+		private TableNameDetector tableNameDetector = new TableNameDetector();
 		private yWNO whereDetector = new yWNO();
 		private zWEn definitionDetector = new zWEn();
 		private IWN1 blockEndDetector = new IWN1();
@@ -29,7 +29,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		public OracleMissingDeleteWhereRule(IParsingContext context) : base(context)
 		{
 			deleteDetector.AddDeleteFoundHandler(new EventHandler<IToken>(OnDeleteFound));
-			tableNameDetector.uWEL(new EventHandler<IToken>(OnTableNameFound));
+			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
 			whereDetector.vWNV(new EventHandler<IToken>(OnWhereFound));
 			definitionDetector.PWEb(new EventHandler<IToken>(OnDefinitionStarted));
 			definitionDetector.YWER(new EventHandler<IToken>(OnBlockDefinitionStarted));
@@ -135,13 +135,13 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			RemoveDetectors(whereDetector, deleteStatementEndDetector);
 			// RaiseWarning throws, so execution of the listener stops here with the table name and
 			// start line.
-			RaiseWarning(ExecutionWarningsSR.DeleteWithoutWhere, tableNameDetector.yWE4(), "OracleDelete");
+			RaiseWarning(ExecutionWarningsSR.DeleteWithoutWhere, tableNameDetector.GetTableName(), "OracleDelete");
 		}
 
 		private void OnDeleteStatementEnded(object sender, IToken token)
 		{
 			RemoveDetectors(whereDetector, deleteStatementEndDetector);
-			RaiseWarning(ExecutionWarningsSR.DeleteWithoutWhere, tableNameDetector.yWE4(), "OracleDelete");
+			RaiseWarning(ExecutionWarningsSR.DeleteWithoutWhere, tableNameDetector.GetTableName(), "OracleDelete");
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	{
 		private JWN5 truncateDetector = new JWN5();
 
-		private rWEi tableNameDetector = new rWEi();
+		private TableNameDetector tableNameDetector = new TableNameDetector();
 
 		private xWEs statementEndDetector = new xWEs();
 
@@ -21,7 +21,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			: base(context)
 		{
 			truncateDetector.CWNf(new EventHandler<IToken>(OnTruncateFound));
-			tableNameDetector.uWEL(new EventHandler<IToken>(OnTableNameFound));
+			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
 			// statementEndDetector is added with the table-name detector, so a TRUNCATE whose
 			// statement ends before a table name gives no warning.
 			statementEndDetector.pWEF(new EventHandler<IToken>(OnStatementEnded));
@@ -45,7 +45,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		{
 			// Any TRUNCATE with a table name warns; RaiseWarning throws, so nothing after this
 			// runs.
-			RaiseWarning(ExecutionWarningsSR.Truncate, tableNameDetector.yWE4(), "OracleTruncate");
+			RaiseWarning(ExecutionWarningsSR.Truncate, tableNameDetector.GetTableName(), "OracleTruncate");
 		}
 	}
 }

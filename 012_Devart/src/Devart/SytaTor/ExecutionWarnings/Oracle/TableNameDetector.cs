@@ -7,12 +7,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the table name of a DELETE or TRUNCATE: the first identifier after it (FROM, TABLE and
 	/// the other keywords are no identifiers).
 	/// </summary>
-	internal class rWEi : DetectorBase
+	internal class TableNameDetector : DetectorBase
 	{
 		private EventHandler<IToken> found;
 		private string name;
 
-		public void uWEL(EventHandler<IToken> handler)
+		public void AddTableNameFoundHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
@@ -20,7 +20,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// <summary>
 		/// The name found last, as written.
 		/// </summary>
-		public string yWE4()
+		public string GetTableName()
 		{
 			return name;
 		}
