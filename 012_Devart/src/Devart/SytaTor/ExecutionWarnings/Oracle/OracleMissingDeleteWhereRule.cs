@@ -18,7 +18,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		/// </summary>
 		private DeleteDetector deleteDetector = new DeleteDetector();
 		private TableNameDetector tableNameDetector = new TableNameDetector();
-		private yWNO whereDetector = new yWNO();
+		private WhereDetector whereDetector = new WhereDetector();
 		private zWEn definitionDetector = new zWEn();
 		private IWN1 blockEndDetector = new IWN1();
 		private sWNm otherStatementDetector = new sWNm();
@@ -30,7 +30,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		{
 			deleteDetector.AddDeleteFoundHandler(new EventHandler<IToken>(OnDeleteFound));
 			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
-			whereDetector.vWNV(new EventHandler<IToken>(OnWhereFound));
+			whereDetector.AddWhereFoundHandler(new EventHandler<IToken>(OnWhereFound));
 			definitionDetector.PWEb(new EventHandler<IToken>(OnDefinitionStarted));
 			definitionDetector.YWER(new EventHandler<IToken>(OnBlockDefinitionStarted));
 			definitionDetector.jWED(new EventHandler<IToken>(OnOtherDefinitionStarted));

@@ -6,11 +6,11 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds WHERE.
 	/// </summary>
-	internal class yWNO : DetectorBase
+	internal class WhereDetector : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
-		public void vWNV(EventHandler<IToken> handler)
+		public void AddWhereFoundHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
