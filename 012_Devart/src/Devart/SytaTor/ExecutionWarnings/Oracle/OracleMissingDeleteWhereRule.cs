@@ -19,7 +19,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		private DeleteDetector deleteDetector = new DeleteDetector();
 		private TableNameDetector tableNameDetector = new TableNameDetector();
 		private WhereDetector whereDetector = new WhereDetector();
-		private zWEn definitionDetector = new zWEn();
+		private DefinitionDetector definitionDetector = new DefinitionDetector();
 		private IWN1 blockEndDetector = new IWN1();
 		private sWNm otherStatementDetector = new sWNm();
 		private xWEs skippedStatementEndDetector = new xWEs();
@@ -31,9 +31,9 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			deleteDetector.AddDeleteFoundHandler(new EventHandler<IToken>(OnDeleteFound));
 			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
 			whereDetector.AddWhereFoundHandler(new EventHandler<IToken>(OnWhereFound));
-			definitionDetector.PWEb(new EventHandler<IToken>(OnDefinitionStarted));
-			definitionDetector.YWER(new EventHandler<IToken>(OnBlockDefinitionStarted));
-			definitionDetector.jWED(new EventHandler<IToken>(OnOtherDefinitionStarted));
+			definitionDetector.AddDefinitionFoundHandler(new EventHandler<IToken>(OnDefinitionStarted));
+			definitionDetector.AddBlockDefinitionFoundHandler(new EventHandler<IToken>(OnBlockDefinitionStarted));
+			definitionDetector.AddOtherDefinitionFoundHandler(new EventHandler<IToken>(OnOtherDefinitionStarted));
 			otherStatementDetector.jWN2(new EventHandler<IToken>(OnOtherStatementStarted));
 			blockEndDetector.AWNa(new EventHandler<IToken>(OnBlockEnded));
 			skippedStatementEndDetector.TWEO(new EventHandler<IToken>(OnSkippedStatementTerminated));

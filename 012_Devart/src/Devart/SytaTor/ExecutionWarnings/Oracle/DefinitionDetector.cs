@@ -4,11 +4,11 @@ using Devart.SytaTor.LanguageService.Lexer;
 namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
-	/// Finds what a CREATE defines: a stored unit, PROCEDURE, FUNCTION, PACKAGE or TYPE (PWEb); a
-	/// TRIGGER, whose body is a block (YWER); anything else (jWED). OR REPLACE and the edition
+	/// Finds what a CREATE defines: a stored unit, PROCEDURE, FUNCTION, PACKAGE or TYPE (AddDefinitionFoundHandler); a
+	/// TRIGGER, whose body is a block (AddBlockDefinitionFoundHandler); anything else (AddOtherDefinitionFoundHandler). OR REPLACE and the edition
 	/// words before it are passed over.
 	/// </summary>
-	internal class zWEn : DetectorBase
+	internal class DefinitionDetector : DetectorBase
 	{
 		private static readonly string[] Modifiers = { "OR", "REPLACE", "EDITIONABLE", "NONEDITIONABLE", "EDITIONING" };
 
@@ -17,17 +17,17 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		private EventHandler<IToken> otherDefinitionFound;
 		private bool created;
 
-		public void PWEb(EventHandler<IToken> handler)
+		public void AddDefinitionFoundHandler(EventHandler<IToken> handler)
 		{
 			definitionFound += handler;
 		}
 
-		public void YWER(EventHandler<IToken> handler)
+		public void AddBlockDefinitionFoundHandler(EventHandler<IToken> handler)
 		{
 			blockDefinitionFound += handler;
 		}
 
-		public void jWED(EventHandler<IToken> handler)
+		public void AddOtherDefinitionFoundHandler(EventHandler<IToken> handler)
 		{
 			otherDefinitionFound += handler;
 		}
