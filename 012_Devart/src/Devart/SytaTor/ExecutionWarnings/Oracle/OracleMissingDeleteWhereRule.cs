@@ -20,7 +20,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		private TableNameDetector tableNameDetector = new TableNameDetector();
 		private WhereDetector whereDetector = new WhereDetector();
 		private DefinitionDetector definitionDetector = new DefinitionDetector();
-		private IWN1 blockEndDetector = new IWN1();
+		private BlockEndDetector blockEndDetector = new BlockEndDetector();
 		private sWNm otherStatementDetector = new sWNm();
 		private xWEs skippedStatementEndDetector = new xWEs();
 		private xWEs deleteStatementEndDetector = new xWEs();
@@ -35,7 +35,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			definitionDetector.AddBlockDefinitionFoundHandler(new EventHandler<IToken>(OnBlockDefinitionStarted));
 			definitionDetector.AddOtherDefinitionFoundHandler(new EventHandler<IToken>(OnOtherDefinitionStarted));
 			otherStatementDetector.jWN2(new EventHandler<IToken>(OnOtherStatementStarted));
-			blockEndDetector.AWNa(new EventHandler<IToken>(OnBlockEnded));
+			blockEndDetector.AddBlockEndedHandler(new EventHandler<IToken>(OnBlockEnded));
 			skippedStatementEndDetector.TWEO(new EventHandler<IToken>(OnSkippedStatementTerminated));
 			skippedStatementEndDetector.pWEF(new EventHandler<IToken>(OnSkippedStatementEnded));
 			deleteStatementEndDetector.TWEO(new EventHandler<IToken>(OnDeleteStatementTerminated));

@@ -8,13 +8,13 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the end of a block: the delimiter, or the end of the text, after the END that closes
 	/// the outermost BEGIN.
 	/// </summary>
-	internal class IWN1 : DetectorBase
+	internal class BlockEndDetector : DetectorBase
 	{
 		private readonly BlockNesting nesting = new BlockNesting();
 		private EventHandler<IToken> found;
 		private bool closed;
 
-		public void AWNa(EventHandler<IToken> handler)
+		public void AddBlockEndedHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
