@@ -21,7 +21,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		private WhereDetector whereDetector = new WhereDetector();
 		private DefinitionDetector definitionDetector = new DefinitionDetector();
 		private BlockEndDetector blockEndDetector = new BlockEndDetector();
-		private sWNm otherStatementDetector = new sWNm();
+		private OtherStatementDetector otherStatementDetector = new OtherStatementDetector();
 		private xWEs skippedStatementEndDetector = new xWEs();
 		private xWEs deleteStatementEndDetector = new xWEs();
 		private xWEs earlyStatementEndDetector = new xWEs();
@@ -34,7 +34,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			definitionDetector.AddDefinitionFoundHandler(new EventHandler<IToken>(OnDefinitionStarted));
 			definitionDetector.AddBlockDefinitionFoundHandler(new EventHandler<IToken>(OnBlockDefinitionStarted));
 			definitionDetector.AddOtherDefinitionFoundHandler(new EventHandler<IToken>(OnOtherDefinitionStarted));
-			otherStatementDetector.jWN2(new EventHandler<IToken>(OnOtherStatementStarted));
+			otherStatementDetector.AddOtherStatementStartedHandler(new EventHandler<IToken>(OnOtherStatementStarted));
 			blockEndDetector.AddBlockEndedHandler(new EventHandler<IToken>(OnBlockEnded));
 			skippedStatementEndDetector.TWEO(new EventHandler<IToken>(OnSkippedStatementTerminated));
 			skippedStatementEndDetector.pWEF(new EventHandler<IToken>(OnSkippedStatementEnded));

@@ -7,12 +7,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// Finds the start of a statement other than DELETE and CREATE: the first token after a
 	/// delimiter, or of the text.
 	/// </summary>
-	internal class sWNm : DetectorBase
+	internal class OtherStatementDetector : DetectorBase
 	{
 		private EventHandler<IToken> found;
 		private bool started;
 
-		public void jWN2(EventHandler<IToken> handler)
+		public void AddOtherStatementStartedHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
