@@ -22,9 +22,9 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		private DefinitionDetector definitionDetector = new DefinitionDetector();
 		private BlockEndDetector blockEndDetector = new BlockEndDetector();
 		private OtherStatementDetector otherStatementDetector = new OtherStatementDetector();
-		private xWEs skippedStatementEndDetector = new xWEs();
-		private xWEs deleteStatementEndDetector = new xWEs();
-		private xWEs earlyStatementEndDetector = new xWEs();
+		private StatementEndDetector skippedStatementEndDetector = new StatementEndDetector();
+		private StatementEndDetector deleteStatementEndDetector = new StatementEndDetector();
+		private StatementEndDetector earlyStatementEndDetector = new StatementEndDetector();
 
 		public OracleMissingDeleteWhereRule(IParsingContext context) : base(context)
 		{
@@ -36,12 +36,12 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			definitionDetector.AddOtherDefinitionFoundHandler(new EventHandler<IToken>(OnOtherDefinitionStarted));
 			otherStatementDetector.AddOtherStatementStartedHandler(new EventHandler<IToken>(OnOtherStatementStarted));
 			blockEndDetector.AddBlockEndedHandler(new EventHandler<IToken>(OnBlockEnded));
-			skippedStatementEndDetector.TWEO(new EventHandler<IToken>(OnSkippedStatementTerminated));
-			skippedStatementEndDetector.pWEF(new EventHandler<IToken>(OnSkippedStatementEnded));
-			deleteStatementEndDetector.TWEO(new EventHandler<IToken>(OnDeleteStatementTerminated));
-			deleteStatementEndDetector.pWEF(new EventHandler<IToken>(OnDeleteStatementEnded));
-			earlyStatementEndDetector.TWEO(new EventHandler<IToken>(OnEarlyStatementTerminated));
-			earlyStatementEndDetector.pWEF(new EventHandler<IToken>(OnEarlyStatementEnded));
+			skippedStatementEndDetector.AddTextEndedHandler(new EventHandler<IToken>(OnSkippedStatementTerminated));
+			skippedStatementEndDetector.AddStatementEndedHandler(new EventHandler<IToken>(OnSkippedStatementEnded));
+			deleteStatementEndDetector.AddTextEndedHandler(new EventHandler<IToken>(OnDeleteStatementTerminated));
+			deleteStatementEndDetector.AddStatementEndedHandler(new EventHandler<IToken>(OnDeleteStatementEnded));
+			earlyStatementEndDetector.AddTextEndedHandler(new EventHandler<IToken>(OnEarlyStatementTerminated));
+			earlyStatementEndDetector.AddStatementEndedHandler(new EventHandler<IToken>(OnEarlyStatementEnded));
 			// Initial state: look for DELETE, a definition start, or any other statement.
 			AddDetectors(deleteDetector, definitionDetector, otherStatementDetector);
 		}

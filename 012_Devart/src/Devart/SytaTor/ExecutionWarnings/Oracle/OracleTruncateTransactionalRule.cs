@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 
 		private TableNameDetector tableNameDetector = new TableNameDetector();
 
-		private xWEs statementEndDetector = new xWEs();
+		private StatementEndDetector statementEndDetector = new StatementEndDetector();
 
 		public OracleTruncateTransactionalRule(IParsingContext context)
 			: base(context)
@@ -24,7 +24,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
 			// statementEndDetector is added with the table-name detector, so a TRUNCATE whose
 			// statement ends before a table name gives no warning.
-			statementEndDetector.pWEF(new EventHandler<IToken>(OnStatementEnded));
+			statementEndDetector.AddStatementEndedHandler(new EventHandler<IToken>(OnStatementEnded));
 			// Only the TRUNCATE detector listens at first; the table-name detector is added when
 			// TRUNCATE is found.
 			AddDetectors(truncateDetector);

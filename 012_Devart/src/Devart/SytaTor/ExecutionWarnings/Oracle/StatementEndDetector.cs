@@ -6,20 +6,20 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 {
 	/// <summary>
 	/// Finds the end of a statement: a ';' outside BEGIN … END and CASE … END, or a '/' line
-	/// (pWEF); or the end of the text (TWEO).
+	/// (AddStatementEndedHandler); or the end of the text (AddTextEndedHandler).
 	/// </summary>
-	internal class xWEs : DetectorBase
+	internal class StatementEndDetector : DetectorBase
 	{
 		private readonly BlockNesting nesting = new BlockNesting();
 		private EventHandler<IToken> terminated;
 		private EventHandler<IToken> ended;
 
-		public void TWEO(EventHandler<IToken> handler)
+		public void AddTextEndedHandler(EventHandler<IToken> handler)
 		{
 			terminated += handler;
 		}
 
-		public void pWEF(EventHandler<IToken> handler)
+		public void AddStatementEndedHandler(EventHandler<IToken> handler)
 		{
 			ended += handler;
 		}
