@@ -11,7 +11,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	[Rule("A8C9171F-1F52-4698-85D8-8F58F0B59E75", "OracleTruncate", DisplayNameProperty="TruncateRuleDisplayName", DisplayNameResource=typeof(ExecutionWarningsSR), DescriptionProperty="TruncateRuleDescription", DescriptionResource=typeof(ExecutionWarningsSR))]
 	internal class OracleTruncateTransactionalRule : RuleBase
 	{
-		private JWN5 truncateDetector = new JWN5();
+		private TruncateDetector truncateDetector = new TruncateDetector();
 
 		private TableNameDetector tableNameDetector = new TableNameDetector();
 
@@ -20,7 +20,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		public OracleTruncateTransactionalRule(IParsingContext context)
 			: base(context)
 		{
-			truncateDetector.CWNf(new EventHandler<IToken>(OnTruncateFound));
+			truncateDetector.AddTruncateFoundHandler(new EventHandler<IToken>(OnTruncateFound));
 			tableNameDetector.AddTableNameFoundHandler(new EventHandler<IToken>(OnTableNameFound));
 			// statementEndDetector is added with the table-name detector, so a TRUNCATE whose
 			// statement ends before a table name gives no warning.

@@ -6,11 +6,11 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// <summary>
 	/// Finds TRUNCATE.
 	/// </summary>
-	internal class JWN5 : DetectorBase
+	internal class TruncateDetector : DetectorBase
 	{
 		private EventHandler<IToken> found;
 
-		public void CWNf(EventHandler<IToken> handler)
+		public void AddTruncateFoundHandler(EventHandler<IToken> handler)
 		{
 			found += handler;
 		}
