@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 		{
 			yield return typeof(OracleMissingDeleteWhereRule);
 			yield return typeof(OracleTruncateTransactionalRule);
-			yield return typeof(qWEw);
+			yield return typeof(OracleExecutionWarningsListener);
 			yield return typeof(IocModuleRegistration);
 			// The options page is exported only outside command-line mode, so console runs get the
 			// rules without the page.

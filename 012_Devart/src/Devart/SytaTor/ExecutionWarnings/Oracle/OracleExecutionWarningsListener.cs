@@ -7,9 +7,9 @@ namespace Devart.SytaTor.ExecutionWarnings.Oracle
 	/// The Oracle execution listener: the warnings of the Oracle rules before an Oracle script
 	/// runs.
 	/// </summary>
-	internal class qWEw : ExecutionWarningsListener
+	internal class OracleExecutionWarningsListener : ExecutionWarningsListener
 	{
-		public qWEw()
+		public OracleExecutionWarningsListener()
 			: base(Constants.OracleProviderId)
 		{
 		}
