@@ -7,7 +7,6 @@ using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.SytaTor.Documenter.Model;
 using Devart.SytaTor.Documenter.SectionToInclude;
 using Devart.SytaTor.Repository;
-using xfMc;
 
 namespace Devart.SytaTor.Documenter.ViewModel
 {

@@ -1,7 +1,7 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Repository;
 
-namespace xfMc
+namespace Devart.SytaTor.Documenter
 {
     /// <summary>
     /// Pairs a connection with the progress reporter that tracks and can cancel its describing.

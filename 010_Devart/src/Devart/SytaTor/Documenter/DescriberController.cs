@@ -11,7 +11,7 @@ using Devart.SytaTor.Documenter.SectionToInclude;
 using Devart.SytaTor.Repository;
 using Exception = System.Exception;
 
-namespace xfMc
+namespace Devart.SytaTor.Documenter
 {
     /// <summary>
     /// Builds the documentation model for several connections, then describes selected databases in

@@ -5,7 +5,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Repository;
 
-namespace xfMc
+namespace Devart.SytaTor.Documenter
 {
     /// <summary>
     /// The describer of one connection, as DescriberController calls it: nf1t reads the server's
