@@ -40,15 +40,15 @@ namespace Devart.SytaTor.Documenter
         public async Task<DocModel> BuildAsync(DescribeItem[] describeItems, IIncludedSection includedSection, ICategorizedErrorHandler errorHandler)
         {
             connectionSupports = new IDataConnectionSupport[describeItems.Length];
-            Kf1y[] describers = new Kf1y[describeItems.Length];
+            ConnectionDescriber[] describers = new ConnectionDescriber[describeItems.Length];
             try
             {
                 Task<IDbObjectModel>[] tasks = new Task<IDbObjectModel>[describers.Length];
                 for (int i = 0; i < describeItems.Length; i++)
                 {
                     DescribeItem describeItem = describeItems[i];
-                    Kf1y describer = new Kf1y(container, describeItem.Connection.ConnectionSupport);
-                    tasks[i] = describer.nf1t(describeItem.Progress, errorHandler);
+                    ConnectionDescriber describer = new ConnectionDescriber(container, describeItem.Connection.ConnectionSupport);
+                    tasks[i] = describer.LoadServerAsync(describeItem.Progress, errorHandler);
                     describers[i] = describer;
                     // Kept by index so CreateDescriber can later find a connection by its model
                     // id; the array is replaced on each call.
@@ -118,7 +118,7 @@ namespace Devart.SytaTor.Documenter
                 for (int i = 0; i < entries.Length; i++)
                 {
                     DescribeEntry entry = entries[i];
-                    entry.DbObjectModel = await entry.Describer.af1u(entry.Model, progress, errorHandler);
+                    entry.DbObjectModel = await entry.Describer.LoadDatabaseAsync(entry.Model, progress, errorHandler);
                     entries[i] = entry;
                     progress.CancellationToken.ThrowIfCancellationRequested();
                 }
@@ -217,7 +217,7 @@ namespace Devart.SytaTor.Documenter
             List<DescribeEntry> list = new List<DescribeEntry>(models.Length);
             foreach (KeyValuePair<Guid, IList<IDocModel>> item in dictionary)
             {
-                Kf1y describer = CreateDescriber(item.Key);
+                ConnectionDescriber describer = CreateDescriber(item.Key);
                 foreach (IDocModel docModel in item.Value)
                 {
                     list.Add(new DescribeEntry
@@ -347,7 +347,7 @@ namespace Devart.SytaTor.Documenter
         {
             DocModel docModel = (DocModel)entry.Model;
             IDocModel owner = docModel.Owner;
-            ((DocModel)modelDirector.Build(entry.DbObjectModel, docModel.Owner, new BuilderContext(container, entry.Describer.Mf16()))).CopyTo(docModel);
+            ((DocModel)modelDirector.Build(entry.DbObjectModel, docModel.Owner, new BuilderContext(container, entry.Describer.GetConnectionSupport()))).CopyTo(docModel);
             docModel.GetProperty("Owner").Value = owner;
         }
 
@@ -372,7 +372,7 @@ namespace Devart.SytaTor.Documenter
                     IDependenciesBuilder dependenciesBuilder = container.Resolve<IDependenciesBuilder>();
                     try
                     {
-                        IDataConnectionSupport dataConnectionSupport = entries[i].Describer.Mf16();
+                        IDataConnectionSupport dataConnectionSupport = entries[i].Describer.GetConnectionSupport();
                         dataConnectionSupport.Open();
                         dependenciesBuilder.Build(entries[i].DbObjectModel, entries[i].Model, entries[i].Model.Name, dataConnectionSupport);
                         entries[i].Model.AddProperty(new Property("WasBuilt", true, false));
@@ -412,7 +412,7 @@ namespace Devart.SytaTor.Documenter
         {
             if (((IIocContainerBuilder)container).IsRegistered<ISourceDecryptor>())
             {
-                container.Resolve<ISourceDecryptor>().Decrypt(entry.Describer.Mf16(), entry.DbObjectModel);
+                container.Resolve<ISourceDecryptor>().Decrypt(entry.Describer.GetConnectionSupport(), entry.DbObjectModel);
             }
         }
 
@@ -425,13 +425,13 @@ namespace Devart.SytaTor.Documenter
             return model.GetProperty("WasBuilt") != null;
         }
 
-        private Kf1y CreateDescriber(Guid connectionId)
+        private ConnectionDescriber CreateDescriber(Guid connectionId)
         {
             for (int i = 0; i < connectionSupports.Length; i++)
             {
                 if (connectionSupports[i].DataConnectionModel.Id.Equals(connectionId))
                 {
-                    return new Kf1y(container, connectionSupports[i]);
+                    return new ConnectionDescriber(container, connectionSupports[i]);
                 }
             }
             // Thrown when the id is not among connections recorded by the last BuildAsync.
@@ -447,7 +447,7 @@ namespace Devart.SytaTor.Documenter
         {
             public IDocModel Model;
 
-            public Kf1y Describer;
+            public ConnectionDescriber Describer;
 
             public IDbObjectModel DbObjectModel;
 
