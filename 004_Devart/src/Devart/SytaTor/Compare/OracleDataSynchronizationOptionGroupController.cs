@@ -4,7 +4,7 @@ using Devart.SytaTor.Oracle;
 using Devart.Shell;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using lgon;
+using Devart.SytaTor.Compare.Oracle;
 
 namespace Devart.SytaTor.Compare
 {

@@ -54,10 +54,10 @@ namespace Devart.SytaTor.Controls
 		/// successful describe.
 		/// </summary>
 		private List<SchemaMappingObject> currentMapping;
-		private lgon.SchemaMappingControl oracleSchemaMappingControl;
+		private Devart.SytaTor.Compare.Oracle.SchemaMappingControl oracleSchemaMappingControl;
 		private IStorageComparison comparison;
 		private IOptionGroup options;
-		internal lgon.SchemaMappingControl SchemaMappingControl
+		internal Devart.SytaTor.Compare.Oracle.SchemaMappingControl SchemaMappingControl
 		{
 			get { return oracleSchemaMappingControl; }
 			set { oracleSchemaMappingControl = value; }
@@ -454,7 +454,7 @@ namespace Devart.SytaTor.Controls
 
 		private void InitializeComponent()
 		{
-			this.SchemaMappingControl = new lgon.SchemaMappingControl();
+			this.SchemaMappingControl = new Devart.SytaTor.Compare.Oracle.SchemaMappingControl();
 			this.tlpLayout.SuspendLayout();
 			this.SuspendLayout();
 			// Table

@@ -13,7 +13,6 @@ using Devart.SytaTor.Utils;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.VersionControl.Forms;
 using Devart.Shell;
-using lgon;
 
 namespace Devart.SytaTor.Oracle
 {

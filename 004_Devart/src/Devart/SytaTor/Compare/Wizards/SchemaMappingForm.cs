@@ -10,7 +10,7 @@ using Devart.Shell;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Oracle;
-using lgon;
+using Devart.SytaTor.Compare.Oracle;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

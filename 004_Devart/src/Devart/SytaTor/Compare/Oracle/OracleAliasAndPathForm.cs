@@ -11,7 +11,7 @@ using Devart.Shell.Controls;
 using Devart.Shell.Common.AsyncOperation;
 
 
-namespace lgon
+namespace Devart.SytaTor.Compare.Oracle
 {
 	/// <summary>
 	/// Dialog that picks an Oracle directory object and a shared file path; the chosen values are

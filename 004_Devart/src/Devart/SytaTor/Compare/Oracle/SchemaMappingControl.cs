@@ -10,7 +10,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Windows.Forms.Data;
 
-namespace lgon;
+namespace Devart.SytaTor.Compare.Oracle;
 
 internal partial class SchemaMappingControl : ScalableControl
 {

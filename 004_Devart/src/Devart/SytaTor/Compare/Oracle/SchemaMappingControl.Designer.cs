@@ -1,4 +1,4 @@
-namespace lgon;
+namespace Devart.SytaTor.Compare.Oracle;
 internal partial class SchemaMappingControl : global::Devart.Shell.Controls.ScalableControl
 {
 	private void InitializeComponent()

@@ -2,7 +2,7 @@ using System;
 using Devart.Data.Oracle;
 using Devart.SytaTor;
 
-namespace lgon
+namespace Devart.SytaTor.Compare.Oracle
 {
 	/// <summary>
 	/// Formats Oracle date and timestamp LOB contents through a formatter that is created lazily

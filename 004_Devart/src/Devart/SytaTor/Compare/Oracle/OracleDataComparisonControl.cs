@@ -15,7 +15,7 @@ using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Oracle;
 
-namespace lgon
+namespace Devart.SytaTor.Compare.Oracle
 {
 	internal sealed class OracleDataComparisonControl : DataComparisonControl
 	{

@@ -4,7 +4,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.UI.DataComparison;
 
-namespace lgon
+namespace Devart.SytaTor.Compare.Oracle
 {
 	internal class OracleDataCompareController : CompareController
 	{
