@@ -1,4 +1,4 @@
-namespace pELV;
+namespace Devart.SytaTor.SqlComplete.Core.Oracle.Contexts;
 
 using Devart.SytaTor.SqlComplete;
 using Devart.SytaTor.SqlComplete.Core.Contexts;
