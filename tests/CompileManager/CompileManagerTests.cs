@@ -217,7 +217,7 @@ namespace SytaTor.Tests.CompileManager
             });
             var states = new List<string>();
             model.SetStateHandler(new StateHandler(states));
-            model.SetDocument(new ugsc.CompileManagerDocument("Invalid Objects", new Devart.Shell.Common.Document.DocumentData()));
+            model.SetDocument(new CompileManagerDocument("Invalid Objects", new Devart.Shell.Common.Document.DocumentData()));
             model.Search(CancellationToken.None);
             IList<CompileObject> invalid = model.GetResults().InvalidObjects;
             Assert.Equal(new[] { "PAY", "ADD_JOB", "PHONES" }, invalid.Select(o => o.Name));

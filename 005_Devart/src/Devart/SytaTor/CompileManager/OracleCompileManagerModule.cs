@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Devart.Shell.Common.Document;
-using ugsc;
+using Devart.SytaTor.CompileManager.Oracle;
 
 namespace Devart.SytaTor.CompileManager
 {

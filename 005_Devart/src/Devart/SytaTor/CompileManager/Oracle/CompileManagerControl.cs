@@ -7,7 +7,6 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Oracle;
-using ugsc;
 
 namespace Devart.SytaTor.CompileManager.Oracle
 {

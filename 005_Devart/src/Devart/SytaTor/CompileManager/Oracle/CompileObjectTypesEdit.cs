@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.Shell;
-using ugsc;
 using Wintellect.PowerCollections;
 
 namespace Devart.SytaTor.CompileManager.Oracle

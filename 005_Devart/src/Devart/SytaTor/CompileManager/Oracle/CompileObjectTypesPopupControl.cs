@@ -7,7 +7,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using Devart.Shell;
-using ugsc;
 
 namespace Devart.SytaTor.CompileManager.Oracle
 {

@@ -13,7 +13,7 @@ using Devart.SytaTor.CompileManager;
 using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell.Common.Utils;
 
-namespace ugsc
+namespace Devart.SytaTor.CompileManager.Oracle
 {
 	/// <summary>
 	/// Holds the invalid and valid object tables bound to the view and runs one background

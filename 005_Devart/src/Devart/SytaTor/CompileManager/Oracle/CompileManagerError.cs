@@ -3,7 +3,7 @@ using Devart.SytaTor.CompileManager;
 using Devart.SytaTor.CompileManager.Oracle;
 using Devart.Shell.Common;
 
-namespace ugsc
+namespace Devart.SytaTor.CompileManager.Oracle
 {
 	/// <summary>
 	/// Error list entry that keeps the compile object it is about, so navigation can select the

@@ -10,9 +10,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 
 using Devart.SytaTor;
 
-using ugsc;
-
-namespace ugsc
+namespace Devart.SytaTor.CompileManager.Oracle
 {
 	/// <summary>
 	/// Document window that hosts the compile manager view and also serves as the error provider
