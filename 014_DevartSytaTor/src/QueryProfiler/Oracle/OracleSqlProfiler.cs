@@ -23,16 +23,16 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Reads the current values of a fixed list of v$mystat counters; deltas are computed later
     /// against a second snapshot.
     /// </summary>
-    private DataTable GetSessionStatistics(CancelableCommand e)
+    private DataTable GetSessionStatistics(CancelableCommand command)
     {
       try
       {
-        return FillTable(e, "SELECT NAME VARIABLE_NAME, VALUE FROM v$mystat s, v$statname sn\r\nWHERE s.\"STATISTIC#\" = sn.\"STATISTIC#\"\r\n  AND NAME in (\r\n    'cluster key scan block gets',\r\n    'cluster key scans',\r\n    'cold recycle reads',\r\n    'consistent changes',\r\n    'consistent gets',\r\n    'CPU used by this session',\r\n    'cursor authentications',\r\n    'enqueue conversions',\r\n    'enqueue releases',\r\n    'enqueue requests',\r\n    'execute count',\r\n    'index fast full scans (direct read)',\r\n    'index fast full scans (full)',\r\n    'index fast full scans (rowid ranges)',\r\n    'lob reads',\r\n    'lob writes unaligned',\r\n    'lob writes',\r\n    'opened cursors cumulative',\r\n    'OS Chars read and written',\r\n    'parse count (hard)',\r\n    'parse count (total)',\r\n    'parse time cpu',\r\n    'parse time elapsed',\r\n    'physical read bytes',\r\n    'physical reads',\r\n    'physical write bytes',\r\n    'session logical reads',\r\n    'sorts (disk)',\r\n    'sorts (memory)',\r\n    'sorts (rows)',\r\n    'table fetch by rowid',\r\n    'table fetch continued row',\r\n    'table scan blocks gotten',\r\n    'table scan rows gotten',\r\n    'table scans (long tables)',\r\n    'table scans (short tables)')\r\nORDER BY CLASS, NAME", false);
+        return FillTable(command, "SELECT NAME VARIABLE_NAME, VALUE FROM v$mystat s, v$statname sn\r\nWHERE s.\"STATISTIC#\" = sn.\"STATISTIC#\"\r\n  AND NAME in (\r\n    'cluster key scan block gets',\r\n    'cluster key scans',\r\n    'cold recycle reads',\r\n    'consistent changes',\r\n    'consistent gets',\r\n    'CPU used by this session',\r\n    'cursor authentications',\r\n    'enqueue conversions',\r\n    'enqueue releases',\r\n    'enqueue requests',\r\n    'execute count',\r\n    'index fast full scans (direct read)',\r\n    'index fast full scans (full)',\r\n    'index fast full scans (rowid ranges)',\r\n    'lob reads',\r\n    'lob writes unaligned',\r\n    'lob writes',\r\n    'opened cursors cumulative',\r\n    'OS Chars read and written',\r\n    'parse count (hard)',\r\n    'parse count (total)',\r\n    'parse time cpu',\r\n    'parse time elapsed',\r\n    'physical read bytes',\r\n    'physical reads',\r\n    'physical write bytes',\r\n    'session logical reads',\r\n    'sorts (disk)',\r\n    'sorts (memory)',\r\n    'sorts (rows)',\r\n    'table fetch by rowid',\r\n    'table fetch continued row',\r\n    'table scan blocks gotten',\r\n    'table scan rows gotten',\r\n    'table scans (long tables)',\r\n    'table scans (short tables)')\r\nORDER BY CLASS, NAME", false);
       }
       catch (Exception)
       {
-        DataTable table = (DataTable) GetNewTable(e);
-        table.ExtendedProperties.Add((object) "Error", (object) OracleQueryProfilerSR.NoPermissionForStatistics);
+        DataTable table = (DataTable) GetNewTable(command);
+        table.ExtendedProperties.Add("Error", OracleQueryProfilerSR.NoPermissionForStatistics);
         return table;
       }
     }
@@ -41,73 +41,73 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Only the first statement of the script is explained. Returns null whenever cancellation is
     /// noticed between steps.
     /// </summary>
-    private ProfilerHistoryElement ProfileStatement(CancelableCommand e, IDbScript f)
+    private ProfilerHistoryElement ProfileStatement(CancelableCommand command, IDbScript script)
     {
       List<ProfilerElement> profilerElementList = new List<ProfilerElement>()
       {
-        new ProfilerElement(ProfilerElementType.QueryPlan, (object) GetExecutionPlan(e, (ISqlStatement) f.Statements[0]))
+        new ProfilerElement(ProfilerElementType.QueryPlan, GetExecutionPlan(command, script.Statements[0]))
       };
       DataTable propertiesTable = GetPropertiesTable();
-      double num = 0.0;
+      double totalTime = 0.0;
       // In plan-only mode the statistics and timing rows are skipped and the total time stays 0.
       if (!PlanOnly)
       {
-        DataTable dataTable = GetSessionStatistics(e);
+        DataTable dataTable = GetSessionStatistics(command);
         if (IsCancelling)
-          return (ProfilerHistoryElement) null;
+          return null;
         double ExecutionTime;
         double FetchTime;
-        DataTable statisticsTable = ExecuteQuery(e, out ExecutionTime, out FetchTime);
+        DataTable statisticsTable = ExecuteQuery(command, out ExecutionTime, out FetchTime);
         if (IsCancelling)
-          return (ProfilerHistoryElement) null;
+          return null;
         // ExecuteQuery returns null when the table-opened handler never ran, so the second
         // snapshot is taken here instead.
         if (statisticsTable == null)
-          statisticsTable = GetSessionStatistics(e);
-        profilerElementList.Add(new ProfilerElement(ProfilerElementType.ServerOutput, (object) GetStatisticsChanges(dataTable, statisticsTable)));
+          statisticsTable = GetSessionStatistics(command);
+        profilerElementList.Add(new ProfilerElement(ProfilerElementType.ServerOutput, GetStatisticsChanges(dataTable, statisticsTable)));
         if (IsCancelling)
-          return (ProfilerHistoryElement) null;
+          return null;
         // Total is the sum of both phases, e.g. 0.120000 execute plus 0.030000 fetch gives
         // 0.150000 seconds.
-        num = FetchTime + ExecutionTime;
-        propertiesTable.Rows.Add(new object[2]{((object) ProviderSR.ExecutionTime), ((object) ExecutionTime.ToString("f6", (IFormatProvider) CultureInfo.InvariantCulture))});
-        propertiesTable.Rows.Add(new object[2]{((object) ProviderSR.FetchTime), ((object) FetchTime.ToString("f6", (IFormatProvider) CultureInfo.InvariantCulture))});
-        propertiesTable.Rows.Add(new object[2]{((object) ProviderSR.TotalExecutionTime), ((object) num.ToString("f6", (IFormatProvider) CultureInfo.InvariantCulture))});
+        totalTime = FetchTime + ExecutionTime;
+        propertiesTable.Rows.Add(new object[2]{ProviderSR.ExecutionTime, ExecutionTime.ToString("f6", CultureInfo.InvariantCulture)});
+        propertiesTable.Rows.Add(new object[2]{ProviderSR.FetchTime, FetchTime.ToString("f6", CultureInfo.InvariantCulture)});
+        propertiesTable.Rows.Add(new object[2]{ProviderSR.TotalExecutionTime, totalTime.ToString("f6", CultureInfo.InvariantCulture)});
       }
-      return new ProfilerHistoryElement(queryText, DateTime.Now, (float) num, (object) propertiesTable, (IEnumerable<IQueryProfilerElement>) profilerElementList);
+      return new ProfilerHistoryElement(queryText, DateTime.Now, (float) totalTime, propertiesTable, profilerElementList);
     }
 
     protected override ProfilerHistoryElement GetProfilerInfo()
     {
-      ProfilerHistoryElement profilerHistoryElement = GetProfilerResults((Func<CancelableCommand, IDbScript, ProfilerHistoryElement>) ((e, f) => ProfileStatement(e, f)));
+      ProfilerHistoryElement profilerHistoryElement = GetProfilerResults((command, script) => ProfileStatement(command, script));
       profilerHistoryElement.ServerVersionNumber = ConnectionSupport.ServerInformation.ServerVersionNumber;
       return profilerHistoryElement;
     }
 
-    protected override IDbDataTable GetNewTable(CancelableCommand e) => (IDbDataTable) new OracleDataTable((OracleCommand) e.OriginalCommand);
+    protected override IDbDataTable GetNewTable(CancelableCommand command) => new OracleDataTable((OracleCommand) command.OriginalCommand);
 
     /// <summary>
     /// If either snapshot carries the "Error" tag, the first (error) table is returned unchanged so
     /// the message reaches the display.
     /// </summary>
-    private DataTable GetStatisticsChanges(DataTable e, DataTable f)
+    private DataTable GetStatisticsChanges(DataTable before, DataTable after)
     {
-      if (!e.ExtendedProperties.ContainsKey((object) "Error") && !f.ExtendedProperties.ContainsKey((object) "Error"))
-        return GetStatusChanges(e, f, false);
-      return e;
+      if (!before.ExtendedProperties.ContainsKey("Error") && !after.ExtendedProperties.ContainsKey("Error"))
+        return GetStatusChanges(before, after, false);
+      return before;
     }
 
     private IError AddError(
-      IAsyncSqlOperation e,
-      ErrorCategory f,
-      string g,
-      string h,
-      TextSpan i)
+      IAsyncSqlOperation operation,
+      ErrorCategory category,
+      string description,
+      string help,
+      TextSpan source)
     {
-      return e.ErrorProvider?.AddError(f, g, h, (object) i);
+      return operation.ErrorProvider?.AddError(category, description, help, source);
     }
 
-    private DataTable CreatePlanTable(List<OqPlanItem> e)
+    private DataTable CreatePlanTable(List<OqPlanItem> planItems)
     {
       DataTable dataTable = new DataTable()
       {
@@ -130,8 +130,8 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       dataTable.Columns.Add("ImageIndex", typeof (int)).ColumnMapping = MappingType.Hidden;
       dataTable.Columns.Add("Disabled", typeof (bool)).ColumnMapping = MappingType.Hidden;
       // The sixteen values must follow the column order declared above.
-      foreach (OqPlanItem row in e)
-        dataTable.Rows.Add(new object[16]{(object) row.Name, (object) row.ObjectOwner, (object) row.ObjectName, (object) row.OptimizerMode, (object) row.Options, (object) row.Step, (object) row.GetId(), (object) row.GetParentId(), (object) row.Cost, (object) row.Bytes, (object) row.Rows, (object) row.PartitionStart, (object) row.PartitionStop, (object) row.Description, (object) row.ImageIndex, (object) row.IsInactive()});
+      foreach (OqPlanItem row in planItems)
+        dataTable.Rows.Add(new object[16]{row.Name, row.ObjectOwner, row.ObjectName, row.OptimizerMode, row.Options, row.Step, row.GetId(), row.GetParentId(), row.Cost, row.Bytes, row.Rows, row.PartitionStart, row.PartitionStop, row.Description, row.ImageIndex, row.IsInactive()});
       return dataTable;
     }
 
@@ -139,26 +139,26 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Post-order walk: children, whose parent field equals this row's key, are numbered before the
     /// row itself, so the root gets the highest number. The counter is shared through ref.
     /// </summary>
-    private void NumberPlanSteps(IList<OqPlanItem> e, OqPlanItem f, ref int g)
+    private void NumberPlanSteps(IList<OqPlanItem> planItems, OqPlanItem item, ref int counter)
     {
-      int count = e.Count;
+      int count = planItems.Count;
       for (int index = 0; index < count; ++index)
       {
-        OqPlanItem row = e[index];
-        if (row.GetParentId() == f.GetId())
-          NumberPlanSteps(e, row, ref g);
+        OqPlanItem row = planItems[index];
+        if (row.GetParentId() == item.GetId())
+          NumberPlanSteps(planItems, row, ref counter);
       }
-      ++g;
-      f.SetStep(g, count);
+      ++counter;
+      item.SetStep(counter, count);
     }
 
-    private DataTable GetExecutionPlan(CancelableCommand e, ISqlStatement f)
+    private DataTable GetExecutionPlan(CancelableCommand command, ISqlStatement statement)
     {
       try
       {
-        List<OqPlanItem> e1 = ExplainPlan(e, f);
+        List<OqPlanItem> planItems = ExplainPlan(command, statement);
         // Cancellation is reported as an exception so no partial plan is shown.
-        return !IsCancelling ? CreatePlanTable(e1) : throw new OperationCanceledException();
+        return !IsCancelling ? CreatePlanTable(planItems) : throw new OperationCanceledException();
       }
       catch (OracleException)
       {
@@ -166,14 +166,14 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       }
     }
 
-    private bool TryGetOtherXmlOrdinal(IDataReader e, out int f)
+    private bool TryGetOtherXmlOrdinal(IDataReader reader, out int ordinal)
     {
-      if (e.HasColumn("OTHER_XML"))
+      if (reader.HasColumn("OTHER_XML"))
       {
-        f = e.GetOrdinal("OTHER_XML");
+        ordinal = reader.GetOrdinal("OTHER_XML");
         return true;
       }
-      f = -1;
+      ordinal = -1;
       return false;
     }
 
@@ -181,28 +181,28 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
     /// Runs EXPLAIN PLAN under a unique statement id, reads the rows back as a tree from ID 0, then
     /// always deletes them.
     /// </summary>
-    private List<OqPlanItem> ExplainPlan(CancelableCommand e, ISqlStatement f)
+    private List<OqPlanItem> ExplainPlan(CancelableCommand command, ISqlStatement statement)
     {
-      List<OqPlanItem> e1 = new List<OqPlanItem>();
-      string str = CreateStatementId();
+      List<OqPlanItem> planItems = new List<OqPlanItem>();
+      string statementId = CreateStatementId();
       try
       {
-        e.CommandText = "EXPLAIN PLAN SET STATEMENT_ID = '" + str + "' FOR " + f.Text;
-        e.ExecuteNonQuery();
-        e.CommandText = "SELECT * FROM PLAN_TABLE CONNECT BY PRIOR ID = PARENT_ID AND PRIOR STATEMENT_ID = STATEMENT_ID START WITH ID = 0 AND STATEMENT_ID = '" + str + "' ORDER BY ID";
-        using (IDataReader e2 = e.ExecuteReader())
+        command.CommandText = "EXPLAIN PLAN SET STATEMENT_ID = '" + statementId + "' FOR " + statement.Text;
+        command.ExecuteNonQuery();
+        command.CommandText = "SELECT * FROM PLAN_TABLE CONNECT BY PRIOR ID = PARENT_ID AND PRIOR STATEMENT_ID = STATEMENT_ID START WITH ID = 0 AND STATEMENT_ID = '" + statementId + "' ORDER BY ID";
+        using (IDataReader reader = command.ExecuteReader())
         {
-          int f1;
-          if (TryGetOtherXmlOrdinal(e2, out f1))
+          int otherXmlOrdinal;
+          if (TryGetOtherXmlOrdinal(reader, out otherXmlOrdinal))
           {
-            IList<OqPlanNode> planNodes = (IList<OqPlanNode>) null;
+            IList<OqPlanNode> planNodes = null;
             // OTHER_XML is read only from the first row that gets parsed; the tree starts at ID 0,
             // so that is the root row.
-            while (e2.Read())
+            while (reader.Read())
             {
-              e1.Add(new OqPlanItem(e2));
+              planItems.Add(new OqPlanItem(reader));
               if (planNodes == null)
-                planNodes = ParseOtherXml(e2.GetValue(f1));
+                planNodes = ParseOtherXml(reader.GetValue(otherXmlOrdinal));
             }
             if (planNodes != null)
             {
@@ -211,7 +211,7 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
                 OqPlanNode planNode = planNodes[index];
                 // Each parsed node is matched to the plan row with the same key; unmatched nodes
                 // are ignored.
-                OqPlanItem row = e1.Where<OqPlanItem>(pi => pi.GetId() == (decimal) planNode.Id).FirstOrDefault<OqPlanItem>();
+                OqPlanItem row = planItems.Where<OqPlanItem>(pi => pi.GetId() == (decimal) planNode.Id).FirstOrDefault<OqPlanItem>();
                 if (row != null)
                   row.SetIsInactive(planNode.IsInactive);
               }
@@ -219,11 +219,11 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
           }
           // Reached only when the OTHER_XML column is absent, since the loop above has already
           // drained the reader.
-          while (e2.Read())
-            e1.Add(new OqPlanItem(e2));
-          int g = 0;
-          // Assumes at least one plan row; an empty result makes e1[0] throw.
-          NumberPlanSteps((IList<OqPlanItem>) e1, e1[0], ref g);
+          while (reader.Read())
+            planItems.Add(new OqPlanItem(reader));
+          int counter = 0;
+          // Assumes at least one plan row; an empty result makes planItems[0] throw.
+          NumberPlanSteps(planItems, planItems[0], ref counter);
         }
       }
       finally
@@ -232,37 +232,37 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
         // the plan result.
         try
         {
-          e.CommandText = "DELETE FROM PLAN_TABLE WHERE STATEMENT_ID = '" + str + "'";
-          e.ExecuteNonQuery();
+          command.CommandText = "DELETE FROM PLAN_TABLE WHERE STATEMENT_ID = '" + statementId + "'";
+          command.ExecuteNonQuery();
         }
         catch
         {
         }
       }
-      return e1;
+      return planItems;
     }
 
     /// <summary>
     /// Returns null for DBNull, for non-string values and for text that is not well-formed XML.
     /// </summary>
-    private IList<OqPlanNode> ParseOtherXml(object e)
+    private IList<OqPlanNode> ParseOtherXml(object value)
     {
-      if (Convert.IsDBNull(e))
-        return (IList<OqPlanNode>) null;
-      if (e is string s)
+      if (Convert.IsDBNull(value))
+        return null;
+      if (value is string xml)
       {
         XmlDocument xmlDocument = new XmlDocument();
         try
         {
-          xmlDocument.LoadXml(s);
+          xmlDocument.LoadXml(xml);
         }
         catch
         {
-          return (IList<OqPlanNode>) null;
+          return null;
         }
         return OqPlanNode.Load(xmlDocument);
       }
-      return (IList<OqPlanNode>) null;
+      return null;
     }
 
     private static string CreateStatementId()
@@ -271,11 +271,11 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       byte[] byteArray = Guid.NewGuid().ToByteArray();
       System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(30);
       for (int index = 0; index < byteArray.Length - 1; ++index)
-        stringBuilder.Append(string.Format("{0:X2}", (object) byteArray[index]));
+        stringBuilder.Append(string.Format("{0:X2}", byteArray[index]));
       return stringBuilder.ToString();
     }
 
-    private DataTable ExecuteQuery(CancelableCommand e, out double f, out double g)
+    private DataTable ExecuteQuery(CancelableCommand command, out double executionSeconds, out double fetchSeconds)
     {
       DataTable unwrappedTable = null;
       double totalExecutionTime = 0.0;
@@ -283,30 +283,30 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
       using (ISqlExecutor sqlExecutor = ServiceManager.GetContainer(SytaTor.Constants.OracleProviderId).Resolve<ISqlExecutor>())
       {
         sqlExecutor.ConnectionSupport = ConnectionSupport;
-        sqlExecutor.ExternalConnection = e.Connection;
+        sqlExecutor.ExternalConnection = command.Connection;
         sqlExecutor.ParameterCheck = true;
         sqlExecutor.Sql = queryText;
         // Runs when a result table opens; the profiler takes over fetching so it can cap the row
         // count.
-        sqlExecutor.AfterDataTableOpened += (EventHandler<DataTableOpenedEventArgs>) ((sender, args) =>
+        sqlExecutor.AfterDataTableOpened += (sender, args) =>
         {
           if (!args.Table.IsFetchFinished)
           {
             IDataReader dataReader = args.Table.GetInfo().DataReader;
             args.FetchingHandled = true;
-            args.Table.RowFetched += (EventHandler) ((locSender, locArgs) =>
+            args.Table.RowFetched += (locSender, locArgs) =>
             {
               // After 10000 rows a warning is added, the reader is drained without storing rows,
               // fetching is cancelled and the statistics snapshot is taken at once.
               if (args.Table.Rows.Count < 10000)
                 return;
-              AddError(sqlExecutor, ErrorCategory.Warning, string.Format((IFormatProvider) CultureInfo.CurrentCulture, ProviderSR.ProfilerResultLimited, (object) 10000), ((IAsyncSqlOperation) sqlExecutor).Moniker, new TextSpan());
+              AddError(sqlExecutor, ErrorCategory.Warning, string.Format(CultureInfo.CurrentCulture, ProviderSR.ProfilerResultLimited, 10000), sqlExecutor.Moniker, new TextSpan());
               do
                 ;
               while (dataReader.Read());
               args.Table.CancelFetch();
-              unwrappedTable = GetSessionStatistics(e);
-            });
+              unwrappedTable = GetSessionStatistics(command);
+            };
             args.Table.Fill();
           }
           // Client timing is read after fetching, so fetch time covers the whole fetch including
@@ -318,11 +318,11 @@ namespace Devart.SytaTor.QueryProfiler.Oracle
           // Keeps the snapshot already taken at the cap.
           if (unwrappedTable != null)
             return;
-          unwrappedTable = GetSessionStatistics(e);
-        });
-        ((IAsyncOperation) sqlExecutor).Start(true);
-        f = totalExecutionTime;
-        g = fetchTime;
+          unwrappedTable = GetSessionStatistics(command);
+        };
+        sqlExecutor.Start(true);
+        executionSeconds = totalExecutionTime;
+        fetchSeconds = fetchTime;
         return unwrappedTable;
       }
     }
