@@ -31,16 +31,16 @@ namespace DocumenterBuilders
 		{
 			DocModel model = new DocModel("User");
 			model.Owner = owner;
-			model.AddProperty(new IncludableProperty("AccountLocked", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameAccountLocked));
-			model.AddProperty(new IncludableProperty("AccountStatus", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameAccountStatus));
-			model.AddProperty(new IncludableProperty("Authentication", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameAuthentication));
-			model.AddProperty(new IncludableProperty("Created", (object)null, PresentationType.Text, DocumenterSR.PropertyNameCreated));
-			model.AddProperty(new IncludableProperty("DefaultTablespace", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameDefaultTablespace));
-			model.AddProperty(new IncludableProperty("ExternalName", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameExternalName));
-			model.AddProperty(new IncludableProperty("OwnerName", (object)null, PresentationType.Text, DocumenterSR.PropertyNameOwner));
-			model.AddProperty(new IncludableProperty("PasswordExpired", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNamePasswordExpired));
-			model.AddProperty(new IncludableProperty("Profile", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameProfile));
-			model.AddProperty(new IncludableProperty("TemporaryTablespace", (object)null, PresentationType.Text, OracleDocumenterSR.PropertyNameTemporaryTablespace));
+			model.AddProperty(new IncludableProperty("AccountLocked", null, PresentationType.Text, OracleDocumenterSR.PropertyNameAccountLocked));
+			model.AddProperty(new IncludableProperty("AccountStatus", null, PresentationType.Text, OracleDocumenterSR.PropertyNameAccountStatus));
+			model.AddProperty(new IncludableProperty("Authentication", null, PresentationType.Text, OracleDocumenterSR.PropertyNameAuthentication));
+			model.AddProperty(new IncludableProperty("Created", null, PresentationType.Text, DocumenterSR.PropertyNameCreated));
+			model.AddProperty(new IncludableProperty("DefaultTablespace", null, PresentationType.Text, OracleDocumenterSR.PropertyNameDefaultTablespace));
+			model.AddProperty(new IncludableProperty("ExternalName", null, PresentationType.Text, OracleDocumenterSR.PropertyNameExternalName));
+			model.AddProperty(new IncludableProperty("OwnerName", null, PresentationType.Text, DocumenterSR.PropertyNameOwner));
+			model.AddProperty(new IncludableProperty("PasswordExpired", null, PresentationType.Text, OracleDocumenterSR.PropertyNamePasswordExpired));
+			model.AddProperty(new IncludableProperty("Profile", null, PresentationType.Text, OracleDocumenterSR.PropertyNameProfile));
+			model.AddProperty(new IncludableProperty("TemporaryTablespace", null, PresentationType.Text, OracleDocumenterSR.PropertyNameTemporaryTablespace));
 			model.AddMember(new IncludableProperty("SystemLevelPermissions", null, PresentationType.StringList, OracleDocumenterSR.PropertyNameSystemLevelPermissions));
 			model.AddMember(new IncludableProperty("ObjectLevelPermissions", null, PresentationType.StringList, true, DocumenterSR.PropertyNameObjectLevelPermissions));
 			model.AddMember(new IncludableProperty("UserMembers", null, PresentationType.IdReferenceList, true, OracleDocumenterSR.MemberNameMembers));
@@ -54,11 +54,11 @@ namespace DocumenterBuilders
 		/// </summary>
 		public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext context)
 		{
-			Devart.SytaTor.DbObjectModels.Oracle.OracleUserModel user = (Devart.SytaTor.DbObjectModels.Oracle.OracleUserModel)(object)dbObject;
+			Devart.SytaTor.DbObjectModels.Oracle.OracleUserModel user = (Devart.SytaTor.DbObjectModels.Oracle.OracleUserModel)dbObject;
 			DocModel model = new DocModel("User");
-			model.Id = ((Devart.SytaTor.DbObjectModels.DbObjectModel)user).UID;
+			model.Id = user.UID;
 			model.ImageId = 1400;
-			model.Name = ((Devart.SytaTor.DbObjectModels.DbObjectModel)user).Name;
+			model.Name = user.Name;
 			model.Owner = owner;
 			model.AddProperty(new IncludableProperty("AccountLocked", user.IsAccountLocked, PresentationType.Text, OracleDocumenterSR.PropertyNameAccountLocked));
 			model.AddProperty(new IncludableProperty("AccountStatus", user.AccountStatus.GetValueOrNotAvailable(), PresentationType.Text, OracleDocumenterSR.PropertyNameAccountStatus));
@@ -67,7 +67,7 @@ namespace DocumenterBuilders
 			model.AddProperty(new IncludableProperty("DefaultTablespace", user.DefaultTablespace.GetValueOrNotAvailable(), PresentationType.Text, OracleDocumenterSR.PropertyNameDefaultTablespace));
 			model.AddProperty(new IncludableProperty("ExternalName", user.ExternalName.GetValueOrNotAvailable(), PresentationType.Text, OracleDocumenterSR.PropertyNameExternalName));
 			// Stores the owner entry itself, not its name, as the owner value.
-			model.AddProperty(new IncludableProperty("OwnerName", (object)owner, PresentationType.Text, DocumenterSR.PropertyNameOwner));
+			model.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.Text, DocumenterSR.PropertyNameOwner));
 			model.AddProperty(new IncludableProperty("PasswordExpired", user.IsPasswordExpired, PresentationType.Text, OracleDocumenterSR.PropertyNamePasswordExpired));
 			model.AddProperty(new IncludableProperty("Profile", user.Profile.GetValueOrNotAvailable(), PresentationType.Text, OracleDocumenterSR.PropertyNameProfile));
 			model.AddProperty(new IncludableProperty("TemporaryTablespace", user.TemporaryTablespace.GetValueOrNotAvailable(), PresentationType.Text, OracleDocumenterSR.PropertyNameTemporaryTablespace));
@@ -97,7 +97,7 @@ namespace DocumenterBuilders
 			System.Collections.Generic.List<object> members = new System.Collections.Generic.List<object>();
 			// Expects the value still to be the IDbObjectReference sequence set by Build. Running
 			// this twice would fail, because the value has been replaced by the list below.
-			foreach (Devart.SytaTor.IDbObjectReference reference in (System.Collections.Generic.IEnumerable<Devart.SytaTor.IDbObjectReference>)(object)property.Value)
+			foreach (Devart.SytaTor.IDbObjectReference reference in (System.Collections.Generic.IEnumerable<Devart.SytaTor.IDbObjectReference>)property.Value)
 			{
 				// Takes the first role whose name matches with ordinal, case-sensitive equality.
 				Devart.SytaTor.Documenter.IDocModel role = roles != null ? System.Linq.Enumerable.FirstOrDefault<Devart.SytaTor.Documenter.IDocModel>(roles, (Devart.SytaTor.Documenter.IDocModel candidate) => candidate.Name == reference.Name) : null;
@@ -107,7 +107,7 @@ namespace DocumenterBuilders
 				}
 				else
 				{
-					members.Add((object)reference.Name);
+					members.Add(reference.Name);
 				}
 			}
 
