@@ -35,41 +35,41 @@ namespace DocumenterBuilders
             // The database builder gets no builder provider here, unlike the other builders, which
             // take only the text cache.
             DatabaseModelBuilder databaseBuilder = new DatabaseModelBuilder(null, this.textCache);
-            DocModel docModel2 = (DocModel)databaseBuilder.Build(docModel);
-            List<DocModel> list = new List<DocModel>(1);
-            list.Add(docModel2);
-            DocModelCollection docModelCollection = new DocModelCollection();
-            docModelCollection.Name = "Databases";
+            DocModel databaseModel = (DocModel)databaseBuilder.Build(docModel);
+            List<DocModel> databaseModels = new List<DocModel>(1);
+            databaseModels.Add(databaseModel);
+            DocModelCollection databases = new DocModelCollection();
+            databases.Name = "Databases";
             // Placeholder sections pass false as the last argument, where the real build passes
             // true.
-            docModelCollection.AddObjects(list, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            databases.AddObjects(databaseModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
             // The collection is named "Databases" but is shown under the schemas caption, in both
             // the template and the real build.
-            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Databases", docModelCollection, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
+            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Databases", databases, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
             UserModelBuilder userBuilder = new UserModelBuilder(this.textCache);
-            DocModel docModel3 = (DocModel)userBuilder.Build(docModel);
-            List<DocModel> list2 = new List<DocModel>(1);
-            list2.Add(docModel3);
-            DocModelCollection docModelCollection2 = new DocModelCollection();
-            docModelCollection2.Name = "Users";
-            docModelCollection2.AddObjects(list2, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
-            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Users", docModelCollection2, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
+            DocModel userModel = (DocModel)userBuilder.Build(docModel);
+            List<DocModel> userModels = new List<DocModel>(1);
+            userModels.Add(userModel);
+            DocModelCollection users = new DocModelCollection();
+            users.Name = "Users";
+            users.AddObjects(userModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Users", users, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
             DatabaseRoleModelBuilder roleBuilder = new DatabaseRoleModelBuilder(this.textCache);
-            DocModel docModel4 = (DocModel)roleBuilder.Build(docModel);
-            List<DocModel> list3 = new List<DocModel>(1);
-            list3.Add(docModel4);
-            DocModelCollection docModelCollection3 = new DocModelCollection();
-            docModelCollection3.Name = "Roles";
-            docModelCollection3.AddObjects(list3, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
-            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Roles", docModelCollection3, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
+            DocModel roleModel = (DocModel)roleBuilder.Build(docModel);
+            List<DocModel> roleModels = new List<DocModel>(1);
+            roleModels.Add(roleModel);
+            DocModelCollection roles = new DocModelCollection();
+            roles.Name = "Roles";
+            roles.AddObjects(roleModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Roles", roles, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
             ProfileModelBuilder profileBuilder = new ProfileModelBuilder(this.textCache);
-            DocModel docModel5 = (DocModel)profileBuilder.Build(docModel);
-            List<DocModel> list4 = new List<DocModel>(1);
-            list4.Add(docModel5);
-            DocModelCollection docModelCollection4 = new DocModelCollection();
-            docModelCollection4.Name = "Profiles";
-            docModelCollection4.AddObjects(list4, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
-            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Profiles", docModelCollection4, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
+            DocModel profileModel = (DocModel)profileBuilder.Build(docModel);
+            List<DocModel> profileModels = new List<DocModel>(1);
+            profileModels.Add(profileModel);
+            DocModelCollection profiles = new DocModelCollection();
+            profiles.Name = "Profiles";
+            profiles.AddObjects(profileModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, false);
+            docModel.AddMember(new global::Devart.SytaTor.Documenter.Property("Profiles", profiles, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
             return docModel;
         }
 
@@ -94,7 +94,7 @@ namespace DocumenterBuilders
             bool flag = true;
             docModel.AddProperty(new global::Devart.SytaTor.Documenter.Property("IsSupport", flag, false));
             IList<IDbObjectModel> membersOfType = oracleServerModel.Members.GetMembersOfType(Devart.SytaTor.DbObjectType.Database);
-            List<DocModel> list = new List<DocModel>(membersOfType.Count);
+            List<DocModel> databaseModels = new List<DocModel>(membersOfType.Count);
             foreach (IDbObjectModel database in membersOfType)
             {
                 if (!flag)
@@ -105,19 +105,19 @@ namespace DocumenterBuilders
                 // Each database is built by whatever builder the provider returns for its type,
                 // and the result is re-owned by the server node.
                 IModelBuilder builder = this.modelBuilderProvider.GetBuilder(database.Type);
-                DocModel docModel2 = (DocModel)builder.Build(database, docModel, context);
-                docModel2.Owner = docModel;
-                list.Add(docModel2);
+                DocModel databaseModel = (DocModel)builder.Build(database, docModel, context);
+                databaseModel.Owner = docModel;
+                databaseModels.Add(databaseModel);
             }
 
-            DocModelCollection docModelCollection = new DocModelCollection();
-            docModelCollection.Name = "Databases";
-            docModelCollection.DisplayName = OracleDocumenterSR.PropertyNameSchemas;
-            docModelCollection.ImageId = 828;
-            docModelCollection.AddObjects(list, OracleDocumenterSR.PropertyNameSchemas, PresentationType.Collection, true);
-            docModel.AddMember(new IncludableProperty("Databases", docModelCollection, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
+            DocModelCollection databases = new DocModelCollection();
+            databases.Name = "Databases";
+            databases.DisplayName = OracleDocumenterSR.PropertyNameSchemas;
+            databases.ImageId = 828;
+            databases.AddObjects(databaseModels, OracleDocumenterSR.PropertyNameSchemas, PresentationType.Collection, true);
+            docModel.AddMember(new IncludableProperty("Databases", databases, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameSchemas));
             membersOfType = oracleServerModel.Members.GetMembersOfType(Devart.SytaTor.DbObjectType.User);
-            List<DocModel> list2 = new List<DocModel>(membersOfType.Count);
+            List<DocModel> userModels = new List<DocModel>(membersOfType.Count);
             // With no users the builders are not reached, and an empty "Users" section is still
             // added.
             if (!flag || membersOfType.Count > 0)
@@ -126,71 +126,71 @@ namespace DocumenterBuilders
                 // container with no connection support. It is shared by every user built in this
                 // block.
                 BuilderContext builderContext = context ?? new BuilderContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.OracleProviderId), null);
-                foreach (IDbObjectModel item in membersOfType)
+                foreach (IDbObjectModel user in membersOfType)
                 {
-                    IDocModel docModel3 = this.modelBuilderProvider.GetBuilder(item.Type).Build(item, docModel, builderContext);
-                    docModel3.Owner = docModel;
-                    list2.Add((DocModel)docModel3);
+                    IDocModel userModel = this.modelBuilderProvider.GetBuilder(user.Type).Build(user, docModel, builderContext);
+                    userModel.Owner = docModel;
+                    userModels.Add((DocModel)userModel);
                 }
             }
 
-            DocModelCollection docModelCollection2 = new DocModelCollection();
-            docModelCollection2.Name = "Users";
-            docModelCollection2.DisplayName = OracleDocumenterSR.PropertyNameUsers;
-            docModelCollection2.ImageId = 828;
-            docModelCollection2.AddObjects(list2, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
-            docModel.AddMember(new IncludableProperty("Users", docModelCollection2, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
+            DocModelCollection users = new DocModelCollection();
+            users.Name = "Users";
+            users.DisplayName = OracleDocumenterSR.PropertyNameUsers;
+            users.ImageId = 828;
+            users.AddObjects(userModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember(new IncludableProperty("Users", users, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameUsers));
             membersOfType = oracleServerModel.Members.GetMembersOfType(Devart.SytaTor.DbObjectType.DatabaseRole);
-            List<DocModel> list3 = new List<DocModel>(membersOfType.Count);
+            List<DocModel> roleModels = new List<DocModel>(membersOfType.Count);
             if (!flag || membersOfType.Count > 0)
             {
-                BuilderContext builderContext2 = context ?? new BuilderContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.OracleProviderId), null);
-                foreach (IDbObjectModel item2 in membersOfType)
+                BuilderContext builderContext = context ?? new BuilderContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.OracleProviderId), null);
+                foreach (IDbObjectModel role in membersOfType)
                 {
-                    IDocModel docModel4 = this.modelBuilderProvider.GetBuilder(item2.Type).Build(item2, docModel, builderContext2);
-                    docModel4.Owner = docModel;
-                    list3.Add((DocModel)docModel4);
+                    IDocModel roleModel = this.modelBuilderProvider.GetBuilder(role.Type).Build(role, docModel, builderContext);
+                    roleModel.Owner = docModel;
+                    roleModels.Add((DocModel)roleModel);
                 }
             }
 
-            DocModelCollection docModelCollection3 = new DocModelCollection();
-            docModelCollection3.Name = "Roles";
-            docModelCollection3.DisplayName = OracleDocumenterSR.PropertyNameRoles;
-            docModelCollection3.ImageId = 828;
-            docModelCollection3.AddObjects(list3, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
-            docModel.AddMember(new IncludableProperty("Roles", docModelCollection3, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
+            DocModelCollection roles = new DocModelCollection();
+            roles.Name = "Roles";
+            roles.DisplayName = OracleDocumenterSR.PropertyNameRoles;
+            roles.ImageId = 828;
+            roles.AddObjects(roleModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember(new IncludableProperty("Roles", roles, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameRoles));
             membersOfType = oracleServerModel.Members.GetMembersOfType(Devart.SytaTor.DbObjectType.Profile);
-            List<DocModel> list4 = new List<DocModel>(membersOfType.Count);
+            List<DocModel> profileModels = new List<DocModel>(membersOfType.Count);
             // The non-short-circuit "|" gives the same result as "||" here, since both operands
             // are plain booleans with no side effects.
             if (!flag | (membersOfType.Count > 0))
             {
-                BuilderContext builderContext3 = context ?? new BuilderContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.OracleProviderId), null);
-                foreach (IDbObjectModel item3 in membersOfType)
+                BuilderContext builderContext = context ?? new BuilderContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.OracleProviderId), null);
+                foreach (IDbObjectModel profile in membersOfType)
                 {
-                    IDocModel docModel5 = this.modelBuilderProvider.GetBuilder(item3.Type).Build(item3, docModel, builderContext3);
-                    docModel5.Owner = docModel;
-                    list4.Add((DocModel)docModel5);
+                    IDocModel profileModel = this.modelBuilderProvider.GetBuilder(profile.Type).Build(profile, docModel, builderContext);
+                    profileModel.Owner = docModel;
+                    profileModels.Add((DocModel)profileModel);
                 }
             }
 
-            DocModelCollection docModelCollection4 = new DocModelCollection();
-            docModelCollection4.Name = "Profiles";
-            docModelCollection4.DisplayName = OracleDocumenterSR.PropertyNameProfiles;
-            docModelCollection4.ImageId = 828;
-            docModelCollection4.AddObjects(list4, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
-            docModel.AddMember(new IncludableProperty("Profiles", docModelCollection4, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
+            DocModelCollection profiles = new DocModelCollection();
+            profiles.Name = "Profiles";
+            profiles.DisplayName = OracleDocumenterSR.PropertyNameProfiles;
+            profiles.ImageId = 828;
+            profiles.AddObjects(profileModels, Devart.SytaTor.DocumenterSR.Objects, PresentationType.Collection, true);
+            docModel.AddMember(new IncludableProperty("Profiles", profiles, PresentationType.Collection, true, OracleDocumenterSR.PropertyNameProfiles));
             // Only users and roles feed the dependency pass. Databases and profiles are never
             // added, and empty lists are left out so their builders are not asked for.
             System.Collections.Generic.IDictionary<Devart.SytaTor.DbObjectType, System.Collections.Generic.IEnumerable<IDocModel>> dictionary = new System.Collections.Generic.Dictionary<Devart.SytaTor.DbObjectType, System.Collections.Generic.IEnumerable<IDocModel>>(2);
-            if (list2.Count > 0)
+            if (userModels.Count > 0)
             {
-                dictionary.Add(Devart.SytaTor.DbObjectType.User, list2);
+                dictionary.Add(Devart.SytaTor.DbObjectType.User, userModels);
             }
 
-            if (list3?.Count > 0)
+            if (roleModels?.Count > 0)
             {
-                dictionary.Add(Devart.SytaTor.DbObjectType.DatabaseRole, list3);
+                dictionary.Add(Devart.SytaTor.DbObjectType.DatabaseRole, roleModels);
             }
 
             // Dependencies run only after users and roles are all built, so each builder can
@@ -212,10 +212,10 @@ namespace DocumenterBuilders
         /// </summary>
         private void BuildCollectedDependencies(System.Collections.Generic.IDictionary<Devart.SytaTor.DbObjectType, System.Collections.Generic.IEnumerable<IDocModel>> models)
         {
-            foreach (Devart.SytaTor.DbObjectType value in models.Keys)
+            foreach (Devart.SytaTor.DbObjectType objectType in models.Keys)
             {
-                IModelBuilder builder = this.modelBuilderProvider.GetBuilder(value);
-                foreach (DocModel item in models[value])
+                IModelBuilder builder = this.modelBuilderProvider.GetBuilder(objectType);
+                foreach (DocModel item in models[objectType])
                 {
                     builder.BuildDependencies(item, models);
                 }
