@@ -38,22 +38,22 @@ internal class PackageModelBuilder : IModelBuilder, IEmptyModelBuilder
 		model.AddProperty(new IncludableProperty("Created", null, PresentationType.String, DocumenterSR.PropertyNameCreated));
 		model.AddProperty(new IncludableProperty("LastModified", null, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		// The template lists body properties with presentation 3 while the filled entry uses 2.
-		model.AddMember(new IncludableProperty("PackageBodyProperties", (object?)null, PresentationType.List, hasHelp: true, OracleDocumenterSR.MemberNamePackageBodyProperties));
-		model.AddMember(new IncludableProperty("RoutinesList", (object?)null, PresentationType.List, hasHelp: true, OracleDocumenterSR.MemberNameRoutinesList));
-		model.AddMember(new IncludableProperty("Permissions", (object?)null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		model.AddMember(new IncludableProperty("SqlScript", (object?)null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
-		model.AddMember(new IncludableProperty("DependsOn", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
-		model.AddMember(new IncludableProperty("UsedBy", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
+		model.AddMember(new IncludableProperty("PackageBodyProperties", null, PresentationType.List, hasHelp: true, OracleDocumenterSR.MemberNamePackageBodyProperties));
+		model.AddMember(new IncludableProperty("RoutinesList", null, PresentationType.List, hasHelp: true, OracleDocumenterSR.MemberNameRoutinesList));
+		model.AddMember(new IncludableProperty("Permissions", null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		model.AddMember(new IncludableProperty("SqlScript", null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
+		model.AddMember(new IncludableProperty("DependsOn", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
+		model.AddMember(new IncludableProperty("UsedBy", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
 		return model;
 	}
 
 	public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext context)
 	{
-		OraclePackageModel oraclePackageModel = (OraclePackageModel)(object)dbObject;
+		OraclePackageModel oraclePackageModel = (OraclePackageModel)dbObject;
 		DocModel docModel = new DocModel("Package");
 		docModel.ImageId = 1022;
-		docModel.Id = ((DbObjectModel)oraclePackageModel).UID;
-		docModel.Name = ((DbObjectModel)oraclePackageModel).Name;
+		docModel.Id = oraclePackageModel.UID;
+		docModel.Name = oraclePackageModel.Name;
 		docModel.Owner = owner;
 		docModel.AddProperty(new IncludableProperty("Wrapped", oraclePackageModel.IsWrapped, PresentationType.String, OracleDocumenterSR.PropertyNameWrapped));
 		docModel.AddProperty(new IncludableProperty("Status", oraclePackageModel.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
@@ -69,11 +69,11 @@ internal class PackageModelBuilder : IModelBuilder, IEmptyModelBuilder
 		// package's own properties in the same entry.
 		if (oraclePackageModel.Body != null)
 		{
-			((List<IProperty>)(object)bodyProperties).Add((IProperty)new IncludableProperty("BodyWrapped", oraclePackageModel.Body.IsWrapped, PresentationType.String, OracleDocumenterSR.PropertyNameWrapped));
-			((List<IProperty>)(object)bodyProperties).Add((IProperty)new IncludableProperty("BodyStatus", oraclePackageModel.Body.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
-			((List<IProperty>)(object)bodyProperties).Add((IProperty)new IncludableProperty("BodyOwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
-			((List<IProperty>)(object)bodyProperties).Add((IProperty)new IncludableProperty("BodyCreated", oraclePackageModel.Body.CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
-			((List<IProperty>)(object)bodyProperties).Add((IProperty)new IncludableProperty("BodyLastModified", oraclePackageModel.Body.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
+			bodyProperties.Add(new IncludableProperty("BodyWrapped", oraclePackageModel.Body.IsWrapped, PresentationType.String, OracleDocumenterSR.PropertyNameWrapped));
+			bodyProperties.Add(new IncludableProperty("BodyStatus", oraclePackageModel.Body.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+			bodyProperties.Add(new IncludableProperty("BodyOwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
+			bodyProperties.Add(new IncludableProperty("BodyCreated", oraclePackageModel.Body.CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
+			bodyProperties.Add(new IncludableProperty("BodyLastModified", oraclePackageModel.Body.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		}
 		docModel.AddMember(new IncludableProperty("PackageBodyProperties", bodyProperties, PresentationType.GenericPropertySet, hasHelp: true, OracleDocumenterSR.MemberNamePackageBodyProperties));
 		RoutineDocumentBuilder routineBuilder = new RoutineDocumentBuilder();
@@ -83,8 +83,8 @@ internal class PackageModelBuilder : IModelBuilder, IEmptyModelBuilder
 		docModel.AddMember(new IncludableProperty("RoutinesList", routines, PresentationType.List, hasHelp: true, OracleDocumenterSR.MemberNameRoutinesList));
 		// Permissions are gathered from two levels above the package's parent; a missing level
 		// throws.
-		PermissionDocumenter.AddPermissionsProperty(oraclePackageModel, ((DbObjectModel)oraclePackageModel).Parent.Object.Parent.Object, docModel);
-		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (IDbObjectModel)(object)oraclePackageModel, docModel);
+		PermissionDocumenter.AddPermissionsProperty(oraclePackageModel, oraclePackageModel.Parent.Object.Parent.Object, docModel);
+		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, oraclePackageModel, docModel);
 		return docModel;
 	}
 
