@@ -40,10 +40,10 @@ internal class SynonymModelBuilder : IModelBuilder, IEmptyModelBuilder
 		model.AddProperty(new IncludableProperty("Status", null, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
 		model.AddProperty(new IncludableProperty("Created", null, PresentationType.String, DocumenterSR.PropertyNameCreated));
 		model.AddProperty(new IncludableProperty("LastModified", null, PresentationType.String, DocumenterSR.PropertyNameLastModified));
-		model.AddMember(new IncludableProperty("Permissions", (object?)null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		model.AddMember(new IncludableProperty("SqlScript", (object?)null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
-		model.AddMember(new IncludableProperty("DependsOn", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
-		model.AddMember(new IncludableProperty("UsedBy", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
+		model.AddMember(new IncludableProperty("Permissions", null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		model.AddMember(new IncludableProperty("SqlScript", null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
+		model.AddMember(new IncludableProperty("DependsOn", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
+		model.AddMember(new IncludableProperty("UsedBy", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
 		return model;
 	}
 
@@ -52,11 +52,11 @@ internal class SynonymModelBuilder : IModelBuilder, IEmptyModelBuilder
 	/// </summary>
 	public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext context)
 	{
-		OracleSynonymModel oracleSynonymModel = (OracleSynonymModel)(object)dbObject;
+		OracleSynonymModel oracleSynonymModel = (OracleSynonymModel)dbObject;
 		DocModel docModel = new DocModel("Synonym");
-		docModel.Id = ((DbObjectModel)oracleSynonymModel).UID;
+		docModel.Id = oracleSynonymModel.UID;
 		docModel.ImageId = 1033;
-		docModel.Name = ((DbObjectModel)oracleSynonymModel).Name;
+		docModel.Name = oracleSynonymModel.Name;
 		docModel.Owner = owner;
 		docModel.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
 		// Type, object name and object owner come from the synonym's base object; when it is null
@@ -74,9 +74,9 @@ internal class SynonymModelBuilder : IModelBuilder, IEmptyModelBuilder
 		PermissionModelBuilder permissionModelBuilder = new PermissionModelBuilder(oracleSynonymModel.BaseObject);
 		// Two levels up from the synonym's parent is where the permission members are listed; a
 		// null at either level throws.
-		IList<IDbObjectModel> membersOfType = ((DbObjectModel)oracleSynonymModel).Parent.Object.Parent.Object.Members.GetMembersOfType(DbObjectType.Permission);
-		docModel.AddMember(new IncludableProperty("Permissions", (object?)permissionModelBuilder.GetPermissionsOnReference(membersOfType, docModel), PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (IDbObjectModel)(object)oracleSynonymModel, docModel);
+		IList<IDbObjectModel> membersOfType = oracleSynonymModel.Parent.Object.Parent.Object.Members.GetMembersOfType(DbObjectType.Permission);
+		docModel.AddMember(new IncludableProperty("Permissions", permissionModelBuilder.GetPermissionsOnReference(membersOfType, docModel), PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, oracleSynonymModel, docModel);
 		return docModel;
 	}
 
