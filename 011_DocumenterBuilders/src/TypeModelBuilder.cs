@@ -52,21 +52,21 @@ internal class TypeModelBuilder : IModelBuilder, IEmptyModelBuilder
 		}
 		model.AddProperty(new IncludableProperty("Created", null, PresentationType.String, DocumenterSR.PropertyNameCreated));
 		model.AddProperty(new IncludableProperty("LastModified", null, PresentationType.String, DocumenterSR.PropertyNameLastModified));
-		model.AddMember(new IncludableProperty("Permissions", (object?)null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
-		model.AddMember(new IncludableProperty("SqlScript", (object?)null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
-		model.AddMember(new IncludableProperty("DependsOn", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
-		model.AddMember(new IncludableProperty("UsedBy", (object?)null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
+		model.AddMember(new IncludableProperty("Permissions", null, PresentationType.List, hasHelp: true, DocumenterSR.PropertyNamePermissions));
+		model.AddMember(new IncludableProperty("SqlScript", null, PresentationType.SqlScript, hasHelp: true, DocumenterSR.PropertyNameSqlScript));
+		model.AddMember(new IncludableProperty("DependsOn", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameDependsOn));
+		model.AddMember(new IncludableProperty("UsedBy", null, PresentationType.Collection, hasHelp: true, DocumenterSR.PropertyNameUsedBy));
 		return model;
 	}
 
 	public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext context)
 	{
-		OracleTypeModel oracleTypeModel = (OracleTypeModel)(object)dbObject;
-		DocModel docModel = new DocModel(DbObjectType.ToString(((DbObjectModel)oracleTypeModel).Type, true));
-		docModel.Id = ((DbObjectModel)oracleTypeModel).UID;
+		OracleTypeModel oracleTypeModel = (OracleTypeModel)dbObject;
+		DocModel docModel = new DocModel(DbObjectType.ToString(oracleTypeModel.Type, true));
+		docModel.Id = oracleTypeModel.UID;
 		// The image choice follows the builder's type, not the object's type.
 		docModel.ImageId = ((objectType != DbObjectType.CollectionType) ? 2423 : 2424);
-		docModel.Name = ((DbObjectModel)oracleTypeModel).Name;
+		docModel.Name = oracleTypeModel.Name;
 		docModel.Owner = owner;
 		docModel.AddProperty(new IncludableProperty("Status", oracleTypeModel.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
 		docModel.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
@@ -92,8 +92,8 @@ internal class TypeModelBuilder : IModelBuilder, IEmptyModelBuilder
 		docModel.AddProperty(new IncludableProperty("LastModified", oracleTypeModel.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		// Permissions are gathered from two levels above the type's parent; a missing level
 		// throws.
-		PermissionDocumenter.AddPermissionsProperty(oracleTypeModel, ((DbObjectModel)oracleTypeModel).Parent.Object.Parent.Object, docModel);
-		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (IDbObjectModel)(object)oracleTypeModel, docModel);
+		PermissionDocumenter.AddPermissionsProperty(oracleTypeModel, oracleTypeModel.Parent.Object.Parent.Object, docModel);
+		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, oracleTypeModel, docModel);
 		return docModel;
 	}
 
