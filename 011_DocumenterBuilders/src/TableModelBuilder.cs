@@ -67,50 +67,50 @@ internal class TableModelBuilder : IModelBuilder, IEmptyModelBuilder
 	public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext context)
 	{
 		// The caller must pass an OracleTableModel; any other type throws InvalidCastException.
-		OracleTableModel table = (OracleTableModel)(object)dbObject;
+		OracleTableModel table = (OracleTableModel)dbObject;
 		DocModel model = new DocModel("Table");
-		model.Id = ((DbObjectModel)table).UID;
-		model.Name = ((DbObjectModel)table).Name;
+		model.Id = table.UID;
+		model.Name = table.Name;
 		model.ImageId = 1009;
 		model.Owner = owner;
-		model.AddMember(new IncludableProperty("Description", ((OracleBaseTableModel)table).Description, PresentationType.Text, DocumenterSR.PropertyNameDescription));
-		model.AddProperty(new IncludableProperty("IndexOrganized", ((OracleBaseTableModel)table).IsIndexOrganized.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameIndexOrganized));
-		model.AddProperty(new IncludableProperty("ObjectBased", ((OracleBaseTableModel)table).IsObjectBased, PresentationType.String, OracleDocumenterSR.PropertyNameObjectBased));
-		model.AddProperty(new IncludableProperty("ObjectName", ((OracleBaseTableModel)table).ObjectName, PresentationType.String, OracleDocumenterSR.PropertyNameObjectName));
-		model.AddProperty(new IncludableProperty("ObjectOwner", ((OracleBaseTableModel)table).ObjectOwnerName, PresentationType.String, OracleDocumenterSR.PropertyNameObjectOwner));
-		model.AddProperty(new IncludableProperty("ObjectIdentifierIsPrimaryKey", ((OracleBaseTableModel)table).ObjectIdentifierIsPrimaryKey, PresentationType.String, OracleDocumenterSR.PropertyNameObjectIdentifierIsPrimaryKey));
-		model.AddProperty(new IncludableProperty("Temporary", ((OracleBaseTableModel)table).IsTemporary, PresentationType.String, OracleDocumenterSR.PropertyNameTemporary));
-		model.AddProperty(new IncludableProperty("TemporarySession", ((OracleBaseTableModel)table).IsTemporarySession, PresentationType.String, OracleDocumenterSR.PropertyNameTemporarySession));
-		model.AddProperty(new IncludableProperty("ClusterName", ((OracleBaseTableModel)table).Cluster?.Name, PresentationType.String, OracleDocumenterSR.PropertyNameClusterName));
-		model.AddProperty(new IncludableProperty("Partitioned", ((OracleBaseTableModel)table).IsPartitioned, PresentationType.String, OracleDocumenterSR.PropertyNamePartitioned));
-		model.AddProperty(new IncludableProperty("Compression", ((OracleBaseTableModel)table).IsCompression.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameCompression));
-		model.AddProperty(new IncludableProperty("ReadOnly", ((OracleBaseTableModel)table).IsReadOnly.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameReadOnly));
-		model.AddProperty(new IncludableProperty("Status", ((OracleBaseTableModel)table).Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
+		model.AddMember(new IncludableProperty("Description", table.Description, PresentationType.Text, DocumenterSR.PropertyNameDescription));
+		model.AddProperty(new IncludableProperty("IndexOrganized", table.IsIndexOrganized.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameIndexOrganized));
+		model.AddProperty(new IncludableProperty("ObjectBased", table.IsObjectBased, PresentationType.String, OracleDocumenterSR.PropertyNameObjectBased));
+		model.AddProperty(new IncludableProperty("ObjectName", table.ObjectName, PresentationType.String, OracleDocumenterSR.PropertyNameObjectName));
+		model.AddProperty(new IncludableProperty("ObjectOwner", table.ObjectOwnerName, PresentationType.String, OracleDocumenterSR.PropertyNameObjectOwner));
+		model.AddProperty(new IncludableProperty("ObjectIdentifierIsPrimaryKey", table.ObjectIdentifierIsPrimaryKey, PresentationType.String, OracleDocumenterSR.PropertyNameObjectIdentifierIsPrimaryKey));
+		model.AddProperty(new IncludableProperty("Temporary", table.IsTemporary, PresentationType.String, OracleDocumenterSR.PropertyNameTemporary));
+		model.AddProperty(new IncludableProperty("TemporarySession", table.IsTemporarySession, PresentationType.String, OracleDocumenterSR.PropertyNameTemporarySession));
+		model.AddProperty(new IncludableProperty("ClusterName", table.Cluster?.Name, PresentationType.String, OracleDocumenterSR.PropertyNameClusterName));
+		model.AddProperty(new IncludableProperty("Partitioned", table.IsPartitioned, PresentationType.String, OracleDocumenterSR.PropertyNamePartitioned));
+		model.AddProperty(new IncludableProperty("Compression", table.IsCompression.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameCompression));
+		model.AddProperty(new IncludableProperty("ReadOnly", table.IsReadOnly.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameReadOnly));
+		model.AddProperty(new IncludableProperty("Status", table.Status, PresentationType.String, OracleDocumenterSR.PropertyNameStatus));
 		model.AddProperty(new IncludableProperty("BackedUp", table.IsBackedUp, PresentationType.String, OracleDocumenterSR.PropertyNameBackedUp));
 		model.AddProperty(new IncludableProperty("FlashbackArchiveName", table.FlashbackArchiveName.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameFlashbackArchiveName));
-		model.AddProperty(new IncludableProperty("RowMovement", ((OracleBaseTableModel)table).IsRowMovement, PresentationType.String, OracleDocumenterSR.PropertyNameRowMovement));
+		model.AddProperty(new IncludableProperty("RowMovement", table.IsRowMovement, PresentationType.String, OracleDocumenterSR.PropertyNameRowMovement));
 		model.AddProperty(new IncludableProperty("ResultCache", table.ResultCache.GetValueOrNotSupported(), PresentationType.String, OracleDocumenterSR.PropertyNameResultCache));
 		// The owner doc model itself is stored as the value, not a name string.
 		model.AddProperty(new IncludableProperty("OwnerName", owner, PresentationType.String, DocumenterSR.PropertyNameOwner));
-		model.AddProperty(new IncludableProperty("Created", ((OracleBaseTableModel)table).CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
-		model.AddProperty(new IncludableProperty("LastModified", ((OracleBaseTableModel)table).ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
+		model.AddProperty(new IncludableProperty("Created", table.CreateDate, PresentationType.String, DocumenterSR.PropertyNameCreated));
+		model.AddProperty(new IncludableProperty("LastModified", table.ModifyDate, PresentationType.String, DocumenterSR.PropertyNameLastModified));
 		OracleColumnDocBuilder columnBuilder = new OracleColumnDocBuilder();
 		// Visible columns and expression (virtual) columns are built from the same Columns
 		// collection, so one column list feeds both sections.
-		model.AddMember(new IncludableProperty("Columns", columnBuilder.BuildVisibleColumnDocs(((TableModel)table).Columns, model), PresentationType.List, isList: true, DocumenterSR.PropertyNameColumns));
-		model.AddMember(new IncludableProperty("VirtualColumns", columnBuilder.BuildExpressionDocs(((TableModel)table).Columns), PresentationType.List, isList: true, OracleDocumenterSR.PropertyNameVirtualColumns));
+		model.AddMember(new IncludableProperty("Columns", columnBuilder.BuildVisibleColumnDocs(table.Columns, model), PresentationType.List, isList: true, DocumenterSR.PropertyNameColumns));
+		model.AddMember(new IncludableProperty("VirtualColumns", columnBuilder.BuildExpressionDocs(table.Columns), PresentationType.List, isList: true, OracleDocumenterSR.PropertyNameVirtualColumns));
 		IndexDocBuilder indexBuilder = new IndexDocBuilder();
 		// Indexes and foreign keys are taken from the table's members by type, while triggers come
 		// from the Triggers collection.
-		model.AddMember(new IncludableProperty("Indexes", indexBuilder.BuildIndexDocs(((DbObjectModel)table).Members.GetMembersOfType(DbObjectType.Index), model), PresentationType.List, isList: true, DocumenterSR.PropertyNameIndexes));
+		model.AddMember(new IncludableProperty("Indexes", indexBuilder.BuildIndexDocs(table.Members.GetMembersOfType(DbObjectType.Index), model), PresentationType.List, isList: true, DocumenterSR.PropertyNameIndexes));
 		DmlTriggerModelBuilder triggerBuilder = new DmlTriggerModelBuilder();
 		// Each trigger is owned by this table's doc model.
-		model.AddMember(new IncludableProperty("Triggers", triggerBuilder.CreateTriggerModels(((TableModel)table).Triggers, model), PresentationType.List, isList: true, OracleDocumenterSR.PropertyNameTriggers));
+		model.AddMember(new IncludableProperty("Triggers", triggerBuilder.CreateTriggerModels(table.Triggers, model), PresentationType.List, isList: true, OracleDocumenterSR.PropertyNameTriggers));
 		ForeignKeyDocBuilder foreignKeyBuilder = new ForeignKeyDocBuilder();
-		model.AddMember(new IncludableProperty("ForeignKeys", foreignKeyBuilder.BuildForeignKeyDocs(((DbObjectModel)table).Members.GetMembersOfType(DbObjectType.ForeignKey), model), PresentationType.List, isList: true, DocumenterSR.PropertyNameForeignKeys));
+		model.AddMember(new IncludableProperty("ForeignKeys", foreignKeyBuilder.BuildForeignKeyDocs(table.Members.GetMembersOfType(DbObjectType.ForeignKey), model), PresentationType.List, isList: true, DocumenterSR.PropertyNameForeignKeys));
 		CheckConstraintModelBuilder checkConstraintBuilder = new CheckConstraintModelBuilder();
-		IList<IDbObjectModel> checkConstraints = ((DbObjectModel)table).Members.GetMembersOfType(DbObjectType.CheckConstraint);
-		IList<IDbObjectModel> periods = ((DbObjectModel)table).Members.GetMembersOfType(DbObjectType.Period);
+		IList<IDbObjectModel> checkConstraints = table.Members.GetMembersOfType(DbObjectType.CheckConstraint);
+		IList<IDbObjectModel> periods = table.Members.GetMembersOfType(DbObjectType.Period);
 		// Filtering only happens when the table has periods. With no periods the member list is
 		// passed on unchanged, including any items that are not Oracle check constraints.
 		if (periods.Any())
@@ -124,10 +124,10 @@ internal class TableModelBuilder : IModelBuilder, IEmptyModelBuilder
 		// check constraint matched it.
 		model.AddMember(new IncludableProperty("TemporalValidityPeriod", BuildPeriodDocs(periods), PresentationType.List, isList: true, OracleDocumenterSR.PropertyNamePeriod));
 		// Permissions are resolved against the object two Parent levels above the table.
-		PermissionDocumenter.AddPermissionsProperty(table, ((DbObjectModel)table).Parent.Object.Parent.Object, model);
+		PermissionDocumenter.AddPermissionsProperty(table, table.Parent.Object.Parent.Object, model);
 		// The SQL script needs the container and connection support from the context, so this
 		// overload cannot be given a null context.
-		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (IDbObjectModel)(object)table, model);
+		ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, table, model);
 		return model;
 	}
 
@@ -150,8 +150,8 @@ internal class TableModelBuilder : IModelBuilder, IEmptyModelBuilder
 			DocModel periodModel = new DocModel("TemporalValidityPeriod");
 			// Relies on DocModel already defining a "Name" property. The value is set on that
 			// property rather than adding a new one, so the name stays in its usual place.
-			Property nameProperty = (Property)(object)periodModel.GetProperty("Name");
-			nameProperty.Value = ((DbObjectModel)period).Name;
+			Property nameProperty = (Property)periodModel.GetProperty("Name");
+			nameProperty.Value = period.Name;
 			nameProperty.Visible = true;
 			periodModel.AddProperty(new IncludableProperty("StartTime", period.StartColumn?.Name, PresentationType.String, OracleDocumenterSR.PropertyNamePeriodStart));
 			periodModel.AddProperty(new IncludableProperty("EndTime", period.EndColumn?.Name, PresentationType.String, OracleDocumenterSR.PropertyNamePeriodEnd));
@@ -180,13 +180,13 @@ internal class TableModelBuilder : IModelBuilder, IEmptyModelBuilder
 	private static bool MatchesPeriod(OracleCheckConstraintModel checkConstraint, IDbObjectModel item)
 	{
 		OracleTemporalValidityPeriodModel period = item as OracleTemporalValidityPeriodModel;
-		if ((object)period != null && ((DbObjectModel)checkConstraint).Name.StartsWith(item.Name))
+		if ((object)period != null && checkConstraint.Name.StartsWith(item.Name))
 		{
 			// Both column names are checked against the expression, and the end column is only
 			// checked once the start column has been found.
-			if (((CheckConstraintModel)checkConstraint).LogicalExpression.IndexOf(period.StartColumn?.Name) >= 0)
+			if (checkConstraint.LogicalExpression.IndexOf(period.StartColumn?.Name) >= 0)
 			{
-				return ((CheckConstraintModel)checkConstraint).LogicalExpression.IndexOf(period.EndColumn?.Name) >= 0;
+				return checkConstraint.LogicalExpression.IndexOf(period.EndColumn?.Name) >= 0;
 			}
 		}
 		return false;
