@@ -54,22 +54,22 @@ namespace DocumenterBuilders
 		/// </summary>
 		public Devart.SytaTor.Documenter.IDocModel Build(Devart.SytaTor.IDbObjectModel dbObject, Devart.SytaTor.Documenter.IDocModel owner, Devart.SytaTor.Documenter.BuilderContext context)
 		{
-			Devart.SytaTor.DbObjectModels.Oracle.OracleTriggerModel trigger = (Devart.SytaTor.DbObjectModels.Oracle.OracleTriggerModel)(object)dbObject;
+			Devart.SytaTor.DbObjectModels.Oracle.OracleTriggerModel trigger = (Devart.SytaTor.DbObjectModels.Oracle.OracleTriggerModel)dbObject;
 			Devart.SytaTor.Documenter.DocModel model = new Devart.SytaTor.Documenter.DocModel("Trigger");
-			model.Id = ((Devart.SytaTor.DbObjectModels.DbObjectModel)trigger).UID;
+			model.Id = trigger.UID;
 			model.ImageId = 1029;
-			model.Name = ((Devart.SytaTor.DbObjectModels.DbObjectModel)trigger).Name;
+			model.Name = trigger.Name;
 			model.Owner = owner;
-			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("Enabled", ((Devart.SytaTor.DbObjectModels.TriggerModel)trigger).Enabled, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.Oracle.OracleDocumenterSR.PropertyNameEnabled));
+			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("Enabled", trigger.Enabled, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.Oracle.OracleDocumenterSR.PropertyNameEnabled));
 			// Stores the owner entry itself rather than its name, so the displayed owner follows
 			// whatever that entry renders as.
-			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("OwnerName", (object)owner, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.DocumenterSR.PropertyNameOwner));
+			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("OwnerName", owner, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.DocumenterSR.PropertyNameOwner));
 			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("TriggerOn", trigger.TriggerOn, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.Oracle.OracleDocumenterSR.PropertyNameTriggerOn));
 			// Only one of SchemaName, Table and View is made visible, chosen by the target's
 			// object type. A Database target means a schema-level trigger, whose target name is
 			// the schema name.
-			Devart.SytaTor.IDbObjectReference target = ((Devart.SytaTor.DbObjectModels.TriggerModel)trigger).Target;
-			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("SchemaName", ((Devart.SytaTor.DbObjectModels.TriggerModel)trigger).Target.Name, Devart.SytaTor.Documenter.PresentationType.Text, target.ObjectType == Devart.SytaTor.DbObjectType.Database, Devart.SytaTor.DocumenterSR.PropertyNameSchema));
+			Devart.SytaTor.IDbObjectReference target = trigger.Target;
+			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("SchemaName", trigger.Target.Name, Devart.SytaTor.Documenter.PresentationType.Text, target.ObjectType == Devart.SytaTor.DbObjectType.Database, Devart.SytaTor.DocumenterSR.PropertyNameSchema));
 			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("Table", target.Name, Devart.SytaTor.Documenter.PresentationType.Text, target.ObjectType == Devart.SytaTor.DbObjectType.Table, Devart.SytaTor.DocumenterSR.PropertyNameTable));
 			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("View", target.Name, Devart.SytaTor.Documenter.PresentationType.Text, target.ObjectType == Devart.SytaTor.DbObjectType.View, Devart.SytaTor.DocumenterSR.PropertyNameView));
 			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("Event", trigger.Event, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.Oracle.OracleDocumenterSR.PropertyNameEvent));
@@ -82,7 +82,7 @@ namespace DocumenterBuilders
 			model.AddProperty(new Devart.SytaTor.Documenter.IncludableProperty("LastModified", trigger.LastModified, Devart.SytaTor.Documenter.PresentationType.Text, Devart.SytaTor.DocumenterSR.PropertyNameLastModified));
 			// The SQL script member is added through the shared helper rather than here, using the
 			// context's container and connection together with the text cache.
-			Devart.SytaTor.Documenter.ModelBuilder.ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, (Devart.SytaTor.IDbObjectModel)trigger, model);
+			Devart.SytaTor.Documenter.ModelBuilder.ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, textCache, trigger, model);
 			return model;
 		}
 
@@ -98,7 +98,7 @@ namespace DocumenterBuilders
 			// applied to properties whose target is of another type.
 			if (property.Visible)
 			{
-				string tableName = (string)(object)property.Value;
+				string tableName = (string)property.Value;
 				// The indexer throws KeyNotFoundException when no tables were documented, so the
 				// Table key must exist whenever a table-targeted trigger is visible.
 				foreach (Devart.SytaTor.Documenter.DocModel table in objectsByType[Devart.SytaTor.DbObjectType.Table])
@@ -116,7 +116,7 @@ namespace DocumenterBuilders
 			property = model.GetProperty("View");
 			if (property.Visible)
 			{
-				string viewName = (string)(object)property.Value;
+				string viewName = (string)property.Value;
 				foreach (Devart.SytaTor.Documenter.DocModel view in objectsByType[Devart.SytaTor.DbObjectType.View])
 				{
 					if (view.Name == viewName)
@@ -132,7 +132,7 @@ namespace DocumenterBuilders
 			property = model.GetProperty("SchemaName");
 			if (property.Visible)
 			{
-				string schemaName = (string)(object)property.Value;
+				string schemaName = (string)property.Value;
 				Devart.SytaTor.Documenter.IDocModel database = model.Owner;
 				// Walks up the owner chain until it reaches the enclosing "Database" entry. A null
 				// result means the trigger is not nested under one, and the name stays a string.
