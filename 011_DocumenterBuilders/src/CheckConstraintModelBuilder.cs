@@ -16,19 +16,19 @@ namespace DocumenterBuilders
     {
         public IDocModel Build(IDbObjectModel model, IDocModel owner, BuilderContext context)
         {
-            OracleCheckConstraintModel obj = (OracleCheckConstraintModel)model;
-            DocModel obj2 = new DocModel("CheckConstraint");
-            obj2.Owner = owner;
+            OracleCheckConstraintModel constraint = (OracleCheckConstraintModel)model;
+            DocModel docModel = new DocModel("CheckConstraint");
+            docModel.Owner = owner;
             // The constraint's UID is used as the Id, so entries can be told apart even when names
             // repeat.
-            obj2.Id = ((DbObjectModel)obj).UID;
-            global::Devart.SytaTor.Documenter.Property property = (global::Devart.SytaTor.Documenter.Property)obj2.GetProperty("Name");
-            property.Value = ((DbObjectModel)obj).Name;
+            docModel.Id = constraint.UID;
+            global::Devart.SytaTor.Documenter.Property property = (global::Devart.SytaTor.Documenter.Property)docModel.GetProperty("Name");
+            property.Value = constraint.Name;
             property.Visible = true;
             // Column names are joined with ", ", for example A, B, C. No columns give an empty
             // value.
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (IDbObjectReference column in obj.Columns)
+            foreach (IDbObjectReference column in constraint.Columns)
             {
                 if (stringBuilder.Length > 0)
                 {
@@ -40,14 +40,14 @@ namespace DocumenterBuilders
 
             // The StringBuilder itself is stored as the value, not a string, so any later output
             // depends on how the value is turned into text.
-            obj2.AddProperty((IProperty)new IncludableProperty("Columns", (object)stringBuilder, PresentationType.String, DocumenterSR.PropertyNameColumns));
-            obj2.AddProperty((IProperty)new IncludableProperty("Constraint", (object)((CheckConstraintModel)obj).LogicalExpression, PresentationType.String, OracleDocumenterSR.PropertyNameConstraint));
-            obj2.AddProperty((IProperty)new IncludableProperty("Enabled", (object)obj.IsEnabled, PresentationType.String, OracleDocumenterSR.PropertyNameEnabled));
-            obj2.AddProperty((IProperty)new IncludableProperty("Validate", (object)obj.IsValidate, PresentationType.String, OracleDocumenterSR.PropertyNameValidate));
-            obj2.AddProperty((IProperty)new IncludableProperty("Rely", (object)obj.IsRely, PresentationType.String, OracleDocumenterSR.PropertyNameRely));
-            obj2.AddProperty((IProperty)new IncludableProperty("Deferred", (object)obj.Deferred, PresentationType.String, OracleDocumenterSR.PropertyNameDeferred));
-            obj2.AddProperty((IProperty)new IncludableProperty("Deferrable", (object)obj.Deferrable, PresentationType.String, OracleDocumenterSR.PropertyNameDeferrable));
-            return (IDocModel)obj2;
+            docModel.AddProperty(new IncludableProperty("Columns", stringBuilder, PresentationType.String, DocumenterSR.PropertyNameColumns));
+            docModel.AddProperty(new IncludableProperty("Constraint", constraint.LogicalExpression, PresentationType.String, OracleDocumenterSR.PropertyNameConstraint));
+            docModel.AddProperty(new IncludableProperty("Enabled", constraint.IsEnabled, PresentationType.String, OracleDocumenterSR.PropertyNameEnabled));
+            docModel.AddProperty(new IncludableProperty("Validate", constraint.IsValidate, PresentationType.String, OracleDocumenterSR.PropertyNameValidate));
+            docModel.AddProperty(new IncludableProperty("Rely", constraint.IsRely, PresentationType.String, OracleDocumenterSR.PropertyNameRely));
+            docModel.AddProperty(new IncludableProperty("Deferred", constraint.Deferred, PresentationType.String, OracleDocumenterSR.PropertyNameDeferred));
+            docModel.AddProperty(new IncludableProperty("Deferrable", constraint.Deferrable, PresentationType.String, OracleDocumenterSR.PropertyNameDeferrable));
+            return docModel;
         }
 
         public void BuildDependencies(IDocModel model, IDictionary<DbObjectType, IEnumerable<IDocModel>> dependencies)
@@ -60,16 +60,16 @@ namespace DocumenterBuilders
         /// </summary>
         public IncludableList<IDocModel> BuildCheckConstraints(IList<IDbObjectModel> constraints, IDocModel owner)
         {
-            IncludableList<IDocModel> obj = new IncludableList<IDocModel>(constraints.Count);
+            IncludableList<IDocModel> docModels = new IncludableList<IDocModel>(constraints.Count);
             foreach (IDbObjectModel item in constraints)
             {
                 if (item is OracleCheckConstraintModel)
                 {
-                    obj.Add(this.Build(item, owner, (BuilderContext)null));
+                    docModels.Add(this.Build(item, owner, null));
                 }
             }
 
-            return obj;
+            return docModels;
         }
     }
 }
