@@ -15,16 +15,16 @@ namespace DocumenterBuilders
         /// </summary>
         public IDocModel Build(IDbObjectModel model, IDocModel owner, BuilderContext context)
         {
-            ParameterModel obj = (ParameterModel)model;
-            DocModel obj2 = new DocModel("Parameter");
-            global::Devart.SytaTor.Documenter.Property property = (global::Devart.SytaTor.Documenter.Property)obj2.GetProperty("Name");
-            property.Value = ((DbObjectModel)obj).Name;
+            ParameterModel parameter = (ParameterModel)model;
+            DocModel docModel = new DocModel("Parameter");
+            global::Devart.SytaTor.Documenter.Property property = (global::Devart.SytaTor.Documenter.Property)docModel.GetProperty("Name");
+            property.Value = parameter.Name;
             property.Visible = true;
-            obj2.Owner = owner;
+            docModel.Owner = owner;
             // DataType must not be null, since its Name is read without a check.
-            obj2.AddProperty((IProperty)new IncludableProperty("DataType", (object)obj.DataType.Name, PresentationType.String, DocumenterSR.PropertyNameDataType));
-            obj2.AddProperty((IProperty)new IncludableProperty("Direction", (object)obj.Direction, PresentationType.String, OracleDocumenterSR.PropertyNameDirection));
-            return (IDocModel)obj2;
+            docModel.AddProperty(new IncludableProperty("DataType", parameter.DataType.Name, PresentationType.String, DocumenterSR.PropertyNameDataType));
+            docModel.AddProperty(new IncludableProperty("Direction", parameter.Direction, PresentationType.String, OracleDocumenterSR.PropertyNameDirection));
+            return docModel;
         }
 
         public void BuildDependencies(IDocModel model, IDictionary<DbObjectType, IEnumerable<IDocModel>> dependencies)
@@ -37,16 +37,16 @@ namespace DocumenterBuilders
         /// </summary>
         public IncludableList<IDocModel> BuildParameterList(IList<IDbObjectModel> parameters, IDocModel owner)
         {
-            IncludableList<IDocModel> obj = new IncludableList<IDocModel>(parameters.Count);
+            IncludableList<IDocModel> docModels = new IncludableList<IDocModel>(parameters.Count);
             foreach (IDbObjectModel item in parameters)
             {
                 if (!item.IsSystem && item.Name != null)
                 {
-                    obj.Add(this.Build((IDbObjectModel)item, owner, (BuilderContext)null));
+                    docModels.Add(this.Build(item, owner, null));
                 }
             }
 
-            return obj;
+            return docModels;
         }
     }
 }
