@@ -97,25 +97,25 @@ namespace Devart.SytaTor.DataExportImport.Oracle
       if (conversionType == typeof (char))
         return ((IConvertible) this).ToChar(provider);
       if (conversionType == typeof (DateTime))
-        return (object) ((IConvertible) this).ToDateTime(provider);
+        return ((IConvertible) this).ToDateTime(provider);
       if (conversionType == typeof (Decimal))
-        return (object) ((IConvertible) this).ToDecimal(provider);
+        return ((IConvertible) this).ToDecimal(provider);
       if (conversionType == typeof (double))
-        return (object) ((IConvertible) this).ToDouble(provider);
+        return ((IConvertible) this).ToDouble(provider);
       if (conversionType == typeof (short))
         return ((IConvertible) this).ToInt16(provider);
       if (conversionType == typeof (int))
         return ((IConvertible) this).ToInt32(provider);
       if (conversionType == typeof (long))
-        return (object) ((IConvertible) this).ToInt64(provider);
+        return ((IConvertible) this).ToInt64(provider);
       if (conversionType == typeof (sbyte))
         return ((IConvertible) this).ToSByte(provider);
       if (conversionType == typeof (float))
-        return (object) ((IConvertible) this).ToSingle(provider);
+        return ((IConvertible) this).ToSingle(provider);
       if (conversionType == typeof (string))
-        return (object) ((IConvertible) this).ToString(provider);
+        return ((IConvertible) this).ToString(provider);
       if (conversionType == typeof (ushort))
-        return (object) ((IConvertible) this).ToUInt16(provider);
+        return ((IConvertible) this).ToUInt16(provider);
       if (conversionType == typeof (uint))
         return ((IConvertible) this).ToUInt32(provider);
       return conversionType == typeof (ulong) ? ((IConvertible) this).ToUInt64(provider) : ((IConvertible) this.interval).ToType(conversionType, provider);
