@@ -23,13 +23,13 @@ namespace CopilotSessionHistory
 		private readonly System.Lazy<System.Collections.Generic.List<Devart.SytaTor.Copilot.Data.CopilotSessionModel>> sessions;
 
 		///<summary> /// Конструктор класса. ///</summary>
-		public SessionHistoryManager(Devart.Shell.IIocContainer c)
+		public SessionHistoryManager(Devart.Shell.IIocContainer container)
 		{
-			container = Devart.ComponentModel.Argument.VerifyNotNull(c, "container");
+			this.container = Devart.ComponentModel.Argument.VerifyNotNull(container, "container");
 			// The store file sits in the shell's common data directory, shared by every manager
 			// instance.
-			string d = System.IO.Path.Combine(Devart.Shell.ServiceManager.Shell.GetDirectory(Devart.Shell.ShellDirectoryType.ShellCommonData), "sessions.db");
-			chatHistory = new Devart.SytaTor.Copilot.History.LiteDB.ChatHistoryLiteDb(d);
+			string storePath = System.IO.Path.Combine(Devart.Shell.ServiceManager.Shell.GetDirectory(Devart.Shell.ShellDirectoryType.ShellCommonData), "sessions.db");
+			chatHistory = new Devart.SytaTor.Copilot.History.LiteDB.ChatHistoryLiteDb(storePath);
 			// Sessions are read from the store only on first access to the list, not when the
 			// manager is built.
 			sessions = new System.Lazy<System.Collections.Generic.List<Devart.SytaTor.Copilot.Data.CopilotSessionModel>>(LoadSessions);
@@ -51,27 +51,27 @@ namespace CopilotSessionHistory
 		}
 
 		///<summary> /// Создает новую сессию чата. ///</summary>
-		public Devart.SytaTor.Copilot.Data.CopilotSessionModel CreateSession(string c = null)
+		public Devart.SytaTor.Copilot.Data.CopilotSessionModel CreateSession(string name = null)
 		{
 			// A null or empty name falls back to the default new-chat name; the new model joins
 			// the list only after the store has created the session.
-			Devart.SytaTor.Copilot.Data.CopilotSessionModel d = CreateSessionModel(chatHistory.CreateChatSession(string.IsNullOrEmpty(c) ? Devart.SytaTor.CopilotSR.NewChatName : c));
-			sessions.Value.Add(d);
-			return d;
+			Devart.SytaTor.Copilot.Data.CopilotSessionModel session = CreateSessionModel(chatHistory.CreateChatSession(string.IsNullOrEmpty(name) ? Devart.SytaTor.CopilotSR.NewChatName : name));
+			sessions.Value.Add(session);
+			return session;
 		}
 
 		///<summary> /// Удаляет сессию по заданному Id. ///</summary>
-		public void DeleteSession(System.Guid g)
+		public void DeleteSession(System.Guid id)
 		{
 			// The predicate overload of IndexOf finds the first session with this Id; an unknown
 			// Id gives -1 and the call does nothing, so deleting twice is harmless.
-			int num = sessions.Value.FindIndex((System.Predicate<Devart.SytaTor.Copilot.Data.CopilotSessionModel>)((Devart.SytaTor.Copilot.Data.CopilotSessionModel s) => s.Id == g));
-			if (num >= 0)
+			int index = sessions.Value.FindIndex((Devart.SytaTor.Copilot.Data.CopilotSessionModel s) => s.Id == id);
+			if (index >= 0)
 			{
 				// The store is updated before the in-memory list, so if the delete throws, the
 				// session stays listed and matches the store.
-				chatHistory.DeleteChatSession(g);
-				sessions.Value.RemoveAt(num);
+				chatHistory.DeleteChatSession(id);
+				sessions.Value.RemoveAt(index);
 			}
 		}
 
@@ -88,23 +88,23 @@ namespace CopilotSessionHistory
 		}
 
 		///<summary> /// Создает модель сессии и подписывается на изменения ее свойств. ///</summary>
-		private Devart.SytaTor.Copilot.Data.CopilotSessionModel CreateSessionModel(Devart.SytaTor.Copilot.History.IHistorySession c)
+		private Devart.SytaTor.Copilot.Data.CopilotSessionModel CreateSessionModel(Devart.SytaTor.Copilot.History.IHistorySession historySession)
 		{
-			Devart.SytaTor.Copilot.Data.CopilotSessionModel d = new Devart.SytaTor.Copilot.Data.CopilotSessionModel(container, chatHistory, c);
+			Devart.SytaTor.Copilot.Data.CopilotSessionModel model = new Devart.SytaTor.Copilot.Data.CopilotSessionModel(container, chatHistory, historySession);
 			// Every model, loaded or created, is subscribed here, so each one reports name and
 			// date changes.
-			d.PropertyChanged += OnSessionPropertyChanged;
-			return d;
+			model.PropertyChanged += OnSessionPropertyChanged;
+			return model;
 		}
 
 		///<summary> /// Обрабатывает изменение свойств Name и ModifiedDate сессии. ///</summary>
-		private void OnSessionPropertyChanged(object c, System.ComponentModel.PropertyChangedEventArgs d)
+		private void OnSessionPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			// Only name and modified-date changes refresh the list; other property changes are
 			// ignored.
-			if (d.PropertyName == "Name" || d.PropertyName == "ModifiedDate")
+			if (e.PropertyName == "Name" || e.PropertyName == "ModifiedDate")
 			{
-				((Devart.SytaTor.Copilot.Data.CopilotSessionModel)c).Save();
+				((Devart.SytaTor.Copilot.Data.CopilotSessionModel)sender).Save();
 			}
 		}
 
