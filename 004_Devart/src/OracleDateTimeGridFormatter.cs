@@ -8,11 +8,11 @@ internal class OracleDateTimeGridFormatter : CompareGridValueFormatter
 {
     private string dateTimeFormat;
     private string timeStampFormat;
-    public override string FormatCellValue(object e)
+    public override string FormatCellValue(object value)
     {
         try
         {
-            OracleTimeStamp? timeStamp = e as OracleTimeStamp?;
+            OracleTimeStamp? timeStamp = value as OracleTimeStamp?;
             if (timeStamp.HasValue)
             {
                 OracleTimeStamp stamp = timeStamp.Value;
@@ -21,12 +21,12 @@ internal class OracleDateTimeGridFormatter : CompareGridValueFormatter
                 // timestamps show the time alone.
                 return dateTime.ToString(timeStampFormat) + (stamp.TimeStampType == OracleDbType.TimeStampTZ ? " " + stamp.TimeZone : string.Empty);
             }
-            if (e is OracleDate date)
+            if (value is OracleDate date)
             {
                 DateTime dateTime = date.Value;
                 return dateTime.ToString(dateTimeFormat);
             }
-            return base.FormatCellValue(e);
+            return base.FormatCellValue(value);
         }
         catch (ArgumentOutOfRangeException)
         {
@@ -38,10 +38,10 @@ internal class OracleDateTimeGridFormatter : CompareGridValueFormatter
     /// The formats stay null until this runs, so cells formatted earlier use the default ToString
     /// output.
     /// </summary>
-    protected override void UpdateFormats(IOptionService e)
+    protected override void UpdateFormats(IOptionService optionService)
     {
-        dateTimeFormat = (string)e.GetValue("DataEditor", "DateTimeEditFormat");
-        timeStampFormat = (string)e.GetValue("DataEditor", "TimeStampFormat");
-        base.UpdateFormats(e);
+        dateTimeFormat = (string)optionService.GetValue("DataEditor", "DateTimeEditFormat");
+        timeStampFormat = (string)optionService.GetValue("DataEditor", "TimeStampFormat");
+        base.UpdateFormats(optionService);
     }
 }

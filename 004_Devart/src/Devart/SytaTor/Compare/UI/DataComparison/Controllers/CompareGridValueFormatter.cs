@@ -13,17 +13,17 @@ namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
 	{
 		private IOptionService options;
 
-		public virtual string FormatCellValue(object e)
+		public virtual string FormatCellValue(object value)
 		{
-			if (e == null || e is DBNull)
+			if (value == null || value is DBNull)
 			{
 				return CompareSR.NullValue;
 			}
-			if (e is byte[] bytes)
+			if (value is byte[] bytes)
 			{
 				return "0x" + BitConverter.ToString(bytes).Replace("-", string.Empty);
 			}
-			return e is IFormattable formattable ? formattable.ToString(null, CultureInfo.CurrentCulture) : e.ToString();
+			return value is IFormattable formattable ? formattable.ToString(null, CultureInfo.CurrentCulture) : value.ToString();
 		}
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison.Controllers
 		/// <summary>
 		/// Reads the formats from the options.
 		/// </summary>
-		protected virtual void UpdateFormats(IOptionService e)
+		protected virtual void UpdateFormats(IOptionService optionService)
 		{
 		}
 
