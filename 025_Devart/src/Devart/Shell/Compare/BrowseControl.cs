@@ -390,10 +390,10 @@ namespace Devart.Shell.Compare
       this.ResumeLayout(true);
     }
 
-    private void OnBorderPanelPaint(object e, PaintEventArgs arg)
+    private void OnBorderPanelPaint(object sender, PaintEventArgs e)
     {
-      arg.Graphics.Clear(this.BackColor); // Clear paint of background
-      arg.Graphics.DrawRectangle(this.borderPen, this.panelEdit.Left - 1, this.panelEdit.Top - 1, this.panelEdit.Width + 1, this.panelEdit.Height + 1);
+      e.Graphics.Clear(this.BackColor); // Clear paint of background
+      e.Graphics.DrawRectangle(this.borderPen, this.panelEdit.Left - 1, this.panelEdit.Top - 1, this.panelEdit.Width + 1, this.panelEdit.Height + 1);
     }
 
     private void OnPanelEditSizeChanged(object sender, EventArgs e)
