@@ -3,6 +3,7 @@ using System.Linq;
 using System.Numerics;
 using System.Text.RegularExpressions;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
@@ -116,6 +117,18 @@ namespace SytaTor.Tests.DataGeneration
                 Assert.Equal(TimeSpan.FromHours(2), value.Offset);
                 Assert.Equal(new DateTime(2024, 3, 1), value.DateTime.Date);
             }
+
+            // A custom range's sequence starts at its minimum and goes on by the increment, and a
+            // fraction past the scale does not validate when the date is randomized either.
+            options.DateTimeRange = DateTimeRangeType.CustomMinMaxValue;
+            options.ValueDistributionMode = ValueDistributionMode.Sequential;
+            options.MaxDate = new DateTime(2024, 3, 31);
+            var sequence = Values(new OracleTimestampTZGenerator(options), column, 3).Cast<DateTimeOffset>().ToArray();
+            Assert.Equal(new DateTimeOffset(2024, 3, 1, 0, 0, 1, TimeSpan.FromHours(2)), sequence[0]);
+            Assert.True(sequence[0] < sequence[1] && sequence[1] < sequence[2], string.Join(", ", sequence));
+            Assert.Empty(options.Validate());
+            options.MaxFraction = 5000;
+            Assert.NotEmpty(options.Validate());
         }
 
         [Fact]

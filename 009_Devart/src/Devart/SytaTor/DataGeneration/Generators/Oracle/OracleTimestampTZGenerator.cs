@@ -50,9 +50,9 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 		public OracleTimestampTZGenerator(IGeneratorOptions options)
 			: base(options)
 		{
-			// Bounds are built only for a full DateTime range; otherwise minValue and maxValue
-			// stay at default(DateTimeOffset).
-			if (this.timeZoneOptions != null && dateTimeRangeOptions.DateTimeRange == DateTimeRangeType.DateTime)
+			// The bounds of every range type: the sequential values start at minValue and stop past
+			// maxValue.
+			if (this.timeZoneOptions != null)
 			{
 				minValue = CreateDateTimeOffset(this.minDateTime, this.timeZoneOptions.MinTimeZone);
 				maxValue = CreateDateTimeOffset(this.maxDateTime, this.timeZoneOptions.MaxTimeZone);

@@ -435,8 +435,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 			{
 				results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMinCannotBeLessThanMinAllowed));
 			}
-			// The time is checked only when the date is fixed, and the fraction only when the time
-			// is fixed as well. The fraction bounds are checked whenever the date is fixed.
+			// The time order is checked only when the date is fixed, and the fraction order only
+			// when the time is fixed as well. The fraction bounds are always checked.
 			if (MinDate == MaxDate || !IsRandomizeDate)
 			{
 				if (IsRandomizeTime && MinTime > MaxTime)
@@ -450,14 +450,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 						results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMinLessOrEqualToMax));
 					}
 				}
-				if (MinFraction < MinAllowedFraction)
-				{
-					results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMinCannotBeLessThanMinAllowed));
-				}
-				if (MaxFraction > MaxAllowedFraction && IsRandomizeFraction)
-				{
-					results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMaxCannotBeMoreThanMaxAllowed));
-				}
+			}
+			if (MinFraction < MinAllowedFraction)
+			{
+				results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMinCannotBeLessThanMinAllowed));
+			}
+			if (MaxFraction > MaxAllowedFraction && IsRandomizeFraction)
+			{
+				results.Add(ValidationResult.CreateError(DataGeneratorSR.ValidationMaxCannotBeMoreThanMaxAllowed));
 			}
 			if (results.Count > 0)
 			{
