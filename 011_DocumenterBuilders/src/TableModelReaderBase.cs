@@ -142,9 +142,9 @@ namespace DocumenterBuilders
                     {
                         // inmemory_compression is split on spaces, with token 1 as the target and
                         // optional token 2 as the level. For example, "FOR QUERY LOW" gives target
-                        // QUERY and level LOW. A single-word value would throw on targets[1].
+                        // QUERY and level LOW; a single word, such as AUTO, is the target itself.
                         var targets = partitioned.Split(new[] { ' ' });
-                        table.InMemoryObjectOptions.InMemoryCompressionTarget = Systems.ParseInMemoryCompressionTarget(targets[1]);
+                        table.InMemoryObjectOptions.InMemoryCompressionTarget = Systems.ParseInMemoryCompressionTarget(targets[targets.Length > 1 ? 1 : 0]);
 
                         if (targets.Length > 2)
                         {

@@ -34,6 +34,8 @@ namespace SytaTor.Tests.Documenter
         [Fact]
         public void DocumentWritesTheSchemasObjectsAsHtmlMarkdownAndPdf()
         {
+            // A newer server's in-memory compression can be one word.
+            Query("UPDATE ALL_TABLES SET INMEMORY = 'ENABLED', INMEMORY_COMPRESSION = 'AUTO' WHERE TABLE_NAME = 'DEPARTMENTS'");
             string html = Document("html");
             string employees = System.IO.File.ReadAllText(Path.Combine(html, "Table_HR_EMPLOYEES.html"));
             Assert.Contains("<h1>EMPLOYEES</h1>", employees);
