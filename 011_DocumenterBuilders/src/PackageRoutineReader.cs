@@ -32,7 +32,7 @@ namespace DocumenterBuilders {
         routine = new OracleProcedureModel(name, packageModel.Location);
       }
       routine.Overload = reader.GetString(reader.GetOrdinal("overload"));
-      routine.Parent = CreateObjectReference(routine.Name, routine.Type);
+      routine.Parent = CreateObjectReference(packageModel.Name, packageModel.Type);
       routine.Parent.Object = packageModel;
       // The routine is linked into the package as an incoming reference rather than registered as
       // a separate object.
