@@ -53,6 +53,10 @@ namespace SytaTor.Tests.DataGeneration
             SynchronizationContext.SetSynchronizationContext(pump);
             ServiceManager.Messages = shown;
             Connect();
+            // A connection whose own schema is a system one, which the wizard does not tick.
+            Query("INSERT INTO ALL_USERS (USERNAME) VALUES ('SYSTEM')");
+            ServiceManager.GetService<IDataConnectionService>().CreateConnection(
+                new DataConnectionModel { Name = "system", Provider = Constants.OracleProviderId, ConnectionString = $"Server={File};User Id=system" }, false);
             using (var window = new MainWindow())
             using (var dialogs = new System.Windows.Forms.Timer { Interval = 50 })
             {
@@ -61,6 +65,7 @@ namespace SytaTor.Tests.DataGeneration
                 var log = new List<string>();
                 string toFile = null;
                 bool driving = false;
+                int switched = 0, waited = 0;
                 dialogs.Tick += (sender, e) =>
                 {
                     if (driving)
@@ -73,7 +78,23 @@ namespace SytaTor.Tests.DataGeneration
                         pump.Run();
                         Form wizard = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is PropertiesWizard || f is DataPopulationWizard);
                         var next = (Button)wizard?.Controls.Find("btNext", true).Single();
-                        if (wizard is PropertiesWizard && next.Enabled)
+                        if (wizard is PropertiesWizard && switched < 2)
+                        {
+                            // Going to the system connection and back: with nothing ticked, Next is off.
+                            var connections = Descendant<ComboBox>(wizard, "cbConnection");
+                            if (switched == 0 && next.Enabled)
+                            {
+                                connections.SelectedIndex = connections.FindStringExact("system");
+                                switched = 1;
+                            }
+                            else if (switched == 1 && (!next.Enabled || ++waited == 40))
+                            {
+                                log.Add("properties Next " + (next.Enabled ? "on" : "off"));
+                                connections.SelectedIndex = connections.FindStringExact("hr");
+                                switched = 2;
+                            }
+                        }
+                        else if (wizard is PropertiesWizard && next.Enabled)
                         {
                             log.Add("properties " + Caption(wizard));
                             next.PerformClick();
@@ -100,7 +121,7 @@ namespace SytaTor.Tests.DataGeneration
                     .OfType<ToolStripMenuItem>().Single(i => i.Text == "New Data Generation").PerformClick();
                 Assert.True(shown.Texts.Count == 0, string.Join(Environment.NewLine, shown.Texts));
                 var document = (DataGenerationDocument)ServiceManager.Documents.ActiveDocument;
-                Assert.Equal(new[] { "properties Connection" }, log);
+                Assert.Equal(new[] { "properties Next off", "properties Connection" }, log);
                 Assert.Equal(new[] { "HR" }, document.Schemas);
                 Assert.Equal(new[] { "HR.ORDERS", "HR.PRODUCTS" }, document.Tables.Select(t => t.Schema + "." + t.Name).OrderBy(n => n));
 
@@ -118,7 +139,7 @@ namespace SytaTor.Tests.DataGeneration
 
                 Tool(document, "Populate...").PerformClick();
                 Assert.True(shown.Texts.Count == 0, string.Join(Environment.NewLine, shown.Texts));
-                Assert.Equal(new[] { "properties Connection", "population Output", "population Options" }, log);
+                Assert.Equal(new[] { "properties Next off", "properties Connection", "population Output", "population Options" }, log);
                 Assert.Equal(new[] { "25" }, Query("SELECT COUNT(*) FROM PRODUCTS"));
                 Assert.Equal(new[] { "40" }, Query("SELECT COUNT(*) FROM ORDERS"));
                 List<string[]> products = Query("SELECT PRODUCT_ID, NAME, CODE, ADDED FROM PRODUCTS").Select(r => r.Split('|')).ToList();

@@ -335,12 +335,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.UI
 				if (focusRow != -1)
 					gvSchemas.FocusedRowHandle = gvSchemas.GetRowHandle(focusRow);
 
-				// Button state is refreshed only when something was previously ticked; with
-				// nothing ticked the wizard buttons are left as they were.
-				if (existingSchemaNames.Count() > 0)
-				{
-					UpdateButtonsState();
-				}
+				// With nothing ticked the button state turns Next off.
+				UpdateButtonsState();
 				edFilter.UpdateFilter();
 			}
 		}
